@@ -1684,6 +1684,8 @@ namespace EfficiencyTool.Common.Enums
         /// lookups of it will find nothing.
         /// </summary>
         DeleteActionMessage,
+        language,
+        LanguageValue,
     }
 
 

@@ -1,7 +1,6 @@
 using System.Management;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Models.Variables;
-using RegisterAndLog;
 
 namespace EfficiencyTool.Common.GA
 {

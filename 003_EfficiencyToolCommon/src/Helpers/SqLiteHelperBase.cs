@@ -29,11 +29,7 @@ namespace EfficiencyTool.Common.Helpers
         {
             try
             {
-                // Splits on '\' only, so the directory is everything before the last backslash.
-                List<string> files = dbPath.Split('\\').ToList();
-
-                files.Remove(files.Last());
-                var path = string.Join("\\", files);
+                var path = Path.GetDirectoryName(dbPath);
                 if (!LongPathDirectory.Exists(path))
                 {
                     Directory.CreateDirectory(path);

@@ -1,4 +1,3 @@
-using EfficiencyTool.Common.Attributes;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Helpers;

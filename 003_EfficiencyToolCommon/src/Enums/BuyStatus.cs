@@ -1,0 +1,9 @@
+namespace EfficiencyTool.Common.Enums
+{
+    public enum BuyStatus
+    {
+        NoLogin,
+        Login,
+        LoginBuy
+    }
+}

@@ -1,0 +1,29 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Serialization;
+
+namespace EfficiencyTool.Common.Utils
+{
+    /// <summary>
+    /// The one JSON form of stored data: snake_case member names, enums by name, indented.
+    /// </summary>
+    public class JsonUtil
+    {
+        private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+        {
+            ContractResolver = new DefaultContractResolver { NamingStrategy = new SnakeCaseNamingStrategy() },
+            Converters = { new StringEnumConverter() },
+            Formatting = Formatting.Indented
+        };
+
+        public static string ObjectToJson(object obj)
+        {
+            return JsonConvert.SerializeObject(obj, Settings);
+        }
+
+        public static T JsonToObject<T>(string json)
+        {
+            return JsonConvert.DeserializeObject<T>(json, Settings);
+        }
+    }
+}
