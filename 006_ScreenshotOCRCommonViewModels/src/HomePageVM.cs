@@ -1,7 +1,6 @@
 using ScreenshotOCRCommon.Enum;
 using ScreenshotOCRCommon.Heplers;
 using ScreenshotOCRCommon.Manager;
-using ScreenshotOCRCommon.Message;
 using ScreenshotOCRCommon.Properties;
 using ScreenshotOCRCommon.Resources.language;
 using System;
@@ -16,8 +15,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using TS.Downloader;
 using TS.MvvmLight.Command;
-using TS.MvvmLight.Messaging;
-using TS.UI.Animate;
 using Application = System.Windows.Application;
 
 
@@ -71,9 +68,7 @@ namespace ScreenshotOCRCommon.ViewModels
             set
             {
                 _isDownloadSuccess = value;
-                // This raises "IsDownloading", not "IsDownloadSuccess", so a binding to
-                // IsDownloadSuccess itself gets no change notice from this setter.
-                this.RaisePropertyChanged("IsDownloading");
+                this.RaisePropertyChanged("IsDownloadSuccess");
             }
         }
 
@@ -403,9 +398,11 @@ namespace ScreenshotOCRCommon.ViewModels
             try
             {
                 // Only on success is the archive unpacked and recognition restarted; on failure
-                // IsDownloadSuccess is cleared and nothing is unpacked.
+                // IsDownloadSuccess is cleared, nothing is unpacked, and the page shows the
+                // failure state with its retry.
                 if (args.IsSuccess)
                 {
+                    IsDownloadSuccess = true;
                     try
                     {
                         //ocr下载语言包并解压缩
@@ -433,6 +430,7 @@ namespace ScreenshotOCRCommon.ViewModels
                 else
                 {
                     IsDownloadSuccess = false;
+                    OCRState = OCRState.Fail;
                 }
                 return;
             }
@@ -616,13 +614,14 @@ namespace ScreenshotOCRCommon.ViewModels
                 if (!Directory.Exists(Path.Combine(ocrPath, filePath, fileName)))
                 {
                     OCRState = OCRState.Start;
-                    if (!TS.Common.Helper.WebSiteHelper.NetworkPing("download.vendor.example"))
+                    string modelUrl = Settings.Default.ModelDownloadUrl;
+                    if (!TS.Common.Helper.WebSiteHelper.NetworkPing(new Uri(modelUrl).Host))
                     {
                         CommonAction.OnGACollect("ScreenShotOCR", "NetWorkError", "");
                         OCRState = OCRState.NoConnection;
                         return;
                     }
-                    string downloadTarUrl = "https://download.vendor.example/downloads/RecModel/" + this.SelectedOCRFlag + ".zip";
+                    string downloadTarUrl = modelUrl + this.SelectedOCRFlag + ".zip";
                     // The save path and URL go through the shared DownloadParamesMgr, which
                     // StartDownload then reads, so these two lines must run before it.
                     DownloadParamesMgr.Instance.LocalSavePath = Path.Combine(ocrPath, filePath);

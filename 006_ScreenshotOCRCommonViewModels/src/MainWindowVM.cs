@@ -1,6 +1,5 @@
 using ScreenshotOCRCommon.Enum;
 using ScreenshotOCRCommon.Heplers;
-using ScreenshotOCRCommon.Message;
 using ScreenshotOCRCommon.Properties;
 using ScreenshotOCRCommon.Resources.language;
 using System;
@@ -8,7 +7,6 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using TS.MvvmLight.Command;
-using TS.MvvmLight.Messaging;
 
 namespace ScreenshotOCRCommon.ViewModels
 {

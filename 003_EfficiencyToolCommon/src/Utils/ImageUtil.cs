@@ -47,5 +47,34 @@ namespace EfficiencyTool.Common.Utils
         {
             return File.Exists(path) ? File.ReadAllBytes(path) : null;
         }
+
+        public static Bitmap ByteToBitmap(byte[] bytes)
+        {
+            // GDI+ reads from the stream for the bitmap's whole life, so the image is copied out.
+            using (var ms = new MemoryStream(bytes))
+            using (var image = Image.FromStream(ms))
+            {
+                return new Bitmap(image);
+            }
+        }
+
+        /// <summary>
+        /// The bitmap as a frozen WPF image, so any thread may show it.
+        /// </summary>
+        public static System.Windows.Media.ImageSource BitmapToImageSource(Bitmap bitmap)
+        {
+            using (var ms = new MemoryStream())
+            {
+                bitmap.Save(ms, ImageFormat.Png);
+                ms.Position = 0;
+                var image = new System.Windows.Media.Imaging.BitmapImage();
+                image.BeginInit();
+                image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
+                image.StreamSource = ms;
+                image.EndInit();
+                image.Freeze();
+                return image;
+            }
+        }
     }
 }

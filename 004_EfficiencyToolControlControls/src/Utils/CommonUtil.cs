@@ -1,0 +1,95 @@
+using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Utils;
+using EfficiencyTool.Control.Controls;
+using EfficiencyTool.Control.Enums;
+using Stylet;
+using ToastNotifications;
+
+namespace EfficiencyTool.Control.Utils
+{
+    /// <summary>
+    /// The program-wide toasts, shown in the bottom-right corner of the screen. Each Show method
+    /// returns the toast it queued.
+    /// </summary>
+    public static class CommonUtil
+    {
+        private static readonly object _lock = new object();
+        private static Notifier _notifier;
+
+        /// <summary>
+        /// The program-wide notifier, made on the UI thread at first use.
+        /// </summary>
+        public static Notifier Notifier
+        {
+            get
+            {
+                lock (_lock)
+                {
+                    if (_notifier == null)
+                    {
+                        Execute.OnUIThreadSync(() => _notifier = new Notifier(cfg =>
+                        {
+                            cfg.Corner = Corner.BottomRight;
+                            cfg.MaximumNotificationCount = 5;
+                        }));
+                    }
+                    return _notifier;
+                }
+            }
+        }
+
+        public static CustomGlobalNotification ShowSuccess(string message, string command = null)
+        {
+            return Show(message, IconType.Success, command);
+        }
+
+        public static CustomGlobalNotification ShowSuccess(LanguageKey key, string command = null)
+        {
+            return Show(LanguageUtil.GetValue(key), IconType.Success, command);
+        }
+
+        public static CustomGlobalNotification ShowError(string message, string command = null)
+        {
+            return Show(message, IconType.Error, command);
+        }
+
+        public static CustomGlobalNotification ShowError(LanguageKey key, string command = null)
+        {
+            return Show(LanguageUtil.GetValue(key), IconType.Error, command);
+        }
+
+        public static CustomGlobalNotification ShowWarn(string message, string command = null)
+        {
+            return Show(message, IconType.Warn, command);
+        }
+
+        public static CustomGlobalNotification ShowWarn(LanguageKey key, string command = null)
+        {
+            return Show(LanguageUtil.GetValue(key), IconType.Warn, command);
+        }
+
+        public static CustomGlobalNotification ShowInfo(string message, string command = null)
+        {
+            return Show(message, IconType.Info, command);
+        }
+
+        /// <summary>
+        /// Closes the toasts at exit; a later toast makes a new notifier.
+        /// </summary>
+        public static void NotifierDispose()
+        {
+            lock (_lock)
+            {
+                _notifier?.Dispose();
+                _notifier = null;
+            }
+        }
+
+        private static CustomGlobalNotification Show(string message, IconType iconType, string command)
+        {
+            var notification = new CustomGlobalNotification(message, iconType, command);
+            Notifier.Notify(() => notification);
+            return notification;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ScreenshotOCRCommon.Enum
+{
+    /// <summary>
+    /// The pages the main window's frame shows.
+    /// </summary>
+    public enum PageToken
+    {
+        HomePage,
+    }
+}
