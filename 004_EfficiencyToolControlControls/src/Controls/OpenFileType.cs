@@ -1,0 +1,11 @@
+namespace EfficiencyTool.Control.Controls
+{
+    /// <summary>
+    /// What an open action opens.
+    /// </summary>
+    public enum OpenFileType
+    {
+        File,
+        Folder,
+    }
+}
