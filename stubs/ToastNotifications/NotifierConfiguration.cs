@@ -1,6 +1,5 @@
 // Stand-in for the ToastNotifications library (not served by NuGet here): the members this project calls.
 using System;
-using System.Windows;
 using System.Windows.Threading;
 
 namespace ToastNotifications
@@ -21,7 +20,10 @@ namespace ToastNotifications
     {
         public Dispatcher Dispatcher { get; set; }
 
-        public Window ParentWindow { get; set; }
+        /// <summary>
+        /// The WPF window the toasts stand over; null for the screen.
+        /// </summary>
+        public object ParentWindow { get; set; }
 
         public Corner Corner { get; set; } = Corner.BottomRight;
 

@@ -3,13 +3,15 @@ using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Control.Controls;
 using EfficiencyTool.Control.Enums;
 using Stylet;
+using System.Threading.Tasks;
 using ToastNotifications;
+using ToastNotifications.Core;
 
 namespace EfficiencyTool.Control.Utils
 {
     /// <summary>
-    /// The program-wide toasts, shown in the bottom-right corner of the screen. Each Show method
-    /// returns the toast it queued.
+    /// The program-wide toasts, shown in the bottom-right corner of the screen. Each toast is made
+    /// on the UI thread; the task a Show method returns gives it once it shows.
     /// </summary>
     public static class CommonUtil
     {
@@ -38,37 +40,37 @@ namespace EfficiencyTool.Control.Utils
             }
         }
 
-        public static CustomGlobalNotification ShowSuccess(string message, string command = null)
+        public static Task<NotificationBase> ShowSuccess(string message, string command = null)
         {
             return Show(message, IconType.Success, command);
         }
 
-        public static CustomGlobalNotification ShowSuccess(LanguageKey key, string command = null)
+        public static Task<NotificationBase> ShowSuccess(LanguageKey key, string command = null)
         {
             return Show(LanguageUtil.GetValue(key), IconType.Success, command);
         }
 
-        public static CustomGlobalNotification ShowError(string message, string command = null)
+        public static Task<NotificationBase> ShowError(string message, string command = null)
         {
             return Show(message, IconType.Error, command);
         }
 
-        public static CustomGlobalNotification ShowError(LanguageKey key, string command = null)
+        public static Task<NotificationBase> ShowError(LanguageKey key, string command = null)
         {
             return Show(LanguageUtil.GetValue(key), IconType.Error, command);
         }
 
-        public static CustomGlobalNotification ShowWarn(string message, string command = null)
+        public static Task<NotificationBase> ShowWarn(string message, string command = null)
         {
             return Show(message, IconType.Warn, command);
         }
 
-        public static CustomGlobalNotification ShowWarn(LanguageKey key, string command = null)
+        public static Task<NotificationBase> ShowWarn(LanguageKey key, string command = null)
         {
             return Show(LanguageUtil.GetValue(key), IconType.Warn, command);
         }
 
-        public static CustomGlobalNotification ShowInfo(string message, string command = null)
+        public static Task<NotificationBase> ShowInfo(string message, string command = null)
         {
             return Show(message, IconType.Info, command);
         }
@@ -85,11 +87,16 @@ namespace EfficiencyTool.Control.Utils
             }
         }
 
-        private static CustomGlobalNotification Show(string message, IconType iconType, string command)
+        private static Task<NotificationBase> Show(string message, IconType iconType, string command)
         {
-            var notification = new CustomGlobalNotification(message, iconType, command);
-            Notifier.Notify(() => notification);
-            return notification;
+            var shown = new TaskCompletionSource<NotificationBase>();
+            Notifier.Notify(() =>
+            {
+                var notification = new CustomGlobalNotification(message, iconType, command);
+                shown.SetResult(notification);
+                return notification;
+            });
+            return shown.Task;
         }
     }
 }

@@ -1,7 +1,13 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Threading;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
+using EfficiencyTool.Control.Controls;
 using EfficiencyTool.Control.Enums;
 using EfficiencyTool.Control.Utils;
+using ToastNotifications.Core;
 using Xunit;
 
 namespace EfficiencyTool.Tests.Control
@@ -11,21 +17,45 @@ namespace EfficiencyTool.Tests.Control
         [WpfFact]
         public void ToastsCarryTheMessageIconAndColoursOfTheirKind()
         {
-            var success = CommonUtil.ShowSuccess("Saved", "open");
+            LanguageUtil.SetCurrentLanguage("zh-CN", false);
+            var shown = ShownOnAUiThread(() => new[]
+            {
+                CommonUtil.ShowSuccess("Saved", "open"),
+                CommonUtil.ShowError(LanguageKey.language),
+                CommonUtil.ShowWarn("Careful"),
+            });
+
+            var success = Assert.IsType<CustomGlobalNotification>(shown[0]);
             Assert.Equal("Saved", success.Message);
             Assert.Equal(IconType.Success, success.IconType);
             Assert.Equal("open", success.Command);
             Assert.Equal("#8BD06B", success.Background);
-
-            LanguageUtil.SetCurrentLanguage("zh-CN", false);
-            var error = CommonUtil.ShowError(LanguageKey.language);
+            var error = Assert.IsType<CustomGlobalNotification>(shown[1]);
             Assert.Equal("zh-CN", error.Message);
             Assert.Equal(IconType.Error, error.IconType);
             Assert.Equal("#F95353", error.Background);
-
-            var warn = CommonUtil.ShowWarn("Careful");
+            var warn = Assert.IsType<CustomGlobalNotification>(shown[2]);
             Assert.Equal(IconType.Warn, warn.IconType);
             Assert.Equal("#FD9244", warn.Foreground);
+        }
+
+        private static NotificationBase[] ShownOnAUiThread(Func<Task<NotificationBase>[]> show)
+        {
+            NotificationBase[] shown = null;
+            var thread = new Thread(() =>
+            {
+                var frame = new DispatcherFrame();
+                Task.WhenAll(show()).ContinueWith(t =>
+                {
+                    shown = t.Result;
+                    frame.Continue = false;
+                });
+                Dispatcher.PushFrame(frame);
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromSeconds(20)));
+            return shown;
         }
     }
 }

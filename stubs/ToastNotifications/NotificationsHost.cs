@@ -1,0 +1,123 @@
+// Stand-in for the ToastNotifications library (not served by NuGet here): the members this project calls.
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using ToastNotifications.Core;
+
+namespace ToastNotifications
+{
+    /// <summary>
+    /// The window of a notifier's toasts; used on the notifier's dispatcher only.
+    /// </summary>
+    internal class NotificationsHost
+    {
+        private readonly NotifierConfiguration _configuration;
+        private readonly Dispatcher _dispatcher;
+        private readonly List<INotification> _shown = new List<INotification>();
+        private readonly StackPanel _panel = new StackPanel();
+        private Window _window;
+
+        public NotificationsHost(NotifierConfiguration configuration, Dispatcher dispatcher)
+        {
+            _configuration = configuration;
+            _dispatcher = dispatcher;
+        }
+
+        private Window Parent => _configuration.ParentWindow as Window;
+
+        public void Show(INotification notification)
+        {
+            var part = (FrameworkElement)notification.DisplayPart;
+            var options = (notification as NotificationBase)?.Options;
+            if (options?.NotificationClickAction != null)
+            {
+                part.MouseLeftButtonUp += (s, e) => options.NotificationClickAction((NotificationBase)notification);
+            }
+            if (_shown.Count >= _configuration.MaximumNotificationCount)
+            {
+                Close(_shown[0]);
+            }
+            _shown.Add(notification);
+            _panel.Children.Add(part);
+            Window().Show();
+            Place();
+
+            // The toast stays while the mouse is over it, when its options ask for that.
+            var timer = new DispatcherTimer(DispatcherPriority.Normal, _dispatcher) { Interval = _configuration.Lifetime };
+            timer.Tick += (s, e) =>
+            {
+                if (!(part.IsMouseOver && (options?.FreezeOnMouseEnter ?? false)))
+                {
+                    timer.Stop();
+                    Close(notification);
+                }
+            };
+            timer.Start();
+        }
+
+        public void Close(INotification notification)
+        {
+            if (_shown.Remove(notification))
+            {
+                _panel.Children.Remove((UIElement)notification.DisplayPart);
+            }
+            if (_shown.Count == 0)
+            {
+                _window?.Hide();
+            }
+        }
+
+        public void CloseAll()
+        {
+            foreach (var notification in _shown.ToList())
+            {
+                Close(notification);
+            }
+        }
+
+        public void Dispose()
+        {
+            _window?.Close();
+            _window = null;
+            _shown.Clear();
+        }
+
+        private Window Window()
+        {
+            if (_window == null)
+            {
+                _window = new Window
+                {
+                    WindowStyle = WindowStyle.None,
+                    AllowsTransparency = true,
+                    Background = null,
+                    ShowInTaskbar = false,
+                    ShowActivated = false,
+                    Topmost = true,
+                    SizeToContent = SizeToContent.WidthAndHeight,
+                    Content = _panel,
+                };
+                if (Parent != null && Parent.IsLoaded)
+                {
+                    _window.Owner = Parent;
+                }
+                _window.SizeChanged += (s, e) => Place();
+            }
+            return _window;
+        }
+
+        private void Place()
+        {
+            var area = Parent != null && Parent.IsLoaded
+                ? new Rect(Parent.Left, Parent.Top, Parent.ActualWidth, Parent.ActualHeight)
+                : SystemParameters.WorkArea;
+            var corner = _configuration.Corner;
+            var right = corner == Corner.TopRight || corner == Corner.BottomRight;
+            var bottom = corner == Corner.BottomRight || corner == Corner.BottomLeft;
+            _window.Left = right ? area.Right - _window.ActualWidth - _configuration.OffsetX : area.Left + _configuration.OffsetX;
+            _window.Top = bottom ? area.Bottom - _window.ActualHeight - _configuration.OffsetY : area.Top + _configuration.OffsetY;
+        }
+    }
+}
