@@ -25,7 +25,14 @@ namespace ToastNotifications
             _dispatcher = dispatcher;
         }
 
-        private Window Parent => _configuration.ParentWindow as Window;
+        private Window Parent
+        {
+            get
+            {
+                var parent = _configuration.Parent?.Invoke() as DependencyObject;
+                return parent as Window ?? (parent == null ? null : System.Windows.Window.GetWindow(parent));
+            }
+        }
 
         public void Show(INotification notification)
         {
@@ -41,7 +48,7 @@ namespace ToastNotifications
             }
             _shown.Add(notification);
             _panel.Children.Add(part);
-            Window().Show();
+            ToastWindow().Show();
             Place();
 
             // The toast stays while the mouse is over it, when its options ask for that.
@@ -80,11 +87,9 @@ namespace ToastNotifications
         public void Dispose()
         {
             _window?.Close();
-            _window = null;
-            _shown.Clear();
         }
 
-        private Window Window()
+        private Window ToastWindow()
         {
             if (_window == null)
             {
@@ -99,19 +104,29 @@ namespace ToastNotifications
                     SizeToContent = SizeToContent.WidthAndHeight,
                     Content = _panel,
                 };
-                if (Parent != null && Parent.IsLoaded)
+                var parent = Parent;
+                if (parent != null && parent.IsLoaded)
                 {
-                    _window.Owner = Parent;
+                    // An owned window closes with its owner; the next toast makes a new one.
+                    _window.Owner = parent;
                 }
                 _window.SizeChanged += (s, e) => Place();
+                _window.Closed += (s, e) =>
+                {
+                    ((Window)s).Content = null;
+                    _panel.Children.Clear();
+                    _shown.Clear();
+                    _window = null;
+                };
             }
             return _window;
         }
 
         private void Place()
         {
-            var area = Parent != null && Parent.IsLoaded
-                ? new Rect(Parent.Left, Parent.Top, Parent.ActualWidth, Parent.ActualHeight)
+            var parent = Parent;
+            var area = parent != null && parent.IsLoaded
+                ? new Rect(parent.Left, parent.Top, parent.ActualWidth, parent.ActualHeight)
                 : SystemParameters.WorkArea;
             var corner = _configuration.Corner;
             var right = corner == Corner.TopRight || corner == Corner.BottomRight;

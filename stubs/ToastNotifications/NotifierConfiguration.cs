@@ -21,9 +21,10 @@ namespace ToastNotifications
         public Dispatcher Dispatcher { get; set; }
 
         /// <summary>
-        /// The WPF window the toasts stand over; null for the screen.
+        /// Gives the WPF window the toasts stand over, or an element in it; asked when a toast
+        /// shows. Null, or giving null, for the screen.
         /// </summary>
-        public object ParentWindow { get; set; }
+        public Func<object> Parent { get; set; }
 
         public Corner Corner { get; set; } = Corner.BottomRight;
 
