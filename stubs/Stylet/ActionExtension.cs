@@ -1,0 +1,159 @@
+// Stand-in for Stylet's action binding ({s:Action Method}): the part of the library the views use.
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Markup;
+using System.Windows.Media;
+
+namespace Stylet
+{
+    /// <summary>
+    /// Calls a method of the view model by name, as a command (on a Command property) or as an
+    /// event handler. A method that takes one argument gets the CommandParameter or the event args
+    /// when they fit, else the element's DataContext (the item, in an item template). The method is
+    /// looked up on the element's DataContext and then on those of its ancestors (a context menu
+    /// goes on to its placement target), so item templates and menus reach the view model.
+    /// </summary>
+    [MarkupExtensionReturnType(typeof(object))]
+    public class ActionExtension : MarkupExtension
+    {
+        public ActionExtension()
+        {
+        }
+
+        public ActionExtension(string method)
+        {
+            Method = method;
+        }
+
+        [ConstructorArgument("method")]
+        public string Method { get; set; }
+
+        public override object ProvideValue(IServiceProvider serviceProvider)
+        {
+            var target = serviceProvider.GetService(typeof(IProvideValueTarget)) as IProvideValueTarget;
+            var element = target?.TargetObject as DependencyObject;
+            if (element == null)
+            {
+                return this;
+            }
+            switch (target.TargetProperty)
+            {
+                case EventInfo eventInfo:
+                    return CreateHandler(eventInfo.EventHandlerType, element);
+                case MethodInfo addHandler:
+                    return CreateHandler(addHandler.GetParameters()[1].ParameterType, element);
+                default:
+                    return new ActionCommand(element, Method);
+            }
+        }
+
+        private Delegate CreateHandler(Type handlerType, DependencyObject element)
+        {
+            var invoker = new EventInvoker(element, Method);
+            var invoke = typeof(EventInvoker).GetMethod(nameof(EventInvoker.Invoke));
+            return Delegate.CreateDelegate(handlerType, invoker, invoke);
+        }
+
+        internal static void Call(DependencyObject element, string method, object parameter)
+        {
+            for (var node = element; node != null; node = ParentOf(node))
+            {
+                var context = (node as FrameworkElement)?.DataContext ?? (node as FrameworkContentElement)?.DataContext;
+                var info = context?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                    .Where(x => x.Name == method && x.GetParameters().Length <= 1)
+                    .OrderByDescending(x => x.GetParameters().Length)
+                    .FirstOrDefault();
+                if (info == null)
+                {
+                    continue;
+                }
+                var parameters = info.GetParameters();
+                if (parameters.Length == 0)
+                {
+                    info.Invoke(context, null);
+                    return;
+                }
+                var type = parameters[0].ParameterType;
+                var value = parameter;
+                if (value == null || (value is EventArgs && !type.IsInstanceOfType(value)))
+                {
+                    value = (element as FrameworkElement)?.DataContext ?? (element as FrameworkContentElement)?.DataContext;
+                }
+                if (value != null && !type.IsInstanceOfType(value))
+                {
+                    value = type.IsEnum ? Enum.Parse(type, value.ToString()) : Convert.ChangeType(value, type);
+                }
+                info.Invoke(context, new[] { value });
+                return;
+            }
+            throw new MissingMethodException($"No DataContext of {element} has a method {method}");
+        }
+
+        private static DependencyObject ParentOf(DependencyObject node)
+        {
+            if (node is ContextMenu menu)
+            {
+                return menu.PlacementTarget;
+            }
+            if (node is Popup popup)
+            {
+                return popup.PlacementTarget;
+            }
+            var parent = node is Visual ? VisualTreeHelper.GetParent(node) : null;
+            return parent ?? LogicalTreeHelper.GetParent(node);
+        }
+
+        private class EventInvoker
+        {
+            private readonly DependencyObject _element;
+            private readonly string _method;
+
+            public EventInvoker(DependencyObject element, string method)
+            {
+                _element = element;
+                _method = method;
+            }
+
+            public void Invoke(object sender, EventArgs e)
+            {
+                Call(_element, _method, e);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The command an {s:Action} on a Command property gives.
+    /// </summary>
+    public class ActionCommand : ICommand
+    {
+        private readonly DependencyObject _element;
+        private readonly string _method;
+
+        public ActionCommand(DependencyObject element, string method)
+        {
+            _element = element;
+            _method = method;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add { }
+            remove { }
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public void Execute(object parameter)
+        {
+            ActionExtension.Call(_element, _method, parameter);
+        }
+    }
+}
