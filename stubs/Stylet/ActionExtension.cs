@@ -14,7 +14,8 @@ namespace Stylet
     /// <summary>
     /// Calls a method of the view model by name, as a command (on a Command property) or as an
     /// event handler. A method that takes one argument gets the CommandParameter or the event args
-    /// when they fit, else the element's DataContext (the item, in an item template). The method is
+    /// when they fit, else the DataContext of the element (for a routed event, of the element it
+    /// came from, e.g. the clicked item of a menu; in an item template, the item). The method is
     /// looked up on the element's DataContext and then on those of its ancestors (a context menu
     /// goes on to its placement target), so item templates and menus reach the view model.
     /// </summary>
@@ -82,7 +83,8 @@ namespace Stylet
                 var value = parameter;
                 if (value == null || (value is EventArgs && !type.IsInstanceOfType(value)))
                 {
-                    value = (element as FrameworkElement)?.DataContext ?? (element as FrameworkContentElement)?.DataContext;
+                    var source = (value as RoutedEventArgs)?.OriginalSource as DependencyObject ?? element;
+                    value = (source as FrameworkElement)?.DataContext ?? (source as FrameworkContentElement)?.DataContext;
                 }
                 if (value != null && !type.IsInstanceOfType(value))
                 {

@@ -1,0 +1,12 @@
+using System.Windows;
+
+namespace EfficiencyTool.ActionEditor.Views.Windows
+{
+    public partial class FormDesignView : Window
+    {
+        public FormDesignView()
+        {
+            InitializeComponent();
+        }
+    }
+}
