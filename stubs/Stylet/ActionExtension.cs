@@ -60,19 +60,32 @@ namespace Stylet
             return Delegate.CreateDelegate(handlerType, invoker, invoke);
         }
 
-        internal static void Call(DependencyObject element, string method, object parameter)
+        /// <summary>
+        /// The first DataContext from the element up that has the method, and the method.
+        /// </summary>
+        internal static object FindTarget(DependencyObject element, string method, out MethodInfo info)
         {
             for (var node = element; node != null; node = ParentOf(node))
             {
                 var context = (node as FrameworkElement)?.DataContext ?? (node as FrameworkContentElement)?.DataContext;
-                var info = context?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                info = context?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                     .Where(x => x.Name == method && x.GetParameters().Length <= 1)
                     .OrderByDescending(x => x.GetParameters().Length)
                     .FirstOrDefault();
-                if (info == null)
+                if (info != null)
                 {
-                    continue;
+                    return context;
                 }
+            }
+            info = null;
+            return null;
+        }
+
+        internal static void Call(DependencyObject element, string method, object parameter)
+        {
+            var context = FindTarget(element, method, out var info);
+            if (info != null)
+            {
                 var parameters = info.GetParameters();
                 if (parameters.Length == 0)
                 {
@@ -144,13 +157,18 @@ namespace Stylet
 
         public event EventHandler CanExecuteChanged
         {
-            add { }
-            remove { }
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
         }
 
+        /// <summary>
+        /// A bool property named Can + the method name on the view model guards the command.
+        /// </summary>
         public bool CanExecute(object parameter)
         {
-            return true;
+            var target = ActionExtension.FindTarget(_element, _method, out _);
+            var guard = target?.GetType().GetProperty("Can" + _method, typeof(bool));
+            return guard == null || (bool)guard.GetValue(target);
         }
 
         public void Execute(object parameter)
