@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace ScreenshotOCRCommon.Views
+{
+    public partial class HomePage : Page
+    {
+        public HomePage()
+        {
+            InitializeComponent();
+        }
+    }
+}
