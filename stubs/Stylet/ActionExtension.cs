@@ -13,9 +13,10 @@ namespace Stylet
 {
     /// <summary>
     /// Calls a method of the view model by name, as a command (on a Command property) or as an
-    /// event handler. A method that takes one argument gets the CommandParameter or the event args
-    /// when they fit, else the DataContext of the element (for a routed event, of the element it
-    /// came from, e.g. the clicked item of a menu; in an item template, the item). The method is
+    /// event handler. A method that takes an argument (and maybe optional ones after it) gets the
+    /// CommandParameter or the event args when they fit, else the DataContext of the element (for a
+    /// routed event, of the element it came from, e.g. the clicked item of a menu; in an item
+    /// template, the item); optional arguments take their defaults. The method is
     /// looked up on the element's DataContext and then on those of its ancestors (a context menu
     /// goes on to its placement target), so item templates and menus reach the view model.
     /// </summary>
@@ -46,6 +47,8 @@ namespace Stylet
             {
                 case EventInfo eventInfo:
                     return CreateHandler(eventInfo.EventHandlerType, element);
+                case RoutedEvent routedEvent:
+                    return CreateHandler(routedEvent.HandlerType, element);
                 case MethodInfo addHandler:
                     return CreateHandler(addHandler.GetParameters()[1].ParameterType, element);
                 default:
@@ -69,7 +72,7 @@ namespace Stylet
             {
                 var context = (node as FrameworkElement)?.DataContext ?? (node as FrameworkContentElement)?.DataContext;
                 info = context?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                    .Where(x => x.Name == method && x.GetParameters().Length <= 1)
+                    .Where(x => x.Name == method && x.GetParameters().Skip(1).All(p => p.IsOptional))
                     .OrderByDescending(x => x.GetParameters().Length)
                     .FirstOrDefault();
                 if (info != null)
@@ -103,10 +106,20 @@ namespace Stylet
                 {
                     value = type.IsEnum ? Enum.Parse(type, value.ToString()) : Convert.ChangeType(value, type);
                 }
-                info.Invoke(context, new[] { value });
+                // Further parameters are optional: they take their defaults.
+                var arguments = parameters.Select(DefaultOf).ToArray();
+                arguments[0] = value;
+                info.Invoke(context, arguments);
                 return;
             }
             throw new MissingMethodException($"No DataContext of {element} has a method {method}");
+        }
+
+        private static object DefaultOf(ParameterInfo parameter)
+        {
+            var value = parameter.DefaultValue;
+            var type = Nullable.GetUnderlyingType(parameter.ParameterType) ?? parameter.ParameterType;
+            return value != null && type.IsEnum && !type.IsInstanceOfType(value) ? Enum.ToObject(type, value) : value;
         }
 
         private static DependencyObject ParentOf(DependencyObject node)

@@ -27,7 +27,8 @@ namespace Stylet
         {
             if (d is ContentControl control)
             {
-                control.Content = e.NewValue == null ? null : WindowManager.CreateView(e.NewValue);
+                // A screen shown before keeps its view, so switching back does not build a new one.
+                control.Content = e.NewValue == null ? null : (e.NewValue as Screen)?.View ?? WindowManager.CreateView(e.NewValue);
             }
         }
     }

@@ -74,7 +74,11 @@ namespace Stylet
             var window = view as Window ?? new Window { Content = view, SizeToContent = SizeToContent.WidthAndHeight };
             if (viewModel is Screen screen)
             {
-                window.Title = screen.DisplayName;
+                // A title the view sets stays; otherwise the window shows the screen's DisplayName.
+                if (window.ReadLocalValue(Window.TitleProperty) == DependencyProperty.UnsetValue)
+                {
+                    window.SetBinding(Window.TitleProperty, new System.Windows.Data.Binding(nameof(Screen.DisplayName)) { Source = screen });
+                }
                 window.Activated += (s, e) => screen.Activate();
                 window.Closed += (s, e) => screen.Close();
             }

@@ -27,6 +27,7 @@ namespace EfficiencyTool.Views.Windows
                 Visible = true
             };
             notifyIcon.MouseClick += NotifyIcon_MouseClick;
+            Closed += (s, e) => notifyIcon.Dispose();
         }
 
         private void NotifyIcon_MouseClick(object sender, MouseEventArgs e)
