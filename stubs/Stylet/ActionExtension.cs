@@ -45,6 +45,8 @@ namespace Stylet
             }
             switch (target.TargetProperty)
             {
+                case DependencyProperty _:
+                    return new ActionCommand(element, Method);
                 case EventInfo eventInfo:
                     return CreateHandler(eventInfo.EventHandlerType, element);
                 case RoutedEvent routedEvent:
@@ -52,7 +54,7 @@ namespace Stylet
                 case MethodInfo addHandler:
                     return CreateHandler(addHandler.GetParameters()[1].ParameterType, element);
                 default:
-                    return new ActionCommand(element, Method);
+                    return CreateHandler(typeof(RoutedEventHandler), element);
             }
         }
 

@@ -3,6 +3,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using EfficiencyTool.Models.Windows;
+using EfficiencyTool.ViewModels.Windows;
 
 namespace EfficiencyTool.Views.Windows
 {
@@ -13,6 +15,17 @@ namespace EfficiencyTool.Views.Windows
         public MainWindowView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// A line of a slot's menu goes to the panel's ActionMenuCmd.
+        /// </summary>
+        private void SlotMenu_Click(object sender, RoutedEventArgs e)
+        {
+            if ((e.OriginalSource as FrameworkElement)?.DataContext is MainActionContextMenuInfo item)
+            {
+                (DataContext as MainWindowViewModel)?.ActionMenuCmd(item);
+            }
         }
 
         private void Slot_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
