@@ -2,11 +2,12 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Net;
 
 namespace EfficiencyTool.Common.Utils
 {
-    public class ImageUtil
+    public static class ImageUtil
     {
         /// <summary>
         /// The bytes of an image at a web address or a local path; null when it cannot be read.
@@ -34,12 +35,108 @@ namespace EfficiencyTool.Common.Utils
         /// <summary>
         /// The image as PNG bytes.
         /// </summary>
-        public static byte[] ToByte(Image image)
+        public static byte[] ToByte(this Image image, bool dispose = false)
         {
+            if (image == null) return null;
             using (var ms = new MemoryStream())
             {
                 image.Save(ms, ImageFormat.Png);
+                if (dispose) image.Dispose();
                 return ms.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The bytes of an image value: bytes as they are, an image as PNG, a text as a path, a web
+        /// address or Base64; null when it is none of these.
+        /// </summary>
+        public static byte[] ToByte(this object value)
+        {
+            switch (value)
+            {
+                case null:
+                    return null;
+                case byte[] bytes:
+                    return bytes;
+                case Image image:
+                    return image.ToByte();
+            }
+            var text = value.ToString().Trim();
+            if (text.Length == 0) return null;
+            if (text.StartsWith("http", StringComparison.OrdinalIgnoreCase) || File.Exists(text)) return ToByte(text);
+            try
+            {
+                var comma = text.IndexOf(";base64,", StringComparison.OrdinalIgnoreCase);
+                return Convert.FromBase64String(comma >= 0 ? text.Substring(comma + 8) : text);
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
+        }
+
+        public static byte[] ImageToByte(Image image)
+        {
+            return image.ToByte();
+        }
+
+        public static Bitmap ByteToBitmap(byte[] bytes)
+        {
+            return new Bitmap(ByteToImage(bytes));
+        }
+
+        /// <summary>
+        /// The image in the bytes; the stream stays open, as GDI+ needs it for the image's life.
+        /// </summary>
+        public static Image ByteToImage(byte[] bytes)
+        {
+            return Image.FromStream(new MemoryStream(bytes));
+        }
+
+        /// <summary>
+        /// The image turned clockwise by 90, 180 or 270 degrees, as PNG.
+        /// </summary>
+        public static byte[] Rotate(byte[] bytes, float angle)
+        {
+            using (var image = ByteToBitmap(bytes))
+            {
+                var type = angle == 90f ? RotateFlipType.Rotate90FlipNone
+                    : angle == 180f ? RotateFlipType.Rotate180FlipNone
+                    : angle == 270f ? RotateFlipType.Rotate270FlipNone : RotateFlipType.RotateNoneFlipNone;
+                image.RotateFlip(type);
+                return image.ToByte();
+            }
+        }
+
+        /// <summary>
+        /// The image mirrored left to right (horizontal) or top to bottom, as PNG.
+        /// </summary>
+        public static byte[] Flip(byte[] bytes, bool horizontal)
+        {
+            using (var image = ByteToBitmap(bytes))
+            {
+                image.RotateFlip(horizontal ? RotateFlipType.RotateNoneFlipX : RotateFlipType.RotateNoneFlipY);
+                return image.ToByte();
+            }
+        }
+
+        /// <summary>
+        /// The image turned upright by its EXIF orientation (tag 0x0112), as PNG.
+        /// </summary>
+        public static byte[] AutoRotate(byte[] bytes)
+        {
+            using (var image = ByteToBitmap(bytes))
+            using (var original = ByteToImage(bytes))
+            {
+                var orientation = original.PropertyIdList.Contains(0x0112) ? original.GetPropertyItem(0x0112).Value[0] : 1;
+                var types = new[]
+                {
+                    RotateFlipType.RotateNoneFlipNone, RotateFlipType.RotateNoneFlipNone, RotateFlipType.RotateNoneFlipX,
+                    RotateFlipType.Rotate180FlipNone, RotateFlipType.Rotate180FlipX, RotateFlipType.Rotate90FlipX,
+                    RotateFlipType.Rotate90FlipNone, RotateFlipType.Rotate270FlipX, RotateFlipType.Rotate270FlipNone
+                };
+                image.RotateFlip(orientation < types.Length ? types[orientation] : RotateFlipType.RotateNoneFlipNone);
+                return image.ToByte();
             }
         }
 

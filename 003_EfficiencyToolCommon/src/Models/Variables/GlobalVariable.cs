@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Models.DataStructures;
 
 namespace EfficiencyTool.Common.Models.Variables
 {
@@ -21,5 +24,25 @@ namespace EfficiencyTool.Common.Models.Variables
         /// Icon bytes by path or URL.
         /// </summary>
         public static ConcurrentDictionary<string, byte[]> Icons { get; } = new ConcurrentDictionary<string, byte[]>();
+
+        /// <summary>
+        /// The last clipboard changes, oldest first.
+        /// </summary>
+        public static List<ClipboardInfo> ClipboardInfos { get; set; } = new List<ClipboardInfo>();
+
+        /// <summary>
+        /// The process of the window in front when the panel was called up.
+        /// </summary>
+        public static int CurrentWindowProcessId { get; set; }
+
+        /// <summary>
+        /// The window under the mouse when the panel was called up.
+        /// </summary>
+        public static IntPtr ShowMainWindowBeforeMousePositionWindow { get; set; }
+
+        /// <summary>
+        /// The window in front before the panel was shown.
+        /// </summary>
+        public static IntPtr ShowBeforeForegroundWindow { get; set; }
     }
 }

@@ -1,0 +1,10 @@
+namespace EfficiencyTool.Common.Enums
+{
+    public enum ClipboardType
+    {
+        Text,
+        Img,
+        File,
+        Audio
+    }
+}

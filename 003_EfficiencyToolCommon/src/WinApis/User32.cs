@@ -1,0 +1,1 @@
+namespace EfficiencyTool.Common.WinApis { public static class User32 {} }
