@@ -40,7 +40,10 @@ namespace Stylet
 
         public bool IsActive => ScreenState == ScreenState.Active;
 
-        public UIElement View { get; private set; }
+        // Held as object, so the class loads where WPF is missing (Mono).
+        private object _view;
+
+        public UIElement View { get => (UIElement)_view; private set => _view = value; }
 
         public object Parent { get; set; }
 

@@ -17,6 +17,8 @@ namespace ZetaLongPaths
 
         public string Name => _info.Name;
 
+        public string OriginalPath => _info.FullName;
+
         public string NameWithoutExtension => Path.GetFileNameWithoutExtension(_info.Name);
 
         public string Extension => _info.Extension;

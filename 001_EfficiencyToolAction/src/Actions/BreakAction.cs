@@ -9,8 +9,8 @@ namespace EfficiencyTool.Action.Actions
         public override ActionType ActionType => ActionType.Break;
         public override void Excute()
         {
-            // Marks this run id as broken; the enclosing block stops after this step, as
-            // AtionStepBase removes the flag when it sees it.
+            // Marks this run id as broken; the blocks up to the enclosing loop stop after this
+            // step, and the loop removes the flag.
             GlobalVariable.BreakActions.Add(Id);
         }
     }

@@ -23,9 +23,7 @@ namespace EfficiencyTool.Action.Actions
             var bText = ExpressionUtil.GetValue(InputVariables, LanguageKey.second_text, Id, VariableValueType.String, false)?.ToString();
             if (bText == null) return;
             var bIgnoreCaseVar = "True" == InputVariables.FirstOrDefault(x => LanguageKey.igonre_case == x.Type)?.Value?.ToString();
-            // Both texts are lowercased only when the flag is not "True", so the flag's meaning is
-            // the reverse of its name.
-            if (!bIgnoreCaseVar) { aText = aText.ToLower(); bText = bText.ToLower(); }
+            if (bIgnoreCaseVar) { aText = aText.ToLower(); bText = bText.ToLower(); }
             var compareTextMethodType = (LanguageKey)Enum.Parse(typeof(LanguageKey), compareTextMethodVar.Value.ToString());
             bool result = false;
             switch (compareTextMethodType)

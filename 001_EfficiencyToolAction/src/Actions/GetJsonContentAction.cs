@@ -22,7 +22,7 @@ namespace EfficiencyTool.Action.Actions
             {
                 // Every failure in this block is caught below. An empty or unparsable text only
                 // clears the success flag unless logging is on.
-                var expression = ExpressionUtil.GetValue(InputVariables, LanguageKey.Json, this.Id, showlog : showlog)?.ToString();
+                var expression = ExpressionUtil.GetValue(InputVariables, LanguageKey.Json, this.Id, failedStop: showlog)?.ToString();
                 if (string.IsNullOrEmpty(expression))
                     throw new Exception("");
 
@@ -30,12 +30,12 @@ namespace EfficiencyTool.Action.Actions
                 var jToken = JToken.Parse(expression);
 
                 //读取jsonpath
-                var jsonpath = ExpressionUtil.GetValue(InputVariables, LanguageKey.JsonPath, this.Id, showlog: showlog)?.ToString();
-                var xmlpath = ExpressionUtil.GetValue(InputVariables, LanguageKey.XmlPath, this.Id, showlog: showlog)?.ToString();
-                var cssSelector = ExpressionUtil.GetValue(InputVariables, LanguageKey.CssSelector, this.Id, showlog: showlog)?.ToString();
+                var jsonpath = ExpressionUtil.GetValue(InputVariables, LanguageKey.JsonPath, this.Id, failedStop: showlog)?.ToString();
+                var xmlpath = ExpressionUtil.GetValue(InputVariables, LanguageKey.XmlPath, this.Id, failedStop: showlog)?.ToString();
+                var cssSelector = ExpressionUtil.GetValue(InputVariables, LanguageKey.CssSelector, this.Id, failedStop: showlog)?.ToString();
 
-                var defaultValue = ExpressionUtil.GetValue(InputVariables, LanguageKey.DefaultValue, this.Id, showlog: showlog)?.ToString();
-                var childPath = ExpressionUtil.GetValue(InputVariables, LanguageKey.ChildPath2, this.Id, showlog: showlog)?.ToString();
+                var defaultValue = ExpressionUtil.GetValue(InputVariables, LanguageKey.DefaultValue, this.Id, failedStop: showlog)?.ToString();
+                var childPath = ExpressionUtil.GetValue(InputVariables, LanguageKey.ChildPath2, this.Id, failedStop: showlog)?.ToString();
 
                 foreach (var outputVariable in OutputVariables)
                 {

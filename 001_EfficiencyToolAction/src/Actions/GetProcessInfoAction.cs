@@ -16,7 +16,7 @@ namespace EfficiencyTool.Action.Actions
             // Only the exact string "True" turns logging on.
             var showlog = "True".Equals(InputVariables.FirstOrDefault(x => LanguageKey.Switch.Equals(x.Type))?.Value?.ToString());
 
-            var processNameOrId = ExpressionUtil.GetValue(this.InputVariables, LanguageKey.ProcessNameOrId, this.Id, showlog: showlog)?.ToString();
+            var processNameOrId = ExpressionUtil.GetValue(this.InputVariables, LanguageKey.ProcessNameOrId, this.Id, failedStop: showlog)?.ToString();
 
             // A missing name or id ends the step quietly, without touching any output, unless
             // logging is on.

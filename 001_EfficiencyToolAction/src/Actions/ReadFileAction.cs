@@ -5,7 +5,6 @@ using EfficiencyTool.Action.Bases;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Common.Languages;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Control.Utils;
@@ -23,7 +22,7 @@ namespace EfficiencyTool.Action.Actions {
             // entry, means failures are reported through the success output instead.
             var isThrowException = "True".Equals(InputVariables.FirstOrDefault(x => x.Type == LanguageKey.处理异常)?.Value?.ToString());
             try {
-                string? path = ExpressionUtil.GetValue(InputVariables, LanguageKey.文件路径)?.ToString();
+                string? path = ExpressionUtil.GetValue(InputVariables, LanguageKey.文件路径, Id)?.ToString();
                 // An empty path and a missing file are both treated as the same failure, so either
                 // one reaches the catch block below.
                 if (string.IsNullOrEmpty(path) || !System.IO.File.Exists(path)) {

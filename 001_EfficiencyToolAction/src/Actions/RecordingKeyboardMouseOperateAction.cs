@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Action.ViewModels.Windows;
-using EfficiencyTool.Common.Languages;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Control.Utils;
 

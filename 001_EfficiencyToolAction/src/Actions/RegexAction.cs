@@ -2,7 +2,7 @@ using EfficiencyTool.Action.Bases;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Common.Languages;
+using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Common.Models.DataStructures;
 using System;
 using System.Collections.Generic;
@@ -19,9 +19,9 @@ namespace EfficiencyTool.Action.Actions {
 
         public override void Excute() {
             var type = InputVariables.First(x => x.Type == LanguageKey.匹配模式).Value.ToEnum<LanguageKey>();
-            var input = ExpressionUtil.GetValue(InputVariables, LanguageKey.原文)?.ToString();
-            var pattern = ExpressionUtil.GetValue(InputVariables, LanguageKey.正则表达式)?.ToString();
-            var ignoreCase = ExpressionUtil.GetValue(InputVariables, LanguageKey.忽略大小写)?.ToString();
+            var input = ExpressionUtil.GetValue(InputVariables, LanguageKey.原文, Id)?.ToString();
+            var pattern = ExpressionUtil.GetValue(InputVariables, LanguageKey.正则表达式, Id)?.ToString();
+            var ignoreCase = ExpressionUtil.GetValue(InputVariables, LanguageKey.忽略大小写, Id)?.ToString();
             // This is a direct cast, so the entry must exist and must hold a boolean value.
             var isThrowException = (bool)InputVariables.First(x => x.Type == LanguageKey.处理异常).Value;
             // With an empty input or pattern the method returns early, leaving every output

@@ -3,7 +3,6 @@ using EfficiencyTool.Action.Models.Variables;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Common.Languages;
 using EfficiencyTool.Common.Models.DataStructures;
 using System;
 using System.Collections.Generic;
@@ -47,6 +46,8 @@ namespace EfficiencyTool.Action.Actions {
                     }
                 }
                 base.Excute();
+                // A continue ends only this pass.
+                GlobalVariable.ContinueActions.Remove(Id);
                 // A break request from a child step is removed here so that it does not affect
                 // later runs.
                 if (GlobalVariable.BreakActions.Contains(Id)) {

@@ -4,7 +4,6 @@ using EfficiencyTool.Action.Bases;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Common.Languages;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.WinApis;
 using EfficiencyTool.Control.Utils;
@@ -21,8 +20,8 @@ namespace EfficiencyTool.Action.Actions {
             var type = InputVariables.FirstOrDefault(x => x.Type == LanguageKey.替换方式).Value.ToString();
             var result = "";
             if (type == LanguageKey.文本模式.ToString()) {
-                var original = ExpressionUtil.GetValue(InputVariables, LanguageKey.原文)?.ToString();
-                var oldValue = ExpressionUtil.GetValue(InputVariables, LanguageKey.旧值)?.ToString();
+                var original = ExpressionUtil.GetValue(InputVariables, LanguageKey.原文, Id)?.ToString();
+                var oldValue = ExpressionUtil.GetValue(InputVariables, LanguageKey.旧值, Id)?.ToString();
                 // An empty source text or old value skips the replacement, and the source text is
                 // passed through unchanged, which can be null.
                 if (!string.IsNullOrEmpty(original) && !string.IsNullOrEmpty(oldValue)) {

@@ -2,7 +2,6 @@ using System;
 using EfficiencyTool.Action.Bases;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.Languages;
 using EfficiencyTool.Control.Utils;
 
 namespace EfficiencyTool.Action.Actions {
@@ -13,7 +12,7 @@ namespace EfficiencyTool.Action.Actions {
         public override ActionType ActionType => ActionType.返回;
 
         public override void Excute() {
-            var message = ExpressionUtil.GetValue(InputVariables, LanguageKey.返回说明)?.ToString();
+            var message = ExpressionUtil.GetValue(InputVariables, LanguageKey.返回说明, Id)?.ToString();
             // The message is shown as an error only when it is not empty.
             if (!string.IsNullOrEmpty(message)) {
                 CommonUtil.ShowError(message);

@@ -43,7 +43,7 @@ namespace EfficiencyTool.Action.Actions
                     // A null result means the dialog was cancelled; it throws only when exceptions
                     // are enabled, otherwise sucess stays false.
                     if (fileInfos == null && isThrowException)
-                        throw new Exception(CommonMSG.GetString(MessageKey.NotSelectFile));
+                        throw new Exception(LanguageUtil.GetValue(LanguageKey.NotSelectFile));
                     else if (fileInfos != null)
                     {
                         files = fileInfos.Select(x => x.FullName).ToList();
@@ -54,7 +54,7 @@ namespace EfficiencyTool.Action.Actions
                 case LanguageKey.FileSave:
                     var fileInfo = FileUtil.SaveFile(typeKey, fileDir, selectedTypeKeys, content);
                     if (fileInfo == null && isThrowException)
-                        throw new Exception(CommonMSG.GetString(MessageKey.NotSelectFile));
+                        throw new Exception(LanguageUtil.GetValue(LanguageKey.NotSelectFile));
                     else if (fileInfo != null)
                     {
                         saveFilePath = fileInfo.FullName;
@@ -65,7 +65,7 @@ namespace EfficiencyTool.Action.Actions
                 case LanguageKey.FileRead:
                     fileInfos = FileUtil.OpenFile(typeKey, fileDir, selectedTypeKeys, content, false);
                     if (fileInfos == null && isThrowException)
-                        throw new Exception(CommonMSG.GetString(MessageKey.NotSelectFile));
+                        throw new Exception(LanguageUtil.GetValue(LanguageKey.NotSelectFile));
                     else if (fileInfos != null)
                     {
                         // FileRead publishes the single chosen path through SaveFile, not

@@ -26,9 +26,9 @@ namespace EfficiencyTool.Action.Actions
             var isNotShowOpenDialog = InputVariables.FirstOrDefault(x => x.Type == LanguageKey.Variable_IsNotShowOpenDialog)?.Value?.ToString() == "True";
 
 
-            var defaultFolder = ExpressionUtil.GetValue(InputVariables, LanguageKey.SelectFolderAction_StartFolder, Id, isStrict: isScript)?.ToString();
+            var defaultFolder = ExpressionUtil.GetValue(InputVariables, LanguageKey.SelectFolderAction_StartFolder, Id, failedStop: isScript)?.ToString();
 
-            var title = ExpressionUtil.GetValue(InputVariables, LanguageKey.SelectFolderAction_Title, Id, isStrict: isScript)?.ToString();
+            var title = ExpressionUtil.GetValue(InputVariables, LanguageKey.SelectFolderAction_Title, Id, failedStop: isScript)?.ToString();
 
 
 

@@ -21,23 +21,23 @@ namespace EfficiencyTool.Action.Actions
 
             var email = new EmailInfo();
 
-            email.EmailServer = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailServer, Id, isStrict: isScript)?.ToString();
+            email.EmailServer = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailServer, Id, failedStop: isScript)?.ToString();
             // Port and the flags are evaluated with a typed expression lookup, then converted with
             // TryInt and TryBool.
-            email.Port = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailPort, Id, type: VariableValueType.Number, isStrict: isScript).TryInt();
-            email.IsUseEncryptConnection = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailIsUseEncryptConnection, Id, type: VariableValueType.Bool, isStrict: isScript).TryBool();
+            email.Port = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailPort, Id, valueType: VariableValueType.Number, failedStop: isScript).TryInt();
+            email.IsUseEncryptConnection = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailIsUseEncryptConnection, Id, valueType: VariableValueType.Bool, failedStop: isScript).TryBool();
 
-            email.Account = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailAccount, Id, isStrict: isScript)?.ToString();
-            email.Password = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailPassword, Id, isStrict: isScript)?.ToString();
-            email.SendingEmail = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailSendingEmail, Id, isStrict: isScript)?.ToString();
-            email.SenderName = ExpressionUtil.GetValue(InputVariables, LanguageKey.SenderName, Id, isStrict: isScript)?.ToString();
-            email.Addressee = ExpressionUtil.GetValue(InputVariables, LanguageKey.Addressee, Id, isStrict: isScript)?.ToString();
-            email.CarbonCopy = ExpressionUtil.GetValue(InputVariables, LanguageKey.CarbonCopy, Id, isStrict: isScript)?.ToString();
-            email.Bcc = ExpressionUtil.GetValue(InputVariables, LanguageKey.Bcc, Id, isStrict: isScript)?.ToString();
-            email.EmailTopic = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailTopic, Id, isStrict: isScript)?.ToString();
-            email.EmailBody = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailBody, Id, isStrict: isScript)?.ToString();
-            email.Annex = ExpressionUtil.GetValue(InputVariables, LanguageKey.Annex, Id, isStrict: isScript)?.ToString();
-            email.IsContentIsHTML = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailIsContentIsHTML, Id, type: VariableValueType.Bool, isStrict: isScript).TryBool();
+            email.Account = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailAccount, Id, failedStop: isScript)?.ToString();
+            email.Password = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailPassword, Id, failedStop: isScript)?.ToString();
+            email.SendingEmail = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailSendingEmail, Id, failedStop: isScript)?.ToString();
+            email.SenderName = ExpressionUtil.GetValue(InputVariables, LanguageKey.SenderName, Id, failedStop: isScript)?.ToString();
+            email.Addressee = ExpressionUtil.GetValue(InputVariables, LanguageKey.Addressee, Id, failedStop: isScript)?.ToString();
+            email.CarbonCopy = ExpressionUtil.GetValue(InputVariables, LanguageKey.CarbonCopy, Id, failedStop: isScript)?.ToString();
+            email.Bcc = ExpressionUtil.GetValue(InputVariables, LanguageKey.Bcc, Id, failedStop: isScript)?.ToString();
+            email.EmailTopic = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailTopic, Id, failedStop: isScript)?.ToString();
+            email.EmailBody = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailBody, Id, failedStop: isScript)?.ToString();
+            email.Annex = ExpressionUtil.GetValue(InputVariables, LanguageKey.Annex, Id, failedStop: isScript)?.ToString();
+            email.IsContentIsHTML = ExpressionUtil.GetValue(InputVariables, LanguageKey.EmailIsContentIsHTML, Id, valueType: VariableValueType.Bool, failedStop: isScript).TryBool();
 
 
             (var isSuccess, var msg) = new EmailUtil().SendEmail(email);

@@ -10,16 +10,11 @@ using EfficiencyTool.Action.ViewModels.Windows;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Helpers;
-using EfficiencyTool.Common.Helpers.Ocrs;
-using EfficiencyTool.Common.Interfaces;
 using EfficiencyTool.Common.Models;
 using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.DBs;
-using EfficiencyTool.Common.Models.DBs.Viwes;
-using EfficiencyTool.Common.Models.Https;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Common.WindowHandle;
 using HtmlAgilityPack;
 using RestSharp;
 

@@ -37,7 +37,7 @@ namespace EfficiencyTool.Action.Actions
             // set before it is read below.
             Stylet.Execute.Dispatcher.Send(new System.Action(() =>
             {
-                dialogResult = WindowManger.ShowDialog(new UserInputViewModel(m));
+                dialogResult = ViewModelBase.WindowManger.ShowDialog(new UserInputViewModel(m));
             }));
 
             // An empty-message exception stops the run when the dialog is cancelled or closed

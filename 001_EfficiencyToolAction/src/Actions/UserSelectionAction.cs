@@ -49,7 +49,7 @@ namespace EfficiencyTool.Action.Actions
             // final choice.
             Stylet.Execute.Dispatcher.Send(new System.Action(() =>
             {
-                dialogResult = WindowManger.ShowDialog(viewModel);
+                dialogResult = ViewModelBase.WindowManger.ShowDialog(viewModel);
             }));
 
 

@@ -1,4 +1,5 @@
 using EfficiencyTool.Action.Bases;
+using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Models.Variables;

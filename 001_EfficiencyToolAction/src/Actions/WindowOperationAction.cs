@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Forms;
 using EfficiencyTool.Action.Bases;
-using EfficiencyTool.Action.Dococks;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;

@@ -1,5 +1,4 @@
 using EfficiencyTool.Action.Bases;
-using EfficiencyTool.Action.Dococks;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;

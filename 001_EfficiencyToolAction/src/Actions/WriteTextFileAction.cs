@@ -1,5 +1,4 @@
 using EfficiencyTool.Action.Bases;
-using EfficiencyTool.Action.Dococks;
 using System;
 using System.IO;
 using System.Linq;

@@ -49,9 +49,8 @@ namespace EfficiencyTool.Action.Bases
 
                 if (GlobalVariable.ContinueActions.Contains(this.Id))
                 {
-                    // The continue flag is consumed here, so only the innermost running block
-                    // reacts to it.
-                    GlobalVariable.ContinueActions.Remove(this.Id);
+                    // The continue flag ends every block up to the enclosing loop, which removes
+                    // it.
                     return;
                 }
 
@@ -107,9 +106,7 @@ namespace EfficiencyTool.Action.Bases
 
                 if (GlobalVariable.BreakActions.Contains(Id))
                 {
-                    // The break flag is consumed after the current step finishes, ending only this
-                    // block.
-                    GlobalVariable.BreakActions.Remove(Id);
+                    // The break flag ends every block up to the enclosing loop, which removes it.
                     return;
                 }
           

@@ -38,8 +38,18 @@ namespace EfficiencyTool.Action.Converters
         /// </summary>
         static ActionInfoToIAction()
         {
+            Type[] types;
+            try
+            {
+                types = typeof(ActionBase).Assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                // Where WPF is missing (Mono), the views fail to load; the steps still do.
+                types = e.Types.Where(x => x != null).ToArray();
+            }
             var actionTypes =
-                typeof(ActionBase).Assembly.GetTypes().Where(o => o.IsClass && IsParent(o, typeof(ActionBase)))
+                types.Where(o => o.IsClass && IsParent(o, typeof(ActionBase)))
                     .ToList();
             foreach (var item in actionTypes)
             {

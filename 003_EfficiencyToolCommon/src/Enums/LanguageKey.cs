@@ -2206,6 +2206,7 @@ namespace EfficiencyTool.Common.Enums
         BottomRight,
         NoFocus,
         ActiveFirst,
+        NotSelectFile,
     }
 
 

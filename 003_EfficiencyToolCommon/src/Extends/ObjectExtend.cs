@@ -158,15 +158,5 @@ namespace EfficiencyTool.Common.Extends
         {
             return value?.ToString();
         }
-
-        public static string ObjectToJson(this object value)
-        {
-            return JsonUtil.ObjectToJson(value);
-        }
-
-        public static T JsonToObject<T>(this string json)
-        {
-            return JsonUtil.JsonToObject<T>(json);
-        }
     }
 }

@@ -12,5 +12,12 @@ namespace EfficiencyTool.Common.Extends
         public static IEventAggregator EventAggregator { get; set; }
 
         public static bool IsAdmin { get; set; }
+
+        /// <summary>
+        /// The mouse position when the panel was last called up.
+        /// </summary>
+        public static double X { get; set; }
+
+        public static double Y { get; set; }
     }
 }

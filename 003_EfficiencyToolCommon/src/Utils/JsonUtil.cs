@@ -7,7 +7,7 @@ namespace EfficiencyTool.Common.Utils
     /// <summary>
     /// The one JSON form of stored data: snake_case member names, enums by name, indented.
     /// </summary>
-    public class JsonUtil
+    public static class JsonUtil
     {
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {
@@ -16,12 +16,12 @@ namespace EfficiencyTool.Common.Utils
             Formatting = Formatting.Indented
         };
 
-        public static string ObjectToJson(object obj)
+        public static string ObjectToJson(this object obj)
         {
             return JsonConvert.SerializeObject(obj, Settings);
         }
 
-        public static T JsonToObject<T>(string json)
+        public static T JsonToObject<T>(this string json)
         {
             return JsonConvert.DeserializeObject<T>(json, Settings);
         }

@@ -3,7 +3,6 @@ namespace EfficiencyTool.Action.Models.Variables
     using System.Collections.Concurrent;
     using System.Collections.Generic;
 
-    using Common.CacheManager;
     using Common.Enums;
     using Common.Helpers;
     using Common.Models.DataStructures;

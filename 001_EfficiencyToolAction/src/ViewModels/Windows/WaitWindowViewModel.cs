@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Interop;
+using Screen = System.Windows.Forms.Screen;
 
 namespace EfficiencyTool.Action.ViewModels.Windows
 {

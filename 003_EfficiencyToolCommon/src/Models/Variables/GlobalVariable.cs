@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Models.DataStructures;
+using WindowsInput.Events.Sources;
 
 namespace EfficiencyTool.Common.Models.Variables
 {
@@ -44,5 +45,10 @@ namespace EfficiencyTool.Common.Models.Variables
         /// The window in front before the panel was shown.
         /// </summary>
         public static IntPtr ShowBeforeForegroundWindow { get; set; }
+
+        /// <summary>
+        /// The global keyboard hook; created at start-up.
+        /// </summary>
+        public static IKeyboardEventSource Keyboard { get; set; }
     }
 }

@@ -1,0 +1,27 @@
+using EfficiencyTool.Action.Bases;
+using EfficiencyTool.Action.Models.Variables;
+
+namespace EfficiencyTool.Action.Actions
+{
+    /// <summary>
+    /// The root of a stored action: runs its steps in order under the run id, then ends the run
+    /// (its variables are dropped and the action's cache is saved), whether the steps finished or
+    /// threw.
+    /// </summary>
+    public class MainProgramAction : AtionStepBase
+    {
+        public override void Excute()
+        {
+            try
+            {
+                base.Excute();
+            }
+            finally
+            {
+                GlobalVariable.BreakActions.RemoveAll(x => x == Id);
+                GlobalVariable.ContinueActions.RemoveAll(x => x == Id);
+                GlobalVariable.TryRemove(Id);
+            }
+        }
+    }
+}
