@@ -47,7 +47,7 @@ namespace Stylet
 
         public object Parent { get; set; }
 
-        public virtual void AttachView(UIElement view)
+        public void AttachView(UIElement view)
         {
             View = view;
             if (view is FrameworkElement element)

@@ -44,6 +44,7 @@ namespace EfficiencyTool.Tests
             {
                 var context = listener.GetContext();
                 context.Response.ContentType = contentType;
+                context.Response.KeepAlive = false;
                 context.Response.ContentLength64 = body.Length;
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
