@@ -93,6 +93,14 @@ namespace Stylet
         }
 
         /// <summary>
+        /// Closes the window showing this screen, as RequestClose.
+        /// </summary>
+        public void Close(bool? dialogResult)
+        {
+            RequestClose(dialogResult);
+        }
+
+        /// <summary>
         /// Closes the window showing this screen; a dialog returns dialogResult.
         /// </summary>
         public virtual void RequestClose(bool? dialogResult = null)

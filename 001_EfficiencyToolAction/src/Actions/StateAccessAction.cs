@@ -20,7 +20,6 @@ using RestSharp;
 
 using Stylet;
 using System.Drawing;
-using TS.ControlLib.Models;
 
 namespace EfficiencyTool.Action.Actions
 {
@@ -54,9 +53,9 @@ namespace EfficiencyTool.Action.Actions
             if (!string.IsNullOrEmpty(dbAction.ExtendedFields))
             {
                 dicExtens = JsonUtil.JsonToObject<Dictionary<ExtendedFieldType, string>>(dbAction.ExtendedFields);
-                if (dicExtens.ContainsKey(ExtendedFieldType.StateAccessInfo))
+                if (dicExtens.ContainsKey(ExtendedFieldType.StateAccess))
                 {
-                    stateAccessInfo = JsonUtil.JsonToObject<StateAccessInfo>(dicExtens[ExtendedFieldType.StateAccessInfo]);
+                    stateAccessInfo = JsonUtil.JsonToObject<StateAccessInfo>(dicExtens[ExtendedFieldType.StateAccess]);
                 }
             }
 

@@ -7,7 +7,6 @@ using EfficiencyTool.Action.Models.Variables;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Action.Models.Windows;
-using Etier.IconHelper;
 using System.ComponentModel;
 using System.Windows.Interop;
 using System.Windows.Threading;

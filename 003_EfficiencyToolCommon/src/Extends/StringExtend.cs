@@ -99,5 +99,10 @@ namespace EfficiencyTool.Common.Extends
             }
             return builder.ToString();
         }
+
+        public static string Join(this IEnumerable<string> items, string separator)
+        {
+            return string.Join(separator, items);
+        }
     }
 }

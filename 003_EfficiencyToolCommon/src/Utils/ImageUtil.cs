@@ -83,7 +83,7 @@ namespace EfficiencyTool.Common.Utils
         /// <summary>
         /// The image in the bytes; the stream stays open, as GDI+ needs it for the image's life.
         /// </summary>
-        public static Image ByteToImage(byte[] bytes)
+        public static Image ByteToImage(this byte[] bytes)
         {
             return Image.FromStream(new MemoryStream(bytes));
         }
@@ -140,7 +140,7 @@ namespace EfficiencyTool.Common.Utils
             return File.Exists(path) ? File.ReadAllBytes(path) : null;
         }
 
-        public static Bitmap ByteToBitmap(byte[] bytes)
+        public static Bitmap ByteToBitmap(this byte[] bytes)
         {
             // GDI+ reads from the stream for the bitmap's whole life, so the image is copied out.
             using (var ms = new MemoryStream(bytes))
