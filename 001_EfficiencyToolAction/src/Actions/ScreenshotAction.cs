@@ -15,6 +15,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
+using Screen = System.Windows.Forms.Screen;
 
 namespace EfficiencyTool.Action.Actions
 {
@@ -150,7 +151,7 @@ namespace EfficiencyTool.Action.Actions
             if (image == null)
             {
                 if (isThrowException)
-                    throw new Exception(CommonMSG.GetString(MessageKey.LackControlImage));
+                    throw new Exception(LanguageUtil.GetValue(LanguageKey.LackControlImage));
                 return;
             }
             try

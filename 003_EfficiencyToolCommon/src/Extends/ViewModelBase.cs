@@ -5,7 +5,7 @@ namespace EfficiencyTool.Common.Extends
     /// <summary>
     /// Base of the view models; the bootstrapper hands in the window manager and event aggregator.
     /// </summary>
-    public class ViewModelBase : Screen
+    public partial class ViewModelBase : Screen
     {
         public static IWindowManager WindowManger { get; set; }
 

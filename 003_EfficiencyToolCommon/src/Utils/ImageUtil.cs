@@ -61,6 +61,10 @@ namespace EfficiencyTool.Common.Utils
                 case Image image:
                     return image.ToByte();
             }
+            if (value.GetType().Namespace == "System.Windows.Media.Imaging")
+            {
+                return BitmapSourceToByte(value);
+            }
             var text = value.ToString().Trim();
             if (text.Length == 0) return null;
             if (text.StartsWith("http", StringComparison.OrdinalIgnoreCase) || File.Exists(text)) return ToByte(text);
@@ -166,6 +170,29 @@ namespace EfficiencyTool.Common.Utils
                 image.EndInit();
                 image.Freeze();
                 return image;
+            }
+        }
+
+        /// <summary>
+        /// The part of the picture inside the rectangle.
+        /// </summary>
+        public static System.Windows.Media.Imaging.BitmapSource CutImage(this System.Windows.Media.Imaging.BitmapSource source, System.Windows.Int32Rect rect)
+        {
+            return new System.Windows.Media.Imaging.CroppedBitmap(source, rect);
+        }
+
+        /// <summary>
+        /// A WPF picture as PNG; kept apart so the text and byte paths run where WPF is missing.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static byte[] BitmapSourceToByte(object value)
+        {
+            var encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
+            encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create((System.Windows.Media.Imaging.BitmapSource)value));
+            using (var ms = new MemoryStream())
+            {
+                encoder.Save(ms);
+                return ms.ToArray();
             }
         }
     }
