@@ -42,6 +42,7 @@ namespace EfficiencyTool.Common.Models.DBs
         TimeLimitMinute,
         QuickWayInputPassword,
         QuickWayNotice,
-        X
+        X,
+        OCRDownloadUrl
     }
 }
