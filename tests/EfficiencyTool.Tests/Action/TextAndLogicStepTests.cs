@@ -261,9 +261,25 @@ namespace EfficiencyTool.Tests.Action
         }
 
         [Fact]
-        public void AStepOfUnknownTypeIsRefused()
+        public void AStepWithoutTypeOrWithoutEngineClassIsRefused()
         {
             Assert.ThrowsAny<Exception>(() => Run(new ActionList { ActionType = null }));
+            Assert.ThrowsAny<Exception>(() => Run(Step(ActionType.ShowMessage)));
+        }
+
+        [Fact]
+        public void EmptyInputsAreReported()
+        {
+            var main = Run(
+                Step(ActionType.RunJavascriptCode, In(LanguageKey.Code, ""), Out(LanguageKey.IsSucessful)),
+                Step(ActionType.TextProcessing,
+                    In(LanguageKey.InputText, ""),
+                    In(LanguageKey.ProcessingType, LanguageKey.ToUpper.ToString()),
+                    Out(LanguageKey.Result, "upper")));
+
+            Assert.Equal(false, main.Output(LanguageKey.IsSucessful));
+            Assert.Null(main.Variable("upper"));
+            Assert.ThrowsAny<Exception>(() => Run(Step(ActionType.GenerateQRCode, In(LanguageKey.QRCodeContent, ""))));
         }
 
         [Fact]
