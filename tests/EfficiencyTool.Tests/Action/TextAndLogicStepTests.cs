@@ -315,5 +315,15 @@ namespace EfficiencyTool.Tests.Action
 
             Assert.ThrowsAny<Exception>(() => Run(steps, new[] { Var("mark", "") }));
         }
+
+        [Fact]
+        public void ARunStartedAfterF8Runs()
+        {
+            EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8 = true;
+
+            var main = Run(new[] { Mark("ran") }, new[] { Var("mark", "") });
+
+            Assert.Equal("ran", main.Variable("mark"));
+        }
     }
 }
