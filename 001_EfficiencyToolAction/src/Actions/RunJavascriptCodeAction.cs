@@ -122,7 +122,9 @@ namespace EfficiencyTool.Action.Actions
         private object GetVar(string variableName)
         {
             // Returns null when no variable has that name.
-            return GlobalVariable.ActionGlobalVariables[Id].Variables.FirstOrDefault(x => x.Name == variableName)?.Value;
+            var value = GlobalVariable.ActionGlobalVariables[Id].Variables.FirstOrDefault(x => x.Name == variableName)?.Value;
+            // Jurassic takes no Int64, and numbers read back from stored JSON are Int64.
+            return value is long number ? (double)number : value;
         }
     }
 }

@@ -248,13 +248,13 @@ namespace EfficiencyTool.Tests.Action
             var main = Run(new[]
             {
                 Step(ActionType.RunJavascriptCode,
-                    In(LanguageKey.Code, "function exec() { ShortcutSetVar('b', ShortcutGetVar('a') + '!'); return 0; }"),
+                    In(LanguageKey.Code, "function exec() { ShortcutSetVar('b', ShortcutGetVar('s') + (ShortcutGetVar('n') * 2)); return 0; }"),
                     Out(LanguageKey.ExitCode), Out(LanguageKey.IsSucessful)),
                 Step(ActionType.CombineIntoText,
                     In(LanguageKey.format, "{0}"), In(LanguageKey.argument0, null, name: "b"), Out(LanguageKey.result))
-            }, new[] { Var("a", "hi"), Var("b", "") });
+            }, new[] { Var("s", "n="), Var("n", 21, VariableValueType.Integer), Var("b", "") });
 
-            Assert.Equal("hi!", main.Output(LanguageKey.result));
+            Assert.Equal("n=42", main.Output(LanguageKey.result));
             Assert.Equal(true, main.Output(LanguageKey.IsSucessful));
         }
     }
