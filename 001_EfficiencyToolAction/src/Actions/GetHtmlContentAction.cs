@@ -78,7 +78,7 @@ namespace EfficiencyTool.Action.Actions
                 {
                     HtmlWeb htmlWeb = new HtmlWeb
                     {
-                        OverrideEncoding = Encoding.GetEncoding(encoding)
+                        OverrideEncoding = LanguageKey.DefaultCode.ToString() == encoding ? Encoding.Default : Encoding.GetEncoding(encoding)
                     };
                     htmlDocument = htmlWeb.Load(getValueType);
                 }

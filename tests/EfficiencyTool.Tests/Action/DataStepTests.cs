@@ -90,7 +90,6 @@ namespace EfficiencyTool.Tests.Action
             var main = Run(Step(ActionType.GetHtmlContent,
                 In(LanguageKey.URLOrHtmlContent, url),
                 In(LanguageKey.ValuePath, "//p"),
-                In(LanguageKey.URLEncoding, "utf-8"),
                 In(LanguageKey.CodeValueType, LanguageKey.All.ToString()),
                 In(LanguageKey.FetchValueType, LanguageKey.TextContent.ToString()),
                 Out(LanguageKey.Text), Out(LanguageKey.Result)));
