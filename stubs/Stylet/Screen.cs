@@ -40,11 +40,14 @@ namespace Stylet
 
         public bool IsActive => ScreenState == ScreenState.Active;
 
-        public UIElement View { get; private set; }
+        // Held as object, so the class loads where WPF is missing (Mono).
+        private object _view;
+
+        public UIElement View { get => (UIElement)_view; private set => _view = value; }
 
         public object Parent { get; set; }
 
-        public virtual void AttachView(UIElement view)
+        public void AttachView(UIElement view)
         {
             View = view;
             if (view is FrameworkElement element)
@@ -87,6 +90,14 @@ namespace Stylet
             Deactivate();
             ScreenState = ScreenState.Closed;
             OnClose();
+        }
+
+        /// <summary>
+        /// Closes the window showing this screen, as RequestClose.
+        /// </summary>
+        public void Close(bool? dialogResult)
+        {
+            RequestClose(dialogResult);
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ using EfficiencyTool.Action.Models.Variables;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Control.Controls;
+using EfficiencyTool.Control.Utils;
 
 namespace EfficiencyTool.Action.Actions
 {

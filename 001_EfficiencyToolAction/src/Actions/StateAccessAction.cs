@@ -10,22 +10,16 @@ using EfficiencyTool.Action.ViewModels.Windows;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Helpers;
-using EfficiencyTool.Common.Helpers.Ocrs;
-using EfficiencyTool.Common.Interfaces;
 using EfficiencyTool.Common.Models;
 using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.DBs;
-using EfficiencyTool.Common.Models.DBs.Viwes;
-using EfficiencyTool.Common.Models.Https;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Common.WindowHandle;
 using HtmlAgilityPack;
 using RestSharp;
 
 using Stylet;
 using System.Drawing;
-using TS.ControlLib.Models;
 
 namespace EfficiencyTool.Action.Actions
 {
@@ -59,9 +53,9 @@ namespace EfficiencyTool.Action.Actions
             if (!string.IsNullOrEmpty(dbAction.ExtendedFields))
             {
                 dicExtens = JsonUtil.JsonToObject<Dictionary<ExtendedFieldType, string>>(dbAction.ExtendedFields);
-                if (dicExtens.ContainsKey(ExtendedFieldType.StateAccessInfo))
+                if (dicExtens.ContainsKey(ExtendedFieldType.StateAccess))
                 {
-                    stateAccessInfo = JsonUtil.JsonToObject<StateAccessInfo>(dicExtens[ExtendedFieldType.StateAccessInfo]);
+                    stateAccessInfo = JsonUtil.JsonToObject<StateAccessInfo>(dicExtens[ExtendedFieldType.StateAccess]);
                 }
             }
 
