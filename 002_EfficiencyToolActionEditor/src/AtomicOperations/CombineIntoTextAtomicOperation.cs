@@ -1,14 +1,10 @@
 using System;
 using EfficiencyTool.ActionEditor.Bases;
-using EfficiencyTool.ActionEditor.Helpers;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.Action.Common.Enums;
-using EfficiencyTool.Action.Common.Interfaces;
 using EfficiencyTool.Common;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
 using Stylet;
-using EfficiencyTool.Common.Models.Parameters;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {

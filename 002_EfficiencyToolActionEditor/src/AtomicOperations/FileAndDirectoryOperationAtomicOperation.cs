@@ -2,14 +2,8 @@ using Stylet;
 using System;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.ActionEditor.Views.UserControls;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.Models.Dto;
-using EfficiencyTool.Common.Models.Dto.Actions;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Common.Utils.Data;
-using GongSolutions.Wpf.DragDrop;
-using GongSolutions.Wpf.DragDrop.Utilities;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {

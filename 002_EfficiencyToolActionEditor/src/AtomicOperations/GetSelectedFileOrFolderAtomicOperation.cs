@@ -1,7 +1,6 @@
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Control.Constants;
 using Stylet;
 using System;
 

@@ -2,8 +2,6 @@ using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.Common.Enums;
 using System;
-using EfficiencyTool.Action.ActionBase;
-using EfficiencyTool.Action.EntryOperations;
 using EfficiencyTool.ActionEditor.Models;
 using ActionType = EfficiencyTool.Common.Enums.ActionType;
 using EfficiencyTool.Common.Utils;

@@ -1,4 +1,3 @@
-using WindowsInput;
 using System;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;

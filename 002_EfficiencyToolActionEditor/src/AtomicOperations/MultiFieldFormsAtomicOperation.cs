@@ -1,7 +1,6 @@
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.Models.AtomicOperation;
 using EfficiencyTool.Common.Utils;
 using Stylet;
 

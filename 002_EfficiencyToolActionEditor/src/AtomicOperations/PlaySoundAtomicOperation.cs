@@ -2,7 +2,6 @@ using System;
 using Stylet;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.ActionEditor.Utils;
 using EfficiencyTool.ActionEditor.ViewModels.Windows;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;

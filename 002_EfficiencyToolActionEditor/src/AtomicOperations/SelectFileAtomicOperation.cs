@@ -1,13 +1,8 @@
 using System;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.Common.Entities;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.Models.Domains;
-using EfficiencyTool.Common.Models.Domains.ActionSetting;
-using EfficiencyTool.Common.Models.Domains.Message;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Common.WindowsAPI.User32.MouseSimulates;
 using Microsoft.Win32;
 using Stylet;
 

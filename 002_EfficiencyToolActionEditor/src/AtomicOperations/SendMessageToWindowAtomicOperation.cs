@@ -1,21 +1,11 @@
 using System;
 using System.Collections.Concurrent;
-using EfficiencyTool.ActionEditor.ActionsUI;
-using EfficiencyTool.ActionEditor.FrequentlyOperation;
-using EfficiencyTool.ActionEditor.Interface;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using Stylet;
-using EfficiencyTool.ActionEditor.Setting;
 using EfficiencyTool.ActionEditor.Bases;
-using EfficiencyTool.Action.ActionEntity.Base;
-using EfficiencyTool.ActionEditor.FrequentlyOperation.Help;
 using Newtonsoft.Json;
-using EfficiencyTool.ActionEditor.DataCache;
-using EfficiencyTool.ActionEditor.Utils;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Control.Notification;
-using EfficiencyTool.Control.ActionControl.Tree;
 using EfficiencyTool.ActionEditor.Models;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.Models.Json;
 using EfficiencyTool.Common.Utils;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations

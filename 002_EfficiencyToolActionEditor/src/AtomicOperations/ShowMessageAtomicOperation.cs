@@ -1,6 +1,5 @@
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.ActionEditor.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
 using Stylet;

@@ -1,5 +1,4 @@
 using EfficiencyTool.ActionEditor.Bases;
-using EfficiencyTool.ActionEditor.Components.Tip;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;

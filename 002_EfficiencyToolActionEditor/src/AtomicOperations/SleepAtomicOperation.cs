@@ -1,11 +1,9 @@
 using System;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.Common.Configs;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
 using Stylet;
-using Log = EfficiencyTool.Common.Utils.Log;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {

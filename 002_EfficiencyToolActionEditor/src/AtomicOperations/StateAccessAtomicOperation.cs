@@ -6,9 +6,6 @@ using Stylet;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Action;
-using EfficiencyTool.Common.Models.Interfaces;
-using EfficiencyTool.Action.Actions.Preconditions;
-using EfficiencyTool.Common.Models.Menus;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {

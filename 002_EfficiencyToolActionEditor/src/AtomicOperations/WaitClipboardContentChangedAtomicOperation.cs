@@ -1,16 +1,10 @@
 using System;
 using System.Windows;
 using EfficiencyTool.ActionEditor.Bases;
-using EfficiencyTool.ActionEditor.Globals;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.ActionEditor.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Control.Globals;
-using EfficiencyTool.Control.Router;
 using Stylet;
-using WindowsInput;
-using WindowsInput.Native;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {

@@ -297,11 +297,11 @@ namespace EfficiencyTool.ActionEditor.Bases
             if(!IsShowDelay)
                 return;
             
-            // Only runs when the panel shows a delay box. The delay-milliseconds entry becomes
-            // text; a missing entry or a null value leaves Delay null. Type is compared as int
-            // because step variables and item types are separate enums that share numeric values.
-            Delay = _Data.InputVariables.FirstOrDefault(x => (int)x.Type == (int)AtomicOperationItemType.动作延迟_毫秒)?.Value?.ToString();
-            var checkBox = _Data.InputVariables.FirstOrDefault(x => (int)x.Type == (int)AtomicOperationItemType.动作延迟开关);
+            // Only runs when the panel shows a delay box. The delay entry becomes text; a missing
+            // entry or a null value leaves Delay null. The keys are the ones SaveCmd writes and
+            // the engine reads after running the step.
+            Delay = _Data.InputVariables.FirstOrDefault(x => x.Type == LanguageKey.OperationMulInterval)?.Value?.ToString();
+            var checkBox = _Data.InputVariables.FirstOrDefault(x => x.Type == LanguageKey.OperationIsMul);
             // The switch value is unboxed straight to bool. A stored value that is not a boxed
             // bool throws InvalidCastException, and a null one throws NullReferenceException.
             if(checkBox != null)

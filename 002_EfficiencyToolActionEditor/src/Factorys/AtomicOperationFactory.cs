@@ -42,6 +42,11 @@ namespace EfficiencyTool.ActionEditor.Factorys
         }
 
         /// <summary>
+        /// 已注册的操作类型
+        /// </summary>
+        public static IEnumerable<ActionType> ActionTypes => _dictActionModes.Keys;
+
+        /// <summary>
         /// Returns a fresh instance for the given ActionType, or null when the type is unregistered
         /// or construction fails; callers must handle null.
         /// </summary>

@@ -3,7 +3,6 @@ using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Utils;
 using Stylet;
-using EfficiencyTool.Common.Models.DataStructures.Windows;
 
 namespace EfficiencyTool.ActionEditor.Models.Windows
 {

@@ -1,20 +1,18 @@
-using EfficiencyTool.Action;
+using EfficiencyTool.ActionEditor.Factorys;
 using EfficiencyTool.Common;
-using EfficiencyTool.Common.Attributes;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Common.Language;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Control;
 using EfficiencyTool.Control.Enums;
 using GongSolutions.Wpf.DragDrop;
-using GongSolutions.Wpf.DragDrop.Utilities;
 using Newtonsoft.Json.Linq;
 using Stylet;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 
 namespace EfficiencyTool.ActionEditor.Models.Windows
@@ -24,6 +22,14 @@ namespace EfficiencyTool.ActionEditor.Models.Windows
     /// </summary>
     public class CombinationActionEditorModel : NotifyPropertyChanged
     {
+        /// <summary>
+        /// Lists one entry for every step type the editor can build.
+        /// </summary>
+        public CombinationActionEditorModel()
+        {
+            AllAtomicOperations = AtomicOperationFactory.ActionTypes.Select(x => new CombinationActionAtomicOperationInfo { ActionType = x }).ToList();
+        }
+
         private string icon;
         /// <summary>
         /// 图标

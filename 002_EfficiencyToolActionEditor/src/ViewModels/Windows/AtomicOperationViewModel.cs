@@ -342,13 +342,13 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
                 }
                 this.Data.InputVariables.Add(new VariableInfo
                 {
-                    Type = LanguageKey.NUMBER777_DelayWaiting,
+                    Type = LanguageKey.OperationMulInterval,
                     ValueType = VariableValueType.NUMBER4_Number,
                     Value = this.AtomicOperation.Delay.TryInt()
                 });
                 this.Data.InputVariables.Add(new VariableInfo
                 {
-                    Type = LanguageKey.NUMBER1138_ExecuteAfterDelay,
+                    Type = LanguageKey.OperationIsMul,
                     ValueType = VariableValueType.NUMBER2_Bool,
                     Value = this.AtomicOperation.IsDelay
                 });

@@ -1,0 +1,285 @@
+using EfficiencyTool.ActionEditor.Factorys;
+using EfficiencyTool.ActionEditor.Models.Windows;
+using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Extends;
+using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.Constants;
+using EfficiencyTool.Common.Models.DataStructures;
+using EfficiencyTool.Common.Models.DBs;
+using EfficiencyTool.Common.Utils;
+using Stylet;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using EditorGlobalVariable = EfficiencyTool.ActionEditor.Models.Variables.GlobalVariable;
+
+namespace EfficiencyTool.ActionEditor.ViewModels.Windows
+{
+    /// <summary>
+    /// 组合动作编辑器: edits the step tree and the variable pool of one stored action, and writes
+    /// them back to its ActionInfo row as JSON.
+    /// </summary>
+    public class CombinationActionEditorViewModel : ViewModelBase, IHandle<Dictionary<string, object>>
+    {
+        /// <summary>
+        /// Opens the action stored under id; a row without steps starts an empty tree.
+        /// </summary>
+        public CombinationActionEditorViewModel(string id)
+        {
+            CombinationActionEditor = new CombinationActionEditorModel
+            {
+                Id = id,
+                EventAggregatorToken = Guid.NewGuid().ToString(),
+                Actions = new BindableCollection<CombinationActionAtomicOperationInfo>(),
+                Variables = new BindableCollection<VariablePoolInfo>(),
+                VariableList = new List<VariablePoolInfo>()
+            };
+            Load();
+            EditorGlobalVariable.VariablePools[CombinationActionEditor.EventAggregatorToken] = CombinationActionEditor.VariableList;
+            EventAggregator.Subscribe(this, CombinationActionEditor.EventAggregatorToken);
+            EventAggregatorToken.CombinationActionEditorViewModelTokens.Add(CombinationActionEditor.EventAggregatorToken);
+            DisplayName = CombinationActionEditor.Name;
+        }
+
+        /// <summary>
+        /// 编辑器数据
+        /// </summary>
+        public CombinationActionEditorModel CombinationActionEditor { get; }
+
+        /// <summary>
+        /// Reads the row: title, icon, tip, the steps (Json) and the variable pool (Variables).
+        /// </summary>
+        private void Load()
+        {
+            var info = new ActionInfoSqliteHelper().GetActionById(CombinationActionEditor.Id);
+            if (info == null)
+            {
+                return;
+            }
+            CombinationActionEditor.Name = info.Title;
+            CombinationActionEditor.Icon = info.Icon;
+            CombinationActionEditor.Tip = info.Tip;
+            if (!string.IsNullOrEmpty(info.Variables))
+            {
+                foreach (var variable in JsonUtil.JsonToObject<List<VariableInfoBase>>(info.Variables))
+                {
+                    AddVariable(new VariablePoolInfo
+                    {
+                        ValueType = variable.ValueType,
+                        Name = variable.Name,
+                        Value = variable.Value,
+                        Remark = variable.Remark,
+                        IsUsedAsState = variable.IsUsedAsState
+                    });
+                }
+            }
+            if (!string.IsNullOrEmpty(info.Json))
+            {
+                foreach (var action in JsonUtil.JsonToObject<List<ActionList>>(info.Json))
+                {
+                    CombinationActionEditor.Actions.Add(ToItem(action, null));
+                }
+            }
+        }
+
+        private CombinationActionAtomicOperationInfo ToItem(ActionList data, CombinationActionAtomicOperationInfo parent)
+        {
+            var item = NewItem(data.ActionType ?? default(ActionType), parent);
+            item.Data = data;
+            foreach (var child in data.AtionSteps ?? new List<ActionList>())
+            {
+                item.Actions.Add(ToItem(child, item));
+            }
+            data.AtionSteps = new List<ActionList>();
+            return item;
+        }
+
+        private CombinationActionAtomicOperationInfo NewItem(ActionType actionType, CombinationActionAtomicOperationInfo parent)
+        {
+            var item = new CombinationActionAtomicOperationInfo
+            {
+                ActionType = actionType,
+                EventAggregatorToken = CombinationActionEditor.EventAggregatorToken,
+                IsStep = true
+            };
+            if (Enum.TryParse(actionType.ToString(), out LanguageKey title))
+            {
+                item.Title = title;
+            }
+            if (parent != null)
+            {
+                item.ParentIds.AddRange(parent.ParentIds);
+                item.ParentIds.Add(parent.Id);
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// 添加步骤: opens the step dialog for a new step of the given type. On save the step is
+        /// appended to parent's children (or to the top level); variableType names the branch of
+        /// an If/IfElse parent it runs in (conditionOk for the branch taken when the condition
+        /// holds).
+        /// </summary>
+        public void AddCmd(ActionType actionType, CombinationActionAtomicOperationInfo parent = null, LanguageKey variableType = LanguageKey.NUMBER022_RuntimeInput)
+        {
+            ShowWindow(CreateAtomicOperationViewModel(actionType, parent, variableType));
+        }
+
+        /// <summary>
+        /// 编辑步骤: opens the step dialog filled from the step's saved data.
+        /// </summary>
+        public void EditCmd(CombinationActionAtomicOperationInfo item)
+        {
+            ShowWindow(EditAtomicOperationViewModel(item));
+        }
+
+        /// <summary>
+        /// The dialog for a new step; its CallBack puts the saved step into the tree.
+        /// </summary>
+        public AtomicOperationViewModel CreateAtomicOperationViewModel(ActionType actionType, CombinationActionAtomicOperationInfo parent = null, LanguageKey variableType = LanguageKey.NUMBER022_RuntimeInput)
+        {
+            var viewModel = new AtomicOperationViewModel(actionType, CombinationActionEditor.VariableList, CombinationActionEditor.EventAggregatorToken)
+            {
+                VariableType = variableType
+            };
+            viewModel.CallBack = () =>
+            {
+                var item = NewItem(actionType, parent);
+                item.Data = viewModel.Data;
+                (parent?.Actions ?? CombinationActionEditor.Actions).Add(item);
+            };
+            return viewModel;
+        }
+
+        /// <summary>
+        /// The dialog for an existing step; its CallBack replaces the step's data, keeping its
+        /// branch and children.
+        /// </summary>
+        public AtomicOperationViewModel EditAtomicOperationViewModel(CombinationActionAtomicOperationInfo item)
+        {
+            var viewModel = new AtomicOperationViewModel(item.ActionType, CombinationActionEditor.VariableList, CombinationActionEditor.EventAggregatorToken, item.Data)
+            {
+                VariableType = item.Data?.VariableType ?? LanguageKey.NUMBER022_RuntimeInput
+            };
+            viewModel.CallBack = () => item.Data = viewModel.Data;
+            return viewModel;
+        }
+
+        /// <summary>
+        /// 删除步骤 and its children.
+        /// </summary>
+        public void DeleteCmd(CombinationActionAtomicOperationInfo item)
+        {
+            var list = FindParentList(CombinationActionEditor.Actions, item);
+            list?.Remove(item);
+        }
+
+        private BindableCollection<CombinationActionAtomicOperationInfo> FindParentList(BindableCollection<CombinationActionAtomicOperationInfo> list, CombinationActionAtomicOperationInfo item)
+        {
+            if (list.Contains(item))
+            {
+                return list;
+            }
+            return list.Select(x => FindParentList(x.Actions, item)).FirstOrDefault(x => x != null);
+        }
+
+        /// <summary>
+        /// The tree as the engine reads it: each step's saved data, containers holding their
+        /// children in AtionSteps.
+        /// </summary>
+        public List<ActionList> GetActionLists()
+        {
+            return GetActionLists(CombinationActionEditor.Actions);
+        }
+
+        private static List<ActionList> GetActionLists(IEnumerable<CombinationActionAtomicOperationInfo> items)
+        {
+            return items.Where(x => x.Data != null).Select(x => new ActionList
+            {
+                ActionType = x.ActionType,
+                VariableType = x.Data.VariableType,
+                InputVariables = x.Data.InputVariables,
+                OutputVariables = x.Data.OutputVariables,
+                AtionSteps = GetActionLists(x.Actions)
+            }).ToList();
+        }
+
+        /// <summary>
+        /// 保存: writes the steps, the variable pool, title, icon and tip into the action's row
+        /// (a new row when none is stored under the id) and tells the panel to reload it.
+        /// </summary>
+        public void SaveCmd()
+        {
+            var helper = new ActionInfoSqliteHelper();
+            var info = helper.GetActionById(CombinationActionEditor.Id);
+            var isNew = info == null;
+            if (isNew)
+            {
+                info = new ActionInfo { Id = CombinationActionEditor.Id, Category = ActionCategory.Contextual };
+            }
+            info.Title = CombinationActionEditor.Name;
+            info.Icon = CombinationActionEditor.Icon;
+            info.Tip = CombinationActionEditor.Tip;
+            info.Json = JsonUtil.ObjectToJson(GetActionLists());
+            info.Variables = JsonUtil.ObjectToJson(CombinationActionEditor.VariableList.Select(x => new VariableInfoBase
+            {
+                ValueType = x.ValueType,
+                Name = x.Name,
+                Value = x.Value,
+                Remark = x.Remark,
+                IsUsedAsState = x.IsUsedAsState
+            }).ToList());
+            if (isNew)
+            {
+                helper.Insert(info);
+            }
+            else
+            {
+                helper.Update(info);
+            }
+            EventAggregator.Publish(new Dictionary<string, object> { { "UpdateAction", info.Id } }, EventAggregatorToken.MainWindowViewModelToken);
+        }
+
+        private void AddVariable(VariablePoolInfo variable)
+        {
+            if (!CombinationActionEditor.VariableList.Contains(variable))
+            {
+                CombinationActionEditor.VariableList.Add(variable);
+            }
+            if (!CombinationActionEditor.Variables.Contains(variable))
+            {
+                CombinationActionEditor.Variables.Add(variable);
+            }
+        }
+
+        /// <summary>
+        /// Messages from the step dialogs on this editor's token.
+        /// </summary>
+        public void Handle(Dictionary<string, object> message)
+        {
+            foreach (var item in message)
+            {
+                switch (item.Key)
+                {
+                    case "IsShowAtomicOperationView":
+                        CombinationActionEditor.IsShowAtomicOperationView = (bool)item.Value;
+                        break;
+                    case "AddVariable":
+                        AddVariable((VariablePoolInfo)item.Value);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// 窗口已关闭命令
+        /// </summary>
+        public override void ClosedCmd()
+        {
+            base.ClosedCmd();
+            EventAggregator.Unsubscribe(this, CombinationActionEditor.EventAggregatorToken);
+            EventAggregatorToken.CombinationActionEditorViewModelTokens.Remove(CombinationActionEditor.EventAggregatorToken);
+            EditorGlobalVariable.VariablePools.TryRemove(CombinationActionEditor.EventAggregatorToken, out _);
+        }
+    }
+}
