@@ -302,14 +302,14 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                                                 // the same whichever language the labels are in.
                                                 // Renaming an enum member changes the stored Id.
                                                 TemplateType = AtomicOperationType.CanSingleInputSelect,
-                                                Type = LanguageKey.Operator,
+                                                Type = LanguageKey.type,
                                                 Title = LanguageUtil.GetValue(LanguageKey.Operator),
                                                 Tip = LanguageUtil.GetValue(LanguageKey.Symbol),
 
                                                 //绑定数据
                                                 Items = new BindableCollection<AtomicOperationItemInfo>
                                                             {
-                                                                    new AtomicOperationItemInfo {Id = LanguageKey.EqualTo.ToString(),Label = LanguageUtil.GetValue(LanguageKey.EqualTo) },
+                                                                    new AtomicOperationItemInfo {Id = LanguageKey.equal_to.ToString(),Label = LanguageUtil.GetValue(LanguageKey.EqualTo) },
                                                                     new AtomicOperationItemInfo {Id = LanguageKey.NotEqualTo.ToString(),Label = LanguageUtil.GetValue(LanguageKey.NotEqualTo) }
                                                             },
 
@@ -341,7 +341,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                                         new AtomicOperationInfo
                                             {
                                                 TemplateType = AtomicOperationType.CanSingleInputSelect,
-                                                Type = LanguageKey.LeftOperand,
+                                                Type = LanguageKey.variable,
                                                 Title = LanguageUtil.GetValue(LanguageKey.LeftOperand),
                                                 Tip = LanguageUtil.GetValue(LanguageKey.EnterContent),
 
@@ -353,8 +353,18 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                                                             },
 
                                                 DefaultVariableType = VariableValueType.String
-                                        }
-
+                                        },
+                                        // The right operand is an input of the comparison, so it is saved with
+                                        // the other inputs.
+                    new AtomicOperationInfo
+                        {
+                            // The right operand is a single free-text input with no item list. Its
+                            // Tip and DefaultVariableType are left at whatever AtomicOperationInfo
+                            // gives by default.
+                            TemplateType=AtomicOperationType.SingleInput,
+                            Type = LanguageKey.val,
+                            Title = LanguageUtil.GetValue(LanguageKey.RightOperand),
+                        }
 
                                     };
 
@@ -369,7 +379,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             // Ids come from LanguageKey member names and do not depend on the
                             // display language.
                             TemplateType = AtomicOperationType.SingleSelect,
-                            Type = LanguageKey.Output,
+                            Type = LanguageKey.comparison_result,
                             Title = LanguageUtil.GetValue(LanguageKey.Output),
                             Tip = LanguageUtil.GetValue(LanguageKey.ValueGreaterWhenMetSelectedEvent),
 
@@ -384,18 +394,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 };
 
             //其他设置的
-            this.Other = new BindableCollection<AtomicOperationInfo>
-                {
-                    new AtomicOperationInfo
-                        {
-                            // The right operand is a single free-text input with no item list. Its
-                            // Tip and DefaultVariableType are left at whatever AtomicOperationInfo
-                            // gives by default.
-                            TemplateType=AtomicOperationType.SingleInput,
-                            Type = LanguageKey.RightOperand,
-                            Title = LanguageUtil.GetValue(LanguageKey.RightOperand),
-                        },
-                };
+            this.Other = new BindableCollection<AtomicOperationInfo>();
 
             // isShowDelay is already initialised to true, so this assignment hits the early return
             // in the setter and raises no notification. It keeps the delay selector visible even

@@ -40,7 +40,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.Expression,
+                    Type = LanguageKey.expression,
                     Title = LanguageUtil.GetValue(LanguageKey.Expression),
                     Tip = LanguageUtil.GetValue(LanguageKey.ExpressionTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -88,7 +88,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // DefaultVariableType is set to Number only for the result. The error output
                     // sets no default type.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.ComputeResult,
+                    Type = LanguageKey.result,
                     Title = LanguageUtil.GetValue(LanguageKey.ComputeResult),
                     Tip = LanguageUtil.GetValue(LanguageKey.ComputeResultTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>

@@ -161,7 +161,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // Each bound offers a variable or a typed value; the typed default range is 0
                     // to 100, and nothing here keeps the minimum at or below the maximum.
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.Minimum,
+                    Type = LanguageKey.MinValue,
                     Title = LanguageUtil.GetValue(LanguageKey.Minimum),
                     Tip = LanguageUtil.GetValue(LanguageKey.GenerateRandomNumberMinimumTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -175,7 +175,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.Maximum,
+                    Type = LanguageKey.MaxValue,
                     Title = LanguageUtil.GetValue(LanguageKey.Maximum),
                     Tip = LanguageUtil.GetValue(LanguageKey.GenerateRandomNumberMaximumTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -195,7 +195,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // The result is always numeric, so the output variable defaults to Number,
                     // matching both bounds.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.OutputResult,
+                    Type = LanguageKey.GenerateRandomNumber,
                     Title = LanguageUtil.GetValue(LanguageKey.OutputResult),
                     Tip = LanguageUtil.GetValue(LanguageKey.GenerateRandomNumberOutputTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>

@@ -250,19 +250,17 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         }
                      },
                  },
-
-            };
-
-            // As in the QR step, the condition is one free text input with no choices and no tip.
-            this._Other = new Stylet.BindableCollection<AtomicOperationInfo>()
-            {
+                // As in the QR step, the condition is one free text input with no choices and no
+                // tip. It is saved with the inputs, under the key the engine evaluates.
                 new AtomicOperationInfo()
                 {
                      TemplateType = AtomicOperationType.SingleInput,
-                     Type=LanguageKey.Condition,
+                     Type=LanguageKey.conditionOk,
                      Title=LanguageUtil.GetValue(LanguageKey.Condition),
                  },
             };
+            this._Other = new Stylet.BindableCollection<AtomicOperationInfo>();
+
         }
     }
 }

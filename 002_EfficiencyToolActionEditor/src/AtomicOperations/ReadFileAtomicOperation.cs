@@ -364,8 +364,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Equals.ToString(),
-                            Label = LanguageUtil.GetValue(LanguageKey.Equals)
+                            Id = LanguageKey.equal_to.ToString(),
+                            Label = LanguageUtil.GetValue(LanguageKey.equal_to)
                         },
                         new AtomicOperationItemInfo
                         {

@@ -25,8 +25,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 		private bool _delayIsError;
 
 		public override ActionType ActionType => ActionType.ScreenColoring;
-		public override string Name => LanguageKey.ScreenColoringAction.GetValue();
-		public override string Tip => LanguageKey.ScreenColoring_Tip.GetValue();
+		public override string Name => LanguageUtil.GetValue(LanguageKey.ScreenColoringAction);
+		public override string Tip => LanguageUtil.GetValue(LanguageKey.ScreenColoring_Tip);
 		public override string TutorialUrl => "https://docs.example/guide/how-to-use-windows-shortcuts.html";
 
 		public override BindableCollection<AtomicOperationInfo> Conventional
@@ -215,8 +215,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 					// that key to decide what to show.
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.WindowsManageOperationArtType,
-					Title = LanguageKey.WindowsManageOperationArtType.GetValue(),
-					Tip = LanguageKey.WindowsManageOperationArtType_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.WindowsManageOperationArtType),
+					Tip = LanguageUtil.GetValue(LanguageKey.WindowsManageOperationArtType_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo
@@ -225,22 +225,22 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 							// stable identifiers that do not depend on the current language,
 							// unlike the labels.
 							Id = nameof(LanguageKey.TopLeft),
-							Label = LanguageKey.TopLeft.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.TopLeft)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.RestoreOriginalSize),
-							Label = LanguageKey.RestoreOriginalSize.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.RestoreOriginalSize)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Full),
-							Label = LanguageKey.Full.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Full)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Center),
-							Label = LanguageKey.Center.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Center)
 						}
 					},
 					IsCanUseVariable = false
@@ -249,8 +249,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.CanSingleInputSelect,
 					Type = LanguageKey.Position,
-					Title = LanguageKey.Position.GetValue(),
-					Tip = LanguageKey.Position_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.Position),
+					Tip = LanguageUtil.GetValue(LanguageKey.Position_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo
@@ -259,12 +259,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 							// Ratio also lists original size, orientation, zoom and a set of fixed
 							// aspect ratios.
 							Id = nameof(LanguageKey.Custom),
-							Label = LanguageKey.Custom.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Custom)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					}
 				},
@@ -272,19 +272,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.CanSingleInputSelect,
 					Type = LanguageKey.Size,
-					Title = LanguageKey.Size.GetValue(),
-					Tip = LanguageKey.Size_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.Size),
+					Tip = LanguageUtil.GetValue(LanguageKey.Size_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Custom),
-							Label = LanguageKey.Custom.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Custom)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					}
 				},
@@ -292,84 +292,84 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.CanSingleInputSelect,
 					Type = LanguageKey.Ratio,
-					Title = LanguageKey.Ratio.GetValue(),
-					Tip = LanguageKey.Ratio_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.Ratio),
+					Tip = LanguageUtil.GetValue(LanguageKey.Ratio_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Custom),
-							Label = LanguageKey.Custom.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Custom)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.OriginalSize),
-							Label = LanguageKey.OriginalSize.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.OriginalSize)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Horizontal),
-							Label = LanguageKey.Horizontal.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Horizontal)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Vertical),
-							Label = LanguageKey.Vertical.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Vertical)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Zoom),
-							Label = LanguageKey.Zoom.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Zoom)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio4_3),
-							Label = LanguageKey.Ratio4_3.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio4_3)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio16_9),
-							Label = LanguageKey.Ratio16_9.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio16_9)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio16_10),
-							Label = LanguageKey.Ratio16_10.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio16_10)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio1_1),
-							Label = LanguageKey.Ratio1_1.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio1_1)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio3_2),
-							Label = LanguageKey.Ratio3_2.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio3_2)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio2_3),
-							Label = LanguageKey.Ratio2_3.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio2_3)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio3_4),
-							Label = LanguageKey.Ratio3_4.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio3_4)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio9_16),
-							Label = LanguageKey.Ratio9_16.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio9_16)
 						},
 						new AtomicOperationItemInfo
 						{
 							Id = nameof(LanguageKey.Ratio21_9),
-							Label = LanguageKey.Ratio21_9.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.Ratio21_9)
 						}
 					}
 				},
@@ -377,8 +377,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.CheckBox,
 					Type = LanguageKey.Return,
-					Title = LanguageKey.Return.GetValue(),
-					Tip = LanguageKey.Return_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.Return),
+					Tip = LanguageUtil.GetValue(LanguageKey.Return_Tip),
 					IsChecked = true
 				}
 			};
@@ -394,19 +394,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 					// default to Text.
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.WindowHandle,
-					Title = LanguageKey.WindowHandle.GetValue(),
-					Tip = LanguageKey.WindowHandle_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.WindowHandle),
+					Tip = LanguageUtil.GetValue(LanguageKey.WindowHandle_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Number
@@ -415,19 +415,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultPosition,
-					Title = LanguageKey.ResultPosition.GetValue(),
-					Tip = LanguageKey.ResultPosition_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultPosition),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultPosition_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -436,19 +436,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultSize,
-					Title = LanguageKey.ResultSize.GetValue(),
-					Tip = LanguageKey.ResultSize_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultSize),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultSize_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -457,19 +457,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultRatio,
-					Title = LanguageKey.ResultRatio.GetValue(),
-					Tip = LanguageKey.ResultRatio_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultRatio),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultRatio_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -478,19 +478,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultState,
-					Title = LanguageKey.ResultState.GetValue(),
-					Tip = LanguageKey.ResultState_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultState),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultState_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -499,19 +499,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultName,
-					Title = LanguageKey.ResultName.GetValue(),
-					Tip = LanguageKey.ResultName_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultName),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultName_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -520,19 +520,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultX,
-					Title = LanguageKey.ResultX.GetValue(),
-					Tip = LanguageKey.ResultX_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultX),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultX_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -541,19 +541,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultY,
-					Title = LanguageKey.ResultY.GetValue(),
-					Tip = LanguageKey.ResultY_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultY),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultY_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -562,19 +562,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultWidth,
-					Title = LanguageKey.ResultWidth.GetValue(),
-					Tip = LanguageKey.ResultWidth_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultWidth),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultWidth_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -583,19 +583,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultHeight,
-					Title = LanguageKey.ResultHeight.GetValue(),
-					Tip = LanguageKey.ResultHeight_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultHeight),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultHeight_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					},
 					DefaultVariableType = VariableValueType.Text
@@ -604,8 +604,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				{
 					TemplateType = AtomicOperationType.SingleSelect,
 					Type = LanguageKey.ResultColor,
-					Title = LanguageKey.ResultColor.GetValue(),
-					Tip = LanguageKey.ResultColor_Tip.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.ResultColor),
+					Tip = LanguageUtil.GetValue(LanguageKey.ResultColor_Tip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
 						new AtomicOperationItemInfo()
@@ -613,12 +613,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 							// The color result sets no DefaultVariableType, so it keeps whatever
 							// default AtomicOperationInfo gives it.
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputConstant),
-							Label = LanguageKey.AtomicOperationBaseOutputConstant.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputConstant)
 						},
 						new AtomicOperationItemInfo()
 						{
 							Id = nameof(LanguageKey.AtomicOperationBaseOutputVariable),
-							Label = LanguageKey.AtomicOperationBaseOutputVariable.GetValue()
+							Label = LanguageUtil.GetValue(LanguageKey.AtomicOperationBaseOutputVariable)
 						}
 					}
 				}
@@ -632,7 +632,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 					// with.
 					TemplateType = AtomicOperationType.SingleInput,
 					Type = LanguageKey.Variable,
-					Title = LanguageKey.Variable.GetValue(),
+					Title = LanguageUtil.GetValue(LanguageKey.Variable),
 				}
 			};
 			// The delay option is shown for this step, but IsDelay stays false and Delay stays

@@ -89,7 +89,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label = LanguageUtil.GetValue(LanguageKey.Custom),
                         },
                     },
-                    InputValue = LanguageUtil.GetValue(LanguageKey.Equals),
+                    InputValue = LanguageUtil.GetValue(LanguageKey.equal_to),
                     Title = LanguageUtil.GetValue(LanguageKey.MatchMode),
                     Tip = LanguageUtil.GetValue(LanguageKey.HelpSelectFileMatchMode),
                 },

@@ -563,7 +563,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         Label = LanguageUtil.GetValue(LanguageKey.变量),
                     },
                 },
-                DefaultVariableType = VariableValueType.文本,
+                DefaultVariableType = VariableValueType.Text,
             });
             output.Add(new AtomicOperationInfo()
             {
@@ -602,7 +602,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         Label = LanguageUtil.GetValue(LanguageKey.变量),
                     },
                 },
-                DefaultVariableType = VariableValueType.文本,
+                DefaultVariableType = VariableValueType.Text,
             });
             _output = output;
 

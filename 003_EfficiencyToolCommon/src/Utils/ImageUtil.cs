@@ -135,6 +135,16 @@ namespace EfficiencyTool.Common.Utils
             }
         }
 
+        /// <summary>
+        /// The icon of a variable type (or, for a fixed option, of its id) among the images the
+        /// program ships in Resources/Images.
+        /// </summary>
+        public static string VariableValueTypeToImage(EfficiencyTool.Common.Enums.VariableValueType? valueType, string id)
+        {
+            var name = valueType?.ToString() ?? id;
+            return string.IsNullOrEmpty(name) ? null : $"pack://application:,,,/Resources/Images/{name}.png";
+        }
+
         public static byte[] ReadImageFile(string path)
         {
             return File.Exists(path) ? File.ReadAllBytes(path) : null;

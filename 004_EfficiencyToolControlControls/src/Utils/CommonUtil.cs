@@ -76,6 +76,15 @@ namespace EfficiencyTool.Control.Utils
         /// <summary>
         /// Closes the toasts at exit; a later toast makes a new notifier.
         /// </summary>
+        /// <summary>
+        /// The text of key, cut to 12 characters with an ellipsis when longer.
+        /// </summary>
+        public static string GetAbbreviation(LanguageKey key)
+        {
+            var text = LanguageUtil.GetValue(key) ?? string.Empty;
+            return text.Length > 12 ? text.Substring(0, 12) + "…" : text;
+        }
+
         public static void NotifierDispose()
         {
             lock (_lock)

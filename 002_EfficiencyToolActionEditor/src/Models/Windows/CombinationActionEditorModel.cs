@@ -6,6 +6,7 @@ using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Control;
 using EfficiencyTool.Control.Enums;
+using EfficiencyTool.Control.Utils;
 using GongSolutions.Wpf.DragDrop;
 using Newtonsoft.Json.Linq;
 using Stylet;
