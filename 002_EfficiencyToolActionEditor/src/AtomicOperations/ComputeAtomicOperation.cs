@@ -51,7 +51,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             // label, so it stays the same in every UI language. Renaming
                             // ManualInput, SelectVariable or NewVariable changes the Ids these
                             // items carry.
-                            Id = LanguageKey.ManualInput.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.ManualInput)
                         },
                         new AtomicOperationItemInfo
@@ -60,7 +60,9 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label = LanguageUtil.GetValue(LanguageKey.SelectVariable)
                         }
                     },
-                    InputValue = "1+1"
+                    InputValue = "1+1",
+                    // The engine cannot run without an expression.
+                    CanNull = false
                 },
                 new AtomicOperationInfo
                 {

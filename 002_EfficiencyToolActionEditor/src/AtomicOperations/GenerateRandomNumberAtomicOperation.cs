@@ -167,7 +167,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
                         new AtomicOperationItemInfo{Id=LanguageKey.OptionalVariable.ToString(),Label = LanguageUtil.GetValue(LanguageKey.OptionalVariable)},
-                        new AtomicOperationItemInfo{Id=LanguageKey.InputValue.ToString(),Label = LanguageUtil.GetValue(LanguageKey.InputValue)},
+                        new AtomicOperationItemInfo{Id=LanguageKey.NUMBER753_KeyBroad.ToString(),Label = LanguageUtil.GetValue(LanguageKey.InputValue)},
                     },
                     InputValue = "0",
                     DefaultVariableType = VariableValueType.Number,
@@ -181,7 +181,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
                         new AtomicOperationItemInfo{Id=LanguageKey.OptionalVariable.ToString(),Label = LanguageUtil.GetValue(LanguageKey.OptionalVariable)},
-                        new AtomicOperationItemInfo{Id=LanguageKey.InputValue.ToString(),Label = LanguageUtil.GetValue(LanguageKey.InputValue)},
+                        new AtomicOperationItemInfo{Id=LanguageKey.NUMBER753_KeyBroad.ToString(),Label = LanguageUtil.GetValue(LanguageKey.InputValue)},
                     },
                     InputValue = "100",
                     DefaultVariableType = VariableValueType.Number,

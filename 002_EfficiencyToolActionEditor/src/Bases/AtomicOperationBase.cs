@@ -337,6 +337,7 @@ namespace EfficiencyTool.ActionEditor.Bases
                         switch (variable.ValueType)
                         {
                             case VariableValueType.String:
+                            case VariableValueType.NUMBER0_String:
                             case VariableValueType.Int:
                             case VariableValueType.Double:
                             {

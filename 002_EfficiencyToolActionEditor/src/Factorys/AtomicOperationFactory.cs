@@ -28,7 +28,17 @@ namespace EfficiencyTool.ActionEditor.Factorys
             try
             {
                 var actionModelType = typeof(AtomicOperationBase);
-                var typeList = assembly.GetTypes().ToList();
+                List<Type> typeList;
+                try
+                {
+                    typeList = assembly.GetTypes().ToList();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    // Where WPF is missing (Mono), the converters and selectors fail to load; the
+                    // steps still do.
+                    typeList = e.Types.Where(x => x != null).ToList();
+                }
 
                 // Creates one throwaway instance of every concrete subclass only to read its
                 // ActionType; each such class therefore needs a public parameterless constructor.

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Windows;
 using EfficiencyTool.Common.GA;
 using Stylet;
@@ -10,8 +11,6 @@ namespace EfficiencyTool.Common.Extends
     /// </summary>
     public class ViewModelBase : Screen
     {
-        private Notifier _notifier;
-
         public static IWindowManager WindowManger { get; set; }
 
         public static IEventAggregator EventAggregator { get; set; }
@@ -26,33 +25,29 @@ namespace EfficiencyTool.Common.Extends
         public static double Y { get; set; }
 
         /// <summary>
-        /// The toasts of this view model's window, made at first use; null while no view is shown.
+        /// The toasts of this view model's window; its view hands it in.
         /// </summary>
-        public Notifier Notifier
-        {
-            get
-            {
-                if (_notifier == null && View != null)
-                {
-                    _notifier = new Notifier(cfg => cfg.ParentWindow = Window.GetWindow(View));
-                }
-                return _notifier;
-            }
-        }
+        public Notifier Notifier { get; set; }
 
         /// <summary>
         /// Closes this view model's window.
         /// </summary>
         public new void Close()
         {
-            RequestClose();
+            Close(null);
         }
 
         /// <summary>
-        /// Closes this view model's dialog with the given result.
+        /// Closes this view model's dialog with the given result. A view model that was never
+        /// shown has no window and is closed as a screen.
         /// </summary>
         public void Close(bool? dialogResult)
         {
+            if (ScreenState == ScreenState.Initial)
+            {
+                base.Close();
+                return;
+            }
             RequestClose(dialogResult);
         }
 
@@ -71,9 +66,12 @@ namespace EfficiencyTool.Common.Extends
             return WindowManger.ShowMessageBox(messageBoxText, caption ?? string.Empty, buttons);
         }
 
+        /// <summary>
+        /// Reports a usage event off the calling thread; a failed report never reaches the caller.
+        /// </summary>
         public void AsynSend(string category, string action, string label = "")
         {
-            GAHelper.AsynSend(category, action, label);
+            Task.Run(() => GAHelper.AsynSend(category, action, label));
         }
 
         /// <summary>

@@ -321,6 +321,12 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
             // empty name are ignored, so several unnamed outputs are allowed. The first name that
             // appears twice is put into the message in place of the "XXX" placeholder, and the
             // dialog stays open.
+            // A required field that is left empty keeps the dialog open.
+            var sections = new[] { this.AtomicOperation.Conventional, this.AtomicOperation.Advanced, this.AtomicOperation.Output, this.AtomicOperation.Other };
+            if (sections.Where(x => x != null).SelectMany(x => x).Any(x => !x.CanNull && !this.Check(x)))
+            {
+                return;
+            }
             var output = this.AtomicOperation.Output?.Where(x => x.IsShow == true && !string.IsNullOrEmpty(x.Item.Name)).GroupBy(x => x.Item.Name).FirstOrDefault(x => x.Count() > 1);
             if (output != null)
             {
@@ -625,9 +631,15 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
         /// <returns></returns>
         public bool Check(AtomicOperationInfo item)
         {
-            // Returning false tells the caller not to pass the change on to the operation. Only
-            // choosing the add-variable option does that. A field with nothing chosen always
-            // passes.
+            // Returning false tells the caller not to pass the change on to the operation, or
+            // SaveCmd not to save: a shown required field left without text while nothing or
+            // keyboard input is chosen, or choosing the add-variable option. Any other field with
+            // nothing chosen passes.
+            if (!item.CanNull && item.IsShow && (item.Item == null || item.Item.Id == LanguageKey.NUMBER753_KeyBroad.ToString()) && string.IsNullOrWhiteSpace(item.InputValue))
+            {
+                Notifier?.ShowError(item.Title);
+                return false;
+            }
             if (item.Item == null)
             {
                 return true;

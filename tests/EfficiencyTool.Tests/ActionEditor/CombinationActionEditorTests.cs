@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using EfficiencyTool.Action.Converters;
+using EfficiencyTool.ActionEditor.Models.Windows;
+using EfficiencyTool.ActionEditor.ViewModels.Windows;
+using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Extends;
+using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Tests.Action;
+using Stylet;
+using Xunit;
+
+namespace EfficiencyTool.Tests.ActionEditor
+{
+    /// <summary>
+    /// Builds actions in the step editor, as its windows drive it, and runs the stored rows.
+    /// </summary>
+    public class CombinationActionEditorTests
+    {
+        static CombinationActionEditorTests()
+        {
+            _ = TestEnvironment.Root;
+            WpfValueTypes.Register();
+            new ActionInfoSqliteHelper().CreateTable();
+            ViewModelBase.EventAggregator = new EventAggregator();
+        }
+
+        [Fact]
+        public void CreatedActionRunsAndEditingItChangesTheRun()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id);
+
+            var compute = editor.CreateAtomicOperationViewModel(ActionType.Compute);
+            Type(compute, LanguageKey.expression, "2+3");
+            Pick(compute, LanguageKey.result, "sum");
+            compute.AtomicOperation.IsDelay = true;
+            compute.AtomicOperation.Delay = "200";
+            compute.SaveCmd();
+
+            var ifElse = editor.CreateAtomicOperationViewModel(ActionType.IfElse);
+            Type(ifElse, LanguageKey.conditionOk, "$={sum}>4");
+            ifElse.SaveCmd();
+            var branch = editor.CombinationActionEditor.Actions[1];
+            AddRandom(editor, branch, LanguageKey.conditionOk, 7);
+            AddRandom(editor, branch, LanguageKey.NUMBER022_RuntimeInput, 1);
+            editor.SaveCmd();
+
+            var watch = Stopwatch.StartNew();
+            var main = Run(id);
+            Assert.True(watch.ElapsedMilliseconds >= 200);
+            Assert.Equal(5L, Convert.ToInt64(main.Variable("sum")));
+            Assert.Equal(7L, Convert.ToInt64(main.Variable("n")));
+
+            // Opened again: the step shows what was saved, and a changed field reaches the run.
+            editor = new CombinationActionEditorViewModel(id);
+            Assert.Equal(2, editor.CombinationActionEditor.Actions[1].Actions.Count);
+            compute = editor.EditAtomicOperationViewModel(editor.CombinationActionEditor.Actions[0]);
+            Assert.Equal("2+3", Field(compute, LanguageKey.expression).InputValue);
+            Assert.True(compute.AtomicOperation.IsDelay);
+            Assert.Equal("200", compute.AtomicOperation.Delay);
+            Field(compute, LanguageKey.expression).InputValue = "1+1";
+            compute.SaveCmd();
+            editor.SaveCmd();
+
+            main = Run(id);
+            Assert.Equal(2L, Convert.ToInt64(main.Variable("sum")));
+            Assert.Equal(1L, Convert.ToInt64(main.Variable("n")));
+        }
+
+        [Fact]
+        public void SelectsAndVariablesReachTheEngine()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id);
+            var compare = editor.CreateAtomicOperationViewModel(ActionType.CompareNumber);
+            Pick(compare, LanguageKey.type, LanguageKey.equal_to.ToString());
+            Pick(compare, LanguageKey.variable, "sum");
+            Field(compare, LanguageKey.val).InputValue = "3";
+            Pick(compare, LanguageKey.comparison_result, "same");
+            compare.SaveCmd();
+            editor.CombinationActionEditor.VariableList.First(x => x.Name == "sum").Value = 3;
+            editor.SaveCmd();
+
+            Assert.Equal(true, Run(id).Variable("same"));
+        }
+
+        [Fact]
+        public void RequiredFieldLeftEmptyIsNotSaved()
+        {
+            var editor = NewEditor(Guid.NewGuid().ToString());
+            var compute = editor.CreateAtomicOperationViewModel(ActionType.Compute);
+            Type(compute, LanguageKey.expression, " ");
+            compute.SaveCmd();
+
+            Assert.Null(compute.Data);
+            Assert.Empty(editor.CombinationActionEditor.Actions);
+        }
+
+        private static CombinationActionEditorViewModel NewEditor(string id)
+        {
+            var editor = new CombinationActionEditorViewModel(id);
+            AddVariable(editor, "sum", VariableValueType.Number);
+            AddVariable(editor, "n", VariableValueType.Number);
+            AddVariable(editor, "same", VariableValueType.Boolean);
+            return editor;
+        }
+
+        /// <summary>
+        /// What the add-variable dialog hands the editor.
+        /// </summary>
+        private static void AddVariable(CombinationActionEditorViewModel editor, string name, VariableValueType type)
+        {
+            editor.Handle(new Dictionary<string, object> { { "AddVariable", new VariablePoolInfo { Name = name, ValueType = type } } });
+        }
+
+        private static void AddRandom(CombinationActionEditorViewModel editor, CombinationActionAtomicOperationInfo parent, LanguageKey branch, int value)
+        {
+            var random = editor.CreateAtomicOperationViewModel(ActionType.GenerateRandomNumber, parent, branch);
+            Type(random, LanguageKey.MinValue, value.ToString());
+            Type(random, LanguageKey.MaxValue, (value + 1).ToString());
+            Pick(random, LanguageKey.GenerateRandomNumber, "n");
+            random.SaveCmd();
+        }
+
+        private static EfficiencyTool.Action.Actions.MainProgramAction Run(string id)
+        {
+            var main = ActionInfoToIAction.GetMainProgramAction(id, null);
+            main.Excute();
+            return main;
+        }
+
+        private static AtomicOperationInfo Field(AtomicOperationViewModel viewModel, LanguageKey type)
+        {
+            var operation = viewModel.AtomicOperation;
+            return new[] { operation.Conventional, operation.Advanced, operation.Output, operation.Other }
+                .Where(x => x != null).SelectMany(x => x).First(x => x.Type == type);
+        }
+
+        /// <summary>
+        /// Text typed into a field: the keyboard-input option of a list, or a plain text box.
+        /// </summary>
+        private static void Type(AtomicOperationViewModel viewModel, LanguageKey type, string text)
+        {
+            var field = Field(viewModel, type);
+            var keyboard = field.Items?.FirstOrDefault(x => x.Id == LanguageKey.NUMBER753_KeyBroad.ToString());
+            if (keyboard != null)
+            {
+                field.Item = keyboard;
+                viewModel.SingleInputSelectChangedCmd(field);
+            }
+            field.InputValue = text;
+        }
+
+        /// <summary>
+        /// An option picked from a field's list: a fixed one by id or a pool variable by name.
+        /// </summary>
+        private static void Pick(AtomicOperationViewModel viewModel, LanguageKey type, string option)
+        {
+            var field = Field(viewModel, type);
+            field.Item = field.Items.First(x => x.Name == option || (x.Name == null && x.Id == option));
+            if (field.TemplateType == AtomicOperationType.SingleSelect)
+            {
+                viewModel.SingleSelectChangedCmd(field);
+            }
+            else
+            {
+                viewModel.SingleInputSelectChangedCmd(field);
+            }
+        }
+    }
+}
