@@ -47,7 +47,7 @@ namespace Stylet
 
         public object Parent { get; set; }
 
-        public virtual void AttachView(UIElement view)
+        public void AttachView(UIElement view)
         {
             View = view;
             if (view is FrameworkElement element)
@@ -90,6 +90,14 @@ namespace Stylet
             Deactivate();
             ScreenState = ScreenState.Closed;
             OnClose();
+        }
+
+        /// <summary>
+        /// Closes the window showing this screen, as RequestClose.
+        /// </summary>
+        public void Close(bool? dialogResult)
+        {
+            RequestClose(dialogResult);
         }
 
         /// <summary>

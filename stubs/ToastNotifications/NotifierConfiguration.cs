@@ -1,6 +1,5 @@
 // Stand-in for the ToastNotifications library (not served by NuGet here): the members this project calls.
 using System;
-using System.Windows;
 using System.Windows.Threading;
 
 namespace ToastNotifications
@@ -21,7 +20,11 @@ namespace ToastNotifications
     {
         public Dispatcher Dispatcher { get; set; }
 
-        public Window ParentWindow { get; set; }
+        /// <summary>
+        /// Gives the WPF window the toasts stand over, or an element in it; asked when a toast
+        /// shows. Null, or giving null, for the screen.
+        /// </summary>
+        public Func<object> Parent { get; set; }
 
         public Corner Corner { get; set; } = Corner.BottomRight;
 

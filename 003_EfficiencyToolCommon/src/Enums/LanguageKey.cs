@@ -2207,6 +2207,7 @@ namespace EfficiencyTool.Common.Enums
         NoFocus,
         ActiveFirst,
         NotSelectFile,
+        LackControlImage,
         NUMBER022_RuntimeInput,
         Assignment,
         SpecifiedContent,

@@ -2,14 +2,13 @@ using System.Threading.Tasks;
 using System.Windows;
 using EfficiencyTool.Common.GA;
 using Stylet;
-using ToastNotifications;
 
 namespace EfficiencyTool.Common.Extends
 {
     /// <summary>
     /// Base of the view models; the bootstrapper hands in the window manager and event aggregator.
     /// </summary>
-    public class ViewModelBase : Screen
+    public partial class ViewModelBase : Screen
     {
         public static IWindowManager WindowManger { get; set; }
 
@@ -23,11 +22,6 @@ namespace EfficiencyTool.Common.Extends
         public static double X { get; set; }
 
         public static double Y { get; set; }
-
-        /// <summary>
-        /// The toasts of this view model's window; its view hands it in.
-        /// </summary>
-        public Notifier Notifier { get; set; }
 
         /// <summary>
         /// Closes this view model's window.

@@ -265,5 +265,39 @@ namespace EfficiencyTool.Tests.Action
         {
             Assert.ThrowsAny<Exception>(() => Run(new ActionList { ActionType = null }));
         }
+
+        [Fact]
+        public void SplitTextIntoListSplitsAtTheSeparator()
+        {
+            var main = Run(Step(ActionType.SplitTextIntoList,
+                In(LanguageKey.Text, "a，b,,c"),
+                In(LanguageKey.Separator, ","),
+                In(LanguageKey.Escape, false),
+                In(LanguageKey.SkipEmpty, true),
+                Out(LanguageKey.Rtn)));
+
+            Assert.Equal(new List<string> { "a", "b", "c" }, main.Output(LanguageKey.Rtn));
+        }
+
+        [Fact]
+        public void ReplaceTextReplacesEveryOccurrence()
+        {
+            var main = Run(Step(ActionType.替换文本,
+                In(LanguageKey.替换方式, LanguageKey.文本模式.ToString()),
+                In(LanguageKey.原文, "a-b-c"),
+                In(LanguageKey.旧值, "-"),
+                In(LanguageKey.新值, "+"),
+                Out(LanguageKey.替换结果)));
+
+            Assert.Equal("a+b+c", main.Output(LanguageKey.替换结果));
+        }
+
+        [Fact]
+        public void ReturnStopsTheRun()
+        {
+            var steps = new[] { Step(ActionType.返回, In(LanguageKey.返回说明, "")), Mark("after") };
+
+            Assert.ThrowsAny<Exception>(() => Run(steps, new[] { Var("mark", "") }));
+        }
     }
 }

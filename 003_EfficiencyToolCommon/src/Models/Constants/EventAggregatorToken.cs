@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace EfficiencyTool.Common.Models.Constants
 {
     /// <summary>
-    /// The channels view models subscribe to on the event aggregator: one per single window, and
-    /// a list of the open ones for windows that can stand more than once.
+    /// The event aggregator channels the windows listen on; editors that can be open several times
+    /// add their own channel to the lists.
     /// </summary>
     public static class EventAggregatorToken
     {
