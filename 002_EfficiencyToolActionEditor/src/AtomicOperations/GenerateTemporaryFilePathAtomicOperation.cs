@@ -160,7 +160,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // The extension can come from a variable of any listed type or from typed
                     // text; unlike the random-number bounds, no DefaultVariableType is set here.
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.Suffix,
+                    Type = LanguageKey.FileExtension,
                     ValueTypes = new System.Collections.Generic.List<VariableValueType>
                     {
                         VariableValueType.Model,
@@ -176,7 +176,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
                         new AtomicOperationItemInfo{Id=LanguageKey.OptionalVariable.ToString(),Label = LanguageUtil.GetValue(LanguageKey.OptionalVariable)},
-                        new AtomicOperationItemInfo{Id=LanguageKey.InputValue.ToString(),Label = LanguageUtil.GetValue(LanguageKey.InputValue)},
+                        new AtomicOperationItemInfo{Id=LanguageKey.NUMBER753_KeyBroad.ToString(),Label = LanguageUtil.GetValue(LanguageKey.InputValue)},
                     },
                     InputValue = ".txt",
                 }
@@ -189,7 +189,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // The output has no DefaultVariableType, so the variable it writes to is not
                     // fixed to one value type by this step.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Output,
+                    Type = LanguageKey.GenerateTemporaryFilePath,
                     Title = LanguageUtil.GetValue(LanguageKey.Output),
                     Tip = LanguageUtil.GetValue(LanguageKey.GenerateTemporaryAudioPathOutputTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>

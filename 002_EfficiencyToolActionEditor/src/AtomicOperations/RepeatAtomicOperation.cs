@@ -59,7 +59,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations {
         /// <summary>
         /// 动作类型
         /// </summary>
-        public override ActionType ActionType => ActionType.Repetition;
+        public override ActionType ActionType => ActionType.重复执行流程;
 
         /// <summary>
         /// 名称
@@ -187,7 +187,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations {
                     // Repeat count starts at "1", so a new step runs once. The value is kept as
                     // text and parsed elsewhere.
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.RepeatCount,
+                    Type = LanguageKey.循环次数,
                     Title = LanguageUtil.GetValue(LanguageKey.RepeatCount),
                     Tip = LanguageUtil.GetValue(LanguageKey.RepeatCountTip),
                     Items = new BindableCollection<AtomicOperationItemInfo> {
@@ -199,7 +199,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations {
                             Label = LanguageUtil.GetValue(LanguageKey.DefaultVariable)
                         },
                         new AtomicOperationItemInfo {
-                            Id = LanguageKey.CustomVariable.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.CustomVariable)
                         }
                     },
@@ -228,7 +228,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations {
                 },
                 new AtomicOperationInfo {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.PausePeriod,
+                    Type = LanguageKey.间隔,
                     Title = LanguageUtil.GetValue(LanguageKey.PausePeriod),
                     Tip = LanguageUtil.GetValue(LanguageKey.PausePeriodTip),
                     Items = new BindableCollection<AtomicOperationItemInfo> {
@@ -239,7 +239,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations {
                             Label = LanguageUtil.GetValue(LanguageKey.DefaultVariable)
                         },
                         new AtomicOperationItemInfo {
-                            Id = LanguageKey.CustomVariable.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.CustomVariable)
                         }
                     },
@@ -272,7 +272,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations {
             this.output = new BindableCollection<AtomicOperationInfo> {
                 new AtomicOperationInfo {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Output,
+                    Type = LanguageKey.循环次数,
                     Title = LanguageUtil.GetValue(LanguageKey.Output),
                     Tip = LanguageUtil.GetValue(LanguageKey.OutputTip),
                     Items = new BindableCollection<AtomicOperationItemInfo> {

@@ -234,7 +234,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             // collection while the object is still being constructed.
             Conventional = new Stylet.BindableCollection<AtomicOperationInfo> {
                 new AtomicOperationInfo{ TemplateType = AtomicOperationType.CheckBox, Type = LanguageKey.Enabled,Title = LanguageUtil.GetValue(LanguageKey.Enabled),Tip = LanguageUtil.GetValue(LanguageKey.ActionDisabledTip) },
-                new AtomicOperationInfo{ TemplateType = AtomicOperationType.CheckBox, Type = LanguageKey.HiddenStepInRun,Title = LanguageUtil.GetValue(LanguageKey.HiddenStepInRun),Tip = LanguageUtil.GetValue(LanguageKey.HiddenStepInRunTip) },
+                new AtomicOperationInfo{ TemplateType = AtomicOperationType.CheckBox, Type = LanguageKey.IsInvisible,Title = LanguageUtil.GetValue(LanguageKey.HiddenStepInRun),Tip = LanguageUtil.GetValue(LanguageKey.HiddenStepInRunTip) },
             };
 
             Advanced = new Stylet.BindableCollection<AtomicOperationInfo> {
@@ -247,7 +247,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 
 
             Output = new Stylet.BindableCollection<AtomicOperationInfo> {
-                new AtomicOperationInfo{ TemplateType = AtomicOperationType.SingleSelect, Type = LanguageKey.TheOutputOfThisStep, Title = LanguageUtil.GetValue(LanguageKey.TheOutputOfThisStep), Items = new Stylet.BindableCollection<AtomicOperationItemInfo>
+                new AtomicOperationInfo{ TemplateType = AtomicOperationType.SingleSelect, Type = LanguageKey.IsSuccess, Title = LanguageUtil.GetValue(LanguageKey.TheOutputOfThisStep), Items = new Stylet.BindableCollection<AtomicOperationItemInfo>
                 {
                     new AtomicOperationItemInfo{ Id = ((int)LanguageKey.Serial).ToString(),Label = LanguageUtil.GetValue(LanguageKey.Serial) },
                     new AtomicOperationItemInfo{ Id = ((int)LanguageKey.Parallel).ToString(),Label = LanguageUtil.GetValue(LanguageKey.Parallel) },

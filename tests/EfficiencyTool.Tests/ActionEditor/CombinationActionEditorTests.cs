@@ -88,6 +88,42 @@ namespace EfficiencyTool.Tests.ActionEditor
         }
 
         [Fact]
+        public void CheckBoxesAndContainersReachTheEngine()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id);
+            AddVariable(editor, "i", VariableValueType.Number);
+            AddVariable(editor, "path", VariableValueType.String);
+            editor.CombinationActionEditor.VariableList.First(x => x.Name == "sum").Value = 0;
+
+            var repeat = editor.CreateAtomicOperationViewModel(ActionType.重复执行流程);
+            Type(repeat, LanguageKey.循环次数, "3");
+            Pick(repeat, LanguageKey.循环次数, "i", output: true);
+            repeat.SaveCmd();
+            var add = editor.CreateAtomicOperationViewModel(ActionType.Compute, editor.CombinationActionEditor.Actions[0]);
+            Type(add, LanguageKey.expression, "$={sum}+$={i}");
+            Pick(add, LanguageKey.result, "sum");
+            add.SaveCmd();
+
+            var group = editor.CreateAtomicOperationViewModel(ActionType.StepGroup);
+            Field(group, LanguageKey.IsInvisible).IsChecked = true;
+            Pick(group, LanguageKey.IsSuccess, "same");
+            group.SaveCmd();
+            AddRandom(editor, editor.CombinationActionEditor.Actions[1], LanguageKey.NUMBER022_RuntimeInput, 9, -8);
+
+            var temporary = editor.CreateAtomicOperationViewModel(ActionType.GenerateTemporaryFilePath);
+            Type(temporary, LanguageKey.FileExtension, ".md");
+            Pick(temporary, LanguageKey.GenerateTemporaryFilePath, "path");
+            temporary.SaveCmd();
+            editor.SaveCmd();
+
+            var main = Run(id);
+            Assert.Equal(3L, Convert.ToInt64(main.Variable("sum")));
+            Assert.Equal(false, main.Variable("same"));
+            Assert.EndsWith(".md", (string)main.Variable("path"));
+        }
+
+        [Fact]
         public void RequiredFieldLeftEmptyIsNotSaved()
         {
             var editor = NewEditor(Guid.NewGuid().ToString());
@@ -116,11 +152,11 @@ namespace EfficiencyTool.Tests.ActionEditor
             editor.Handle(new Dictionary<string, object> { { "AddVariable", new VariablePoolInfo { Name = name, ValueType = type } } });
         }
 
-        private static void AddRandom(CombinationActionEditorViewModel editor, CombinationActionAtomicOperationInfo parent, LanguageKey branch, int value)
+        private static void AddRandom(CombinationActionEditorViewModel editor, CombinationActionAtomicOperationInfo parent, LanguageKey branch, int value, int range = 1)
         {
             var random = editor.CreateAtomicOperationViewModel(ActionType.GenerateRandomNumber, parent, branch);
             Type(random, LanguageKey.MinValue, value.ToString());
-            Type(random, LanguageKey.MaxValue, (value + 1).ToString());
+            Type(random, LanguageKey.MaxValue, (value + range).ToString());
             Pick(random, LanguageKey.GenerateRandomNumber, "n");
             random.SaveCmd();
         }
@@ -132,11 +168,11 @@ namespace EfficiencyTool.Tests.ActionEditor
             return main;
         }
 
-        private static AtomicOperationInfo Field(AtomicOperationViewModel viewModel, LanguageKey type)
+        private static AtomicOperationInfo Field(AtomicOperationViewModel viewModel, LanguageKey type, bool output = false)
         {
             var operation = viewModel.AtomicOperation;
-            return new[] { operation.Conventional, operation.Advanced, operation.Output, operation.Other }
-                .Where(x => x != null).SelectMany(x => x).First(x => x.Type == type);
+            var sections = output ? new[] { operation.Output, operation.Other } : new[] { operation.Conventional, operation.Advanced, operation.Output, operation.Other };
+            return sections.Where(x => x != null).SelectMany(x => x).First(x => x.Type == type);
         }
 
         /// <summary>
@@ -157,9 +193,9 @@ namespace EfficiencyTool.Tests.ActionEditor
         /// <summary>
         /// An option picked from a field's list: a fixed one by id or a pool variable by name.
         /// </summary>
-        private static void Pick(AtomicOperationViewModel viewModel, LanguageKey type, string option)
+        private static void Pick(AtomicOperationViewModel viewModel, LanguageKey type, string option, bool output = false)
         {
-            var field = Field(viewModel, type);
+            var field = Field(viewModel, type, output);
             field.Item = field.Items.First(x => x.Name == option || (x.Name == null && x.Id == option));
             if (field.TemplateType == AtomicOperationType.SingleSelect)
             {
