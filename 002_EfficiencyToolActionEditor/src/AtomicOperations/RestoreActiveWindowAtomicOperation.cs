@@ -15,7 +15,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         /// <summary>
         /// 动作类型
         /// </summary>
-        public override ActionType ActionType => ActionType.RestoreActiveWindow;
+        public override ActionType ActionType => ActionType.还原活跃窗口;
 
         /// <summary>
         /// 原子操作名称

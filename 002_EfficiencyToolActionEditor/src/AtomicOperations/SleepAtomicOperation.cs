@@ -52,7 +52,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         {
             get
             {
-                return ActionType.SleepAtomicOperation;
+                return ActionType.Sleep;
             }
         }
 
@@ -319,7 +319,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             // CanSingleInputSelect allows either choosing Keyboard05 or Custom, or
                             // typing a number into the input.
                             TemplateType=AtomicOperationType.CanSingleInputSelect,
-                            Type=LanguageKey.SleepTime,
+                            Type=LanguageKey.Delay,
                             Title=LanguageUtil.GetValue(LanguageKey.SleepTime),
                             Tip=LanguageUtil.GetValue(LanguageKey.SleepValueTip),
                             Items=new BindableCollection<AtomicOperationItemInfo> {
@@ -330,7 +330,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                                     Label=LanguageUtil.GetValue(LanguageKey.Keyboard05),
                                 },
                                 new AtomicOperationItemInfo{
-                                    Id=LanguageKey.Custom.ToString(),
+                                    Id=LanguageKey.NUMBER753_KeyBroad.ToString(),
                                     Label=LanguageUtil.GetValue(LanguageKey.Custom),
                                 }
                             },

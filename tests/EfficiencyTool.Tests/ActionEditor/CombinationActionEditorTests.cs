@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using EfficiencyTool.Action.Converters;
+using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.ActionEditor.ViewModels.Windows;
 using EfficiencyTool.Common.Enums;
@@ -133,6 +134,23 @@ namespace EfficiencyTool.Tests.ActionEditor
 
             Assert.Null(compute.Data);
             Assert.Empty(editor.CombinationActionEditor.Actions);
+        }
+
+        [Fact]
+        public void EveryEditorStepIsListed()
+        {
+            Type[] types;
+            try
+            {
+                types = typeof(AtomicOperationBase).Assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                types = e.Types.Where(x => x != null).ToArray();
+            }
+            var steps = types.Count(x => x.IsSubclassOf(typeof(AtomicOperationBase)) && !x.IsAbstract);
+
+            Assert.Equal(steps, new CombinationActionEditorModel().AllAtomicOperations.Count);
         }
 
         private static CombinationActionEditorViewModel NewEditor(string id)
