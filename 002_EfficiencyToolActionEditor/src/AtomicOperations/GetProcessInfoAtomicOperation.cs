@@ -18,7 +18,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         {
             // This value ties the step to its ActionType entry, so it has to stay unique among the
             // operation classes.
-            get { return ActionType.GetProcessInfoAtomicOperation; }
+            get { return ActionType.GetProcessInfo; }
         }
 
         public override string Name
@@ -270,7 +270,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // CanSingleInputSelect allows picking one of the listed items or typing a
                     // value by hand.
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.Process,
+                    Type = LanguageKey.ProcessNameOrId,
                     Title = LanguageUtil.GetValue(LanguageKey.Process),
                     Tip= LanguageUtil.GetValue(LanguageKey.ProcessTip),
                     Items=new BindableCollection<AtomicOperationItemInfo>
@@ -308,7 +308,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 {
                     // The order of these rows is the order they appear in the output panel.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.IsExist,
+                    Type = LanguageKey.IsExists,
                     Title = LanguageUtil.GetValue(LanguageKey.IsExist),
                     Tip=LanguageUtil.GetValue(LanguageKey.IsExistTip),
                     Items=new BindableCollection<AtomicOperationItemInfo>
@@ -374,7 +374,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Filepath,
+                    Type = LanguageKey.ProcessPath,
                     Title = LanguageUtil.GetValue(LanguageKey.Filepath),
                     Tip=LanguageUtil.GetValue(LanguageKey.FilepathTip),
                     Items=new BindableCollection<AtomicOperationItemInfo>
