@@ -1,7 +1,6 @@
 using System;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.Common;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
 using Stylet;

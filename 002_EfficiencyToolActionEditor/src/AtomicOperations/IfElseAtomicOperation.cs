@@ -2,7 +2,6 @@ using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.Common.Enums;
 using System;
-using EfficiencyTool.ActionEditor.Models;
 using ActionType = EfficiencyTool.Common.Enums.ActionType;
 using EfficiencyTool.Common.Utils;
 

@@ -4,7 +4,6 @@ using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
 using Stylet;
 using System;
-using EfficiencyTool.Common;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {

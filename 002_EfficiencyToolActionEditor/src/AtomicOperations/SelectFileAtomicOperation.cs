@@ -3,7 +3,6 @@ using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
-using Microsoft.Win32;
 using Stylet;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations

@@ -6,7 +6,6 @@ using EfficiencyTool.ActionEditor.Bases;
 using Newtonsoft.Json;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.ActionEditor.Models;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {

@@ -1,11 +1,9 @@
 using System;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.ActionEditor.Models;
 using Stylet;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Action;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {

@@ -1,4 +1,3 @@
-using EfficiencyTool.Action;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
 using EfficiencyTool.Common.Enums;

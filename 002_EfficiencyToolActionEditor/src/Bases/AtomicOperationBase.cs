@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.Common;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Models.DataStructures;

@@ -1,10 +1,8 @@
 using EfficiencyTool.ActionEditor.Factorys;
-using EfficiencyTool.Common;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Control;
 using EfficiencyTool.Control.Enums;
 using EfficiencyTool.Control.Utils;
 using GongSolutions.Wpf.DragDrop;
