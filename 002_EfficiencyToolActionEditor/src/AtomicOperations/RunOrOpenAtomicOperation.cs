@@ -17,7 +17,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         /// ActionType ties this editor to the RunOrOpen action. Name and Tip are looked up again on
         /// every read, so they follow the current language.
         /// </summary>
-        public override ActionType ActionType => ActionType.RunOrOpen;
+        public override ActionType ActionType => ActionType.OpenLinkOrExcute;
         public override string Name => LanguageUtil.GetValue(LanguageKey.RunOrOpen);
         public override string Tip => LanguageUtil.GetValue(LanguageKey.RunOrOpenTip);
         public override string TutorialUrl => "https://docs.example/guide/how-to-use-windows-shortcuts.html";
@@ -197,7 +197,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // looked up through that key or a matching Tip key, so renaming an enum member
                     // changes both the identity and the text lookup.
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.FilePath,
+                    Type = LanguageKey.Path,
                     Title = LanguageUtil.GetValue(LanguageKey.FilePath),
                     Tip = LanguageUtil.GetValue(LanguageKey.RunOrOpenFilePathTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -207,7 +207,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             // Ids are the enum names from LanguageKey.ToString(), not the
                             // translated labels. Saved selections therefore stay valid when the UI
                             // language changes, as long as the enum members keep their names.
-                            Id = LanguageKey.Manual.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Manual)
                         },
                         new AtomicOperationItemInfo
@@ -220,14 +220,14 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.DirectoryPath,
+                    Type = LanguageKey.StartPath,
                     Title = LanguageUtil.GetValue(LanguageKey.DirectoryPath),
                     Tip = LanguageUtil.GetValue(LanguageKey.RunOrOpenDefaultDirectoryTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Manual.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Manual)
                         },
                         new AtomicOperationItemInfo
@@ -240,7 +240,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.Arguments,
+                    Type = LanguageKey.StartOption,
                     Title = LanguageUtil.GetValue(LanguageKey.Arguments),
                     Tip = LanguageUtil.GetValue(LanguageKey.RunOrOpenArgumentsTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -249,7 +249,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         {
                             // Arguments and Shortcut offer two more sources than the path rows,
                             // Text and Hot, in this fixed order after Manual and Variable.
-                            Id = LanguageKey.Manual.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Manual)
                         },
                         new AtomicOperationItemInfo
