@@ -71,7 +71,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType=AtomicOperationType.CanSingleInputSelect,
-                Type=LanguageKey.DownloadURL,
+                Type=LanguageKey.Source,
                 Title=LanguageUtil.GetValue(LanguageKey.DownloadURL),
                 Tip=LanguageUtil.GetValue(LanguageKey.DownloadURLTip),
                 Items=new BindableCollection<AtomicOperationItemInfo>()
@@ -83,7 +83,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id=LanguageKey.ManualInput.ToString(),
+                        Id=LanguageKey.NUMBER753_KeyBroad.ToString(),
                         Label=LanguageUtil.GetValue(LanguageKey.ManualInput)
                     }
                 }
@@ -92,7 +92,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType=AtomicOperationType.CanSingleInputSelect,
-                Type=LanguageKey.SavePath,
+                Type=LanguageKey.Path,
                 Title=LanguageUtil.GetValue(LanguageKey.SavePath),
                 Tip=LanguageUtil.GetValue(LanguageKey.DownloadFileSavePathTip),
                 Items=new BindableCollection<AtomicOperationItemInfo>()
@@ -104,7 +104,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id=LanguageKey.ManualInput.ToString(),
+                        Id=LanguageKey.NUMBER753_KeyBroad.ToString(),
                         Label=LanguageUtil.GetValue(LanguageKey.ManualInput)
                     }
                 }
@@ -124,7 +124,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id=LanguageKey.ManualInput.ToString(),
+                        Id=LanguageKey.NUMBER753_KeyBroad.ToString(),
                         Label=LanguageUtil.GetValue(LanguageKey.ManualInput)
                     }
                 }
@@ -166,7 +166,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id=LanguageKey.ManualInput.ToString(),
+                        Id=LanguageKey.NUMBER753_KeyBroad.ToString(),
                         Label=LanguageUtil.GetValue(LanguageKey.ManualInput)
                     }
                 },
@@ -187,7 +187,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id=LanguageKey.ManualInput.ToString(),
+                        Id=LanguageKey.NUMBER753_KeyBroad.ToString(),
                         Label=LanguageUtil.GetValue(LanguageKey.ManualInput)
                     }
                 },
