@@ -1,14 +1,8 @@
 using System;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.Common.Entities;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.Models.Domains;
-using EfficiencyTool.Common.Models.Domains.ActionSetting;
-using EfficiencyTool.Common.Models.Domains.Message;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Common.WindowsAPI.User32.MouseSimulates;
-using Microsoft.Win32;
 using Stylet;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
@@ -94,7 +88,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label = LanguageUtil.GetValue(LanguageKey.Custom),
                         },
                     },
-                    InputValue = LanguageUtil.GetValue(LanguageKey.Equals),
+                    InputValue = LanguageUtil.GetValue(LanguageKey.equal_to),
                     Title = LanguageUtil.GetValue(LanguageKey.MatchMode),
                     Tip = LanguageUtil.GetValue(LanguageKey.HelpSelectFileMatchMode),
                 },

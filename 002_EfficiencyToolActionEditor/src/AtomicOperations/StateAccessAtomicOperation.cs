@@ -1,14 +1,9 @@
 using System;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.ActionEditor.Models;
 using Stylet;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Action;
-using EfficiencyTool.Common.Models.Interfaces;
-using EfficiencyTool.Action.Actions.Preconditions;
-using EfficiencyTool.Common.Models.Menus;
 
 namespace EfficiencyTool.ActionEditor.AtomicOperations
 {
@@ -566,7 +561,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         Label = LanguageUtil.GetValue(LanguageKey.变量),
                     },
                 },
-                DefaultVariableType = VariableValueType.文本,
+                DefaultVariableType = VariableValueType.Text,
             });
             output.Add(new AtomicOperationInfo()
             {
@@ -605,7 +600,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         Label = LanguageUtil.GetValue(LanguageKey.变量),
                     },
                 },
-                DefaultVariableType = VariableValueType.文本,
+                DefaultVariableType = VariableValueType.Text,
             });
             _output = output;
 
