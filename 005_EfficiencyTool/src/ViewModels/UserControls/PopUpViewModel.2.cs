@@ -153,7 +153,7 @@ namespace EfficiencyTool.ViewModels.UserControls
             // shortcut. Only a non-empty key is reported below.
             configSqliteHelper.InsertOrReplace(new Common.Models.DBs.Config()
             {
-                Key = ConfigKey.HotKey.ToString(),
+                Key = ConfigKey.QuickLaunch.ToString(),
                 Value = HotKey,
             });
 

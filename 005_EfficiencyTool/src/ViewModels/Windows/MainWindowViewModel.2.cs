@@ -87,10 +87,10 @@ namespace EfficiencyTool.ViewModels.Windows
                 // application's actions. The deserialized clipboard copy is used only when neither
                 // has it. A cut therefore clears the live object the page shows, not a detached
                 // copy.
-                var sAction = FindActionById(Main.DefaultActionInfos, clipAction.Id);
+                var sAction = GetActionInfo(Main.DefaultActionInfos, clipAction.Id);
                 if (sAction == null)
                 {
-                    sAction = FindActionById(Main.CurrentApplicationActionInfos, clipAction.Id);
+                    sAction = GetActionInfo(Main.CurrentApplicationActionInfos, clipAction.Id);
                 }
 
                 if (sAction == null)
@@ -469,16 +469,16 @@ namespace EfficiencyTool.ViewModels.Windows
                     if (GlobalVariable.UserType == UserType.Worker)
                     {
                         DeleteDefaultActions(actionHelper);
-                        InsertDefaultActions("default2", actionHelper);
+                        InitData("default2", actionHelper);
                     }
                     else
                     {
-                        ResetDefaultActions(actionHelper);
+                        InitActionInfos(actionHelper);
 
                         var list = actionHelper.GetNotLoginActionsByProcessName("default2");
                         if (list.Count == 0)
                         {
-                            InsertDefaultActions("default2", actionHelper);
+                            InitData("default2", actionHelper);
                         }
                         else
                         {

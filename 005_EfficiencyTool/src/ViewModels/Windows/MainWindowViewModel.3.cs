@@ -64,7 +64,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo
                     {
-                        Type = LanguageKey.url,
+                        Type = LanguageKey.URL,
                         ValueType = VariableValueType.StringValue,
                         Value = "https://www.zendelio.example/"
                     }
@@ -99,7 +99,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo
                     {
-                        Type = LanguageKey.url,
+                        Type = LanguageKey.URL,
                         ValueType = VariableValueType.StringValue,
                         Value = "https://www.zendelio.example/products/windows-shortcuts.html"
                     }
@@ -130,7 +130,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo
                     {
-                        Type = LanguageKey.url,
+                        Type = LanguageKey.URL,
                         ValueType = VariableValueType.StringValue,
                         Value = "https://www.zendelio.example/purchase/buy-zendelio-shortcuts.html"
                     }
@@ -161,7 +161,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo
                     {
-                        Type = LanguageKey.url,
+                        Type = LanguageKey.URL,
                         ValueType = VariableValueType.StringValue,
                         Value = "https://www.zendelio.example/guide/how-to-use-windows-shortcuts.html"
                     }
@@ -644,8 +644,8 @@ namespace EfficiencyTool.ViewModels.Windows
             // before the panel is shown.
             Execute.OnUIThreadSync(() =>
             {
-                Main.X = point.X;
-                Main.Y = point.Y;
+                Main.WindowLeft = point.X;
+                Main.WindowTop = point.Y;
             });
 
             Main.IsShow = true;

@@ -32,7 +32,7 @@ namespace EfficiencyTool.ViewModels.Windows
         /// <param name="x">x坐标</param>
         /// <param name="y">y坐标</param>
         /// <returns>坐标位置</returns>
-        public (double, double) GetPosition(int x, int y)
+        public (double X, double Y) GetPosition(int x, int y)
         {
             // The screen is picked from the X and Y properties, not from the x and y parameters,
             // so the parameters affect only placement within that screen.

@@ -363,10 +363,10 @@ namespace EfficiencyTool.ViewModels.Windows
             // Menu entries carry only the action Id. The default actions are searched first and
             // the current application's actions second, so when an Id exists in both lists, the
             // default one is used. If the Id is found in neither list, nothing happens.
-            var mainActionInfo = FindActionInfo(Main.DefaultActionInfos, item.Id);
+            var mainActionInfo = GetActionInfo(Main.DefaultActionInfos, item.Id);
             if (mainActionInfo == null)
             {
-                mainActionInfo = FindActionInfo(Main.CurrentApplicationActionInfos, item.Id);
+                mainActionInfo = GetActionInfo(Main.CurrentApplicationActionInfos, item.Id);
             }
 
             if (mainActionInfo == null)
