@@ -10,12 +10,10 @@ namespace EfficiencyTool
     using EfficiencyTool.Common.Models.Structs;
     using EfficiencyTool.Common.Models.Variables;
     using EfficiencyTool.Common.Utils;
-    using EfficiencyTool.Common.ViewModel;
     using EfficiencyTool.Common.WinApis;
     using EfficiencyTool.Control.Controls;
     using EfficiencyTool.Control.Events;
     using EfficiencyTool.Control.Utils;
-    using HandyControl.Tools;
     using log4net;
     using Microsoft.Win32;
     using Microsoft.WindowsAPICodePack.Shell;

@@ -72,6 +72,18 @@ namespace EfficiencyTool.Common.Utils
             return _texts.TryGetValue(name, out var text) ? text : name;
         }
 
+        /// <summary>
+        /// The text stored under name; a name missing from the table reads as itself.
+        /// </summary>
+        public static string GetValue(string name)
+        {
+            if (_texts == null)
+            {
+                _texts = LoadTexts(GetCurrentLanguage());
+            }
+            return _texts.TryGetValue(name, out var text) ? text : name;
+        }
+
         private static string SystemLanguage()
         {
             var name = CultureInfo.CurrentUICulture.Name;

@@ -42,6 +42,10 @@ namespace EfficiencyTool.Common.Models.DBs
         TimeLimitMinute,
         QuickWayInputPassword,
         QuickWayNotice,
-        X
+        X,
+        X1Down,
+        X1LongDown,
+        X2Down,
+        X2LongDown
     }
 }

@@ -204,6 +204,20 @@ namespace EfficiencyTool.Models.Windows
         /// Id, Image, Name, Sharer, Tip, ManualLink and Tags start null; only the add-button state
         /// gets values here.
         /// </summary>
+        /// <summary>
+        /// The language the action is written for, e.g. "Chinese".
+        /// </summary>
+        public string Language { get; set; }
+
+        public bool Enable { get; set; }
+
+        /// <summary>
+        /// Pinned actions fill the default pages.
+        /// </summary>
+        public bool Pin { get; set; }
+
+        public bool IsActionOpen { get; set; }
+
         public ActionLibraryInfo()
         {
             // The text is read once from the language resource and stays as it is until

@@ -41,7 +41,6 @@ using System.Windows.Controls;
 using Quicker.Server.Services;
 using System.Diagnostics.Tracing;
 using EfficiencyTool.Control.ViewModels.Windows;
-using AgentSupport;
 using GA = EfficiencyTool.Common.GA;
 
 

@@ -19,7 +19,6 @@ namespace EfficiencyTool.ViewModels.Windows
     using Control.Extends;
     using Factories;
     using GongSolutions.Wpf.DragDrop;
-    using GongSolutions.Wpf.DragDrop.Utilities;
     using Models.Windows;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;

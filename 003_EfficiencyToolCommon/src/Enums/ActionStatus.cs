@@ -1,0 +1,16 @@
+namespace EfficiencyTool.Common.Enums
+{
+    /// <summary>
+    /// What is happening to an action slot: marked for copy or cut, open in an editor, or being
+    /// filled from the action library.
+    /// </summary>
+    public enum ActionStatus
+    {
+        None,
+        Copy,
+        Shear,
+        Edit,
+        Create,
+        Adding
+    }
+}

@@ -1,0 +1,11 @@
+namespace EfficiencyTool.Common.Enums
+{
+    /// <summary>
+    /// A context-menu line: a command or a divider.
+    /// </summary>
+    public enum ContextMenuType
+    {
+        Item,
+        Divider
+    }
+}
