@@ -1,4 +1,5 @@
 // Stand-in for the Stylet MVVM library (not served by NuGet here): the members this project calls.
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace Stylet
@@ -35,12 +36,22 @@ namespace Stylet
         public ScreenState ScreenState
         {
             get => _screenState;
-            protected set => SetAndNotify(ref _screenState, value);
+            protected set
+            {
+                var previous = _screenState;
+                if (SetAndNotify(ref _screenState, value))
+                {
+                    OnStateChanged(previous, value);
+                }
+            }
         }
 
         public bool IsActive => ScreenState == ScreenState.Active;
 
-        public UIElement View { get; private set; }
+        /// <summary>
+        /// The view (a UIElement), held as an object so that a view model loads where WPF does not.
+        /// </summary>
+        public object View { get; private set; }
 
         public object Parent { get; set; }
 
@@ -94,7 +105,7 @@ namespace Stylet
         /// </summary>
         public virtual void RequestClose(bool? dialogResult = null)
         {
-            var window = View as Window ?? (View != null ? Window.GetWindow(View) : null);
+            var window = View as Window ?? (View is DependencyObject element ? Window.GetWindow(element) : null);
             if (window != null)
             {
                 if (dialogResult != null && System.Windows.Interop.ComponentDispatcher.IsThreadModal)
@@ -111,6 +122,18 @@ namespace Stylet
         }
 
         protected virtual void OnViewLoaded()
+        {
+        }
+
+        /// <summary>
+        /// Asked before the window closes; false keeps it open.
+        /// </summary>
+        public virtual Task<bool> CanCloseAsync()
+        {
+            return Task.FromResult(true);
+        }
+
+        protected virtual void OnStateChanged(ScreenState previousState, ScreenState newState)
         {
         }
 

@@ -11,19 +11,13 @@ namespace Stylet
         void ShowWindow(object viewModel);
 
         bool? ShowDialog(object viewModel);
-
-        MessageBoxResult ShowMessageBox(string messageBoxText, string caption = "",
-            MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage icon = MessageBoxImage.None,
-            MessageBoxResult defaultResult = MessageBoxResult.None, MessageBoxResult cancelResult = MessageBoxResult.None,
-            IDictionary<MessageBoxResult, string> buttonLabels = null, FlowDirection? flowDirection = null,
-            TextAlignment? textAlignment = null);
     }
 
     /// <summary>
     /// Shows a view model in its view, found by name: A.ViewModels.B.CViewModel is shown in
     /// A.Views.B.CView.
     /// </summary>
-    public class WindowManager : IWindowManager
+    public class WindowManager : IWindowManager, IMessageBoxManager
     {
         public void ShowWindow(object viewModel)
         {
@@ -76,6 +70,7 @@ namespace Stylet
             {
                 window.Title = screen.DisplayName;
                 window.Activated += (s, e) => screen.Activate();
+                window.Closing += (s, e) => e.Cancel = !screen.CanCloseAsync().Result;
                 window.Closed += (s, e) => screen.Close();
             }
             if (isDialog)

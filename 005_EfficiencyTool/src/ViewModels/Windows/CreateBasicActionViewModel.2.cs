@@ -34,6 +34,17 @@ namespace EfficiencyTool.ViewModels.Windows
     public class CreateBasicActionViewModel : ViewModelBase
     {
         /// <summary>
+        /// The engine step that runs each kind of basic action.
+        /// </summary>
+        private static readonly Dictionary<ActionType, ActionType> StepTypes = new Dictionary<ActionType, ActionType>
+        {
+            { ActionType.Application, ActionType.RunProgram },
+            { ActionType.Web, ActionType.OpenURL },
+            { ActionType.File, ActionType.OpenFile },
+            { ActionType.Folder, ActionType.OpenFolder },
+        };
+
+        /// <summary>
         /// Opens a new quick action. For types that need a selection first, the picker opens right
         /// away, and the main window is told to show this dialog.
         /// </summary>
@@ -124,7 +135,7 @@ namespace EfficiencyTool.ViewModels.Windows
             // The stored Json is a list of ActionList, and a basic action uses only its first
             // entry. First() throws if the list is empty.
             ActionList actionJsonModel = JsonUtil.JsonToObject<List<ActionList>>(actionItem.Json).First();
-            CreateBasicAction.ActionType = actionJsonModel.ActionType;
+            CreateBasicAction.ActionType = StepTypes.Where(x => x.Value == actionJsonModel.ActionType).Select(x => (ActionType?)x.Key).FirstOrDefault() ?? actionJsonModel.ActionType;
             CreateBasicAction.ActionStatus = item.Status;
             switch (CreateBasicAction.ActionType)
             {
@@ -532,7 +543,7 @@ namespace EfficiencyTool.ViewModels.Windows
             actionApp.Icon = Convert.ToBase64String(CreateBasicAction.Image);
             actionApp.Tip = CreateBasicAction.Explain;
             actionApp.Status = ActionStatus.None;
-            actionApp.Category = ActionCategory.Custom;
+            actionApp.Category = ActionCategory.Base;
             // Page and Index are copied from the item, so an edited action keeps its place on the
             // main window.
             ActionInfo action = new ActionInfo()
@@ -551,10 +562,10 @@ namespace EfficiencyTool.ViewModels.Windows
             {
                 ActionList actionFile = new ActionList();
                 // The cast is valid because the null type was rejected above.
-                actionFile.ActionType = (ActionType)CreateBasicAction.ActionType;
+                actionFile.ActionType = StepTypes[(ActionType)CreateBasicAction.ActionType];
                 actionFile.InputVariables.Add(new VariableInfo()
                 {
-                    Type = LanguageKey.InputFilePath,
+                    Type = LanguageKey.relative_filename,
                     ValueType = VariableValueType.String,
                     Value = CreateBasicAction.FilePath.Trim(),
                 });
@@ -564,10 +575,10 @@ namespace EfficiencyTool.ViewModels.Windows
             else if (ActionType.Folder.Equals(CreateBasicAction.ActionType))
             {
                 ActionList actionFolder = new ActionList();
-                actionFolder.ActionType = (ActionType)CreateBasicAction.ActionType;
+                actionFolder.ActionType = StepTypes[(ActionType)CreateBasicAction.ActionType];
                 actionFolder.InputVariables.Add(new VariableInfo()
                 {
-                    Type = LanguageKey.InputFilePath,
+                    Type = LanguageKey.relative_filename,
                     ValueType = VariableValueType.String,
                     Value = CreateBasicAction.FolderPath.Trim(),
                 });
@@ -576,10 +587,10 @@ namespace EfficiencyTool.ViewModels.Windows
             else if (ActionType.Web.Equals(CreateBasicAction.ActionType))
             {
                 ActionList actionWeb = new ActionList();
-                actionWeb.ActionType = (ActionType)CreateBasicAction.ActionType;
+                actionWeb.ActionType = StepTypes[(ActionType)CreateBasicAction.ActionType];
                 actionWeb.InputVariables.Add(new VariableInfo()
                 {
-                    Type = LanguageKey.Website,
+                    Type = LanguageKey.URL,
                     ValueType = VariableValueType.String,
                     Value = CreateBasicAction.Url.Trim(),
                 });
@@ -588,10 +599,10 @@ namespace EfficiencyTool.ViewModels.Windows
             else if (ActionType.Application.Equals(CreateBasicAction.ActionType))
             {
                 ActionList actionApplication = new ActionList();
-                actionApplication.ActionType = (ActionType)CreateBasicAction.ActionType;
+                actionApplication.ActionType = StepTypes[(ActionType)CreateBasicAction.ActionType];
                 actionApplication.InputVariables.Add(new VariableInfo()
                 {
-                    Type = LanguageKey.InputFilePath,
+                    Type = LanguageKey.Path,
                     ValueType = VariableValueType.String,
                     Value = CreateBasicAction.ApplicationPath,
                 });

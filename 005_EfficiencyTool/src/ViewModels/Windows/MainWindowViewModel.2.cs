@@ -333,22 +333,22 @@ namespace EfficiencyTool.ViewModels.Windows
 
         public void RunProgramCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.RunProgram);
+            CreateAction(item, ActionCategory.Base, ActionType.Application);
         }
 
         public void OpenFileCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.OpenFile);
+            CreateAction(item, ActionCategory.Base, ActionType.File);
         }
 
         public void OpenFolderCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.OpenFolder);
+            CreateAction(item, ActionCategory.Base, ActionType.Folder);
         }
 
         public void OpenURLCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.OpenURL);
+            CreateAction(item, ActionCategory.Base, ActionType.Web);
         }
 
         public void SendTextCmd(MainActionInfo item)
@@ -370,12 +370,12 @@ namespace EfficiencyTool.ViewModels.Windows
 
         public void RunCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.RunScript);
+            CreateAction(item, ActionCategory.Base, ActionType.Plugin);
         }
 
         public void CreateConstituteActionCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Constitute);
+            CreateAction(item, ActionCategory.Contextual);
         }
 
         /// <summary>
@@ -649,7 +649,7 @@ namespace EfficiencyTool.ViewModels.Windows
                     }
                 }
                 else if (action.Category == ActionCategory.Base &&
-                         action.Json.Contains("\"action_type\": \"RunCmd\""))
+                         action.Json?.Contains("\"action_type\": \"RunCmd\"") == true)
                 {
                     // Base RunCmd actions are rebuilt from the first entry's input variables. The
                     // first value is the source, and the optional second value is a keep flag that

@@ -23,11 +23,17 @@ namespace EfficiencyTool.ViewModels.Windows
         private static object LockObject => LazyInitializer.EnsureInitialized(ref _lockObject);
 
         /// <summary>
-        /// Runs the stored action of the slot; a failure to build it and a failure while it runs
-        /// are each reported with their own message.
+        /// Runs the stored action of the slot once the trial or licence allows it (else the expiry
+        /// reminder shows); a failure to build the action and a failure while it runs are each
+        /// reported with their own message.
         /// </summary>
         private void ExcuteActionImpl(MainActionInfo item, string cmd = null)
         {
+            if (!NeedShowExpireMessging())
+            {
+                return;
+            }
+
             EfficiencyTool.Action.Actions.MainProgramAction action;
             try
             {
