@@ -3,8 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.DataStructures;
+using EfficiencyTool.Common.Models.DBs;
+using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Common.Models.Variables;
+using EfficiencyTool.Models.Windows;
 using EfficiencyTool.ViewModels.Windows;
 using Quicker.Server.Services;
 using Stylet;
@@ -83,12 +88,65 @@ namespace EfficiencyTool.Tests.App
             }
         }
 
-        public static Models.Windows.MainActionInfo Slot(string process, int page, int index)
+        /// <summary>
+        /// A new user whose panel an earlier start has filled: the 12 default slots and three pages
+        /// of 12, all empty, loaded as ShowMainWindow loads them.
+        /// </summary>
+        public static void NewPanel()
         {
-            ShowPanel();
-            var tabs = process == "default1" ? Main.Main.DefaultActionInfos : Main.Main.CurrentApplicationActionInfos;
-            return tabs.SelectMany(x => x.Actions).First(x => x.Page == page && x.Index == index);
+            _ = Login;
+            GlobalVariable.UserName = "user-" + Guid.NewGuid().ToString("N");
+            var helper = new ActionInfoSqliteHelper();
+            for (var i = 0; i < 48; i++)
+            {
+                helper.Insert(new ActionInfo
+                {
+                    Id = Guid.NewGuid().ToString(),
+                    ProcessName = i < 12 ? "default1" : "default2",
+                    Page = i < 12 ? 1 : (i - 12) / 12 + 1,
+                    Index = i % 12
+                });
+            }
+            Main.GetCurrentUserActions();
+            Main.GetActionsByProcessName(true);
         }
+
+        /// <summary>
+        /// The slot on the current application's pages.
+        /// </summary>
+        public static MainActionInfo Slot(int page, int index)
+        {
+            return Main.Main.CurrentApplicationActionInfos.SelectMany(x => x.Actions).First(x => x.Page == page && x.Index == index);
+        }
+
+        /// <summary>
+        /// Stores steps in the slot's row and shows the title in the slot, as a save does.
+        /// </summary>
+        public static void Fill(MainActionInfo slot, string title, ActionCategory category, params ActionList[] steps)
+        {
+            var helper = new ActionInfoSqliteHelper();
+            var row = helper.GetActionById(slot.Id);
+            row.Title = title;
+            row.Category = category;
+            row.Json = JsonUtil.ObjectToJson(steps.ToList());
+            helper.Update(row);
+            slot.Title = title;
+            slot.Category = category;
+        }
+
+        /// <summary>
+        /// A step that writes text, or the variable named by textVariable, into a file.
+        /// </summary>
+        public static ActionList WriteFile(string file, string text, string textVariable = null) => new ActionList
+        {
+            ActionType = ActionType.WriteTextFileAction,
+            InputVariables =
+            {
+                new VariableInfo { Type = LanguageKey.NeedsToBeWritten, ValueType = VariableValueType.String, Name = textVariable, Value = text },
+                new VariableInfo { Type = LanguageKey.FilePath, ValueType = VariableValueType.String, Value = file },
+                new VariableInfo { Type = LanguageKey.Encoding, ValueType = VariableValueType.String, Value = "UTF8" }
+            }
+        };
 
         public static bool WaitFor(Func<bool> condition, int seconds = 15)
         {
@@ -104,8 +162,8 @@ namespace EfficiencyTool.Tests.App
             return condition();
         }
 
-        public static string Log() => File.Exists(Path.Combine(Common.Utils.LogUtil.LogPath, "log.txt"))
-            ? ReadShared(Path.Combine(Common.Utils.LogUtil.LogPath, "log.txt"))
+        public static string Log() => File.Exists(Path.Combine(LogUtil.LogPath, "log.txt"))
+            ? ReadShared(Path.Combine(LogUtil.LogPath, "log.txt"))
             : string.Empty;
 
         private static string ReadShared(string path)

@@ -355,7 +355,7 @@ namespace EfficiencyTool.ViewModels.Windows
             // set is not uploaded again.
             if (EditAction.IsUploadImage == false) { return; }
 
-            var binary = ImageUtil.ToByte(EditAction.Image);
+            var binary = ImageUtil.ToByte((object)EditAction.Image);
             var resp = ActionLibraryService.GetInstance().UploadImage(binary);
             if (resp.Code != 200)
             {

@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.DataStructures;
+using EfficiencyTool.ViewModels.Windows;
+using Quicker.Server.Requests.ActionLibrarys;
+using Quicker.Server.Services;
+using Xunit;
+
+namespace EfficiencyTool.Tests.App
+{
+    /// <summary>
+    /// The action library, kept by the replacement of the library server.
+    /// </summary>
+    public class ActionLibraryTests
+    {
+        public ActionLibraryTests()
+        {
+            AppSession.NewPanel();
+        }
+
+        [Fact]
+        public void ALibraryActionIsListedAndDownloadedIntoASlotThatRunsIt()
+        {
+            var file = Path.Combine(TestEnvironment.NewFolder(), "library.txt");
+            var added = ActionLibraryService.GetInstance().AddAction(new AddActionReq
+            {
+                Title = "From library",
+                Category = ActionCategory.Contextual,
+                Tags = new List<string> { "Text" },
+                Actions = new List<ActionList> { AppSession.WriteFile(file, "downloaded") },
+                Variables = new List<VariableInfoBase>()
+            });
+            var slot = AppSession.Slot(1, 6);
+
+            AppSession.Main.FindFromActionLibraryCmd(slot);
+            var library = AppSession.Main.ActionLibrary;
+            Assert.True(AppSession.WaitFor(() => library.ActionLibrary.Actions.Any(x => x.Id == added.Data.Id)));
+            library.AddCmd(library.ActionLibrary.Actions.Single(x => x.Id == added.Data.Id));
+
+            Assert.True(AppSession.WaitFor(() => slot.Title == "From library"));
+            Assert.Contains("WriteTextFileAction", new ActionInfoSqliteHelper().GetActionById(slot.Id).Json);
+            AppSession.Main.ExcuteActionCmd(slot);
+            Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "downloaded"));
+            library.ClosedCmd();
+            Assert.Null(AppSession.Main.ActionLibrary);
+        }
+
+        [Fact]
+        public void AnActionIsUploadedWithItsIconAndSteps()
+        {
+            var slot = AppSession.Slot(1, 7);
+            AppSession.Fill(slot, "Shared", ActionCategory.Contextual, AppSession.WriteFile("x", "y"));
+            slot.Icon = System.Convert.ToBase64String(new byte[] { 1, 2, 3 });
+
+            AppSession.Main.UploadActionCmd(slot);
+            var upload = (EditActionViewModel)AppSession.WindowManager.Shown.Last();
+            upload.ConfirmCmd();
+
+            Assert.True(AppSession.WaitFor(() => ActionLibraryService.GetInstance().GetActions().Data.Actions.Any(x => x.Title == "Shared")));
+            var stored = ActionLibraryService.GetInstance().GetActions().Data.Actions.Single(x => x.Title == "Shared");
+            Assert.Equal(ActionType.WriteTextFileAction, stored.Actions.Single().ActionType);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(new System.Uri(stored.Icon).LocalPath));
+        }
+    }
+}

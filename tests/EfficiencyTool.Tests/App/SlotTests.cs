@@ -1,0 +1,137 @@
+using System.IO;
+using System.Linq;
+using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.DBs;
+using EfficiencyTool.Common.Models.Variables;
+using EfficiencyTool.ViewModels.Windows;
+using GongSolutions.Wpf.DragDrop;
+using Xunit;
+
+namespace EfficiencyTool.Tests.App
+{
+    /// <summary>
+    /// The panel's slots: running, the context menu, drag and drop, pages.
+    /// </summary>
+    public class SlotTests
+    {
+        public SlotTests()
+        {
+            AppSession.NewPanel();
+        }
+
+        private static MainWindowViewModel Main => AppSession.Main;
+
+        [Fact]
+        public void AnExtraContextMenuLineRunsTheActionWithTheLineAsActionMenu()
+        {
+            var slot = AppSession.Slot(1, 0);
+            var file = Path.Combine(TestEnvironment.NewFolder(), "menu.txt");
+            AppSession.Fill(slot, "Write", ActionCategory.Contextual, AppSession.WriteFile(file, null, "actionMenu"));
+            var helper = new ActionInfoSqliteHelper();
+            helper.UpdateStateAccessInfo(slot.Id, new StateAccessInfo { AttachMenu = "Open here|Notepad\r\n////hidden" });
+            helper.UpdateCacheToSQLite(slot.Id);
+            Main.RefreshAction(slot.Id);
+
+            Main.ContextMenuOpeningCmd(slot);
+            Assert.DoesNotContain(slot.ContextMenus, x => x.Header == "////hidden");
+            Main.ActionMenuCmd(slot.ContextMenus.Single(x => x.Header == "Open here"));
+
+            Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "Notepad"));
+        }
+
+        [Fact]
+        public void CopyPastesACopyAndCutPastesAMove()
+        {
+            var source = AppSession.Slot(1, 0);
+            AppSession.Fill(source, "Source", ActionCategory.Base, AppSession.WriteFile("x", "y"));
+            var copy = AppSession.Slot(1, 1);
+            var moved = AppSession.Slot(1, 2);
+            var helper = new ActionInfoSqliteHelper();
+
+            Main.CopyCmd(source);
+            Main.PasteCmd(copy);
+            Assert.Equal("Source", copy.Title);
+            Assert.Equal(helper.GetActionById(source.Id).Json, helper.GetActionById(copy.Id).Json);
+
+            Main.ShearCmd(source);
+            Main.PasteCmd(moved);
+            Assert.Equal("Source", helper.GetActionById(moved.Id).Title);
+            Assert.Null(helper.GetActionById(source.Id).Json);
+            Assert.Null(source.Title);
+            Assert.Null(Main.Main.ActionInfo);
+        }
+
+        [Fact]
+        public void TheHotkeyDialogSavesTheHotkeyAndItIsListenedTo()
+        {
+            var slot = AppSession.Slot(1, 0);
+            AppSession.Fill(slot, "Keyed", ActionCategory.Base, AppSession.WriteFile("x", "y"));
+            AppSession.WindowManager.Dialog = vm =>
+            {
+                var dialog = (SetActionHotkeyViewModel)vm;
+                dialog.ActionHotKey = "F9";
+                dialog.SaveCmd();
+                return true;
+            };
+
+            Main.ActionMenuCmd(new Models.Windows.MainActionContextMenuInfo { Id = slot.Id, Command = nameof(Main.SetActionHotkeyCmd) });
+
+            Assert.Equal("F9", new ActionInfoSqliteHelper().GetActionById(slot.Id).Hotkey);
+            Assert.True(GlobalVariable.ActionListener.ContainsKey(slot.Id));
+        }
+
+        [Fact]
+        public void CreatingABasicActionSavesARowThatRuns()
+        {
+            var slot = AppSession.Slot(2, 3);
+            Main.ContextMenuOpeningCmd(slot);
+            Main.ActionMenuCmd(slot.ContextMenus.Single(x => x.Command == nameof(Main.CreateBaseActionCmd)));
+            var dialog = (CreateBasicActionViewModel)AppSession.WindowManager.Shown.Last();
+
+            dialog.CreateBasicAction.ActionType = ActionType.Web;
+            dialog.ActionTypeChangedCmd();
+            dialog.CreateBasicAction.Title = "Site";
+            dialog.CreateBasicAction.Url = "https://basic.example/page";
+            dialog.SaveCmd();
+
+            Assert.Equal("Site", new ActionInfoSqliteHelper().GetActionById(slot.Id).Title);
+            Assert.Equal(ActionStatus.None, slot.Status);
+            Main.ExcuteActionCmd(slot);
+            Assert.True(AppSession.WaitFor(() => AppSession.Log().Contains("https://basic.example/page")));
+        }
+
+        [Fact]
+        public void EditingACompoundActionOpensTheStepEditor()
+        {
+            var slot = AppSession.Slot(1, 4);
+            AppSession.Fill(slot, "Steps", ActionCategory.Contextual);
+
+            Main.ActionMenuCmd(new Models.Windows.MainActionContextMenuInfo { Id = slot.Id, Command = nameof(Main.EditCmd) });
+
+            Assert.IsType<ActionEditor.ViewModels.Windows.CombinationActionEditorViewModel>(AppSession.WindowManager.Shown.Last());
+        }
+
+        [Fact]
+        public void DroppingASlotOnAnotherSwapsThemAndTheWheelTurnsPages()
+        {
+            var source = AppSession.Slot(1, 0);
+            AppSession.Fill(source, "Dragged", ActionCategory.Base, AppSession.WriteFile("x", "y"));
+            var target = AppSession.Slot(1, 5);
+            var sourceId = source.Id;
+
+            ((IDropTarget)Main).Drop(new DropInfo(source, target));
+
+            var helper = new ActionInfoSqliteHelper();
+            Assert.Equal("Dragged", target.Title);
+            Assert.Null(source.Title);
+            Assert.Equal("Dragged", helper.GetActionsByProcessName("default2").Single(x => x.Page == 1 && x.Index == 5).Title);
+            Assert.Equal(sourceId, source.Id);
+
+            var pages = Main.Main.CurrentApplicationActionInfos;
+            Main.TurnPagesCmd(pages[2]);
+            Assert.Equal(3, Main.Main.SubPage);
+            Assert.Equal(new[] { false, false, true }, pages.Select(x => x.IsSelected));
+        }
+    }
+}
