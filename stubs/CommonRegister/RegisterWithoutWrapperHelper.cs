@@ -68,13 +68,22 @@ namespace CommonRegister.Helpers
             RefusedCount++;
         }
 
+        public static bool IsRegistered() => IsRegisted;
+
         /// <summary>
-        /// The sign-in and registration window: the account server refuses, so nobody signs in.
+        /// The sign-in and registration window: the account server refuses, so nobody signs in;
+        /// answers whether the user is now registered.
         /// </summary>
-        public static void ShowRegister()
+        public static bool ShowRegister()
         {
             RefusedCount++;
+            return false;
         }
+
+        /// <summary>
+        /// The purchase page: nothing is sold; answers whether a purchase was made.
+        /// </summary>
+        public static bool ShowBuy() => false;
 
         /// <summary>
         /// Permissions are never granted, so GetPermissionsAction is not raised.
