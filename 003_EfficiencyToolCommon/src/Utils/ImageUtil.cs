@@ -80,11 +80,6 @@ namespace EfficiencyTool.Common.Utils
             return image.ToByte();
         }
 
-        public static Bitmap ByteToBitmap(byte[] bytes)
-        {
-            return new Bitmap(ByteToImage(bytes));
-        }
-
         /// <summary>
         /// The image in the bytes; the stream stays open, as GDI+ needs it for the image's life.
         /// </summary>
