@@ -12,7 +12,6 @@ namespace EfficiencyTool
     using EfficiencyTool.Common.Utils;
     using EfficiencyTool.Common.WinApis;
     using EfficiencyTool.Control.Controls;
-    using EfficiencyTool.Control.Events;
     using EfficiencyTool.Control.Utils;
     using log4net;
     using Microsoft.Win32;
@@ -173,7 +172,7 @@ namespace EfficiencyTool
             {
                 isFirst = false;
                 Execute.OnUIThreadSync(() => ViewModelBase.WindowManger.ShowMessageBox(LanguageUtil.GetValue(LanguageKey.AppCrash), string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.None, MessageBoxResult.None, null, null, null));
-                _ = GAHelper.SyncSend("CrashRate", "Crash_Count", "Null");
+                GAHelper.SyncSend("CrashRate", "Crash_Count", "Null");
                 NotifyIconDispose();
             }
         }
@@ -211,7 +210,7 @@ namespace EfficiencyTool
         {
             if (Equals(SessionSwitchReason.SessionLock, e.Reason))
             {
-                _ = GAHelper.AsynSend("Users", "Switch_User", string.Empty);
+                GAHelper.AsynSend("Users", "Switch_User", string.Empty);
                 CommonUtil.NotifierDispose();
             }
 
@@ -226,7 +225,7 @@ namespace EfficiencyTool
             SessionEndReasons reason = e.Reason;
             if (reason == SessionEndReasons.SystemShutdown)
             {
-                _ = GAHelper.AsynSend("CrashRate", "Close", DateTime.Now.ToString("HH"));
+                GAHelper.AsynSend("CrashRate", "Close", DateTime.Now.ToString("HH"));
             }
         }
 

@@ -33,7 +33,9 @@ namespace WindowsInput.Events
         Left,
         Right,
         Middle,
-        X
+        X,
+        X1,
+        X2
     }
 
     public class KeyDown

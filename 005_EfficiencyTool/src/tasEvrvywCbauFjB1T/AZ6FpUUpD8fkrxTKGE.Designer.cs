@@ -8,7 +8,7 @@ namespace tasEvrvywCbauFjB1T {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal class AZ6FpUUpD8fkrxTKGE {
+    internal partial class AZ6FpUUpD8fkrxTKGE {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -271,6 +271,38 @@ namespace EfficiencyTool.Models.Windows
         }
 
 
+        private bool _IsOutClickEvent;
+
+        /// <summary>
+        /// True while a slot click is being handled; a click outside the panel is ignored then.
+        /// </summary>
+        public bool IsOutClickEvent
+        {
+            get { return _IsOutClickEvent; }
+            set
+            {
+                if (_IsOutClickEvent == value) return;
+                _IsOutClickEvent = value;
+                OnPropertyChanged(nameof(IsOutClickEvent));
+            }
+        }
+
+        private bool _IsShowLoading;
+
+        /// <summary>
+        /// True while the panel shows that an action is being started.
+        /// </summary>
+        public bool IsShowLoading
+        {
+            get { return _IsShowLoading; }
+            set
+            {
+                if (_IsShowLoading == value) return;
+                _IsShowLoading = value;
+                OnPropertyChanged(nameof(IsShowLoading));
+            }
+        }
+
         private bool _IsLocation;
 
         public bool IsLocation

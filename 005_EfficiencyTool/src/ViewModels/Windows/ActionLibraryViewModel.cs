@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
 using EfficiencyTool.Common.Extends;
+using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Common.WinApis;

@@ -14,7 +14,6 @@ using EfficiencyTool.Control.Controls;
 using EfficiencyTool.Control.Extends;
 using EfficiencyTool.Views.Windows;
 using EfficiencyTool.Models.Windows;
-using HandyControl.Tools.Extension;
 using ScreenshotOCRCommon;
 using Stylet;
 using StyletIoC;

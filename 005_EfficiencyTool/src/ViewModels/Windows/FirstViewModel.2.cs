@@ -5,6 +5,7 @@ using CommonRegister.Helpers;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Common.Utils;
+using EfficiencyTool.Control.Utils;
 using Stylet;
 
 namespace EfficiencyTool.ViewModels.Windows

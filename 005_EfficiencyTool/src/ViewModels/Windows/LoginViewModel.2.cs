@@ -1,6 +1,6 @@
 using Stylet;
 using System;
-using System.Configuration.Install;
+
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
@@ -34,13 +34,12 @@ using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Control.Enums;
 using EfficiencyTool.Control.Extends;
 using EfficiencyTool.Control.Utils;
-using EfficiencyTool.Control.Windows;
+using ScreenshotOCRCommon.Controls.ScreenShot;
 using ScreenshotOCRCommon.Heplers;
 using SecurityLaunchCLR;
 using System.Windows.Controls;
 using Quicker.Server.Services;
 using System.Diagnostics.Tracing;
-using EfficiencyTool.Control.ViewModels.Windows;
 using GA = EfficiencyTool.Common.GA;
 
 
@@ -436,7 +435,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     //崩溃统计
                     AsynSend("CrashRate", "Start", DateTime.Now.ToString("HH"));
-                    using var configSqliteHelper = new ConfigSqliteHelper();
+                    var configSqliteHelper = new ConfigSqliteHelper();
                     var dailyStart = configSqliteHelper.GetConfigByKey(ConfigKey._DailyStart);
                     if (dailyStart == null)
                     {
@@ -709,7 +708,7 @@ namespace EfficiencyTool.ViewModels.Windows
 
             GlobalVariable.ActionListener.Clear();
 
-            using ConfigSqliteHelper configSqliteHelper = new ConfigSqliteHelper();
+            ConfigSqliteHelper configSqliteHelper = new ConfigSqliteHelper();
             var list = configSqliteHelper.ReadFullTable();
             // With an empty config table, a user who is not logged in gets defaults. A logged-in
             // user's not-logged-in configs are applied instead, and only AutoStart, AutoUpdate and

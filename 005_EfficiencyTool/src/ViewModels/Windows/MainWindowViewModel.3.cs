@@ -522,7 +522,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     GetTypes(action.AtionSteps, ref types);
                 }
-                types.Add(action.ActionType);
+                types.Add(action.ActionType.Value);
             }
         }
 

@@ -22,6 +22,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
+using Screen = System.Windows.Forms.Screen;
 using TSCommon;
 
 namespace EfficiencyTool.ViewModels.Windows
@@ -488,9 +489,9 @@ namespace EfficiencyTool.ViewModels.Windows
             // throw on an empty table.
             if (usedActionRecords.Count > 0)
             {
-                // When several records tie on the highest UsedNumber, OrderByDescending keeps
+                // When several records tie on the highest Count, OrderByDescending keeps
                 // their original order, so the first one read wins.
-                var maxUsedActionRecord = usedActionRecords.OrderByDescending(t => t.UsedNumber).First();
+                var maxUsedActionRecord = usedActionRecords.OrderByDescending(t => t.Count).First();
                 AsynSend(
                     "Users",
                     "Before_Buy_Action_Most", maxUsedActionRecord.ActionName);

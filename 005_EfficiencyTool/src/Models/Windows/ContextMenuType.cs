@@ -1,4 +1,4 @@
-namespace EfficiencyTool.Common.Enums
+namespace EfficiencyTool.Models.Windows
 {
     /// <summary>
     /// A context-menu line: a command or a divider.

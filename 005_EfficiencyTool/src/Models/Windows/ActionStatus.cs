@@ -1,4 +1,4 @@
-namespace EfficiencyTool.Common.Enums
+namespace EfficiencyTool.Models.Windows
 {
     /// <summary>
     /// What is happening to an action slot: marked for copy or cut, open in an editor, or being
