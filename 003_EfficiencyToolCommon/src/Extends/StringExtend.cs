@@ -70,5 +70,34 @@ namespace EfficiencyTool.Common.Extends
             return items.Where(x => !string.IsNullOrWhiteSpace(x))
                 .Select(x => new CommonOptionInfo { Title = x, Value = x }).ToList();
         }
+
+        /// <summary>
+        /// Full-width punctuation (as typed with a Chinese input method) turned into ASCII, e.g.
+        /// "1，2：3" gives "1,2:3".
+        /// </summary>
+        public static string ToEnSymbol(this string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text;
+            var builder = new StringBuilder(text.Length);
+            foreach (var c in text)
+            {
+                switch (c)
+                {
+                    case '\u3000': builder.Append(' '); break;
+                    case '\u3002': builder.Append('.'); break;
+                    case '\u201C':
+                    case '\u201D': builder.Append('"'); break;
+                    case '\u2018':
+                    case '\u2019': builder.Append('\''); break;
+                    case '\u3010': builder.Append('['); break;
+                    case '\u3011': builder.Append(']'); break;
+                    default:
+                        // The full-width forms U+FF01..U+FF5E map onto ASCII 0x21..0x7E.
+                        builder.Append(c >= '\uFF01' && c <= '\uFF5E' ? (char)(c - 0xFEE0) : c);
+                        break;
+                }
+            }
+            return builder.ToString();
+        }
     }
 }

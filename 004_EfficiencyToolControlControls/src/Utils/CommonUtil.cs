@@ -91,5 +91,13 @@ namespace EfficiencyTool.Control.Utils
             Notifier.Notify(() => notification);
             return notification;
         }
+
+        /// <summary>
+        /// Full-width punctuation turned into ASCII (StringExtend.ToEnSymbol).
+        /// </summary>
+        public static string ToEnSymbol(string text)
+        {
+            return EfficiencyTool.Common.Extends.StringExtend.ToEnSymbol(text);
+        }
     }
 }
