@@ -1,7 +1,6 @@
 // Stand-in for the GongSolutions.Wpf.DragDrop library (not served by NuGet here): the drop-target
 // members this project calls. A view hands an IDropInfo to the view model's IDropTarget.
 using System;
-using System.Windows;
 
 namespace GongSolutions.Wpf.DragDrop
 {
@@ -20,7 +19,11 @@ namespace GongSolutions.Wpf.DragDrop
 
         Type DropTargetAdorner { get; set; }
 
-        DragDropEffects Effects { get; set; }
+        /// <summary>
+        /// The DragDropEffects the drop would have; held as an object so that the drop information
+        /// loads where WPF does not.
+        /// </summary>
+        object Effects { get; set; }
     }
 
     /// <summary>
@@ -40,7 +43,7 @@ namespace GongSolutions.Wpf.DragDrop
 
         public Type DropTargetAdorner { get; set; }
 
-        public DragDropEffects Effects { get; set; }
+        public object Effects { get; set; }
     }
 
     public class DropTargetHighlightAdorner

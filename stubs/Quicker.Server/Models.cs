@@ -54,7 +54,7 @@ namespace Quicker.Server.Responses.ActionLibrarys
     {
         public string Id { get; set; }
 
-        public string Language { get; set; }
+        public string Language { get; set; } = string.Empty;
 
         public bool Enable { get; set; } = true;
 

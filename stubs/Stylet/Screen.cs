@@ -55,7 +55,7 @@ namespace Stylet
 
         public object Parent { get; set; }
 
-        public virtual void AttachView(UIElement view)
+        public virtual void AttachView(object view)
         {
             View = view;
             if (view is FrameworkElement element)
@@ -105,20 +105,29 @@ namespace Stylet
         /// </summary>
         public virtual void RequestClose(bool? dialogResult = null)
         {
-            var window = View as Window ?? (View is DependencyObject element ? Window.GetWindow(element) : null);
-            if (window != null)
+            if (View != null && CloseWindow(dialogResult))
             {
-                if (dialogResult != null && System.Windows.Interop.ComponentDispatcher.IsThreadModal)
-                {
-                    window.DialogResult = dialogResult;
-                }
-                else
-                {
-                    window.Close();
-                }
                 return;
             }
             Close();
+        }
+
+        private bool CloseWindow(bool? dialogResult)
+        {
+            var window = View as Window ?? (View is DependencyObject element ? Window.GetWindow(element) : null);
+            if (window == null)
+            {
+                return false;
+            }
+            if (dialogResult != null && System.Windows.Interop.ComponentDispatcher.IsThreadModal)
+            {
+                window.DialogResult = dialogResult;
+            }
+            else
+            {
+                window.Close();
+            }
+            return true;
         }
 
         protected virtual void OnViewLoaded()

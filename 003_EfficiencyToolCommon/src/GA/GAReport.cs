@@ -76,10 +76,10 @@ namespace EfficiencyTool.Common.GA
             {
                 var name = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem")
                     .Get().Cast<ManagementObject>().Select(x => x.GetPropertyValue("Caption")).FirstOrDefault();
-                // Falls back to "Unknown" when WMI gives no caption or throws ManagementException.
+                // Falls back to "Unknown" when WMI gives no caption, fails, or is missing (Mono).
                 return name?.ToString() ?? "Unknown";
             }
-            catch (ManagementException)
+            catch (Exception ex) when (ex is ManagementException || ex is NotImplementedException)
             {
                 return "Unknown";
             }

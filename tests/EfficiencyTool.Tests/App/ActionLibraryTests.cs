@@ -28,6 +28,7 @@ namespace EfficiencyTool.Tests.App
             var added = ActionLibraryService.GetInstance().AddAction(new AddActionReq
             {
                 Title = "From library",
+                Icon = TestEnvironment.ServeOnce(new byte[] { 7, 8, 9 }, "image/png"),
                 Category = ActionCategory.Contextual,
                 Tags = new List<string> { "Text" },
                 Actions = new List<ActionList> { AppSession.WriteFile(file, "downloaded") },
@@ -41,6 +42,7 @@ namespace EfficiencyTool.Tests.App
             library.AddCmd(library.ActionLibrary.Actions.Single(x => x.Id == added.Data.Id));
 
             Assert.True(AppSession.WaitFor(() => slot.Title == "From library"));
+            Assert.Equal(System.Convert.ToBase64String(new byte[] { 7, 8, 9 }), slot.Icon);
             Assert.Contains("WriteTextFileAction", new ActionInfoSqliteHelper().GetActionById(slot.Id).Json);
             AppSession.Main.ExcuteActionCmd(slot);
             Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "downloaded"));

@@ -57,6 +57,7 @@ namespace EfficiencyTool.Tests.App
                         // folder inside the test's own.
                         Environment.SetEnvironmentVariable("HOME", TestEnvironment.Root);
                         ActionLibraryService.StorePath = LibraryStore;
+                        ShipImagesWhereThePanelReadsThem();
                         new ActionInfoSqliteHelper().CreateTable();
                         new ConfigSqliteHelper().CreateTable();
                         new UsedActionRecordSqLiteHelper().CreateTable();
@@ -70,6 +71,25 @@ namespace EfficiencyTool.Tests.App
         }
 
         public static MainWindowViewModel Main => Login.Main;
+
+        /// <summary>
+        /// The panel reads its images at BaseDirectory + "Resources/Images"; this test host gives
+        /// the base folder without its closing separator, so they are copied where that points.
+        /// </summary>
+        private static void ShipImagesWhereThePanelReadsThem()
+        {
+            var shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Images");
+            var read = AppDomain.CurrentDomain.BaseDirectory + "Resources/Images";
+            if (Directory.Exists(read))
+            {
+                return;
+            }
+            Directory.CreateDirectory(read);
+            foreach (var file in Directory.GetFiles(shipped))
+            {
+                File.Copy(file, Path.Combine(read, Path.GetFileName(file)));
+            }
+        }
 
         /// <summary>
         /// Opens the panel as the middle click does, which fills it on first use. Here the

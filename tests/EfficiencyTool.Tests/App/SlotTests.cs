@@ -4,6 +4,7 @@ using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Helpers;
 using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Models.Variables;
+using EfficiencyTool.Models.Windows;
 using EfficiencyTool.ViewModels.Windows;
 using GongSolutions.Wpf.DragDrop;
 using Xunit;
