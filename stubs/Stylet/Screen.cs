@@ -55,7 +55,7 @@ namespace Stylet
 
         public object Parent { get; set; }
 
-        public virtual void AttachView(object view)
+        public void AttachView(UIElement view)
         {
             View = view;
             if (view is FrameworkElement element)
@@ -98,6 +98,14 @@ namespace Stylet
             Deactivate();
             ScreenState = ScreenState.Closed;
             OnClose();
+        }
+
+        /// <summary>
+        /// Closes the window showing this screen, as RequestClose.
+        /// </summary>
+        public void Close(bool? dialogResult)
+        {
+            RequestClose(dialogResult);
         }
 
         /// <summary>
