@@ -9,7 +9,7 @@ namespace EfficiencyTool.Common.Extends
     {
         private static readonly ConditionalWeakTable<object, Notifier> _notifiers = new ConditionalWeakTable<object, Notifier>();
         private static readonly Lazy<Notifier> _screenNotifier = new Lazy<Notifier>(() => CreateNotifier(null));
-        private Notifier _notifier;
+        protected Notifier _notifier;
 
         /// <summary>
         /// Toasts in the top-right corner of this view model's window; of the screen while it has

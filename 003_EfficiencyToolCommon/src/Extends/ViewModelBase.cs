@@ -4,7 +4,6 @@ using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.GA;
 using EfficiencyTool.Common.Utils;
 using Stylet;
-using ToastNotifications;
 
 namespace EfficiencyTool.Common.Extends
 {
@@ -13,8 +12,6 @@ namespace EfficiencyTool.Common.Extends
     /// </summary>
     public partial class ViewModelBase : Screen
     {
-        protected Notifier _notifier;
-
         public static IWindowManager WindowManger { get; set; }
 
         public static IEventAggregator EventAggregator { get; set; }
@@ -61,27 +58,24 @@ namespace EfficiencyTool.Common.Extends
         public bool IsFocused => (View as Window)?.IsKeyboardFocusWithin == true;
 
         /// <summary>
-        /// Toasts shown over this view model's window.
+        /// Closes this view model's window.
         /// </summary>
-        public Notifier Notifier => _notifier ?? (_notifier = GetNotifier(View));
-
-        /// <summary>
-        /// A notifier that shows its toasts over owner's window.
-        /// </summary>
-        public Notifier GetNotifier(object owner)
+        public new void Close()
         {
-            Notifier notifier = null;
-            Execute.OnUIThreadSync(() => notifier = new Notifier(cfg =>
-            {
-                cfg.ParentWindow = owner as Window;
-                cfg.Corner = Corner.BottomRight;
-            }));
-            return notifier;
+            RequestClose();
         }
 
-        public void ShowWindow(object viewModel)
+        /// <summary>
+        /// Closes this view model's dialog with the given result.
+        /// </summary>
+        public void Close(bool? dialogResult)
         {
-            Execute.OnUIThreadSync(() => WindowManger.ShowWindow(viewModel));
+            RequestClose(dialogResult);
+        }
+
+        public void CloseCmd()
+        {
+            RequestClose();
         }
 
         public bool? ShowDialog(object viewModel)
@@ -91,11 +85,16 @@ namespace EfficiencyTool.Common.Extends
             return result;
         }
 
-        public MessageBoxResult ShowMessageBox(string message, string caption = null, MessageBoxButton buttons = MessageBoxButton.OK,
+        public void ShowWindow(object viewModel)
+        {
+            Execute.OnUIThreadSync(() => WindowManger.ShowWindow(viewModel));
+        }
+
+        public MessageBoxResult ShowMessageBox(string messageBoxText, string caption = null, MessageBoxButton buttons = MessageBoxButton.OK,
             MessageBoxImage icon = MessageBoxImage.None)
         {
             var result = MessageBoxResult.None;
-            Execute.OnUIThreadSync(() => result = WindowManger.ShowMessageBox(message, caption ?? string.Empty, buttons, icon));
+            Execute.OnUIThreadSync(() => result = WindowManger.ShowMessageBox(messageBoxText, caption ?? string.Empty, buttons, icon));
             return result;
         }
 
@@ -105,34 +104,16 @@ namespace EfficiencyTool.Common.Extends
             return ShowMessageBox(LanguageUtil.GetValue(key), caption, buttons, icon);
         }
 
-        /// <summary>
-        /// Reports a use of the program (nothing is sent here).
-        /// </summary>
-        public void AsynSend(string category, string action, string label)
+        public void AsynSend(string category, string action, string label = "")
         {
             GAHelper.AsynSend(category, action, label);
         }
 
         /// <summary>
-        /// Closes this view model's window; a dialog answers dialogResult.
-        /// </summary>
-        public void Close(bool? dialogResult)
-        {
-            RequestClose(dialogResult);
-        }
-
-        public void CloseCmd()
-        {
-            ClosedCmd();
-        }
-
-        /// <summary>
-        /// Closes this view model's window; view models that clean up when they close do it here
-        /// before calling the base.
+        /// Runs when the view reports that its window closed.
         /// </summary>
         public virtual void ClosedCmd()
         {
-            RequestClose();
         }
     }
 }
