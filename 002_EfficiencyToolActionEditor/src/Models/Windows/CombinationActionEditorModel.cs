@@ -296,20 +296,21 @@ namespace EfficiencyTool.ActionEditor.Models.Windows
         /// </summary>
         public long DoubleClickTimestamp { get; set; }
 
-        private WindowState windowState;
+        // Held as a number, so the model loads where WPF is missing (Mono).
+        private int windowState;
         /// <summary>
         /// 窗口状态
         /// </summary>
         public WindowState WindowState
         {
-            get { return windowState; }
+            get { return (WindowState)windowState; }
             set
             {
                 // WPF's WindowState defaults to Normal, so the first notification happens only
                 // when another state is assigned.
-                if (windowState == value)
+                if ((WindowState)windowState == value)
                     return;
-                windowState = value;
+                windowState = (int)value;
                 OnPropertyChanged(nameof(WindowState));
             }
         }

@@ -1,6 +1,5 @@
 using Stylet;
 using System;
-
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
@@ -34,7 +33,7 @@ using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Control.Enums;
 using EfficiencyTool.Control.Extends;
 using EfficiencyTool.Control.Utils;
-using ScreenshotOCRCommon.Controls.ScreenShot;
+using EfficiencyTool.Control.Windows;
 using ScreenshotOCRCommon.Heplers;
 using SecurityLaunchCLR;
 using System.Windows.Controls;
