@@ -41,8 +41,8 @@ namespace EfficiencyTool.Tests.App
             Assert.True(AppSession.WaitFor(() => library.ActionLibrary.Actions.Any(x => x.Id == added.Data.Id)));
             library.AddCmd(library.ActionLibrary.Actions.Single(x => x.Id == added.Data.Id));
 
-            Assert.True(AppSession.WaitFor(() => slot.Title == "From library"));
-            Assert.Equal(System.Convert.ToBase64String(new byte[] { 7, 8, 9 }), slot.Icon);
+            var icon = System.Convert.ToBase64String(new byte[] { 7, 8, 9 });
+            Assert.True(AppSession.WaitFor(() => slot.Title == "From library" && slot.Icon == icon));
             Assert.Contains("WriteTextFileAction", new ActionInfoSqliteHelper().GetActionById(slot.Id).Json);
             AppSession.Main.ExcuteActionCmd(slot);
             Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "downloaded"));
