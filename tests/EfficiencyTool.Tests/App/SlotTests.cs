@@ -7,6 +7,8 @@ using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Models.Windows;
 using EfficiencyTool.ViewModels.Windows;
 using GongSolutions.Wpf.DragDrop;
+using WindowsInput.Events;
+using WindowsInput.Events.Sources;
 using Xunit;
 
 namespace EfficiencyTool.Tests.App
@@ -64,22 +66,33 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
-        public void TheHotkeyDialogSavesTheHotkeyAndItIsListenedTo()
+        public void TheHotkeyDialogSavesTheHotkeyWhichRunsTheActionAndF8Aborts()
         {
             var slot = AppSession.Slot(1, 0);
-            AppSession.Fill(slot, "Keyed", ActionCategory.Base, AppSession.WriteFile("x", "y"));
+            var file = Path.Combine(TestEnvironment.NewFolder(), "hotkey.txt");
+            AppSession.Fill(slot, "Keyed", ActionCategory.Base, AppSession.WriteFile(file, "by key"));
             AppSession.WindowManager.Dialog = vm =>
             {
                 var dialog = (SetActionHotkeyViewModel)vm;
                 dialog.ActionHotKey = "F9";
                 dialog.SaveCmd();
+                // The closed window reports it, as the view does.
+                dialog.ClosedCmd();
                 return true;
             };
 
             Main.ActionMenuCmd(new Models.Windows.MainActionContextMenuInfo { Id = slot.Id, Command = nameof(Main.SetActionHotkeyCmd) });
 
             Assert.Equal("F9", new ActionInfoSqliteHelper().GetActionById(slot.Id).Hotkey);
-            Assert.True(GlobalVariable.ActionListener.ContainsKey(slot.Id));
+            var keyboard = (KeyboardEventSource)GlobalVariable.Keyboard;
+            Assert.False(keyboard.Feed(KeyCode.F9, true));
+            keyboard.Feed(KeyCode.F9, false);
+            Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "by key"));
+
+            keyboard.Feed(KeyCode.F8, true);
+            keyboard.Feed(KeyCode.F8, false);
+            Assert.True(EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8);
+            EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8 = false;
         }
 
         [Fact]
