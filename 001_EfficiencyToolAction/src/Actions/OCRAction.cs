@@ -24,7 +24,7 @@ namespace EfficiencyTool.Action.Actions
         {
             // The check must pass before anything is captured; if it fails, the step stops with a
             // translated message.
-            if (!EfficiencyTool.Common.Utils.CommonUtil.CheckVCLib(true))
+            if (!CommonUtil.CheckVCLib(true))
             {
                 throw new Exception(LanguageKey.CannotUse.Translate());
             }

@@ -8,8 +8,6 @@ using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Control.Controls;
 using EfficiencyTool.Control.Windows;
-using TS.ControlLib.Core.Interface;
-using TS.ControlLib.Core.Interface.Windows;
 
 namespace EfficiencyTool.Action.Actions
 {

@@ -3741,5 +3741,6 @@ namespace EfficiencyTool.Common.Enums
         available_all,
         unused,
         edit_form,
+        LackControlImage,
     }
 }

@@ -30,7 +30,7 @@ namespace EfficiencyTool.Common.Utils
             return GetClipboardImage(3, 50);
         }
 
-        public static void SetImage(Image image, int times, int delay)
+        public static void SetImage(this Image image, int times, int delay)
         {
             Run(() => Clipboard.SetImage(image), times, delay);
         }

@@ -130,5 +130,22 @@ namespace EfficiencyTool.Control.Utils
         {
             return EfficiencyTool.Common.Extends.StringExtend.ToEnSymbol(text);
         }
+
+        /// <summary>
+        /// Whether the Visual C++ runtime the OCR engine needs is installed; when it is not and
+        /// showTip is set, an error toast says so.
+        /// </summary>
+        public static bool CheckVCLib(bool showTip)
+        {
+            var system = System.Environment.SystemDirectory;
+            var installed = !string.IsNullOrEmpty(system)
+                            && System.IO.File.Exists(System.IO.Path.Combine(system, "vcruntime140.dll"))
+                            && System.IO.File.Exists(System.IO.Path.Combine(system, "msvcp140.dll"));
+            if (!installed && showTip)
+            {
+                ShowError(LanguageKey.CannotUse);
+            }
+            return installed;
+        }
     }
 }

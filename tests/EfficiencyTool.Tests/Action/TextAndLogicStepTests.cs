@@ -261,9 +261,25 @@ namespace EfficiencyTool.Tests.Action
         }
 
         [Fact]
-        public void AStepOfUnknownTypeIsRefused()
+        public void AStepWithoutTypeOrWithoutEngineClassIsRefused()
         {
             Assert.ThrowsAny<Exception>(() => Run(new ActionList { ActionType = null }));
+            Assert.ThrowsAny<Exception>(() => Run(Step(ActionType.ShowMessage)));
+        }
+
+        [Fact]
+        public void EmptyInputsAreReported()
+        {
+            var main = Run(
+                Step(ActionType.RunJavascriptCode, In(LanguageKey.Code, ""), Out(LanguageKey.IsSucessful)),
+                Step(ActionType.TextProcessing,
+                    In(LanguageKey.InputText, ""),
+                    In(LanguageKey.ProcessingType, LanguageKey.ToUpper.ToString()),
+                    Out(LanguageKey.Result, "upper")));
+
+            Assert.Equal(false, main.Output(LanguageKey.IsSucessful));
+            Assert.Null(main.Variable("upper"));
+            Assert.ThrowsAny<Exception>(() => Run(Step(ActionType.GenerateQRCode, In(LanguageKey.QRCodeContent, ""))));
         }
 
         [Fact]
@@ -298,6 +314,16 @@ namespace EfficiencyTool.Tests.Action
             var steps = new[] { Step(ActionType.返回, In(LanguageKey.返回说明, "")), Mark("after") };
 
             Assert.ThrowsAny<Exception>(() => Run(steps, new[] { Var("mark", "") }));
+        }
+
+        [Fact]
+        public void ARunStartedAfterF8Runs()
+        {
+            EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8 = true;
+
+            var main = Run(new[] { Mark("ran") }, new[] { Var("mark", "") });
+
+            Assert.Equal("ran", main.Variable("mark"));
         }
     }
 }

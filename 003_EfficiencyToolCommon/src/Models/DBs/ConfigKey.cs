@@ -46,6 +46,7 @@ namespace EfficiencyTool.Common.Models.DBs
         X1Down,
         X1LongDown,
         X2Down,
-        X2LongDown
+        X2LongDown,
+        OCRDownloadUrl
     }
 }
