@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EfficiencyTool.ActionEditor.Models.Windows;
-using EfficiencyTool.Common;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Models.DataStructures;
@@ -337,6 +336,7 @@ namespace EfficiencyTool.ActionEditor.Bases
                         switch (variable.ValueType)
                         {
                             case VariableValueType.String:
+                            case VariableValueType.NUMBER0_String:
                             case VariableValueType.Int:
                             case VariableValueType.Double:
                             {

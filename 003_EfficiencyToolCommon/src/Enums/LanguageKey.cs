@@ -2299,6 +2299,7 @@ namespace EfficiencyTool.Common.Enums
         X1_L_Can,
         X2_L_Can,
         freeUserTip,
+        LackControlImage,
         NUMBER022_RuntimeInput,
         Assignment,
         SpecifiedContent,
@@ -3741,6 +3742,5 @@ namespace EfficiencyTool.Common.Enums
         available_all,
         unused,
         edit_form,
-        LackControlImage,
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.GA;
@@ -62,14 +63,20 @@ namespace EfficiencyTool.Common.Extends
         /// </summary>
         public new void Close()
         {
-            RequestClose();
+            Close(null);
         }
 
         /// <summary>
-        /// Closes this view model's dialog with the given result.
+        /// Closes this view model's dialog with the given result. A view model that was never
+        /// shown has no window and is closed as a screen.
         /// </summary>
         public void Close(bool? dialogResult)
         {
+            if (ScreenState == ScreenState.Initial)
+            {
+                base.Close();
+                return;
+            }
             RequestClose(dialogResult);
         }
 
@@ -104,9 +111,12 @@ namespace EfficiencyTool.Common.Extends
             return ShowMessageBox(LanguageUtil.GetValue(key), caption, buttons, icon);
         }
 
+        /// <summary>
+        /// Reports a usage event off the calling thread; a failed report never reaches the caller.
+        /// </summary>
         public void AsynSend(string category, string action, string label = "")
         {
-            GAHelper.AsynSend(category, action, label);
+            Task.Run(() => GAHelper.AsynSend(category, action, label));
         }
 
         /// <summary>
