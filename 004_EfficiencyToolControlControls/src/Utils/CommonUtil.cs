@@ -1,4 +1,3 @@
-using System;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Control.Controls;
@@ -74,20 +73,6 @@ namespace EfficiencyTool.Control.Utils
         public static Task<NotificationBase> ShowInfo(string message, string command = null)
         {
             return Show(message, IconType.Info, command);
-        }
-
-        /// <summary>
-        /// Whether the Visual C++ runtime the OCR engine needs is installed; when it is not and
-        /// showTip is set, a toast says so.
-        /// </summary>
-        public static bool CheckVCLib(bool showTip)
-        {
-            var installed = System.IO.File.Exists(System.IO.Path.Combine(Environment.SystemDirectory, "vcruntime140.dll"));
-            if (!installed && showTip)
-            {
-                ShowWarn(LanguageUtil.GetValue("VCLibMissing"));
-            }
-            return installed;
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace EfficiencyTool.Tests.App
             library.AddCmd(library.ActionLibrary.Actions.Single(x => x.Id == added.Data.Id));
 
             var icon = System.Convert.ToBase64String(new byte[] { 7, 8, 9 });
-            Assert.True(AppSession.WaitFor(() => slot.Title == "From library" && slot.Icon == icon));
+            Assert.True(AppSession.WaitFor(() => slot.Title == "From library" && slot.Icon == icon), slot.Title + " " + slot.Icon);
             Assert.Contains("WriteTextFileAction", new ActionInfoSqliteHelper().GetActionById(slot.Id).Json);
             AppSession.Main.ExcuteActionCmd(slot);
             Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "downloaded"));

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Helpers;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.DBs;
@@ -40,6 +41,10 @@ namespace EfficiencyTool.Tests.App
     {
         private static readonly object Lock = new object();
         private static LoginViewModel _login;
+        private static WindowsInput.Events.Sources.IKeyboardEventSource _keyboard;
+        private static WindowsInput.Events.Sources.IMouseEventSource _mouse;
+
+        public static EventAggregator Events { get; } = new EventAggregator();
 
         public static RecordingWindowManager WindowManager { get; } = new RecordingWindowManager();
 
@@ -63,8 +68,17 @@ namespace EfficiencyTool.Tests.App
                         new UsedActionRecordSqLiteHelper().CreateTable();
                         new GlobalStateInfoSqliteHelper().CreateTable();
                         GlobalVariable.Version = "1.2.3.4";
-                        _login = new LoginViewModel(WindowManager, new EventAggregator());
+                        _login = new LoginViewModel(WindowManager, Events);
+                        _keyboard = GlobalVariable.Keyboard;
+                        _mouse = GlobalVariable.Mouse;
                     }
+                    // Other tests swap the shared window manager, event aggregator and hooks; the
+                    // program's own are put back.
+                    ViewModelBase.WindowManger = WindowManager;
+                    ViewModelBase.EventAggregator = Events;
+                    GlobalVariable.Keyboard = _keyboard;
+                    GlobalVariable.Mouse = _mouse;
+                    _keyboard.Enabled = true;
                     return _login;
                 }
             }

@@ -23,6 +23,8 @@ namespace EfficiencyTool.Tests.App
         public void GeneralSettingsAreWrittenAndTheLanguageSwitches()
         {
             var general = new GeneralSetViewModel();
+            // The page reads the stored settings in the background when it opens.
+            Assert.True(AppSession.WaitFor(() => general.GeneralSet.Language == LanguageUtil.GetCurrentLanguage()));
             general.GeneralSet.ShowStartSuccess = true;
             general.SetConfigCmd(nameof(ConfigKey.ShowStartSuccess));
             Assert.Equal("True", new ConfigSqliteHelper().GetConfigByKey(ConfigKey.ShowStartSuccess).Value);

@@ -123,7 +123,7 @@ namespace EfficiencyTool.Tests.App
 
             Main.ActionMenuCmd(new Models.Windows.MainActionContextMenuInfo { Id = slot.Id, Command = nameof(Main.EditCmd) });
 
-            Assert.IsType<ActionEditor.ViewModels.Windows.CombinationActionEditorViewModel>(AppSession.WindowManager.Shown.Last());
+            Assert.IsType<EfficiencyTool.ActionEditor.ViewModels.Windows.CombinationActionEditorViewModel>(AppSession.WindowManager.Shown.Last());
         }
 
         [Fact]
