@@ -63,6 +63,8 @@ namespace EfficiencyTool.Tests.App
                         Environment.SetEnvironmentVariable("HOME", TestEnvironment.Root);
                         ActionLibraryService.StorePath = LibraryStore;
                         ShipImagesWhereThePanelReadsThem();
+                        // The panel builds the step editor's model, which holds a WPF enum.
+                        ActionEditor.WpfValueTypes.Register();
                         new ActionInfoSqliteHelper().CreateTable();
                         new ConfigSqliteHelper().CreateTable();
                         new UsedActionRecordSqLiteHelper().CreateTable();

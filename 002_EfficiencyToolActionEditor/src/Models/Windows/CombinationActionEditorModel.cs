@@ -294,21 +294,20 @@ namespace EfficiencyTool.ActionEditor.Models.Windows
         /// </summary>
         public long DoubleClickTimestamp { get; set; }
 
-        // Held as a number, so the model loads where WPF is missing (Mono).
-        private int windowState;
+        private WindowState windowState;
         /// <summary>
         /// 窗口状态
         /// </summary>
         public WindowState WindowState
         {
-            get { return (WindowState)windowState; }
+            get { return windowState; }
             set
             {
                 // WPF's WindowState defaults to Normal, so the first notification happens only
                 // when another state is assigned.
-                if ((WindowState)windowState == value)
+                if (windowState == value)
                     return;
-                windowState = (int)value;
+                windowState = value;
                 OnPropertyChanged(nameof(WindowState));
             }
         }
