@@ -424,7 +424,7 @@ namespace EfficiencyTool.ViewModels.Windows
             List<ActionList> actions = new List<ActionList>();
             actions.Add(new Common.Models.DataStructures.ActionList
             {
-                ActionType = ActionType.OcrPicture,
+                ActionType = ActionType.OCR,
                 InputVariables = new List<Common.Models.DataStructures.VariableInfo> {
                     new Common.Models.DataStructures.VariableInfo {
                         Type = LanguageKey.ScreenshotOrImagePathOnly,
