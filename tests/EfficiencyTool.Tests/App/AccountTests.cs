@@ -21,17 +21,18 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
-        public void SignInFromTheWizardAndTheReminderIsRefused()
+        public void SignInFromThePanelTheWizardAndTheReminderIsRefused()
         {
             var userType = GlobalVariable.UserType;
             var refused = RegisterWithoutWrapperHelper.RefusedCount;
 
+            AppSession.Main.UserCmd();
             var wizard = new FirstViewModel();
             wizard.LoginCmd();
             Assert.Equal(ScreenState.Closed, wizard.ScreenState);
             new ExpirationReminderViewModel(false, RegisterLimitStatus.Two).RegisterCmd();
 
-            Assert.True(AppSession.WaitFor(() => RegisterWithoutWrapperHelper.RefusedCount == refused + 2));
+            Assert.True(AppSession.WaitFor(() => RegisterWithoutWrapperHelper.RefusedCount == refused + 3));
             Assert.False(RegisterWithoutWrapperHelper.IsRegisted);
             Assert.Equal(userType, GlobalVariable.UserType);
             Assert.False(GlobalVariable.IsShowRegister);

@@ -46,6 +46,20 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
+        public void TheMouseButtonsThatCallUpThePanelAreSaved()
+        {
+            var popUp = new PopUpViewModel();
+            popUp.PopUp.MiddleDown = true;
+            popUp.PopUp.X1Down = true;
+
+            popUp.MouseCheckCmd(nameof(ConfigKey.X1Down));
+
+            Assert.Equal("True", new ConfigSqliteHelper().GetConfigByKey(ConfigKey.X1Down).Value);
+            Assert.Equal("False", new ConfigSqliteHelper().GetConfigByKey(ConfigKey.X2LongDown).Value);
+            Assert.True(ViewModelBase.X1Down);
+        }
+
+        [Fact]
         public void TheQuickLaunchKeyIsSavedAndListenedToUnlessAnActionUsesIt()
         {
             var helper = new ActionInfoSqliteHelper();
