@@ -1,4 +1,5 @@
 // Stand-in for the Stylet MVVM library (not served by NuGet here): the members this project calls.
+using System.Threading.Tasks;
 using System.Windows;
 
 namespace Stylet
@@ -35,15 +36,22 @@ namespace Stylet
         public ScreenState ScreenState
         {
             get => _screenState;
-            protected set => SetAndNotify(ref _screenState, value);
+            protected set
+            {
+                var previous = _screenState;
+                if (SetAndNotify(ref _screenState, value))
+                {
+                    OnStateChanged(previous, value);
+                }
+            }
         }
 
         public bool IsActive => ScreenState == ScreenState.Active;
 
-        // Held as object, so the class loads where WPF is missing (Mono).
-        private object _view;
-
-        public UIElement View { get => (UIElement)_view; private set => _view = value; }
+        /// <summary>
+        /// The view (a UIElement), held as an object so that a view model loads where WPF does not.
+        /// </summary>
+        public object View { get; private set; }
 
         public object Parent { get; set; }
 
@@ -105,23 +113,44 @@ namespace Stylet
         /// </summary>
         public virtual void RequestClose(bool? dialogResult = null)
         {
-            var window = View as Window ?? (View != null ? Window.GetWindow(View) : null);
-            if (window != null)
+            if (View != null && CloseWindow(dialogResult))
             {
-                if (dialogResult != null && System.Windows.Interop.ComponentDispatcher.IsThreadModal)
-                {
-                    window.DialogResult = dialogResult;
-                }
-                else
-                {
-                    window.Close();
-                }
                 return;
             }
             Close();
         }
 
+        private bool CloseWindow(bool? dialogResult)
+        {
+            var window = View as Window ?? (View is DependencyObject element ? Window.GetWindow(element) : null);
+            if (window == null)
+            {
+                return false;
+            }
+            if (dialogResult != null && System.Windows.Interop.ComponentDispatcher.IsThreadModal)
+            {
+                window.DialogResult = dialogResult;
+            }
+            else
+            {
+                window.Close();
+            }
+            return true;
+        }
+
         protected virtual void OnViewLoaded()
+        {
+        }
+
+        /// <summary>
+        /// Asked before the window closes; false keeps it open.
+        /// </summary>
+        public virtual Task<bool> CanCloseAsync()
+        {
+            return Task.FromResult(true);
+        }
+
+        protected virtual void OnStateChanged(ScreenState previousState, ScreenState newState)
         {
         }
 

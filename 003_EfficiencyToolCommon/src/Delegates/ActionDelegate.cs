@@ -5,11 +5,18 @@ using WindowsInput.Events.Sources;
 namespace EfficiencyTool.Common.Delegates
 {
     /// <summary>
-    /// Hands the program's global input hooks on to whoever listens while it is open (key
-    /// recording in the step editor, hotkey pickers).
+    /// The global keyboard and mouse events, passed on by the input hooks to whoever listens.
     /// </summary>
     public static class ActionDelegate
     {
         public static EventHandler<EventSourceEventArgs<KeyDown>> Keyboard_KeyDown;
+
+        public static EventHandler<EventSourceEventArgs<KeyUp>> Keyboard_KeyUp;
+
+        public static EventHandler<EventSourceEventArgs<ButtonDown>> Mouse_ButtonDown;
+
+        public static EventHandler<EventSourceEventArgs<ButtonUp>> Mouse_ButtonUp;
+
+        public static EventHandler<EventSourceEventArgs<ButtonScroll>> Mouse_ButtonScroll;
     }
 }

@@ -1,6 +1,9 @@
+using System;
 using System.Threading.Tasks;
 using System.Windows;
+using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.GA;
+using EfficiencyTool.Common.Utils;
 using Stylet;
 
 namespace EfficiencyTool.Common.Extends
@@ -17,11 +20,43 @@ namespace EfficiencyTool.Common.Extends
         public static bool IsAdmin { get; set; }
 
         /// <summary>
-        /// The mouse position when the panel was last called up.
+        /// The mouse position, in screen pixels, as the mouse hook last saw it.
         /// </summary>
-        public static double X { get; set; }
+        public static int X { get; set; }
 
-        public static double Y { get; set; }
+        public static int Y { get; set; }
+
+        /// <summary>
+        /// The mouse buttons that call up the panel: a press or a long press of each.
+        /// </summary>
+        public static bool MiddleDown { get; set; }
+
+        public static bool MiddleLongDown { get; set; }
+
+        public static bool RightLongDown { get; set; }
+
+        public static bool X1Down { get; set; }
+
+        public static bool X1LongDown { get; set; }
+
+        public static bool X2Down { get; set; }
+
+        public static bool X2LongDown { get; set; }
+
+        /// <summary>
+        /// The QuickLaunch key that calls up the panel.
+        /// </summary>
+        public static string HotKey { get; set; }
+
+        /// <summary>
+        /// The handle of the window showing this view model.
+        /// </summary>
+        public IntPtr WindowHandle { get; set; }
+
+        /// <summary>
+        /// True while this view model's window has the keyboard focus.
+        /// </summary>
+        public bool IsFocused => (View as Window)?.IsKeyboardFocusWithin == true;
 
         /// <summary>
         /// Closes this view model's window.
@@ -45,19 +80,35 @@ namespace EfficiencyTool.Common.Extends
             RequestClose(dialogResult);
         }
 
+        public void CloseCmd()
+        {
+            RequestClose();
+        }
+
         public bool? ShowDialog(object viewModel)
         {
-            return WindowManger.ShowDialog(viewModel);
+            bool? result = null;
+            Execute.OnUIThreadSync(() => result = WindowManger.ShowDialog(viewModel));
+            return result;
         }
 
         public void ShowWindow(object viewModel)
         {
-            WindowManger.ShowWindow(viewModel);
+            Execute.OnUIThreadSync(() => WindowManger.ShowWindow(viewModel));
         }
 
-        public MessageBoxResult ShowMessageBox(string messageBoxText, string caption = null, MessageBoxButton buttons = MessageBoxButton.OK)
+        public MessageBoxResult ShowMessageBox(string messageBoxText, string caption = null, MessageBoxButton buttons = MessageBoxButton.OK,
+            MessageBoxImage icon = MessageBoxImage.None)
         {
-            return WindowManger.ShowMessageBox(messageBoxText, caption ?? string.Empty, buttons);
+            var result = MessageBoxResult.None;
+            Execute.OnUIThreadSync(() => result = WindowManger.ShowMessageBox(messageBoxText, caption ?? string.Empty, buttons, icon));
+            return result;
+        }
+
+        public MessageBoxResult ShowMessageBox(LanguageKey key, string caption = null, MessageBoxButton buttons = MessageBoxButton.OK,
+            MessageBoxImage icon = MessageBoxImage.None)
+        {
+            return ShowMessageBox(LanguageUtil.GetValue(key), caption, buttons, icon);
         }
 
         /// <summary>

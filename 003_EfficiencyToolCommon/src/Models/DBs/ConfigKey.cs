@@ -43,6 +43,10 @@ namespace EfficiencyTool.Common.Models.DBs
         QuickWayInputPassword,
         QuickWayNotice,
         X,
+        X1Down,
+        X1LongDown,
+        X2Down,
+        X2LongDown,
         OCRDownloadUrl
     }
 }

@@ -5,21 +5,13 @@ using System.Windows;
 using EfficiencyTool.Common.Delegates;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Common.Handlers;
 using EfficiencyTool.Common.Helpers;
 using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.DBs;
-using EfficiencyTool.Common.Models.Networks.Request;
-using EfficiencyTool.Common.Models.Networks.Response.SeriLogDetail;
 using EfficiencyTool.Common.Models.Variables;
-using EfficiencyTool.Common.Services;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Control.Extends;
-using EfficiencyTool.Controls.Elements;
-using EfficiencyTool.Models.Networks.Response;
 using EfficiencyTool.Models.UserControls;
-using EfficiencyTool.Views.DialogControls;
-using EfficiencyTool.Views.UserControls;
 using log4net;
 using Stylet;
 using WindowsInput;
@@ -153,7 +145,7 @@ namespace EfficiencyTool.ViewModels.UserControls
             // shortcut. Only a non-empty key is reported below.
             configSqliteHelper.InsertOrReplace(new Common.Models.DBs.Config()
             {
-                Key = ConfigKey.HotKey.ToString(),
+                Key = ConfigKey.QuickLaunch.ToString(),
                 Value = HotKey,
             });
 

@@ -1,6 +1,5 @@
 using Stylet;
 using System;
-using System.Configuration.Install;
 using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
@@ -40,8 +39,6 @@ using SecurityLaunchCLR;
 using System.Windows.Controls;
 using Quicker.Server.Services;
 using System.Diagnostics.Tracing;
-using EfficiencyTool.Control.ViewModels.Windows;
-using AgentSupport;
 using GA = EfficiencyTool.Common.GA;
 
 
@@ -437,7 +434,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     //崩溃统计
                     AsynSend("CrashRate", "Start", DateTime.Now.ToString("HH"));
-                    using var configSqliteHelper = new ConfigSqliteHelper();
+                    var configSqliteHelper = new ConfigSqliteHelper();
                     var dailyStart = configSqliteHelper.GetConfigByKey(ConfigKey._DailyStart);
                     if (dailyStart == null)
                     {
@@ -710,7 +707,7 @@ namespace EfficiencyTool.ViewModels.Windows
 
             GlobalVariable.ActionListener.Clear();
 
-            using ConfigSqliteHelper configSqliteHelper = new ConfigSqliteHelper();
+            ConfigSqliteHelper configSqliteHelper = new ConfigSqliteHelper();
             var list = configSqliteHelper.ReadFullTable();
             // With an empty config table, a user who is not logged in gets defaults. A logged-in
             // user's not-logged-in configs are applied instead, and only AutoStart, AutoUpdate and

@@ -19,7 +19,6 @@ namespace EfficiencyTool.ViewModels.Windows
     using Control.Extends;
     using Factories;
     using GongSolutions.Wpf.DragDrop;
-    using GongSolutions.Wpf.DragDrop.Utilities;
     using Models.Windows;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
@@ -87,10 +86,10 @@ namespace EfficiencyTool.ViewModels.Windows
                 // application's actions. The deserialized clipboard copy is used only when neither
                 // has it. A cut therefore clears the live object the page shows, not a detached
                 // copy.
-                var sAction = FindActionById(Main.DefaultActionInfos, clipAction.Id);
+                var sAction = GetActionInfo(Main.DefaultActionInfos, clipAction.Id);
                 if (sAction == null)
                 {
-                    sAction = FindActionById(Main.CurrentApplicationActionInfos, clipAction.Id);
+                    sAction = GetActionInfo(Main.CurrentApplicationActionInfos, clipAction.Id);
                 }
 
                 if (sAction == null)
@@ -334,22 +333,22 @@ namespace EfficiencyTool.ViewModels.Windows
 
         public void RunProgramCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.RunProgram);
+            CreateAction(item, ActionCategory.Base, ActionType.Application);
         }
 
         public void OpenFileCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.OpenFile);
+            CreateAction(item, ActionCategory.Base, ActionType.File);
         }
 
         public void OpenFolderCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.OpenFolder);
+            CreateAction(item, ActionCategory.Base, ActionType.Folder);
         }
 
         public void OpenURLCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.OpenURL);
+            CreateAction(item, ActionCategory.Base, ActionType.Web);
         }
 
         public void SendTextCmd(MainActionInfo item)
@@ -371,12 +370,12 @@ namespace EfficiencyTool.ViewModels.Windows
 
         public void RunCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Base, ActionType.RunScript);
+            CreateAction(item, ActionCategory.Base, ActionType.Plugin);
         }
 
         public void CreateConstituteActionCmd(MainActionInfo item)
         {
-            CreateAction(item, ActionCategory.Constitute);
+            CreateAction(item, ActionCategory.Contextual);
         }
 
         /// <summary>
@@ -469,16 +468,16 @@ namespace EfficiencyTool.ViewModels.Windows
                     if (GlobalVariable.UserType == UserType.Worker)
                     {
                         DeleteDefaultActions(actionHelper);
-                        InsertDefaultActions("default2", actionHelper);
+                        InitData("default2", actionHelper);
                     }
                     else
                     {
-                        ResetDefaultActions(actionHelper);
+                        InitActionInfos(actionHelper);
 
                         var list = actionHelper.GetNotLoginActionsByProcessName("default2");
                         if (list.Count == 0)
                         {
-                            InsertDefaultActions("default2", actionHelper);
+                            InitData("default2", actionHelper);
                         }
                         else
                         {
@@ -650,7 +649,7 @@ namespace EfficiencyTool.ViewModels.Windows
                     }
                 }
                 else if (action.Category == ActionCategory.Base &&
-                         action.Json.Contains("\"action_type\": \"RunCmd\""))
+                         action.Json?.Contains("\"action_type\": \"RunCmd\"") == true)
                 {
                     // Base RunCmd actions are rebuilt from the first entry's input variables. The
                     // first value is the source, and the optional second value is a keep flag that

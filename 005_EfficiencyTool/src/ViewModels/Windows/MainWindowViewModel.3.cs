@@ -1,12 +1,6 @@
 using EfficiencyTool.ActionEditor.ViewModels.Windows;
 using EfficiencyTool.Common;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.ExcuteHostDev;
-using EfficiencyTool.Common.ExcuteHostDev.ExcuteHostDev;
-using EfficiencyTool.Common.ExcuteHostDev.ExcuteHostDev.Enums;
-using EfficiencyTool.Common.ExcuteHostDev.ExcuteHostDev.Excuting;
-using EfficiencyTool.Common.ExcuteHostDev.ExcuteHostDev.Independents;
-using EfficiencyTool.Common.ExcuteHostDev.ExcuteHostDev.Models.DataStructures;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Helpers;
 using EfficiencyTool.Common.Models.DataStructures;
@@ -14,10 +8,7 @@ using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Common.WinApis;
-using EfficiencyTool.Models.DevIndependents.Windows;
 using EfficiencyTool.Models.Windows;
-using EfficiencyTool.ViewModels.DevIndependents.Windows;
-using EfficiencyTool.ViewModels.Independents.Windows;
 using GongSolutions.Wpf.DragDrop;
 using Quicker.Server.Requests.ActionLibrarys;
 using Quicker.Server.Responses.ActionLibrarys;
@@ -64,7 +55,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo
                     {
-                        Type = LanguageKey.url,
+                        Type = LanguageKey.URL,
                         ValueType = VariableValueType.StringValue,
                         Value = "https://www.zendelio.example/"
                     }
@@ -99,7 +90,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo
                     {
-                        Type = LanguageKey.url,
+                        Type = LanguageKey.URL,
                         ValueType = VariableValueType.StringValue,
                         Value = "https://www.zendelio.example/products/windows-shortcuts.html"
                     }
@@ -130,7 +121,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo
                     {
-                        Type = LanguageKey.url,
+                        Type = LanguageKey.URL,
                         ValueType = VariableValueType.StringValue,
                         Value = "https://www.zendelio.example/purchase/buy-zendelio-shortcuts.html"
                     }
@@ -161,7 +152,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo
                     {
-                        Type = LanguageKey.url,
+                        Type = LanguageKey.URL,
                         ValueType = VariableValueType.StringValue,
                         Value = "https://www.zendelio.example/guide/how-to-use-windows-shortcuts.html"
                     }
@@ -531,7 +522,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     GetTypes(action.AtionSteps, ref types);
                 }
-                types.Add(action.ActionType);
+                types.Add(action.ActionType.Value);
             }
         }
 
@@ -644,8 +635,8 @@ namespace EfficiencyTool.ViewModels.Windows
             // before the panel is shown.
             Execute.OnUIThreadSync(() =>
             {
-                Main.X = point.X;
-                Main.Y = point.Y;
+                Main.WindowLeft = point.X;
+                Main.WindowTop = point.Y;
             });
 
             Main.IsShow = true;

@@ -9,10 +9,7 @@ using EfficiencyTool.Common.Helpers;
 using EfficiencyTool.Common.Models;
 using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Models.Variables;
-using EfficiencyTool.Common.Models.Windows;
-using EfficiencyTool.Common.Sqlites.DBs;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Common.Windows;
 using EfficiencyTool.Models.Windows;
 using Quicker.Server.Responses.ActionLibrarys;
 using Stylet;
@@ -32,7 +29,7 @@ namespace EfficiencyTool.ViewModels.Windows
         /// <param name="x">x坐标</param>
         /// <param name="y">y坐标</param>
         /// <returns>坐标位置</returns>
-        public (double, double) GetPosition(int x, int y)
+        public (double X, double Y) GetPosition(int x, int y)
         {
             // The screen is picked from the X and Y properties, not from the x and y parameters,
             // so the parameters affect only placement within that screen.

@@ -5,38 +5,23 @@ using CommonRegister.Models.HttpJsons;
 using EfficiencyTool.Common.Helpers;
 using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.Models.Results;
-using EfficiencyTool.Common.Models.ViewModel.DataContext;
-using EfficiencyTool.Common.Messages;
 using System.Windows;
-using EfficiencyTool.ViewModels.Pages;
-using EfficiencyTool.Models.OpenAction;
-using EfficiencyTool.Models.ContentProvider;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Utils;
 using System.Collections.Generic;
-using CommonRegister.Models.EnumModels;
 using ZetaLongPaths;
-using EfficiencyTool.Common.Models.EnumToStringInfo;
 using System.Linq;
 using Stylet;
 using GongSolutions.Wpf.DragDrop;
 using System.Windows.Controls;
-using EfficiencyTool.Common.Plugins.ActionsPlugin;
-using EfficiencyTool.Common.UserControls;
 using System.Globalization;
-using EfficiencyTool.Common.Models.DataStructures.SettingsVariable;
-using EfficiencyTool.Common.ViewModels.UserControls;
 using System.Windows.Media;
 using System.Collections.Concurrent;
-using EfficiencyTool.Common.Messages.PageMessages.MainPageMessages;
-using EfficiencyTool.Common.Models.Pages.MainPage;
 using System.Windows.Threading;
 using EfficiencyTool.ActionEditor;
 using EfficiencyTool.Models.Windows;
 using System.Threading;
-using GongSolutions.Wpf.DragDrop.Utilities;
 
 namespace EfficiencyTool.ViewModels.Windows
 {
@@ -439,7 +424,7 @@ namespace EfficiencyTool.ViewModels.Windows
             List<ActionList> actions = new List<ActionList>();
             actions.Add(new Common.Models.DataStructures.ActionList
             {
-                ActionType = ActionType.OcrPicture,
+                ActionType = ActionType.OCR,
                 InputVariables = new List<Common.Models.DataStructures.VariableInfo> {
                     new Common.Models.DataStructures.VariableInfo {
                         Type = LanguageKey.ScreenshotOrImagePathOnly,

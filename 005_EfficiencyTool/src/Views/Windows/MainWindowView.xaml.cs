@@ -53,7 +53,7 @@ namespace EfficiencyTool.Views.Windows
         {
             var info = DropInfoFor(sender, e, out var target);
             target?.DragOver(info);
-            e.Effects = target == null ? DragDropEffects.None : info.Effects;
+            e.Effects = target == null ? DragDropEffects.None : (DragDropEffects)(info.Effects ?? DragDropEffects.None);
             e.Handled = true;
         }
 
