@@ -1,4 +1,4 @@
-// Stand-in for the action library server's client (Quicker.Server): the requests and answers the
+// Stand-in for the action library server's client (the *.Server namespaces the callers use): the requests and answers the
 // callers use, filled from the local store in ActionLibraryService.
 using System.Collections.Generic;
 using EfficiencyTool.Common.Enums;

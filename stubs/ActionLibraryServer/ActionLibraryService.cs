@@ -1,4 +1,4 @@
-// Stand-in for the action library server's client (Quicker.Server.Services): the server cannot be
+// Stand-in for the action library server's client (the *.Server.Services namespace the callers use): the server cannot be
 // reached, so the library is kept in a local store (one JSON file per action under
 // StorePath/v1/actions, images under StorePath/images) that it really reads and writes.
 using System;
