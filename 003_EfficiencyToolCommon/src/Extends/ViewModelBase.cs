@@ -54,9 +54,9 @@ namespace EfficiencyTool.Common.Extends
         public IntPtr WindowHandle { get; set; }
 
         /// <summary>
-        /// True while this view model's window has the keyboard focus.
+        /// True while this view model's view (a window or a panel inside one) has the keyboard focus.
         /// </summary>
-        public bool IsFocused => (View as Window)?.IsKeyboardFocusWithin == true;
+        public bool IsFocused => (View as UIElement)?.IsKeyboardFocusWithin == true;
 
         /// <summary>
         /// Closes this view model's window.
