@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using EfficiencyTool.Common.Helpers;
 using EfficiencyTool.Common.Models.Variables;
@@ -34,6 +36,46 @@ namespace EfficiencyTool.Tests.App
             var link = defaults.Single(x => x.Title == "ZendeLio");
             main.ExcuteActionCmd(new MainActionInfo { Id = link.Id, Title = link.Title });
             Assert.True(AppSession.WaitFor(() => AppSession.Log().Contains("https://www.zendelio.example/")));
+        }
+
+        [Fact]
+        public void SeededCalculatorAndUninstallRunTheirCommandInAHiddenConsole()
+        {
+            // A console of this test's own stands first on the path and writes down what it is
+            // given.
+            var bin = TestEnvironment.NewFolder();
+            var given = Path.Combine(bin, "given.txt");
+            var console = Path.Combine(bin, "cmd.exe");
+            File.WriteAllText(console, "#!/bin/sh\necho \"$@\" >> '" + given + "'\n");
+            Process.Start("chmod", "+x \"" + console + "\"").WaitForExit();
+            var path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + path);
+            try
+            {
+                var main = AppSession.Main;
+                GlobalVariable.UserName = "first-" + Guid.NewGuid().ToString("N");
+                GlobalVariable.IsFirstShowMainWindow = true;
+                try
+                {
+                    main.ShowMainWindow(100, 100);
+                }
+                catch (NotImplementedException)
+                {
+                }
+
+                var defaults = new ActionInfoSqliteHelper().GetActionsByProcessName("default1");
+                foreach (var title in new[] { "Calculator", "Uninstall" })
+                {
+                    var row = defaults.Single(x => x.Title == title);
+                    main.ExcuteActionCmd(new MainActionInfo { Id = row.Id, Title = row.Title });
+                }
+                Assert.True(AppSession.WaitFor(() => File.Exists(given) && File.ReadAllText(given).Contains("/c appwiz.cpl")));
+                Assert.Contains("/c calc.exe", File.ReadAllText(given));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
         }
     }
 }

@@ -435,8 +435,8 @@ namespace EfficiencyTool.ViewModels.Windows
             return JsonUtil.ObjectToJson(actions);
         }
         /// <summary>
-        /// Builds one run-command action; the command runs hidden unless isShowWindow is true, and
-        /// does not wait for the result or raise rights.
+        /// Builds one run-command action; the command runs hidden (cmd /c) unless isShowWindow is
+        /// true (a console that stays open), and does not wait for the result or raise rights.
         /// </summary>
         public ActionList GetRunScript(string cmd, bool isShowWindow = false)
         {
@@ -448,15 +448,21 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo()
                     {
-                        Type = LanguageKey.CommandOrFile,
+                        Type = LanguageKey.Code,
                         ValueType = VariableValueType.INT,
                         Value = cmd
                     },
                     new VariableInfo()
                     {
-                        Type = LanguageKey.StartWay,
+                        Type = LanguageKey.ScriptType,
                         ValueType = VariableValueType.INT,
-                        Value = isShowWindow ?  LanguageKey.Show.ToString(): LanguageKey.Hidden.ToString()
+                        Value = isShowWindow ?  LanguageKey.PsAndCmd.ToString(): LanguageKey.HideCmd.ToString()
+                    },
+                    new VariableInfo()
+                    {
+                        Type = LanguageKey.Encoding,
+                        ValueType = VariableValueType.INT,
+                        Value = LanguageKey.UTF8.ToString()
                     },
                     new VariableInfo()
                     {
@@ -477,13 +483,13 @@ namespace EfficiencyTool.ViewModels.Windows
                     },
                     new VariableInfo()
                     {
-                        Type =  LanguageKey.WaitForRunningResult,
+                        Type =  LanguageKey.IsWaitAppCrash,
                         ValueType = VariableValueType.BOOLEAN,
                         Value = false
                     },
                     new VariableInfo()
                     {
-                        Type = LanguageKey.OpenAsSuperAdministrator,
+                        Type = LanguageKey.IsRunAsAdmin,
                         ValueType = VariableValueType.BOOLEAN,
                         Value = false
                     },
@@ -492,7 +498,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 {
                     new VariableInfo()
                     {
-                        Type = LanguageKey.FeedbackInformation,
+                        Type = LanguageKey.ExcuteOutput,
                         ValueType = VariableValueType.INT
                     }
                 }
