@@ -96,6 +96,16 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
+        public void EscapeHidesTheOpenPanel()
+        {
+            Main.Main.IsShow = true;
+            var keyboard = (KeyboardEventSource)GlobalVariable.Keyboard;
+            keyboard.Feed(KeyCode.Escape, true);
+            keyboard.Feed(KeyCode.Escape, false);
+            Assert.False(Main.Main.IsShow);
+        }
+
+        [Fact]
         public void CreatingABasicActionSavesARowThatRuns()
         {
             var slot = AppSession.Slot(2, 3);

@@ -10,7 +10,9 @@ namespace EfficiencyTool.ViewModels.Windows
         /// <summary>
         /// Starts the global keyboard and mouse hooks, hands their events to this view model's
         /// handlers and registers the fixed chords: F8 aborts a running action, Ctrl+V moves cut
-        /// files in Explorer, Alt+Tab refreshes the current application.
+        /// files in Explorer, Alt+Tab refreshes the current application. Escape hides the panel; its
+        /// chord is kept on the panel's model, apart from the listeners a re-initialisation turns
+        /// off.
         /// </summary>
         public void WindowsInputInitialization()
         {
@@ -28,6 +30,7 @@ namespace EfficiencyTool.ViewModels.Windows
             AddChordListener("F8", F8_Triggered, KeyCode.F8);
             AddChordListener("CtrlV", CtrlV_Triggered, KeyCode.Control, KeyCode.V);
             AddChordListener("AltTab", AltTab_Triggered, KeyCode.Alt, KeyCode.Tab);
+            Main.Main.ListenerEscape = Chord(CloseActionExecute, KeyCode.Escape);
         }
 
         /// <summary>
@@ -47,10 +50,15 @@ namespace EfficiencyTool.ViewModels.Windows
 
         private void AddChordListener(string name, System.Action<IKeyboardEventSource, object, KeyChordEventArgs> handler, params KeyCode[] keyCodes)
         {
+            GlobalVariable.Listener[name] = Chord(handler, keyCodes);
+        }
+
+        private KeyChordEventSource Chord(System.Action<IKeyboardEventSource, object, KeyChordEventArgs> handler, params KeyCode[] keyCodes)
+        {
             var chord = new KeyChordEventSource(GlobalVariable.Keyboard, new ChordClick(keyCodes));
             chord.Triggered += (x, y) => handler(GlobalVariable.Keyboard, x, y);
             chord.Enabled = true;
-            GlobalVariable.Listener[name] = chord;
+            return chord;
         }
     }
 }
