@@ -22,8 +22,8 @@ namespace EfficiencyTool.Action.Actions {
             var input = ExpressionUtil.GetValue(InputVariables, LanguageKey.原文, Id)?.ToString();
             var pattern = ExpressionUtil.GetValue(InputVariables, LanguageKey.正则表达式, Id)?.ToString();
             var ignoreCase = ExpressionUtil.GetValue(InputVariables, LanguageKey.忽略大小写, Id)?.ToString();
-            // This is a direct cast, so the entry must exist and must hold a boolean value.
-            var isThrowException = (bool)InputVariables.First(x => x.Type == LanguageKey.处理异常).Value;
+            // The step editor has no such switch: a step without one does not throw when nothing matches.
+            var isThrowException = (bool)(InputVariables.FirstOrDefault(x => x.Type == LanguageKey.处理异常)?.Value ?? false);
             // With an empty input or pattern the method returns early, leaving every output
             // unchanged, even when exceptions are enabled.
             if (string.IsNullOrEmpty(input) || string.IsNullOrEmpty(pattern)) {

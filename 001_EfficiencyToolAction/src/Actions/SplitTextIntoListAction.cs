@@ -25,7 +25,8 @@ namespace EfficiencyTool.Action.Actions
             // instead.
             if (string.IsNullOrEmpty(separator))
                 separator = InputVariables.FirstOrDefault(x => x.Type.Equals(LanguageKey.Separator))?.Value?.ToString();
-            var needEscape = (bool)InputVariables.FirstOrDefault(x => x.Type.Equals(LanguageKey.Escape)).Value;
+            // The step editor has no escape switch: a step without one splits the text as it is.
+            var needEscape = (bool)(InputVariables.FirstOrDefault(x => x.Type.Equals(LanguageKey.Escape))?.Value ?? false);
             var skipEmpty = (bool)InputVariables.FirstOrDefault(x => x.Type.Equals(LanguageKey.SkipEmpty)).Value;
             if (needEscape)
             {

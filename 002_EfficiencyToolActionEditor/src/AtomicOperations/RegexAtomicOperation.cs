@@ -22,7 +22,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 // The mode field is a single select with variables turned off, so its value is
                 // always one of the three fixed ids listed below.
                 TemplateType = AtomicOperationType.SingleSelect,
-                Type = LanguageKey.mode, // 模式
+                Type = LanguageKey.匹配模式, // 模式
                 Title = LanguageUtil.GetValue(LanguageKey.mode),
                 Tip = LanguageUtil.GetValue(LanguageKey.specify_match_mode_of_regular_expressions),
                 Items = new BindableCollection<AtomicOperationItemInfo>
@@ -51,11 +51,16 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType = AtomicOperationType.CanMultipleInputSelect,
-                Type = LanguageKey.input_text,
+                Type = LanguageKey.原文,
                 Title = LanguageUtil.GetValue(LanguageKey.input_text),
                 Tip = LanguageUtil.GetValue(LanguageKey.enter_the_text_you_need_to_operate),
                 Items = new BindableCollection<AtomicOperationItemInfo>
                 {
+                    new AtomicOperationItemInfo
+                    {
+                        Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
+                        Label = LanguageUtil.GetValue(LanguageKey.ManualInput)
+                    },
                     new AtomicOperationItemInfo
                     {
                         Id = LanguageKey.clipboard.ToString(),
@@ -71,11 +76,16 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType = AtomicOperationType.CanSingleInputSelect,
-                Type = LanguageKey.please_enter_regular_expression,
+                Type = LanguageKey.正则表达式,
                 Title = LanguageUtil.GetValue(LanguageKey.please_enter_regular_expression),
                 Tip = LanguageUtil.GetValue(LanguageKey.enter_regular_expressions),
                 Items = new BindableCollection<AtomicOperationItemInfo>
                 {
+                    new AtomicOperationItemInfo
+                    {
+                        Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
+                        Label = LanguageUtil.GetValue(LanguageKey.ManualInput)
+                    },
                     new AtomicOperationItemInfo
                     {
                         Id = LanguageKey.clipboard.ToString(),
@@ -165,7 +175,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType = AtomicOperationType.SingleSelect,
-                Type = LanguageKey.capture_group_1,
+                Type = LanguageKey.结果1,
                 Title = LanguageUtil.GetValue(LanguageKey.capture_group_1),
                 Tip = LanguageUtil.GetValue(LanguageKey.capture_group_1_tip),
                 Items = new BindableCollection<AtomicOperationItemInfo>
@@ -185,7 +195,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType = AtomicOperationType.SingleSelect,
-                Type = LanguageKey.capture_group_2,
+                Type = LanguageKey.结果2,
                 Title = LanguageUtil.GetValue(LanguageKey.capture_group_2),
                 Tip = LanguageUtil.GetValue(LanguageKey.capture_group_2_tip),
                 Items = new BindableCollection<AtomicOperationItemInfo>
@@ -205,7 +215,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType = AtomicOperationType.SingleSelect,
-                Type = LanguageKey.capture_group_3,
+                Type = LanguageKey.结果3,
                 Title = LanguageUtil.GetValue(LanguageKey.capture_group_3),
                 Tip = LanguageUtil.GetValue(LanguageKey.capture_group_3_tip),
                 Items = new BindableCollection<AtomicOperationItemInfo>
@@ -225,7 +235,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType = AtomicOperationType.SingleSelect,
-                Type = LanguageKey.capture_group_4,
+                Type = LanguageKey.结果4,
                 Title = LanguageUtil.GetValue(LanguageKey.capture_group_4),
                 Tip = LanguageUtil.GetValue(LanguageKey.capture_group_4_tip),
                 Items = new BindableCollection<AtomicOperationItemInfo>
@@ -245,7 +255,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType = AtomicOperationType.SingleSelect,
-                Type = LanguageKey.capture_group_5,
+                Type = LanguageKey.结果5,
                 Title = LanguageUtil.GetValue(LanguageKey.capture_group_5),
                 Tip = LanguageUtil.GetValue(LanguageKey.capture_group_5_tip),
                 Items = new BindableCollection<AtomicOperationItemInfo>
@@ -265,7 +275,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             new AtomicOperationInfo()
             {
                 TemplateType = AtomicOperationType.SingleSelect,
-                Type = LanguageKey.is_matched,
+                Type = LanguageKey.是否成功,
                 Title = LanguageUtil.GetValue(LanguageKey.is_matched),
                 Tip = LanguageUtil.GetValue(LanguageKey.tip_is_matched),
                 Items = new BindableCollection<AtomicOperationItemInfo>
@@ -352,7 +362,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             // initialiser, so only the mode entry defined above is affected.
             foreach (var atomicOperationInfo in Conventional)
             {
-                if (Equals(LanguageKey.mode, atomicOperationInfo.Type)) {
+                if (Equals(LanguageKey.匹配模式, atomicOperationInfo.Type)) {
                     // Preselects the match item so the mode field never starts empty. The
                     // comparison uses the enum name string, so this Id and the Id in the mode item
                     // list must stay built the same way, or First throws because nothing matches.
@@ -366,7 +376,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         {
             get
             {
-                return ActionType.RegexAtomicOperation;
+                return ActionType.正则表达式提取;
             }
         }
 
@@ -558,11 +568,11 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         /// <inheritdoc />
         public override void SingleSelectChangedCmd(AtomicOperationInfo item) {
             // 搜索模式
-            if (Equals(LanguageKey.mode, item.Type)) {
+            if (Equals(LanguageKey.匹配模式, item.Type)) {
                 // The is-matched output is shown in match and replace modes and hidden in
                 // global-match mode, so exactly one of is-matched and match-count is visible for
                 // any of the three mode ids. A mode id outside these three would hide both.
-                Output.First(x => Equals(LanguageKey.is_matched, x.Type)).IsShow = item.Item.Id == LanguageKey.match.ToString()
+                Output.First(x => Equals(LanguageKey.是否成功, x.Type)).IsShow = item.Item.Id == LanguageKey.match.ToString()
                     || item.Item.Id == LanguageKey.replace.ToString();
 
                 // The match-count output is shown only in global-match mode; in match or replace

@@ -144,7 +144,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // variable kinds can be picked, so numeric and char variables can feed the
                     // split too.
                     TemplateType = AtomicOperationType.CanMultipleInputSelect,
-                    Type = LanguageKey.SplitTextIntoList,
+                    Type = LanguageKey.Text,
                     ValueTypes = new List<VariableValueType>
                     {
                         VariableValueType.String,
@@ -169,7 +169,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id =LanguageKey.Text.ToString(),
+                            Id =LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label=LanguageUtil.GetValue(LanguageKey.Text)
                         },
                     }
@@ -177,7 +177,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanMultipleInputSelect,
-                    Type = LanguageKey.Delimiter,
+                    Type = LanguageKey.Separator,
                     ValueTypes = new List<VariableValueType>
                     {
                         VariableValueType.String,
@@ -201,7 +201,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id =LanguageKey.Text.ToString(),
+                            Id =LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label=LanguageUtil.GetValue(LanguageKey.Text)
                         },
                     },
@@ -210,7 +210,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CheckBox,
-                    Type = LanguageKey.RemoveEmpty,
+                    Type = LanguageKey.SkipEmpty,
                     Title = LanguageUtil.GetValue(LanguageKey.RemoveEmpty),
                     Tip = LanguageUtil.GetValue(LanguageKey.RemoveEmptyTip)
                 },
@@ -231,7 +231,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.AssignedTo,
+                    Type = LanguageKey.Rtn,
                     Title = LanguageUtil.GetValue(LanguageKey.AssignedTo),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {

@@ -124,6 +124,38 @@ namespace EfficiencyTool.Tests.ActionEditor
             Assert.EndsWith(".md", (string)main.Variable("path"));
         }
 
+        /// <summary>
+        /// Text steps whose editor has no switch for what the engine reads (escape, throw on no match).
+        /// </summary>
+        [Fact]
+        public void TypedTextAndOutputsOfTextStepsReachTheEngine()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id);
+            AddVariable(editor, "first", VariableValueType.String);
+            AddVariable(editor, "parts", VariableValueType.String);
+
+            var regex = editor.CreateAtomicOperationViewModel(ActionType.正则表达式提取);
+            Type(regex, LanguageKey.原文, "a1 b22 c333");
+            Type(regex, LanguageKey.正则表达式, "[0-9]+");
+            Pick(regex, LanguageKey.结果1, "first", output: true);
+            Pick(regex, LanguageKey.是否成功, "same", output: true);
+            regex.SaveCmd();
+
+            var split = editor.CreateAtomicOperationViewModel(ActionType.SplitTextIntoList);
+            Type(split, LanguageKey.Text, "x;;y;z");
+            Type(split, LanguageKey.Separator, ";");
+            Field(split, LanguageKey.SkipEmpty).IsChecked = true;
+            Pick(split, LanguageKey.Rtn, "parts", output: true);
+            split.SaveCmd();
+            editor.SaveCmd();
+
+            var main = Run(id);
+            Assert.Equal("1", main.Variable("first"));
+            Assert.Equal(true, main.Variable("same"));
+            Assert.Equal(new[] { "x", "y", "z" }, (IEnumerable<string>)main.Variable("parts"));
+        }
+
         [Fact]
         public void RequiredFieldLeftEmptyIsNotSaved()
         {
