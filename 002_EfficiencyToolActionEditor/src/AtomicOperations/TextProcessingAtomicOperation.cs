@@ -22,7 +22,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         private bool delayIsError;
 
         /// <summary>类型</summary>
-        public override ActionType ActionType => ActionType.EditorTextProcessing;
+        public override ActionType ActionType => ActionType.TextProcessing;
         /// <summary>
         /// Name and Tip are looked up through LanguageUtil on every read, so they follow the
         /// current UI language without rebuilding the step.
@@ -204,7 +204,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         {
             // Only a change of the processing-type selector re-evaluates field visibility; changes
             // to any other single-select field in this step leave every IsShow flag as it is.
-            if (LanguageKey.TextProcessingType.Equals(item.Type))
+            if (LanguageKey.ProcessingType.Equals(item.Type))
             {
                 // Only the Conventional collection is scanned, so fields placed in Output or Other
                 // are never shown or hidden by the processing type.
@@ -245,12 +245,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         case LanguageKey.searchDirection:
                             {
                                 // The search-direction selector is shown for any of these five
-                                // modes. Of them, IsContains, TrimStart, GetLength and Trim are
+                                // modes. Of them, IsContains, LTrim, GetLength and Trim are
                                 // offered in the processing-type list, while StartMatch is not.
                                 // Adding a mode that needs a direction means adding its id to this
                                 // chain as well.
                                 dAtomicOperationInfo.IsShow = LanguageKey.IsContains.ToString().Equals(item.Item.Id) ||
-                                                              LanguageKey.TrimStart.ToString().Equals(item.Item.Id) ||
+                                                              LanguageKey.LTrim.ToString().Equals(item.Item.Id) ||
                                                               LanguageKey.StartMatch.ToString().Equals(item.Item.Id) ||
                                                               LanguageKey.GetLength.ToString().Equals(item.Item.Id) ||
                                                               LanguageKey.Trim.ToString().Equals(item.Item.Id);
@@ -258,11 +258,11 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             }
                         case LanguageKey.EndIndex:
                             {
-                                // End index is shown for AllToLowercase or SearchStartPosition.
+                                // End index is shown for ToLower or SearchStartPosition.
                                 // Comparisons use the enum name produced by ToString, so renaming
                                 // either LanguageKey member silently changes which stored ids
                                 // match.
-                                dAtomicOperationInfo.IsShow = LanguageKey.AllToLowercase.ToString().Equals(item.Item.Id) || LanguageKey.SearchStartPosition.ToString().Equals(item.Item.Id);
+                                dAtomicOperationInfo.IsShow = LanguageKey.ToLower.ToString().Equals(item.Item.Id) || LanguageKey.SearchStartPosition.ToString().Equals(item.Item.Id);
                                 break;
                             }
                         case LanguageKey.StartIndex:
@@ -270,7 +270,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                                 // Start index uses the End index condition plus SearchPosition, so
                                 // SearchPosition shows a start index without an end index. Keep
                                 // the two conditions in step if a mode should show both bounds.
-                                dAtomicOperationInfo.IsShow = LanguageKey.AllToLowercase.ToString().Equals(item.Item.Id) ||
+                                dAtomicOperationInfo.IsShow = LanguageKey.ToLower.ToString().Equals(item.Item.Id) ||
                                                               LanguageKey.SearchPosition.ToString().Equals(item.Item.Id) ||
                                                               LanguageKey.SearchStartPosition.ToString().Equals(item.Item.Id);
                                 break;
@@ -324,7 +324,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                           // and the None and InPut items let the user either leave it unset or
                           // type a value directly.
                           TemplateType = AtomicOperationType.CanMultipleInputSelect,
-                          Type = LanguageKey.Input,
+                          Type = LanguageKey.InputText,
                           ValueTypes = new List<VariableValueType>
                           {
                               VariableValueType.Text,
@@ -340,32 +340,32 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                           Items = new BindableCollection<AtomicOperationItemInfo>
                           {
                               new AtomicOperationItemInfo { Id = LanguageKey.None.ToString(), Label = LanguageUtil.GetValue(LanguageKey.None) },
-                              new AtomicOperationItemInfo { Id = LanguageKey.InPut.ToString(), Label = LanguageUtil.GetValue(LanguageKey.InPut) }
+                              new AtomicOperationItemInfo { Id = LanguageKey.NUMBER753_KeyBroad.ToString(), Label = LanguageUtil.GetValue(LanguageKey.InPut) }
                           }
                       },
                 new AtomicOperationInfo
                       {
                           TemplateType = AtomicOperationType.SingleSelect,
-                          Type = LanguageKey.TextProcessingType,
+                          Type = LanguageKey.ProcessingType,
                           Title = LanguageUtil.GetValue(LanguageKey.TextProcessingType),
                           Tip = LanguageUtil.GetValue(LanguageKey.ProcessingTypeTip),
                           Items = new BindableCollection<AtomicOperationItemInfo>
                           {
                               new AtomicOperationItemInfo { Id = LanguageKey.RespectivelyToUpperCase.ToString(), Label = LanguageUtil.GetValue(LanguageKey.RespectivelyToUpperCase) },
                               new AtomicOperationItemInfo { Id = LanguageKey.RespectivelyToLowercase.ToString(), Label = LanguageUtil.GetValue(LanguageKey.RespectivelyToLowercase) },
-                              new AtomicOperationItemInfo { Id = LanguageKey.AllToUpperCase.ToString(), Label = LanguageUtil.GetValue(LanguageKey.AllToUpperCase) },
-                              new AtomicOperationItemInfo { Id = LanguageKey.AllToLowercase.ToString(), Label = LanguageUtil.GetValue(LanguageKey.AllToLowercase) },
+                              new AtomicOperationItemInfo { Id = LanguageKey.ToUpper.ToString(), Label = LanguageUtil.GetValue(LanguageKey.AllToUpperCase) },
+                              new AtomicOperationItemInfo { Id = LanguageKey.ToLower.ToString(), Label = LanguageUtil.GetValue(LanguageKey.AllToLowercase) },
                               new AtomicOperationItemInfo { Id = LanguageKey.CutString.ToString(), Label = LanguageUtil.GetValue(LanguageKey.CutString) },
                               new AtomicOperationItemInfo { Id = LanguageKey.All.ToString(), Label = LanguageUtil.GetValue(LanguageKey.All) },
                               new AtomicOperationItemInfo { Id = LanguageKey.Replace.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Replace) },
                               new AtomicOperationItemInfo { Id = LanguageKey.IsContains.ToString(), Label = LanguageUtil.GetValue(LanguageKey.IsContains) },
-                              new AtomicOperationItemInfo { Id = LanguageKey.TrimStart.ToString(), Label = LanguageUtil.GetValue(LanguageKey.TrimStart) },
-                              new AtomicOperationItemInfo { Id = LanguageKey.TrimEnd.ToString(), Label = LanguageUtil.GetValue(LanguageKey.TrimEnd) },
+                              new AtomicOperationItemInfo { Id = LanguageKey.LTrim.ToString(), Label = LanguageUtil.GetValue(LanguageKey.TrimStart) },
+                              new AtomicOperationItemInfo { Id = LanguageKey.RTrim.ToString(), Label = LanguageUtil.GetValue(LanguageKey.TrimEnd) },
                               new AtomicOperationItemInfo { Id = LanguageKey.TrimFirstAndLastLength.ToString(), Label = LanguageUtil.GetValue(LanguageKey.TrimFirstAndLastLength) },
                               new AtomicOperationItemInfo { Id = LanguageKey.GetLength.ToString(), Label = LanguageUtil.GetValue(LanguageKey.GetLength) },
                               new AtomicOperationItemInfo { Id = LanguageKey.Trim.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Trim) },
                               new AtomicOperationItemInfo { Id = LanguageKey.Concat.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Concat) },
-                              new AtomicOperationItemInfo { Id = LanguageKey.Reverse.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Reverse) },
+                              new AtomicOperationItemInfo { Id = LanguageKey.FlipText.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Reverse) },
                               new AtomicOperationItemInfo { Id = LanguageKey.GetMD5.ToString(), Label = LanguageUtil.GetValue(LanguageKey.GetMD5) },
                               new AtomicOperationItemInfo { Id = LanguageKey.RegularReplace.ToString(), Label = LanguageUtil.GetValue(LanguageKey.RegularReplace) },
                               new AtomicOperationItemInfo { Id = LanguageKey.RegularGetValue.ToString(), Label = LanguageUtil.GetValue(LanguageKey.RegularGetValue) },
@@ -502,7 +502,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                       new AtomicOperationInfo
                       {
                           TemplateType = AtomicOperationType.SingleSelect,
-                          Type = LanguageKey.OutputVariableName,
+                          Type = LanguageKey.Result,
                           Title = LanguageUtil.GetValue(LanguageKey.OutputVariableName),
                           Tip = LanguageUtil.GetValue(LanguageKey.OutputVariableNameTip),
                           Items = new BindableCollection<AtomicOperationItemInfo>

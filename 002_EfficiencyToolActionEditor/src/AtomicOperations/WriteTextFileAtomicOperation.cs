@@ -18,7 +18,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         private bool isShowDelay;
         private bool m_delayIsError;
 
-        public override ActionType ActionType => ActionType.WriteTextFileAtomicOperation;
+        public override ActionType ActionType => ActionType.WriteTextFileAction;
 
         public override string Name => LanguageUtil.GetValue(LanguageKey.WriteTextFileAtomicOperationName);
 
@@ -216,7 +216,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // first allows multiple input, the second a single choice, and they are told
                     // apart by their Type key.
                     TemplateType = AtomicOperationType.CanMultipleInputSelect,
-                    Type = LanguageKey.TextFileWithContentAtomicOperationName,
+                    Type = LanguageKey.NeedsToBeWritten,
                     Title = LanguageUtil.GetValue(LanguageKey.TextFileWithContentAtomicOperationName),
                     Tip = LanguageUtil.GetValue(LanguageKey.MultipleTextFileTargetAtomicOperationTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>()
@@ -225,7 +225,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         {
                             // Item ids are the enum names as strings, not the localized labels, so
                             // saved selections stay valid when the display language changes.
-                            Id = LanguageKey.Text.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Text)
                         },
                         new AtomicOperationItemInfo()
@@ -234,6 +234,13 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label = LanguageUtil.GetValue(LanguageKey.File)
                         }
                     }
+                },
+                new AtomicOperationInfo()
+                {
+                    // The target file: an input the step writes to.
+                    TemplateType = AtomicOperationType.SingleInput,
+                    Type = LanguageKey.FilePath,
+                    Title = LanguageUtil.GetValue(LanguageKey.TextFileTarget)
                 },
                     new AtomicOperationInfo()
                     {
@@ -258,7 +265,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     new AtomicOperationInfo()
                     {
                         TemplateType = AtomicOperationType.SingleSelect,
-                        Type = LanguageKey.TextFileEncode,
+                        Type = LanguageKey.Encoding,
                         Title = LanguageUtil.GetValue(LanguageKey.TextFileEncode),
                         Tip = LanguageUtil.GetValue(LanguageKey.TextFileEncodeTip),
                         IsCanUseVariable = false,
@@ -266,40 +273,39 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         {
                             new AtomicOperationItemInfo()
                             {
-                                // Listing the encoding choices as fixed ids keeps saved selections
-                                // readable after a restart. Renaming an enum member would change
-                                // its id and break selections saved under the old name.
-                                Id = LanguageKey.TextFileEncodeUTF8WithoutBOM.ToString(),
+                                // The ids are the encoding names the engine reads (ToEncoding);
+                                // UTF-16 is written with its byte order mark either way.
+                                Id = "UTF8",
                                 Label = LanguageUtil.GetValue(LanguageKey.TextFileEncodeUTF8WithoutBOM)
                             },
                             new AtomicOperationItemInfo()
                             {
-                                Id = LanguageKey.TextFileEncodeUTF8WithBOM.ToString(),
+                                Id = "UTF8BOM",
                                 Label = LanguageUtil.GetValue(LanguageKey.TextFileEncodeUTF8WithBOM)
                             },
                             new AtomicOperationItemInfo()
                             {
-                                Id = LanguageKey.TextFileEncodeUnicodeWithoutBOM.ToString(),
+                                Id = "UTF16",
                                 Label = LanguageUtil.GetValue(LanguageKey.TextFileEncodeUnicodeWithoutBOM)
                             },
                             new AtomicOperationItemInfo()
                             {
-                                Id = LanguageKey.TextFileEncodeUnicodeWithBOM.ToString(),
+                                Id = "Unicode",
                                 Label = LanguageUtil.GetValue(LanguageKey.TextFileEncodeUnicodeWithBOM)
                             },
                             new AtomicOperationItemInfo()
                             {
-                                Id = LanguageKey.TextFileEncodeANSI.ToString(),
+                                Id = "ANSI",
                                 Label = LanguageUtil.GetValue(LanguageKey.TextFileEncodeANSI)
                             },
                             new AtomicOperationItemInfo()
                             {
-                                Id = LanguageKey.TextFileEncodeGB2312.ToString(),
+                                Id = "GB2312",
                                 Label = LanguageUtil.GetValue(LanguageKey.TextFileEncodeGB2312)
                             },
                             new AtomicOperationItemInfo()
                             {
-                                Id = LanguageKey.TextFileEncodeIso8859_1.ToString(),
+                                Id = "ISO-8859-1",
                                 Label = LanguageUtil.GetValue(LanguageKey.TextFileEncodeIso8859_1)
                             }
                         }
@@ -347,16 +353,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     DefaultVariableType = VariableValueType.Text
                 }
             };
-            // Other holds a single free-text input for the target file.
-            this.other = new BindableCollection<AtomicOperationInfo>()
-            {
-                new AtomicOperationInfo()
-                {
-                    TemplateType = AtomicOperationType.SingleInput,
-                    Type = LanguageKey.TextFileTarget,
-                    Title = LanguageUtil.GetValue(LanguageKey.TextFileTarget)
-                }
-            };
+            this.other = new BindableCollection<AtomicOperationInfo>();
             // The backing field is set directly so the constructor raises no PropertyChanged
             // before any view is bound. Delay and IsDelay keep their defaults, so the delay can be
             // shown but starts off and empty.

@@ -125,7 +125,7 @@ namespace EfficiencyTool.Tests.ActionEditor
         }
 
         /// <summary>
-        /// Text steps whose editor has no switch for what the engine reads (escape, throw on no match).
+        /// Text steps: typed text, a processing option, outputs; switches the editor lacks (escape, throw on no match).
         /// </summary>
         [Fact]
         public void TypedTextAndOutputsOfTextStepsReachTheEngine()
@@ -134,6 +134,7 @@ namespace EfficiencyTool.Tests.ActionEditor
             var editor = NewEditor(id);
             AddVariable(editor, "first", VariableValueType.String);
             AddVariable(editor, "parts", VariableValueType.String);
+            AddVariable(editor, "upper", VariableValueType.String);
 
             var regex = editor.CreateAtomicOperationViewModel(ActionType.正则表达式提取);
             Type(regex, LanguageKey.原文, "a1 b22 c333");
@@ -148,12 +149,39 @@ namespace EfficiencyTool.Tests.ActionEditor
             Field(split, LanguageKey.SkipEmpty).IsChecked = true;
             Pick(split, LanguageKey.Rtn, "parts", output: true);
             split.SaveCmd();
+
+            var text = editor.CreateAtomicOperationViewModel(ActionType.TextProcessing);
+            Type(text, LanguageKey.InputText, "abc");
+            Pick(text, LanguageKey.ProcessingType, LanguageKey.ToUpper.ToString());
+            Pick(text, LanguageKey.Result, "upper", output: true);
+            text.SaveCmd();
             editor.SaveCmd();
 
             var main = Run(id);
             Assert.Equal("1", main.Variable("first"));
             Assert.Equal(true, main.Variable("same"));
             Assert.Equal(new[] { "x", "y", "z" }, (IEnumerable<string>)main.Variable("parts"));
+            Assert.Equal("ABC", main.Variable("upper"));
+        }
+
+        /// <summary>
+        /// A file step: a field moved from the Other section into the inputs, an encoding option.
+        /// </summary>
+        [Fact]
+        public void FileStepWritesWhereTheEditorSays()
+        {
+            var id = Guid.NewGuid().ToString();
+            var path = System.IO.Path.Combine(TestEnvironment.NewFolder(), "out.txt");
+            var editor = NewEditor(id);
+            var write = editor.CreateAtomicOperationViewModel(ActionType.WriteTextFileAction);
+            Type(write, LanguageKey.NeedsToBeWritten, "hello");
+            Field(write, LanguageKey.FilePath).InputValue = path;
+            Pick(write, LanguageKey.Encoding, "UTF8BOM");
+            write.SaveCmd();
+            editor.SaveCmd();
+
+            Run(id);
+            Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF, (byte)'h' }, System.IO.File.ReadAllBytes(path).Take(4));
         }
 
         [Fact]
