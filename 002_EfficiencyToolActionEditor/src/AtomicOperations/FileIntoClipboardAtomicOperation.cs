@@ -235,7 +235,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // The mode choice offers a variable name or custom input. Bool is the variable
                     // type offered when the variable source is picked.
                     TemplateType = AtomicOperationType.CanMultipleInputSelect,
-                    Type = LanguageKey.FileIntoClipboardMode,
+                    Type = LanguageKey.Addition,
                     Title = LanguageUtil.GetValue(LanguageKey.FileIntoClipboardMode),
                     Tip = LanguageUtil.GetValue(LanguageKey.FileIntoClipboardModeTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -250,7 +250,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Custom.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Custom)
                         }
                     },
@@ -259,7 +259,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.OutputPaths,
+                    Type = LanguageKey.File,
                     Title = LanguageUtil.GetValue(LanguageKey.OutputPaths),
                     Tip = LanguageUtil.GetValue(LanguageKey.OutputPathsTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -273,7 +273,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Custom.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Custom)
                         },
                         new AtomicOperationItemInfo
@@ -292,7 +292,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CheckBox,
-                    Type = LanguageKey.TerminateOperation,
+                    Type = LanguageKey.EnableLog,
                     Title = LanguageUtil.GetValue(LanguageKey.TerminateOperation),
                     Tip = LanguageUtil.GetValue(LanguageKey.FailedToTerminateOperation),
                     IsChecked = true

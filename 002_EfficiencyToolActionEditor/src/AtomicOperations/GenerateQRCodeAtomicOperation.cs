@@ -229,7 +229,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // The content to encode comes either from a variable or from custom text. No
                     // default variable type is set for this entry.
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.GetContent,
+                    Type = LanguageKey.QRCodeContent,
                     Title = LanguageUtil.GetValue(LanguageKey.GetContent),
                     Tip = LanguageUtil.GetValue(LanguageKey.GetContentTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -243,7 +243,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Custom.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Custom)
                         }
                     }
@@ -285,7 +285,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Variable,
+                    Type = LanguageKey.GenerateQRCodeGraph,
                     Title = LanguageUtil.GetValue(LanguageKey.Variable),
                     Tip = LanguageUtil.GetValue(LanguageKey.VariableType),
                     Items = new BindableCollection<AtomicOperationItemInfo>

@@ -232,7 +232,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.YesNo,
+                    Type = LanguageKey.Result,
                     Title = LanguageUtil.GetValue(LanguageKey.YesNo),
                     Tip = LanguageUtil.GetValue(LanguageKey.SaveTheResultToVariableInfo),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -256,7 +256,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.ListOfPaths,
+                    Type = LanguageKey.File,
                     Title = LanguageUtil.GetValue(LanguageKey.ListOfPaths),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {

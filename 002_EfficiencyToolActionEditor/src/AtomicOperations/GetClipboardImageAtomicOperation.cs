@@ -227,7 +227,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.YesNo,
+                    Type = LanguageKey.Result,
                     Title = LanguageUtil.GetValue(LanguageKey.YesNo),
                     Tip = LanguageUtil.GetValue(LanguageKey.SaveTheResultToVariableInfo),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -248,7 +248,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.File,
+                    Type = LanguageKey.Image,
                     Title = LanguageUtil.GetValue(LanguageKey.File),
                     Tip = LanguageUtil.GetValue(LanguageKey.FileInfo),
                     Items = new BindableCollection<AtomicOperationItemInfo>

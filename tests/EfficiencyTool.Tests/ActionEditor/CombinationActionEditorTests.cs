@@ -135,6 +135,7 @@ namespace EfficiencyTool.Tests.ActionEditor
             AddVariable(editor, "first", VariableValueType.String);
             AddVariable(editor, "parts", VariableValueType.String);
             AddVariable(editor, "upper", VariableValueType.String);
+            AddVariable(editor, "qr", VariableValueType.ImageByte);
 
             var regex = editor.CreateAtomicOperationViewModel(ActionType.正则表达式提取);
             Type(regex, LanguageKey.原文, "a1 b22 c333");
@@ -155,6 +156,11 @@ namespace EfficiencyTool.Tests.ActionEditor
             Pick(text, LanguageKey.ProcessingType, LanguageKey.ToUpper.ToString());
             Pick(text, LanguageKey.Result, "upper", output: true);
             text.SaveCmd();
+
+            var qr = editor.CreateAtomicOperationViewModel(ActionType.GenerateQRCode);
+            Type(qr, LanguageKey.QRCodeContent, "hello qr");
+            Pick(qr, LanguageKey.GenerateQRCodeGraph, "qr", output: true);
+            qr.SaveCmd();
             editor.SaveCmd();
 
             var main = Run(id);
@@ -162,6 +168,7 @@ namespace EfficiencyTool.Tests.ActionEditor
             Assert.Equal(true, main.Variable("same"));
             Assert.Equal(new[] { "x", "y", "z" }, (IEnumerable<string>)main.Variable("parts"));
             Assert.Equal("ABC", main.Variable("upper"));
+            Assert.Equal("hello qr", EfficiencyTool.Action.Utils.QRCodeUtil.ReadQRCode((byte[])main.Variable("qr")));
         }
 
         /// <summary>
