@@ -22,7 +22,7 @@ namespace EfficiencyTool.Action.Actions
             var title = ExpressionUtil.GetValue(InputVariables, LanguageKey.Title, Id)?.ToString();
             // Only the exact string "Yes" enables always-on-top, unlike the "True" check in text
             // processing.
-            var topmost = "Yes" == InputVariables.FirstOrDefault(x => LanguageKey.IsTopmost.Equals(x.Type)).Value?.ToString();
+            var topmost = "Yes" == InputVariables.FirstOrDefault(x => LanguageKey.IsTopmost.Equals(x.Type))?.Value?.ToString();
             // The window is created on the UI dispatcher, since the step may run off the UI
             // thread.
             Execute.Dispatcher.Send(() => ViewModelBase.WindowManger.ShowWindow(new TextViewModel(text, title,topmost)));

@@ -23,14 +23,14 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         private bool delayIsError;
 
         /// <summary>
-        /// Fixed to ActionType.URL, so every instance reports the same step kind whatever its
+        /// Fixed to ActionType.OpenURL, so every instance reports the same step kind whatever its
         /// settings hold.
         /// </summary>
         public override ActionType ActionType
         {
             get
             {
-                return ActionType.URL;
+                return ActionType.OpenURL;
             }
         }
         public override string Name
@@ -294,7 +294,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // is the LanguageKey name as text, not the shown label, so it stays the same
                     // across languages.
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.Application,
+                    Type = LanguageKey.URL,
                     Title = LanguageUtil.GetValue(LanguageKey.Application),
                     Items = new BindableCollection<AtomicOperationItemInfo>()
                     {
@@ -302,7 +302,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         {
                             // The same Id value, FileUrl, appears in the playback step as well, so
                             // Ids are only unique within one group.
-                            Id = LanguageKey.FileUrl.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.FileUrl),
                         },
                         new AtomicOperationItemInfo()

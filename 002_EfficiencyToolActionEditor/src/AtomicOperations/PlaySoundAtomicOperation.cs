@@ -295,12 +295,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.SoundFile,
+                    Type = LanguageKey.ValueHName,
                     Title = LanguageUtil.GetValue(LanguageKey.SoundFile),
                     Tip = LanguageUtil.GetValue(LanguageKey.SoundFileTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
-                        CreateItem(LanguageKey.SelectFile),
+                        new AtomicOperationItemInfo { Id = LanguageKey.NUMBER753_KeyBroad.ToString(), Label = LanguageUtil.GetValue(LanguageKey.SelectFile) },
                         CreateItem(LanguageKey.SelectVariable)
                     }
                 },
@@ -327,7 +327,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // The result is offered as a new or existing variable, with Text as the
                     // default type for a created variable.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.PlaySoundResult,
+                    Type = LanguageKey.BooleanType,
                     Title = LanguageUtil.GetValue(LanguageKey.PlaySoundResult),
                     Tip = LanguageUtil.GetValue(LanguageKey.PlaySoundResultTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -401,7 +401,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 {
                     switch (model.Type)
                     {
-                        case LanguageKey.SoundFile:
+                        case LanguageKey.ValueHName:
                             // Visibility is decided by comparing the selected item's Id with the
                             // enum name, which works because CreateItem sets Id to key.ToString();
                             // renaming a LanguageKey member changes stored Ids and this comparison

@@ -15,7 +15,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
     /// </summary>
     public class ReturnAtomicOperation : AtomicOperationBase
     {
-        public override ActionType ActionType => ActionType.Return;
+        public override ActionType ActionType => ActionType.返回;
 
         public override string Name => LanguageUtil.GetValue(LanguageKey.Return);
 

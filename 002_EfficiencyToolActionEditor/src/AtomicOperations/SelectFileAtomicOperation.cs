@@ -43,7 +43,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // what shows or hides the Timeout and multiple-choice output rows when this
                     // selection changes.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.FileBrowserDialogType,
+                    Type = LanguageKey.Action,
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
                         new AtomicOperationItemInfo
@@ -51,12 +51,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             // Item Ids are the LanguageKey names rather than the localized labels,
                             // so the visibility checks compare against the same text in every
                             // language.
-                            Id = LanguageKey.OpenFile.ToString(),
+                            Id = LanguageKey.FileOpen.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.OpenFile)
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.SaveFile.ToString(),
+                            Id = LanguageKey.FileSave.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.SaveFile),
                         },
                         new AtomicOperationItemInfo
@@ -117,7 +117,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.DirectoryType,
+                    Type = LanguageKey.SelectFileType,
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
                         new AtomicOperationItemInfo
@@ -130,7 +130,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Custom.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Custom),
                         },
                     },
@@ -200,7 +200,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 {
                     // Default/Custom output variable of type Text.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Variable,
+                    Type = LanguageKey.SelectFile,
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
                         new AtomicOperationItemInfo
@@ -455,7 +455,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             // Only the dialog-type selector affects other rows. Every other single-select change,
             // including the Output rows' own Default/Custom selectors, falls through and leaves
             // visibility untouched.
-            if (LanguageKey.FileBrowserDialogType == item.Type)
+            if (LanguageKey.Action == item.Type)
             {
                 // Rows are matched by Type, not by position, so reordering the Output collection
                 // does not change this logic; Output rows of any other Type are left as they are.
@@ -470,14 +470,14 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             // or select-folder hides it. The comparison is on the Id string, so it
                             // must stay equal to the LanguageKey.ToString() value assigned to the
                             // dialog-type items in the constructor.
-                            current.IsShow = item.Item.Id == LanguageKey.SaveFile.ToString();
+                            current.IsShow = item.Item.Id == LanguageKey.FileSave.ToString();
                             break;
                         case LanguageKey.MultipleChoice:
                             // Multiple choice is the mirror of Timeout: visible for open-file and
                             // select-folder, hidden for save-file. Adding a new dialog type means
                             // deciding its visibility here for both rows, or they keep whatever
                             // state the previous pick left.
-                            current.IsShow = item.Item.Id == LanguageKey.OpenFile.ToString() ||
+                            current.IsShow = item.Item.Id == LanguageKey.FileOpen.ToString() ||
                                              item.Item.Id == LanguageKey.SelectFolder.ToString();
                             break;
                     }

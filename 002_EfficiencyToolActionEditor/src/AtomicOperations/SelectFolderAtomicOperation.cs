@@ -31,7 +31,7 @@ public class SelectFolderAtomicOperation : AtomicOperationBase {
 
     private bool _delayIsError = false;
 
-    public override ActionType ActionType => ActionType.SelectFolder;
+    public override ActionType ActionType => ActionType.SelectFolderAction;
 
     public override string Name => LanguageUtil.GetValue(LanguageKey.SelectFileOrFolder);
 
@@ -173,14 +173,14 @@ public class SelectFolderAtomicOperation : AtomicOperationBase {
             new() {
                 // Only the folder entry gets a preset InputValue; the file entry starts with none.
                 TemplateType = AtomicOperationType.CanSingleInputSelect,
-                Type = LanguageKey.SelectFolder,
+                Type = LanguageKey.SelectFolderAction_StartFolder,
                 Title = LanguageUtil.GetValue(LanguageKey.SelectFolder),
                 Tip = LanguageUtil.GetValue(LanguageKey.SelectFolderTipTwo),
                 Items = new BindableCollection<AtomicOperationItemInfo> {
                     new() {
                         // Item Ids are the ToString() of the LanguageKey, so renaming an enum
                         // member changes the stored Id.
-                        Id = LanguageKey.Edit.ToString(),
+                        Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                         Label = LanguageUtil.GetValue(LanguageKey.Edit)
                     },
                     new() {
@@ -230,7 +230,7 @@ public class SelectFolderAtomicOperation : AtomicOperationBase {
                 // DefaultVariableType is String only on the save-result row; the not-exist row
                 // sets none.
                 TemplateType = AtomicOperationType.SingleSelect,
-                Type = LanguageKey.Output,
+                Type = LanguageKey.FilePath,
                 Title = LanguageUtil.GetValue(LanguageKey.Output),
                 Tip = LanguageUtil.GetValue(LanguageKey.OutputSaveVariableTip),
                 Items = new BindableCollection<AtomicOperationItemInfo> {

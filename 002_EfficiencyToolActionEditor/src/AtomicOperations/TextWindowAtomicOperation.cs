@@ -22,7 +22,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         private bool isShowDelay;
         private bool delayIsError;
 
-        public override ActionType ActionType => ActionType.DEAL_TEXT_WINDOW;
+        public override ActionType ActionType => ActionType.TextWindow;
         public override string Name => LanguageUtil.GetValue(LanguageKey.TextWindowOperation);
         public override string Tip => LanguageUtil.GetValue(LanguageKey.TextWindowOperationTip);
         /// <summary>
@@ -111,6 +111,11 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     Tip = LanguageUtil.GetValue(LanguageKey.Notice),
                     Items = new BindableCollection<AtomicOperationItemInfo>()
                     {
+                        new AtomicOperationItemInfo()
+                        {
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
+                            Label = LanguageUtil.GetValue(LanguageKey.ManualInput)
+                        },
                         new AtomicOperationItemInfo()
                         {
                             // Same Add and Delete Ids as the shortcut group, so any handler
