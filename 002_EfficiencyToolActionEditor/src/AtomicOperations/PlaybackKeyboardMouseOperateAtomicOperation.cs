@@ -26,9 +26,9 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         {
             get
             {
-                // Fixed to ActionType.KeyboardMouseOperate, so every instance reports the same
-                // step kind.
-                return ActionType.KeyboardMouseOperate;
+                // Fixed to ActionType.PlayBackKeyboardMouseOperate, so every instance reports the
+                // same step kind.
+                return ActionType.PlayBackKeyboardMouseOperate;
             }
         }
         public override string Name
@@ -283,7 +283,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // Unlike the URL step this uses the multiple input template, so more than one
                     // recording source can be given.
                     TemplateType = AtomicOperationType.CanMultipleInputSelect,
-                    Type = LanguageKey.SimulatePlayback,
+                    Type = LanguageKey.KeyboardMouseOperate,
                     Title = LanguageUtil.GetValue(LanguageKey.SimulatePlayback),
                     Tip = LanguageUtil.GetValue(LanguageKey.keyboardOperationTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>()
@@ -292,7 +292,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         {
                             // Ids are the LanguageKey names as text; they repeat in the repeat
                             // group below, so Ids are only unique within a group.
-                            Id = LanguageKey.FileUrl.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.FileUrl),
                         },
                         new AtomicOperationItemInfo()
@@ -305,7 +305,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo()
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.Repeat,
+                    Type = LanguageKey.CycleNumber,
                     Title = LanguageUtil.GetValue(LanguageKey.Repeat),
                     Tip = LanguageUtil.GetValue(LanguageKey.repeatTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>()
@@ -314,7 +314,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         {
                             // The repeat count offers FileUrl and Variable items just like the
                             // recording source.
-                            Id = LanguageKey.FileUrl.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.FileUrl),
                         },
                         new AtomicOperationItemInfo()
