@@ -183,12 +183,12 @@ namespace EfficiencyTool.Tests.ActionEditor
             var write = editor.CreateAtomicOperationViewModel(ActionType.WriteTextFileAction);
             Type(write, LanguageKey.NeedsToBeWritten, "hello");
             Field(write, LanguageKey.FilePath).InputValue = path;
-            Pick(write, LanguageKey.Encoding, "UTF8BOM");
+            Pick(write, LanguageKey.Encoding, "Unicode");
             write.SaveCmd();
             editor.SaveCmd();
 
             Run(id);
-            Assert.Equal(new byte[] { 0xEF, 0xBB, 0xBF, (byte)'h' }, System.IO.File.ReadAllBytes(path).Take(4));
+            Assert.Equal(new byte[] { 0xFF, 0xFE, (byte)'h', 0 }, System.IO.File.ReadAllBytes(path).Take(4));
         }
 
         [Fact]
