@@ -212,7 +212,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             // single-select field fall through and leave the form untouched. The comparison is on
             // the item's Id string, which the constructor builds from LanguageKey names rather
             // than translated labels, so it stays stable across UI languages.
-            if (LanguageKey.ScreenshotOperationType == item.Type)
+            if (LanguageKey.ScreenshotModel == item.Type)
             {
                 // This walks only the Conventional list; fields placed in Advanced, Output or
                 // Other would not react to the capture-kind choice.
@@ -226,7 +226,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         case LanguageKey.WindowName:
                             // The window-name field is shared by two capture kinds: it shows when
                             // the chosen id is Name or LocalImage and hides for every other
-                            // choice, including Screen, MouseScreen, Window and Process.
+                            // choice, including AllScreens, MouseScreen, Window and Process.
                             op.IsShow = LanguageKey.Name.ToString()==item.Item.Id || LanguageKey.LocalImage.ToString()==item.Item.Id;
                             break;
                         case LanguageKey.ProcessName:
@@ -280,12 +280,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // the window-name and process-name fields below are visible. It takes no
                     // variable, so its value is always one of the six fixed ids listed.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type=LanguageKey.ScreenshotOperationType,
+                    Type=LanguageKey.ScreenshotModel,
                     Title = LanguageUtil.GetValue(LanguageKey.ScreenshotOperationType),
                     Tip = LanguageUtil.GetValue(LanguageKey.ScreenshotOperationTypeTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
-                        new AtomicOperationItemInfo{Id=LanguageKey.Screen.ToString(),Label=LanguageUtil.GetValue(LanguageKey.Screen)},
+                        new AtomicOperationItemInfo{Id=nameof(ScreenshotType.AllScreens),Label=LanguageUtil.GetValue(LanguageKey.Screen)},
                         new AtomicOperationItemInfo{Id=LanguageKey.MouseScreen.ToString(),Label=LanguageUtil.GetValue(LanguageKey.MouseScreen)},
                         new AtomicOperationItemInfo{Id=LanguageKey.Window.ToString(),Label=LanguageUtil.GetValue(LanguageKey.Window)},
                         new AtomicOperationItemInfo{Id=LanguageKey.Process.ToString(),Label=LanguageUtil.GetValue(LanguageKey.Process)},
@@ -346,7 +346,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CheckBox,
-                    Type=LanguageKey.ClipToClipboard,
+                    Type=LanguageKey.CopyToClipboard,
                     Title = LanguageUtil.GetValue(LanguageKey.ClipToClipboard),
                     Tip = LanguageUtil.GetValue(LanguageKey.Tip_ClipToClipboard),
                     IsChecked=true,
