@@ -32,7 +32,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // Variables are turned off for it because the choice must be one of the fixed
                     // items below.
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Action_Match,
+                    Type = LanguageKey.TargetWindow,
                     Title = LanguageUtil.GetValue(LanguageKey.Action_Match),
                     Tip = LanguageUtil.GetValue(LanguageKey.PleaseSelectAMatchType),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -48,12 +48,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.WindowUnderCursor.ToString(),
+                            Id = LanguageKey.PointedWindow.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.WindowUnderCursor)
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.ActiveWindow.ToString(),
+                            Id = LanguageKey.LastForegroundWindow.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.ActiveWindow)
                         },
                         new AtomicOperationItemInfo
@@ -63,7 +63,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.ForegroundWindow.ToString(),
+                            Id = LanguageKey.CurrentWindow.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.ForegroundWindow)
                         },
                         new AtomicOperationItemInfo
@@ -268,7 +268,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Variable_Title,
+                    Type = LanguageKey.WindowTitle,
                     Title = LanguageUtil.GetValue(LanguageKey.Variable_Title),
                     Tip = LanguageUtil.GetValue(LanguageKey.Variable_TitleTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -288,7 +288,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Variable_ClassName,
+                    Type = LanguageKey.WindowClassName,
                     Title = LanguageUtil.GetValue(LanguageKey.Variable_ClassName),
                     Tip = LanguageUtil.GetValue(LanguageKey.Variable_ClassNameTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -309,7 +309,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Variable_Pid,
+                    Type = LanguageKey.PropcessID,
                     Title = LanguageUtil.GetValue(LanguageKey.Variable_Pid),
                     Tip = LanguageUtil.GetValue(LanguageKey.Variable_PidTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -330,7 +330,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Variable_ProgramName,
+                    Type = LanguageKey.PropcessName,
                     Title = LanguageUtil.GetValue(LanguageKey.Variable_ProgramName),
                     Tip = LanguageUtil.GetValue(LanguageKey.Variable_ProgramNameTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -390,7 +390,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Variable_WindowPath,
+                    Type = LanguageKey.PropcessFile,
                     Title = LanguageUtil.GetValue(LanguageKey.Variable_WindowPath),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
@@ -769,20 +769,20 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             // Only a change of the match type drives visibility. Changes in any other
             // single-select field, including the output variable pickers, fall through and leave
             // every IsShow flag as it was.
-            if (item.Type == LanguageKey.Action_Match)
+            if (item.Type == LanguageKey.TargetWindow)
             {
                 // Goes through the property rather than the field, so a collection swapped in
                 // through the setter is the one that gets updated. Entries whose Type has no case
-                // here, such as Action_Match itself and Delay, keep their current IsShow.
+                // here, such as TargetWindow itself and Delay, keep their current IsShow.
                 foreach (var conventional in Conventional)
                 {
                     switch (conventional.Type)
                     {
                         case LanguageKey.GetAllInformation:
                             // The get-all checkbox is offered for every match type except
-                            // WindowExists. For example, picking WindowUnderCursor shows it, while
+                            // WindowExists. For example, picking PointedWindow shows it, while
                             // picking WindowExists hides it.
-                            conventional.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.WindowUnderCursor.ToString() || item.Item.Id == LanguageKey.ActiveWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.ForegroundWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString();
+                            conventional.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.PointedWindow.ToString() || item.Item.Id == LanguageKey.LastForegroundWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.CurrentWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString();
                             break;
                         case LanguageKey.WindowTitle:
                             // The title input is shown only when the window is matched by handle.
@@ -812,20 +812,20 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 {
                     switch (output.Type)
                     {
-                        case LanguageKey.Variable_ProgramName:
-                        case LanguageKey.Variable_Pid:
-                        case LanguageKey.Variable_Title:
+                        case LanguageKey.PropcessName:
+                        case LanguageKey.PropcessID:
+                        case LanguageKey.WindowTitle:
                         case LanguageKey.Variable_Cursor:
                         case LanguageKey.Variable_ForegroundWindow:
                         case LanguageKey.Variable_RelativeCoordinateX:
                         case LanguageKey.Variable_CoordinatesY:
                         case LanguageKey.Variable_RelativeCoordinateY:
-                        case LanguageKey.Variable_WindowPath:
+                        case LanguageKey.PropcessFile:
                         case LanguageKey.Variable_Width:
                             // This group of outputs is visible for the same seven match types as
                             // the get-all checkbox and hidden only for WindowExists. Keep the two
                             // lists in step when a match type is added.
-                            output.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.WindowUnderCursor.ToString() || item.Item.Id == LanguageKey.ActiveWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.ForegroundWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString();
+                            output.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.PointedWindow.ToString() || item.Item.Id == LanguageKey.LastForegroundWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.CurrentWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString();
                             break;
                         case LanguageKey.WindowExists:
                             // The existence result is the only output tied to a single match type,
@@ -834,17 +834,17 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             output.IsShow = item.Item.Id == LanguageKey.WindowExists.ToString();
                             break;
                         case LanguageKey.Variable_Top:
-                        case LanguageKey.Variable_ClassName:
+                        case LanguageKey.WindowClassName:
                         case LanguageKey.Variable_Left:
                             // Top, class name and left use the seven-type list plus Global.
                             // Editing the shared list above does not change these three entries.
-                            output.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.WindowUnderCursor.ToString() || item.Item.Id == LanguageKey.ActiveWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.ForegroundWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString() || item.Item.Id == LanguageKey.Global.ToString();
+                            output.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.PointedWindow.ToString() || item.Item.Id == LanguageKey.LastForegroundWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.CurrentWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString() || item.Item.Id == LanguageKey.Global.ToString();
                             break;
                         case LanguageKey.Variable_Height:
                             // Height uses the seven-type list plus ProcessId. It is kept apart
                             // from Top and Left for that reason, so merging the cases would change
                             // which types show it.
-                            output.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.WindowUnderCursor.ToString() || item.Item.Id == LanguageKey.ActiveWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.ForegroundWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString() || item.Item.Id == LanguageKey.ProcessId.ToString();
+                            output.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.PointedWindow.ToString() || item.Item.Id == LanguageKey.LastForegroundWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.CurrentWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString() || item.Item.Id == LanguageKey.ProcessId.ToString();
                             break;
                     }
                 }
