@@ -124,6 +124,73 @@ namespace EfficiencyTool.Tests.ActionEditor
             Assert.EndsWith(".md", (string)main.Variable("path"));
         }
 
+        /// <summary>
+        /// Text steps: typed text, a processing option, outputs; switches the editor lacks (escape, throw on no match).
+        /// </summary>
+        [Fact]
+        public void TypedTextAndOutputsOfTextStepsReachTheEngine()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id);
+            AddVariable(editor, "first", VariableValueType.String);
+            AddVariable(editor, "parts", VariableValueType.String);
+            AddVariable(editor, "upper", VariableValueType.String);
+            AddVariable(editor, "qr", VariableValueType.ImageByte);
+
+            var regex = editor.CreateAtomicOperationViewModel(ActionType.正则表达式提取);
+            Type(regex, LanguageKey.原文, "a1 b22 c333");
+            Type(regex, LanguageKey.正则表达式, "[0-9]+");
+            Pick(regex, LanguageKey.结果1, "first", output: true);
+            Pick(regex, LanguageKey.是否成功, "same", output: true);
+            regex.SaveCmd();
+
+            var split = editor.CreateAtomicOperationViewModel(ActionType.SplitTextIntoList);
+            Type(split, LanguageKey.Text, "x;;y;z");
+            Type(split, LanguageKey.Separator, ";");
+            Field(split, LanguageKey.SkipEmpty).IsChecked = true;
+            Pick(split, LanguageKey.Rtn, "parts", output: true);
+            split.SaveCmd();
+
+            var text = editor.CreateAtomicOperationViewModel(ActionType.TextProcessing);
+            Type(text, LanguageKey.InputText, "abc");
+            Pick(text, LanguageKey.ProcessingType, LanguageKey.ToUpper.ToString());
+            Pick(text, LanguageKey.Result, "upper", output: true);
+            text.SaveCmd();
+
+            var qr = editor.CreateAtomicOperationViewModel(ActionType.GenerateQRCode);
+            Type(qr, LanguageKey.QRCodeContent, "hello qr");
+            Pick(qr, LanguageKey.GenerateQRCodeGraph, "qr", output: true);
+            qr.SaveCmd();
+            editor.SaveCmd();
+
+            var main = Run(id);
+            Assert.Equal("1", main.Variable("first"));
+            Assert.Equal(true, main.Variable("same"));
+            Assert.Equal(new[] { "x", "y", "z" }, (IEnumerable<string>)main.Variable("parts"));
+            Assert.Equal("ABC", main.Variable("upper"));
+            Assert.Equal("hello qr", EfficiencyTool.Action.Utils.QRCodeUtil.ReadQRCode((byte[])main.Variable("qr")));
+        }
+
+        /// <summary>
+        /// A file step: a field moved from the Other section into the inputs, an encoding option.
+        /// </summary>
+        [Fact]
+        public void FileStepWritesWhereTheEditorSays()
+        {
+            var id = Guid.NewGuid().ToString();
+            var path = System.IO.Path.Combine(TestEnvironment.NewFolder(), "out.txt");
+            var editor = NewEditor(id);
+            var write = editor.CreateAtomicOperationViewModel(ActionType.WriteTextFileAction);
+            Type(write, LanguageKey.NeedsToBeWritten, "hello");
+            Field(write, LanguageKey.FilePath).InputValue = path;
+            Pick(write, LanguageKey.Encoding, "Unicode");
+            write.SaveCmd();
+            editor.SaveCmd();
+
+            Run(id);
+            Assert.Equal(new byte[] { 0xFF, 0xFE, (byte)'h', 0 }, System.IO.File.ReadAllBytes(path).Take(4));
+        }
+
         [Fact]
         public void RequiredFieldLeftEmptyIsNotSaved()
         {
