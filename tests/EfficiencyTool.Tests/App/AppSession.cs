@@ -64,7 +64,7 @@ namespace EfficiencyTool.Tests.App
                         ActionLibraryService.StorePath = LibraryStore;
                         ShipImagesWhereThePanelReadsThem();
                         // The panel builds the step editor's model, which holds a WPF enum.
-                        ActionEditor.WpfValueTypes.Register();
+                        WpfValueTypes.Register();
                         new ActionInfoSqliteHelper().CreateTable();
                         new ConfigSqliteHelper().CreateTable();
                         new UsedActionRecordSqLiteHelper().CreateTable();

@@ -15,6 +15,11 @@ namespace EfficiencyTool.Tests.ScreenshotOCR
     {
         private static readonly string OcrFolder = TestEnvironment.NewFolder();
 
+        static HomePageTests()
+        {
+            WpfValueTypes.Register();
+        }
+
         private static HomePageVM Page()
         {
             FunctionHepler.ChangeOCRResourcesBasePath(OcrFolder);
@@ -33,7 +38,7 @@ namespace EfficiencyTool.Tests.ScreenshotOCR
             Assert.True(condition());
         }
 
-        [WpfFact]
+        [Fact]
         public void ChoosingALanguageDownloadsItsModelAndThenRecognises()
         {
             var page = Page();
@@ -52,7 +57,7 @@ namespace EfficiencyTool.Tests.ScreenshotOCR
             Assert.Null(page.OCRResText);
         }
 
-        [WpfFact]
+        [Fact]
         public void AFailedDownloadShowsTheRetryState()
         {
             var page = Page();

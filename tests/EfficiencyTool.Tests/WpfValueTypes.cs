@@ -1,0 +1,106 @@
+using System;
+using System.Reflection;
+using System.Reflection.Emit;
+
+namespace EfficiencyTool.Tests
+{
+    /// <summary>
+    /// Mono has no WPF, and a class holding a field of a WPF enum cannot be loaded there. Where
+    /// PresentationFramework cannot be found, this answers for it with the enums the editor's
+    /// models hold, the message-box enums the view models' methods name and the two layout values
+    /// the OCR page holds (Thickness, CornerRadius), so they can be tested; on Windows the real
+    /// assembly is used.
+    /// </summary>
+    internal static class WpfValueTypes
+    {
+        private static Assembly _assembly;
+
+        public static void Register()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+                new AssemblyName(args.Name).Name == "PresentationFramework" ? _assembly ?? (_assembly = Build()) : null;
+        }
+
+        private static Assembly Build()
+        {
+            var name = new AssemblyName("PresentationFramework") { Version = new Version(4, 0, 0, 0) };
+            var assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(name, AssemblyBuilderAccess.Run);
+            var module = assembly.DefineDynamicModule("PresentationFramework");
+            var windowState = module.DefineEnum("System.Windows.WindowState", TypeAttributes.Public, typeof(int));
+            windowState.DefineLiteral("Normal", 0);
+            windowState.DefineLiteral("Minimized", 1);
+            windowState.DefineLiteral("Maximized", 2);
+            windowState.CreateType();
+            var result = module.DefineEnum("System.Windows.MessageBoxResult", TypeAttributes.Public, typeof(int));
+            result.DefineLiteral("None", 0);
+            result.DefineLiteral("OK", 1);
+            result.DefineLiteral("Cancel", 2);
+            result.DefineLiteral("Yes", 6);
+            result.DefineLiteral("No", 7);
+            result.CreateType();
+            var button = module.DefineEnum("System.Windows.MessageBoxButton", TypeAttributes.Public, typeof(int));
+            button.DefineLiteral("OK", 0);
+            button.DefineLiteral("OKCancel", 1);
+            button.DefineLiteral("YesNoCancel", 3);
+            button.DefineLiteral("YesNo", 4);
+            button.CreateType();
+            var image = module.DefineEnum("System.Windows.MessageBoxImage", TypeAttributes.Public, typeof(int));
+            image.DefineLiteral("None", 0);
+            image.DefineLiteral("Error", 16);
+            image.DefineLiteral("Question", 32);
+            image.DefineLiteral("Warning", 48);
+            image.DefineLiteral("Information", 64);
+            image.CreateType();
+            DefineFourSides(module, "System.Windows.Thickness");
+            DefineFourSides(module, "System.Windows.CornerRadius");
+            return assembly;
+        }
+
+        /// <summary>
+        /// A value of four doubles made from one uniform value or four, compared by value.
+        /// </summary>
+        private static void DefineFourSides(ModuleBuilder module, string name)
+        {
+            var type = module.DefineType(name, TypeAttributes.Public | TypeAttributes.Sealed | TypeAttributes.SequentialLayout, typeof(ValueType));
+            var fields = new FieldBuilder[4];
+            for (var i = 0; i < 4; i++)
+            {
+                fields[i] = type.DefineField("_side" + i, typeof(double), FieldAttributes.Private);
+            }
+            var uniform = type.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, new[] { typeof(double) }).GetILGenerator();
+            var four = type.DefineConstructor(MethodAttributes.Public, CallingConventions.Standard, new[] { typeof(double), typeof(double), typeof(double), typeof(double) }).GetILGenerator();
+            for (var i = 0; i < 4; i++)
+            {
+                uniform.Emit(OpCodes.Ldarg_0);
+                uniform.Emit(OpCodes.Ldarg_1);
+                uniform.Emit(OpCodes.Stfld, fields[i]);
+                four.Emit(OpCodes.Ldarg_0);
+                four.Emit(OpCodes.Ldarg_S, (byte)(i + 1));
+                four.Emit(OpCodes.Stfld, fields[i]);
+            }
+            uniform.Emit(OpCodes.Ret);
+            four.Emit(OpCodes.Ret);
+            foreach (var equal in new[] { true, false })
+            {
+                var il = type.DefineMethod(equal ? "op_Equality" : "op_Inequality",
+                    MethodAttributes.Public | MethodAttributes.Static | MethodAttributes.SpecialName | MethodAttributes.HideBySig,
+                    typeof(bool), new Type[] { type, type }).GetILGenerator();
+                var differs = il.DefineLabel();
+                foreach (var field in fields)
+                {
+                    il.Emit(OpCodes.Ldarga_S, (byte)0);
+                    il.Emit(OpCodes.Ldfld, field);
+                    il.Emit(OpCodes.Ldarga_S, (byte)1);
+                    il.Emit(OpCodes.Ldfld, field);
+                    il.Emit(OpCodes.Bne_Un, differs);
+                }
+                il.Emit(equal ? OpCodes.Ldc_I4_1 : OpCodes.Ldc_I4_0);
+                il.Emit(OpCodes.Ret);
+                il.MarkLabel(differs);
+                il.Emit(equal ? OpCodes.Ldc_I4_0 : OpCodes.Ldc_I4_1);
+                il.Emit(OpCodes.Ret);
+            }
+            type.CreateType();
+        }
+    }
+}
