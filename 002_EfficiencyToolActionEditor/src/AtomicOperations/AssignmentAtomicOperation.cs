@@ -259,11 +259,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 					// listed items; Type carries the language key so handlers can tell entries
 					// apart by key rather than by the translated title.
 					TemplateType = AtomicOperationType.CanMultipleInputSelect,
-					Type = LanguageKey.SpecifiedContent,
+					Type = LanguageKey.ConditionalPass,
 					Title = LanguageUtil.GetValue(LanguageKey.SpecifiedContent),
 					Tip = LanguageUtil.GetValue(LanguageKey.SpecifiedContentTip),
 					Items = new BindableCollection<AtomicOperationItemInfo>
 					{
+						new AtomicOperationItemInfo {Id = LanguageKey.NUMBER753_KeyBroad.ToString(), Label = LanguageUtil.GetValue(LanguageKey.ManualInput)},
 						new AtomicOperationItemInfo {Id = LanguageKey.Delimiter.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Delimiter)},
 						new AtomicOperationItemInfo {Id = LanguageKey.Other.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Other)},
 					},
@@ -309,11 +310,14 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 			{
 				new AtomicOperationInfo
 				{
-					// This single-input entry holds the name of the variable that receives the
-					// result.
-					TemplateType = AtomicOperationType.SingleInput,
-					Type = LanguageKey.AssignToVariable,
+					// The pool variable that receives the result.
+					TemplateType = AtomicOperationType.SingleSelect,
+					Type = LanguageKey.ConditionalSuccess,
 					Title = LanguageUtil.GetValue(LanguageKey.AssignToVariable),
+					Items = new BindableCollection<AtomicOperationItemInfo>
+					{
+						new AtomicOperationItemInfo {Id = LanguageKey.Variable.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Variable)},
+					},
 				},
 			};
 

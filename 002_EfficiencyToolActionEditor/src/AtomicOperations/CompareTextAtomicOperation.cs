@@ -205,18 +205,28 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         /// </summary>
         public CompareTextAtomicOperation()
         {
-            // Conventional holds four settings in a fixed order: comparison rule, condition,
-            // ignore case, and the run-only-if checkbox. The entries are matched by their Type
+            // Conventional holds five settings in a fixed order: the compared text, comparison
+            // rule, condition, ignore case, and the run-only-if checkbox. The entries are matched by their Type
             // key, so code that reads them should look them up by key rather than by position.
             Conventional = new BindableCollection<AtomicOperationInfo>
             {
                 new AtomicOperationInfo
                 {
-                    // The rule field is an input combined with a selectable list. The user can
-                    // type a value or pick "specify text" or "regex", so the stored value is not
-                    // limited to these two Ids.
+                    // The text that is compared: typed, or a pool variable.
                     TemplateType = AtomicOperationType.CanMultipleInputSelect,
-                    Type = LanguageKey.TextComparisonRules,
+                    Type = LanguageKey.fisrt_text,
+                    Title = LanguageUtil.GetValue(LanguageKey.input_text),
+                    Items = new BindableCollection<AtomicOperationItemInfo>
+                    {
+                        new AtomicOperationItemInfo { Id = LanguageKey.NUMBER753_KeyBroad.ToString(), Label = LanguageUtil.GetValue(LanguageKey.ManualInput) }
+                    },
+                },
+                new AtomicOperationInfo
+                {
+                    // The rule field is an input combined with a selectable list: "specify text"
+                    // is the typed value, or the user picks "regex" or a pool variable.
+                    TemplateType = AtomicOperationType.CanMultipleInputSelect,
+                    Type = LanguageKey.second_text,
                     Title = LanguageUtil.GetValue(LanguageKey.TextComparisonRules),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
@@ -225,7 +235,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             // Each item Id is the enum name of its LanguageKey, not the translated
                             // label. Saved selections then keep working when the UI language
                             // changes, and the label can be re-read from LanguageUtil each time.
-                            Id = LanguageKey.SpecifyText.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.SpecifyText)
                         },
                         new AtomicOperationItemInfo
@@ -238,17 +248,16 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.ComparisonCondition,
+                    Type = LanguageKey.type,
                     Title = LanguageUtil.GetValue(LanguageKey.ComparisonCondition),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
                         new AtomicOperationItemInfo
                         {
                             // The condition field is a plain single select with variables turned
-                            // off, so its value is always one of these seven Ids. Any code that
-                            // evaluates this step must handle all seven, including IsMatch, which
-                            // sits alongside the text conditions.
-                            Id = LanguageKey.Include.ToString(),
+                            // off, so its value is always one of these seven Ids. The engine has no
+                            // negated conditions: NotInclude and NotEqual compare as false.
+                            Id = LanguageKey.contains.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Include)
                         },
                         new AtomicOperationItemInfo
@@ -258,7 +267,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Equal.ToString(),
+                            Id = LanguageKey.equal_to.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Equal)
                         },
                         new AtomicOperationItemInfo
@@ -268,17 +277,17 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Start.ToString(),
+                            Id = LanguageKey.include_header.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Start)
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.End.ToString(),
+                            Id = LanguageKey.include_suffix.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.End)
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.IsMatch.ToString(),
+                            Id = LanguageKey.regex.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.IsMatch)
                         }
                     },
@@ -287,7 +296,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.IgnoreCase,
+                    Type = LanguageKey.igonre_case,
                     Title = LanguageUtil.GetValue(LanguageKey.IgnoreCase),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
@@ -296,7 +305,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             // The ignore-case field is also an input with a list. A typed or
                             // variable value can arrive instead of Yes or No, so consumers should
                             // treat anything other than these Ids as a separate case.
-                            Id = LanguageKey.Yes.ToString(),
+                            Id = LanguageKey.True.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Yes)
                         },
                         new AtomicOperationItemInfo

@@ -201,15 +201,20 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             {
                 new AtomicOperationInfo
                 {
-                    // The timeout combines a text input with a choice list. It starts at "10" and
-                    // is typed as an integer variable.
+                    // The timeout in seconds combines a text input with a choice list. It starts
+                    // at "10" and is typed as an integer variable.
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
 
-                    Type = LanguageKey.TimeOutTrigger,
+                    Type = LanguageKey.MaxWaitingTime,
                     Title = LanguageUtil.GetValue(LanguageKey.TimeOutTrigger),
                     Tip = LanguageUtil.GetValue(LanguageKey.TimeTriggerCommandTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
                     {
+                        new AtomicOperationItemInfo
+                        {
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
+                            Label = LanguageUtil.GetValue(LanguageKey.ManualInput)
+                        },
                         new AtomicOperationItemInfo
                         {
                             // Item Ids are enum member names produced by ToString, so renaming a
@@ -301,12 +306,19 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             {
                 new AtomicOperationInfo
                 {
-                    // A single text input that names the variable which receives the new clipboard
-                    // content.
-                    TemplateType = AtomicOperationType.SingleInput,
+                    // The pool variable that receives whether the clipboard changed in time.
+                    TemplateType = AtomicOperationType.SingleSelect,
 
-                    Type = LanguageKey.WaitClipboardContentChangedOutput,
+                    Type = LanguageKey.IsSuccess,
                     Title = LanguageUtil.GetValue(LanguageKey.WaitClipboardContentChangedOutput),
+                    Items = new BindableCollection<AtomicOperationItemInfo>
+                    {
+                        new AtomicOperationItemInfo
+                        {
+                            Id = LanguageKey.Variable.ToString(),
+                            Label = LanguageUtil.GetValue(LanguageKey.Variable)
+                        }
+                    },
 
                 },
 

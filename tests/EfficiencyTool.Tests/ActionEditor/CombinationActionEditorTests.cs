@@ -191,6 +191,46 @@ namespace EfficiencyTool.Tests.ActionEditor
             Assert.Equal(new byte[] { 0xFF, 0xFE, (byte)'h', 0 }, System.IO.File.ReadAllBytes(path).Take(4));
         }
 
+        /// <summary>
+        /// Outputs written into a chosen pool variable: an assigned expression, a text comparison
+        /// (two texts, a condition, ignore case) and the clipboard wait (timeout, changed or not).
+        /// </summary>
+        [Fact]
+        public void OutputsAreWrittenIntoChosenPoolVariables()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id);
+            AddVariable(editor, "changed", VariableValueType.Boolean);
+            editor.CombinationActionEditor.VariableList.First(x => x.Name == "sum").Value = 4;
+            editor.CombinationActionEditor.VariableList.First(x => x.Name == "changed").Value = true;
+
+            var assign = editor.CreateAtomicOperationViewModel(ActionType.Assignment);
+            Type(assign, LanguageKey.ConditionalPass, "$={sum}*2");
+            Pick(assign, LanguageKey.ConditionalSuccess, "n", output: true);
+            assign.SaveCmd();
+
+            var compare = editor.CreateAtomicOperationViewModel(ActionType.CompareText);
+            Type(compare, LanguageKey.fisrt_text, "Hello World");
+            Type(compare, LanguageKey.second_text, "WORLD");
+            Pick(compare, LanguageKey.type, LanguageKey.include_suffix.ToString());
+            Pick(compare, LanguageKey.igonre_case, LanguageKey.True.ToString());
+            Pick(compare, LanguageKey.StoreResultsInVariable, "same", output: true);
+            compare.SaveCmd();
+
+            var wait = editor.CreateAtomicOperationViewModel(ActionType.WaitClipboardContentChanged);
+            Type(wait, LanguageKey.MaxWaitingTime, "0.3");
+            Pick(wait, LanguageKey.IsSuccess, "changed", output: true);
+            wait.SaveCmd();
+            editor.SaveCmd();
+
+            // Only an entry older than the wait is on the clipboard list: the wait times out.
+            EfficiencyTool.Common.Models.Variables.GlobalVariable.ClipboardInfos.Add(new EfficiencyTool.Common.Models.DataStructures.ClipboardInfo { Timestamp = 0 });
+            var main = Run(id);
+            Assert.Equal(8L, Convert.ToInt64(main.Variable("n")));
+            Assert.Equal(true, main.Variable("same"));
+            Assert.Equal(false, main.Variable("changed"));
+        }
+
         [Fact]
         public void RequiredFieldLeftEmptyIsNotSaved()
         {
