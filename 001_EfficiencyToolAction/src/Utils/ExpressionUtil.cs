@@ -454,6 +454,8 @@ namespace EfficiencyTool.Action.Utils
                 case VariableValueType.Dictionary:
                     if (value is Dictionary<string, object>) return value;
                     if (value is string) return ((string)value).JsonToObject<Dictionary<string, object>>();
+                    // A stored dictionary reads back from its JSON as an object node.
+                    if (value is Newtonsoft.Json.Linq.JObject) return value.TryDictionary<string, object>();
                     if (value == null) return value;
                     // Unlike the other types, this branch throws regardless of failedStop.
                     throw new Exception("类型转换失败");

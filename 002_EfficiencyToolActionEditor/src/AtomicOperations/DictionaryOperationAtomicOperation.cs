@@ -25,7 +25,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         private bool _isShowDelay;
         private bool _delayIsError;
 
-        public override ActionType ActionType => ActionType.DictionaryOperationAtomicOperation;
+        public override ActionType ActionType => ActionType.DictionaryOperationAction;
 
         /// <summary>
         /// 名称
@@ -217,7 +217,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect,
-                    Type = LanguageKey.Action,
+                    Type = LanguageKey.Operater,
                     Title = LanguageUtil.GetValue(LanguageKey.Action),
                     Tip = LanguageUtil.GetValue(LanguageKey.DictionaryOperationActionTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -229,7 +229,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Set.ToString(),  
+                            Id = LanguageKey.SetValue.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Set)
                         },
                         new AtomicOperationItemInfo
@@ -249,7 +249,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Delete.ToString(), 
+                            Id = LanguageKey.RemoveKey.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Delete)
                         },
                         new AtomicOperationItemInfo
@@ -264,12 +264,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.Empty.ToString(), 
+                            Id = LanguageKey.ClearDictionary.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Empty)
                         },
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.TryToGet.ToString(), 
+                            Id = LanguageKey.TryGetValue.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.TryToGet)
                         },
                     },
@@ -285,7 +285,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     {
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.String.ToString(), 
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.String)
                         },
                         new AtomicOperationItemInfo
@@ -306,7 +306,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     {
                         new AtomicOperationItemInfo
                         {
-                            Id = LanguageKey.String.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.String)
                         },
                         new AtomicOperationItemInfo
@@ -383,7 +383,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleSelect, 
-                    Type = LanguageKey.Output, 
+                    Type = LanguageKey.OutputValue,
                     Title = LanguageUtil.GetValue(LanguageKey.Output), 
                     Tip = LanguageUtil.GetValue(LanguageKey.OutputMousePositionTypeTip),
                     Items = new BindableCollection<AtomicOperationItemInfo>
@@ -446,7 +446,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 
         public override void SingleSelectChangedCmd(AtomicOperationInfo item)
         {
-            if (Equals(LanguageKey.Action, item.Type))
+            if (Equals(LanguageKey.Operater, item.Type))
             {
                 foreach (AtomicOperationInfo info in Conventional)
                 {
@@ -454,25 +454,29 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     {
                         case LanguageKey.Key:
 
-                            info.IsShow = !Equals(item.Item.Id, LanguageKey.Empty.ToString());
+                            info.IsShow = !Equals(item.Item.Id, LanguageKey.ClearDictionary.ToString());
                             break;
 
                         case LanguageKey.Enable:
                         case LanguageKey.Value:
                             info.IsShow = Equals(item.Item.Id, LanguageKey.Add.ToString()) ||
-                                          Equals(item.Item.Id, LanguageKey.Set.ToString()) ||
+                                          Equals(item.Item.Id, LanguageKey.SetValue.ToString()) ||
                                           Equals(item.Item.Id, LanguageKey.TryAdd.ToString()) ||
                                           Equals(item.Item.Id, LanguageKey.Save.ToString());
 
                             break;
 
                         case LanguageKey.Result:
-                            info.IsShow = Equals(item.Item.Id, LanguageKey.Set.ToString()) ||
+                            info.IsShow = Equals(item.Item.Id, LanguageKey.SetValue.ToString()) ||
                                           Equals(item.Item.Id, LanguageKey.TryAdd.ToString());
                             break;
 
                         case LanguageKey.Dictionary:
-                            info.IsShow = Equals(item.Item.Id, LanguageKey.Empty.ToString());
+                            // The engine takes the dictionary for each of its operations.
+                            info.IsShow = Equals(item.Item.Id, LanguageKey.ClearDictionary.ToString()) ||
+                                          Equals(item.Item.Id, LanguageKey.SetValue.ToString()) ||
+                                          Equals(item.Item.Id, LanguageKey.RemoveKey.ToString()) ||
+                                          Equals(item.Item.Id, LanguageKey.TryGetValue.ToString());
                             break;
 
                         case LanguageKey.DictionaryOperationSave:

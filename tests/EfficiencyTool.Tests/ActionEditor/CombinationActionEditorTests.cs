@@ -193,7 +193,8 @@ namespace EfficiencyTool.Tests.ActionEditor
 
         /// <summary>
         /// Outputs written into a chosen pool variable: an assigned expression, a text comparison
-        /// (two texts, a condition, ignore case) and the clipboard wait (timeout, changed or not).
+        /// (two texts, a condition, ignore case), the clipboard wait (timeout, changed or not) and
+        /// a value read from a pool dictionary.
         /// </summary>
         [Fact]
         public void OutputsAreWrittenIntoChosenPoolVariables()
@@ -203,6 +204,9 @@ namespace EfficiencyTool.Tests.ActionEditor
             AddVariable(editor, "changed", VariableValueType.Boolean);
             editor.CombinationActionEditor.VariableList.First(x => x.Name == "sum").Value = 4;
             editor.CombinationActionEditor.VariableList.First(x => x.Name == "changed").Value = true;
+            AddVariable(editor, "d", VariableValueType.Dictionary);
+            AddVariable(editor, "got", VariableValueType.Number);
+            editor.CombinationActionEditor.VariableList.First(x => x.Name == "d").Value = new Dictionary<string, object> { { "a", 5 } };
 
             var assign = editor.CreateAtomicOperationViewModel(ActionType.Assignment);
             Type(assign, LanguageKey.ConditionalPass, "$={sum}*2");
@@ -221,6 +225,13 @@ namespace EfficiencyTool.Tests.ActionEditor
             Type(wait, LanguageKey.MaxWaitingTime, "0.3");
             Pick(wait, LanguageKey.IsSuccess, "changed", output: true);
             wait.SaveCmd();
+
+            var dictionary = editor.CreateAtomicOperationViewModel(ActionType.DictionaryOperationAction);
+            Pick(dictionary, LanguageKey.Operater, LanguageKey.TryGetValue.ToString());
+            Type(dictionary, LanguageKey.Key, "a");
+            Pick(dictionary, LanguageKey.Dictionary, "d");
+            Pick(dictionary, LanguageKey.OutputValue, "got", output: true);
+            dictionary.SaveCmd();
             editor.SaveCmd();
 
             // Only an entry older than the wait is on the clipboard list: the wait times out.
@@ -229,6 +240,7 @@ namespace EfficiencyTool.Tests.ActionEditor
             Assert.Equal(8L, Convert.ToInt64(main.Variable("n")));
             Assert.Equal(true, main.Variable("same"));
             Assert.Equal(false, main.Variable("changed"));
+            Assert.Equal(5L, Convert.ToInt64(main.Variable("got")));
         }
 
         [Fact]
