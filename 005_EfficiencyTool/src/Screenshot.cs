@@ -10,8 +10,6 @@ namespace EfficiencyTool
     public static class Screenshot
     {
         public static event Action<Image> Snapped;
-
-        public static void OnSnapped(Image image) => Snapped?.Invoke(image);
     }
 
     /// <summary>

@@ -25,15 +25,6 @@ namespace Stylet
             Refresh();
         }
 
-        public void RemoveRange(IEnumerable<T> items)
-        {
-            foreach (var item in new List<T>(items))
-            {
-                Items.Remove(item);
-            }
-            Refresh();
-        }
-
         public void Refresh()
         {
             OnPropertyChanged(new PropertyChangedEventArgs("Count"));

@@ -27,8 +27,6 @@ namespace Stylet
             _dispatcher = dispatcher;
         }
 
-        public void Post(Action action) => _dispatcher.BeginInvoke(action);
-
         public void Send(Action action) => _dispatcher.Invoke(action);
 
         public bool IsCurrent => _dispatcher.CheckAccess();

@@ -5,8 +5,6 @@ namespace Stylet
 {
     public interface IDispatcher
     {
-        void Post(Action action);
-
         void Send(Action action);
 
         bool IsCurrent { get; }
@@ -20,8 +18,6 @@ namespace Stylet
     {
         private class SynchronousDispatcher : IDispatcher
         {
-            public void Post(Action action) => action();
-
             public void Send(Action action) => action();
 
             public bool IsCurrent => true;
@@ -39,23 +35,6 @@ namespace Stylet
             {
                 Dispatcher.Send(action);
             }
-        }
-
-        public static void OnUIThread(Action action)
-        {
-            if (Dispatcher.IsCurrent)
-            {
-                action();
-            }
-            else
-            {
-                Dispatcher.Post(action);
-            }
-        }
-
-        public static void PostToUIThread(Action action)
-        {
-            Dispatcher.Post(action);
         }
     }
 }

@@ -43,11 +43,6 @@ namespace StyletIoC
         {
             _builder.Bindings[_service] = new Binding(_builder.Bindings.TryGetValue(_service, out var b) ? b.Implementation : _service, true);
         }
-
-        public void ToInstance(object instance)
-        {
-            _builder.Bindings[_service] = new Binding(instance.GetType(), true) { Instance = instance };
-        }
     }
 
     internal class Binding

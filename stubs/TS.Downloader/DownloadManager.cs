@@ -29,11 +29,6 @@ namespace TS.Downloader
             _client.DownloadFileAsync(url, localSavePath, null);
         }
 
-        public void CancelDownload()
-        {
-            _client?.Dispose();
-        }
-
         private void OnCompleted(object sender, AsyncCompletedEventArgs e)
         {
             if (e.Cancelled)

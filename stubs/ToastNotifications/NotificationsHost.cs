@@ -1,6 +1,5 @@
 // Stand-in for the ToastNotifications library (not served by NuGet here): the members this project calls.
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -73,14 +72,6 @@ namespace ToastNotifications
             if (_shown.Count == 0)
             {
                 _window?.Hide();
-            }
-        }
-
-        public void CloseAll()
-        {
-            foreach (var notification in _shown.ToList())
-            {
-                Close(notification);
             }
         }
 

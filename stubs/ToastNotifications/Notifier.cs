@@ -34,11 +34,6 @@ namespace ToastNotifications
             });
         }
 
-        public void ClearMessages()
-        {
-            Post(() => _host?.CloseAll());
-        }
-
         public void Close(INotification notification)
         {
             Post(() => _host?.Close(notification));

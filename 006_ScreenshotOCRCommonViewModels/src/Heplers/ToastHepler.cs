@@ -14,8 +14,6 @@ namespace ScreenshotOCRCommon.Heplers
 
         public static event ShowToast ShowWarn;
 
-        public static void OnShowInfo(object owner, string message) => ShowInfo?.Invoke(owner, message);
-
         public static void OnShowSuccess(object owner, string message) => ShowSuccess?.Invoke(owner, message);
 
         public static void OnShowWarn(object owner, string message) => ShowWarn?.Invoke(owner, message);

@@ -12,8 +12,6 @@ namespace EfficiencyTool.Models.Windows
 
         public string ActionName { get; set; }
 
-        public int ActionLevel { get; set; }
-
         public ActionParameters Parameters { get; set; } = new ActionParameters();
 
         public List<ActionWithSubActions> SubActions { get; set; } = new List<ActionWithSubActions>();
