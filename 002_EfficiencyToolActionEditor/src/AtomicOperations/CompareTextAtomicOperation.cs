@@ -303,8 +303,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         new AtomicOperationItemInfo
                         {
                             // The ignore-case field is also an input with a list. A typed or
-                            // variable value can arrive instead of Yes or No, so consumers should
-                            // treat anything other than these Ids as a separate case.
+                            // variable value can arrive instead of the True or No Id, so consumers
+                            // should treat anything other than these Ids as a separate case.
                             Id = LanguageKey.True.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Yes)
                         },

@@ -14,8 +14,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
     {
 
         /// <summary>
-        /// Identifies this step as the multi-branch structure; the ActionType alias keeps it apart
-        /// from the similarly named type in the EfficiencyTool.Action namespaces.
+        /// Identifies this step as the multi-branch structure.
         /// </summary>
         public override ActionType ActionType { get { return ActionType.IfElse; } }
 
