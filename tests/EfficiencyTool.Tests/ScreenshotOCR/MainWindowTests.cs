@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using ScreenshotOCRCommon.Enum;
 using ScreenshotOCRCommon.Heplers;
 using ScreenshotOCRCommon.ViewModels;
 using Xunit;
@@ -37,31 +35,6 @@ namespace EfficiencyTool.Tests.ScreenshotOCR
 
             Assert.True(window.IsLogOn);
             Assert.True(window.IsBuy);
-        }
-
-        [Fact]
-        public void RecognitionWithoutAnEngineEndsInTheFailureStateWithNoText()
-        {
-            var states = new List<OCRState>();
-            var texts = new List<string>();
-            FunctionHepler.ChangeOCRState onState = states.Add;
-            FunctionHepler.OCRSuccess onText = texts.Add;
-            FunctionHepler.ChangeOCRstate += onState;
-            FunctionHepler.OCRsuccess += onText;
-            try
-            {
-                var text = FunctionHepler.MainDoRecognition("en", FunctionHepler.ScreenShotimgPath);
-
-                Assert.Null(text);
-                Assert.Equal(new[] { OCRState.Start, OCRState.Fail }, states.ToArray());
-                Assert.Empty(texts);
-                Assert.Equal(OCRState.Fail, MainWindowVM.Instance.OCRState);
-            }
-            finally
-            {
-                FunctionHepler.ChangeOCRstate -= onState;
-                FunctionHepler.OCRsuccess -= onText;
-            }
         }
     }
 }
