@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.Structs;
 
 namespace EfficiencyTool.Common.WinApis
@@ -10,7 +11,7 @@ namespace EfficiencyTool.Common.WinApis
     /// </summary>
     public static partial class User32
     {
-        public const int WM_COPYDATA = 0x004A;
+        public const int WM_COPYDATA = WinapiConstant.WM_COPYDATA;
 
         [DllImport("user32.dll", CharSet = CharSet.Unicode)]
         public static extern IntPtr FindWindow(string className, string windowName);

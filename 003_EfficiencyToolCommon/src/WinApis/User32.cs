@@ -2,22 +2,23 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Text;
+using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.Structs;
 
 namespace EfficiencyTool.Common.WinApis
 {
     public enum GetWindowLongFields
     {
-        GWL_EXSTYLE = -20,
-        GWL_STYLE = -16
+        GWL_EXSTYLE = WinapiConstant.GWL_EXSTYLE,
+        GWL_STYLE = WinapiConstant.GWL_STYLE
     }
 
     public enum ExtendedWindowStyles
     {
-        WS_EX_TOPMOST = 0x00000008,
+        WS_EX_TOPMOST = WinapiConstant.WS_EX_TOPMOST,
         WS_EX_TOOLWINDOW = 0x00000080,
-        WS_EX_LAYERED = 0x00080000,
-        WS_EX_NOACTIVATE = 0x08000000
+        WS_EX_LAYERED = WinapiConstant.WS_EX_LAYERED,
+        WS_EX_NOACTIVATE = WinapiConstant.WS_EX_NOACTIVATE
     }
 
     /// <summary>
@@ -25,15 +26,10 @@ namespace EfficiencyTool.Common.WinApis
     /// </summary>
     public static partial class User32
     {
-        public const int GWL_EXSTYLE = -20;
-        public const int WS_EX_LAYERED = 0x00080000;
-        public const int WM_CLOSE = 0x0010;
-        private const int WS_EX_TOPMOST = 0x00000008;
+        public const int GWL_EXSTYLE = WinapiConstant.GWL_EXSTYLE;
+        public const int WS_EX_LAYERED = WinapiConstant.WS_EX_LAYERED;
+        public const int WM_CLOSE = WinapiConstant.WM_CLOSE;
         private const uint GA_ROOT = 2;
-        private const uint SWP_NOSIZE = 0x0001;
-        private const uint SWP_NOMOVE = 0x0002;
-        private static readonly IntPtr HWND_TOPMOST = new IntPtr(-1);
-        private static readonly IntPtr HWND_NOTOPMOST = new IntPtr(-2);
 
         public delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
 
@@ -161,17 +157,17 @@ namespace EfficiencyTool.Common.WinApis
 
         public static bool IsTopMost(IntPtr hWnd)
         {
-            return (GetWindowLong(hWnd, GWL_EXSTYLE) & WS_EX_TOPMOST) != 0;
+            return (GetWindowLong(hWnd, GWL_EXSTYLE) & WinapiConstant.WS_EX_TOPMOST) != 0;
         }
 
         public static bool SetTopomost(IntPtr hWnd)
         {
-            return SetWindowPos(hWnd, HWND_TOPMOST, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE);
+            return SetWindowPos(hWnd, new IntPtr(WinapiConstant.HWND_TOPMOST), 0, 0, 0, 0, WinapiConstant.SWP_NOMOVE | WinapiConstant.SWP_NOSIZE);
         }
 
         public static bool CancelTopomost(IntPtr hWnd)
         {
-            return SetWindowPos(hWnd, HWND_NOTOPMOST, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE);
+            return SetWindowPos(hWnd, new IntPtr(WinapiConstant.HWND_NOTOPMOST), 0, 0, 0, 0, WinapiConstant.SWP_NOMOVE | WinapiConstant.SWP_NOSIZE);
         }
 
         /// <summary>
