@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 
 namespace EfficiencyTool.Tests
 {
@@ -8,17 +9,33 @@ namespace EfficiencyTool.Tests
     /// Mono has no WPF, and a class holding a field of a WPF enum cannot be loaded there. Where
     /// PresentationFramework cannot be found, this answers for it with the enums the editor's
     /// models hold, the message-box enums the view models' methods name and the two layout values
-    /// the OCR page holds (Thickness, CornerRadius), so they can be tested; on Windows the real
-    /// assembly is used.
+    /// the OCR page holds (Thickness, CornerRadius), and for PresentationCore with the two enums of
+    /// the message box's optional arguments, so they can be tested; on Windows the real
+    /// assemblies are used.
     /// </summary>
     internal static class WpfValueTypes
     {
         private static Assembly _assembly;
+        private static Assembly _coreAssembly;
 
-        public static void Register()
+        /// <summary>
+        /// Runs when the test assembly loads, before any test's types are laid out.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void Register()
         {
             AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
-                new AssemblyName(args.Name).Name == "PresentationFramework" ? _assembly ?? (_assembly = Build()) : null;
+            {
+                switch (new AssemblyName(args.Name).Name)
+                {
+                    case "PresentationFramework":
+                        return _assembly ?? (_assembly = Build());
+                    case "PresentationCore":
+                        return _coreAssembly ?? (_coreAssembly = BuildCore());
+                    default:
+                        return null;
+                }
+            };
         }
 
         private static Assembly Build()
@@ -53,6 +70,27 @@ namespace EfficiencyTool.Tests
             image.CreateType();
             DefineFourSides(module, "System.Windows.Thickness");
             DefineFourSides(module, "System.Windows.CornerRadius");
+            return assembly;
+        }
+
+        /// <summary>
+        /// PresentationCore's two enums that the message box's optional arguments name.
+        /// </summary>
+        private static Assembly BuildCore()
+        {
+            var name = new AssemblyName("PresentationCore") { Version = new Version(4, 0, 0, 0) };
+            var assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(name, AssemblyBuilderAccess.Run);
+            var module = assembly.DefineDynamicModule("PresentationCore");
+            var flow = module.DefineEnum("System.Windows.FlowDirection", TypeAttributes.Public, typeof(int));
+            flow.DefineLiteral("LeftToRight", 0);
+            flow.DefineLiteral("RightToLeft", 1);
+            flow.CreateType();
+            var alignment = module.DefineEnum("System.Windows.TextAlignment", TypeAttributes.Public, typeof(int));
+            alignment.DefineLiteral("Left", 0);
+            alignment.DefineLiteral("Right", 1);
+            alignment.DefineLiteral("Center", 2);
+            alignment.DefineLiteral("Justify", 3);
+            alignment.CreateType();
             return assembly;
         }
 
@@ -102,5 +140,16 @@ namespace EfficiencyTool.Tests
             }
             type.CreateType();
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>
+    /// Marks a method the runtime calls when the assembly loads (the attribute is not in net48).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }

@@ -23,7 +23,6 @@ namespace EfficiencyTool.Tests.ActionEditor
         static CombinationActionEditorTests()
         {
             _ = TestEnvironment.Root;
-            WpfValueTypes.Register();
             new ActionInfoSqliteHelper().CreateTable();
             ViewModelBase.EventAggregator = new EventAggregator();
         }

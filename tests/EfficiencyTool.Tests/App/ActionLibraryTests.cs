@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Windows;
 using System.Linq;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Helpers;
@@ -48,6 +49,33 @@ namespace EfficiencyTool.Tests.App
             Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "downloaded"));
             library.ClosedCmd();
             Assert.Null(AppSession.Main.ActionLibrary);
+        }
+
+        [Fact]
+        public void ALibraryActionIsEditedOnceTheUserConfirms()
+        {
+            var added = ActionLibraryService.GetInstance().AddAction(new AddActionReq
+            {
+                Title = "Before",
+                Category = ActionCategory.Contextual,
+                Tags = new List<string>(),
+                Actions = new List<ActionList> { AppSession.WriteFile("x", "y") },
+                Variables = new List<VariableInfoBase>()
+            });
+            AppSession.Main.FindFromActionLibraryCmd(AppSession.Slot(1, 8));
+            var library = AppSession.Main.ActionLibrary;
+            Assert.True(AppSession.WaitFor(() => library.ActionLibrary.Actions.Any(x => x.Id == added.Data.Id)));
+
+            library.EditCmd(library.ActionLibrary.Actions.Single(x => x.Id == added.Data.Id));
+            var edit = (EditActionViewModel)AppSession.WindowManager.Shown.Last();
+            edit.EditAction.Name = "After";
+            AppSession.WindowManager.Answer = MessageBoxResult.OK;
+            edit.SaveCmd();
+
+            Assert.True(AppSession.WaitFor(() => ActionLibraryService.GetInstance().GetAction(added.Data.Id).Data.Title == "After"));
+            Assert.Single(ActionLibraryService.GetInstance().GetAction(added.Data.Id).Data.Actions);
+            AppSession.WindowManager.Answer = MessageBoxResult.No;
+            library.ClosedCmd();
         }
 
         [Fact]

@@ -14,22 +14,37 @@ using EfficiencyTool.Models.Windows;
 using EfficiencyTool.ViewModels.Windows;
 using Quicker.Server.Services;
 using Stylet;
+using System.Windows;
 
 namespace EfficiencyTool.Tests.App
 {
     /// <summary>
-    /// Shows no window: records what the program shows and lets a test play the user in a dialog.
-    /// It shows no message box (WPF's message-box types do not load under Mono).
+    /// Shows no window: records what the program shows and lets a test play the user in a dialog
+    /// or a message box.
     /// </summary>
-    public class RecordingWindowManager : IWindowManager
+    public class RecordingWindowManager : IWindowManager, IMessageBoxManager
     {
         public List<object> Shown { get; } = new List<object>();
 
         public Func<object, bool?> Dialog { get; set; } = vm => false;
 
+        /// <summary>
+        /// The user's answer to a message box that asks; one that only tells is answered OK.
+        /// </summary>
+        public MessageBoxResult Answer { get; set; } = MessageBoxResult.No;
+
         public void ShowWindow(object viewModel) => Shown.Add(viewModel);
 
         public bool? ShowDialog(object viewModel) => Dialog(viewModel);
+
+        public MessageBoxResult ShowMessageBox(string messageBoxText, string caption = "",
+            MessageBoxButton buttons = MessageBoxButton.OK, MessageBoxImage icon = MessageBoxImage.None,
+            MessageBoxResult defaultResult = MessageBoxResult.None, MessageBoxResult cancelResult = MessageBoxResult.None,
+            IDictionary<MessageBoxResult, string> buttonLabels = null, FlowDirection? flowDirection = null,
+            TextAlignment? textAlignment = null)
+        {
+            return buttons == MessageBoxButton.OK ? MessageBoxResult.OK : Answer;
+        }
     }
 
     /// <summary>
@@ -63,8 +78,6 @@ namespace EfficiencyTool.Tests.App
                         Environment.SetEnvironmentVariable("HOME", TestEnvironment.Root);
                         ActionLibraryService.StorePath = LibraryStore;
                         ShipImagesWhereThePanelReadsThem();
-                        // The panel builds the step editor's model, which holds a WPF enum.
-                        WpfValueTypes.Register();
                         new ActionInfoSqliteHelper().CreateTable();
                         new ConfigSqliteHelper().CreateTable();
                         new UsedActionRecordSqLiteHelper().CreateTable();

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Windows;
 using System.Linq;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Helpers;
@@ -63,6 +64,24 @@ namespace EfficiencyTool.Tests.App
             Assert.Null(helper.GetActionById(source.Id).Json);
             Assert.Null(source.Title);
             Assert.Null(Main.Main.ActionInfo);
+        }
+
+        [Fact]
+        public void DeleteEmptiesTheSlotOnlyWhenTheUserSaysYes()
+        {
+            var slot = AppSession.Slot(1, 0);
+            AppSession.Fill(slot, "Doomed", ActionCategory.Base, AppSession.WriteFile("x", "y"));
+            var helper = new ActionInfoSqliteHelper();
+
+            AppSession.WindowManager.Answer = MessageBoxResult.No;
+            Main.DeleteCmd(slot);
+            Assert.Equal("Doomed", helper.GetActionById(slot.Id).Title);
+
+            AppSession.WindowManager.Answer = MessageBoxResult.Yes;
+            Main.DeleteCmd(slot);
+            Assert.Null(slot.Title);
+            Assert.Null(helper.GetActionById(slot.Id).Json);
+            AppSession.WindowManager.Answer = MessageBoxResult.No;
         }
 
         [Fact]

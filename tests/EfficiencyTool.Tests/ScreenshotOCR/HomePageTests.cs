@@ -15,11 +15,6 @@ namespace EfficiencyTool.Tests.ScreenshotOCR
     {
         private static readonly string OcrFolder = TestEnvironment.NewFolder();
 
-        static HomePageTests()
-        {
-            WpfValueTypes.Register();
-        }
-
         private static HomePageVM Page()
         {
             FunctionHepler.ChangeOCRResourcesBasePath(OcrFolder);
