@@ -1,5 +1,5 @@
-// Stand-in for PresentationFramework (WPF) under Mono, which has none: the few WPF value types
-// the tested code holds, answered only where the real assembly cannot be found.
+// Stand-in for PresentationFramework and PresentationCore (WPF) under Mono, which has neither: the
+// few WPF value types the tested code holds, answered only where the real assemblies cannot be found.
 using System;
 using System.Reflection;
 using System.Reflection.Emit;
