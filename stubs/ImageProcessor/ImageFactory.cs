@@ -24,10 +24,7 @@ namespace ImageProcessor
 
         public ImageFactory(bool preserveExifData = false)
         {
-            PreserveExifData = preserveExifData;
         }
-
-        public bool PreserveExifData { get; }
 
         public Bitmap Image { get; private set; }
 
@@ -43,8 +40,6 @@ namespace ImageProcessor
             }
             return this;
         }
-
-        public ImageFactory Load(string path) => Load(File.ReadAllBytes(path));
 
         public ImageFactory Reset() => _original == null ? this : Load(_original);
 

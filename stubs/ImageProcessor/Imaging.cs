@@ -121,43 +121,31 @@ namespace ImageProcessor.Imaging.Formats
     public interface ISupportedImageFormat
     {
         ImageFormat ImageFormat { get; }
-
-        string MimeType { get; }
     }
 
     public class BitmapFormat : ISupportedImageFormat
     {
         public ImageFormat ImageFormat => ImageFormat.Bmp;
-
-        public string MimeType => "image/bmp";
     }
 
     public class JpegFormat : ISupportedImageFormat
     {
         public ImageFormat ImageFormat => ImageFormat.Jpeg;
-
-        public string MimeType => "image/jpeg";
     }
 
     public class GifFormat : ISupportedImageFormat
     {
         public ImageFormat ImageFormat => ImageFormat.Gif;
-
-        public string MimeType => "image/gif";
     }
 
     public class PngFormat : ISupportedImageFormat
     {
         public ImageFormat ImageFormat => ImageFormat.Png;
-
-        public string MimeType => "image/png";
     }
 
     public class TiffFormat : ISupportedImageFormat
     {
         public ImageFormat ImageFormat => ImageFormat.Tiff;
-
-        public string MimeType => "image/tiff";
     }
 }
 

@@ -11,8 +11,6 @@ namespace Stylet
     public interface IBootstrapper
     {
         void Setup(Application application);
-
-        void Start(string[] args);
     }
 
     /// <summary>

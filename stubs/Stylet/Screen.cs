@@ -46,14 +46,10 @@ namespace Stylet
             }
         }
 
-        public bool IsActive => ScreenState == ScreenState.Active;
-
         /// <summary>
         /// The view (a UIElement), held as an object so that a view model loads where WPF does not.
         /// </summary>
         public object View { get; private set; }
-
-        public object Parent { get; set; }
 
         public void AttachView(UIElement view)
         {
@@ -98,14 +94,6 @@ namespace Stylet
             Deactivate();
             ScreenState = ScreenState.Closed;
             OnClose();
-        }
-
-        /// <summary>
-        /// Closes the window showing this screen, as RequestClose.
-        /// </summary>
-        public void Close(bool? dialogResult)
-        {
-            RequestClose(dialogResult);
         }
 
         /// <summary>

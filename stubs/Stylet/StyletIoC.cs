@@ -9,8 +9,6 @@ namespace StyletIoC
     public interface IContainer
     {
         T Get<T>();
-
-        object Get(Type type);
     }
 
     /// <summary>

@@ -18,12 +18,6 @@ namespace WindowsInput.Events
 
     public class ButtonUp
     {
-        public ButtonUp(ButtonCode button)
-        {
-            Button = button;
-        }
-
-        public ButtonCode Button { get; }
     }
 
     /// <summary>
@@ -41,15 +35,6 @@ namespace WindowsInput.Events
 
     public class MouseMove
     {
-        public MouseMove(int x, int y)
-        {
-            X = x;
-            Y = y;
-        }
-
-        public int X { get; }
-
-        public int Y { get; }
     }
 }
 
@@ -133,7 +118,7 @@ namespace WindowsInput.Events.Sources
             }
             else
             {
-                var up = new EventSourceEventArgs<ButtonUp>(new ButtonUp(button), null);
+                var up = new EventSourceEventArgs<ButtonUp>(new ButtonUp(), null);
                 ButtonUp?.Invoke(this, up);
                 args = up;
             }
@@ -152,7 +137,7 @@ namespace WindowsInput.Events.Sources
         {
             if (!Enabled) return true;
             var raw = new EventSourceEventArgs<Native.MouseInput>(new Native.MouseInput { X = x, Y = y }, null);
-            var args = new EventSourceEventArgs<MouseMove>(new MouseMove(x, y), raw);
+            var args = new EventSourceEventArgs<MouseMove>(new MouseMove(), raw);
             Moved?.Invoke(this, args);
             return args.Next_Hook_Enabled;
         }

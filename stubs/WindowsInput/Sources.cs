@@ -90,8 +90,7 @@ namespace WindowsInput.Events.Sources
             var raw = new GlobalKeyboardEventSourceCallbackData(new KeyboardHookStruct
             {
                 KeyCode = key,
-                Flags = (injected ? KeyboardHookStructFlags.LLKHF_INJECTED : KeyboardHookStructFlags.None)
-                        | (isDown ? KeyboardHookStructFlags.None : KeyboardHookStructFlags.LLKHF_UP)
+                Flags = injected ? KeyboardHookStructFlags.LLKHF_INJECTED : KeyboardHookStructFlags.None
             });
             EventSourceEventArgs args;
             if (isDown)

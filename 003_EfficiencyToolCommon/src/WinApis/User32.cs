@@ -9,15 +9,11 @@ namespace EfficiencyTool.Common.WinApis
 {
     public enum GetWindowLongFields
     {
-        GWL_EXSTYLE = WinapiConstant.GWL_EXSTYLE,
-        GWL_STYLE = WinapiConstant.GWL_STYLE
+        GWL_EXSTYLE = WinapiConstant.GWL_EXSTYLE
     }
 
     public enum ExtendedWindowStyles
     {
-        WS_EX_TOPMOST = WinapiConstant.WS_EX_TOPMOST,
-        WS_EX_TOOLWINDOW = 0x00000080,
-        WS_EX_LAYERED = WinapiConstant.WS_EX_LAYERED,
         WS_EX_NOACTIVATE = WinapiConstant.WS_EX_NOACTIVATE
     }
 

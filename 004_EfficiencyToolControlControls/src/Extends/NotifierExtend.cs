@@ -18,11 +18,6 @@ namespace EfficiencyTool.Control.Extends
             return Show(notifier, message, IconType.Success, options);
         }
 
-        public static Task<NotificationBase> ShowSuccess(this Notifier notifier, LanguageKey key, MessageOptions options = null)
-        {
-            return Show(notifier, LanguageUtil.GetValue(key), IconType.Success, options);
-        }
-
         public static Task<NotificationBase> ShowError(this Notifier notifier, string message, MessageOptions options = null)
         {
             return Show(notifier, message, IconType.Error, options);

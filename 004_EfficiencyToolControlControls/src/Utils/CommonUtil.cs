@@ -60,11 +60,6 @@ namespace EfficiencyTool.Control.Utils
             return Show(LanguageUtil.GetValue(key), IconType.Error, command);
         }
 
-        public static Task<NotificationBase> ShowWarn(string message, string command = null)
-        {
-            return Show(message, IconType.Warn, command);
-        }
-
         public static Task<NotificationBase> ShowWarn(LanguageKey key, string command = null)
         {
             return Show(LanguageUtil.GetValue(key), IconType.Warn, command);
@@ -76,9 +71,6 @@ namespace EfficiencyTool.Control.Utils
         }
 
         /// <summary>
-        /// Closes the toasts at exit; a later toast makes a new notifier.
-        /// </summary>
-        /// <summary>
         /// The text of key, cut to 12 characters with an ellipsis when longer.
         /// </summary>
         public static string GetAbbreviation(LanguageKey key)
@@ -87,6 +79,9 @@ namespace EfficiencyTool.Control.Utils
             return text.Length > 12 ? text.Substring(0, 12) + "…" : text;
         }
 
+        /// <summary>
+        /// Closes the toasts at exit; a later toast makes a new notifier.
+        /// </summary>
         public static void NotifierDispose()
         {
             lock (_lock)

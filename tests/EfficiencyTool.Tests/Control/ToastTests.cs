@@ -22,7 +22,7 @@ namespace EfficiencyTool.Tests.Control
             {
                 CommonUtil.ShowSuccess("Saved", "open"),
                 CommonUtil.ShowError(LanguageKey.language),
-                CommonUtil.ShowWarn("Careful"),
+                CommonUtil.ShowWarn(LanguageKey.SuspendFunction),
             });
 
             var success = Assert.IsType<CustomGlobalNotification>(shown[0]);

@@ -201,10 +201,6 @@ namespace EfficiencyTool.Models.Windows
         }
 
         /// <summary>
-        /// Id, Image, Name, Sharer, Tip, ManualLink and Tags start null; only the add-button state
-        /// gets values here.
-        /// </summary>
-        /// <summary>
         /// The language the action is written for, e.g. "Chinese".
         /// </summary>
         public string Language { get; set; }
@@ -218,6 +214,10 @@ namespace EfficiencyTool.Models.Windows
 
         public bool IsActionOpen { get; set; }
 
+        /// <summary>
+        /// Id, Image, Name, Sharer, Tip, ManualLink and Tags start null; only the add-button state
+        /// gets values here.
+        /// </summary>
         public ActionLibraryInfo()
         {
             // The text is read once from the language resource and stays as it is until
