@@ -49,14 +49,13 @@ namespace EfficiencyTool.Action.Actions
 
                     case LanguageKey.calculation_type_add_time:
                         // Years and months are whole numbers while days through seconds take
-                        // fractions, and the fallback of -1 is passed to TryDouble only for the
-                        // fractional units.
+                        // fractions; a blank or unreadable unit reads as 0.
                         var years = ExpressionUtil.GetValue(InputVariables, LanguageKey.years, Id, VariableValueType.Expression, haveAssignment).TryInt();
                         var monthss = ExpressionUtil.GetValue(InputVariables, LanguageKey.month, Id, VariableValueType.Expression, haveAssignment).TryInt();
-                        var days = ExpressionUtil.GetValue(InputVariables, LanguageKey.day, Id, VariableValueType.Expression, haveAssignment).TryDouble(-1);
-                        var hours = ExpressionUtil.GetValue(InputVariables, LanguageKey.hour, Id, VariableValueType.Expression, haveAssignment).TryDouble(-1);
-                        var minutes = ExpressionUtil.GetValue(InputVariables, LanguageKey.minute, Id, VariableValueType.Expression, haveAssignment).TryDouble(-1);
-                        var seconds = ExpressionUtil.GetValue(InputVariables, LanguageKey.second, Id, VariableValueType.Expression, haveAssignment).TryDouble(-1);
+                        var days = ExpressionUtil.GetValue(InputVariables, LanguageKey.day, Id, VariableValueType.Expression, haveAssignment).TryDouble();
+                        var hours = ExpressionUtil.GetValue(InputVariables, LanguageKey.hour, Id, VariableValueType.Expression, haveAssignment).TryDouble();
+                        var minutes = ExpressionUtil.GetValue(InputVariables, LanguageKey.minute, Id, VariableValueType.Expression, haveAssignment).TryDouble();
+                        var seconds = ExpressionUtil.GetValue(InputVariables, LanguageKey.second, Id, VariableValueType.Expression, haveAssignment).TryDouble();
                         // Adding in order from years down matters around month ends: Jan 31 plus
                         // one month gives Feb 28 or 29 before the days are added.
                         outputTime = inputTime

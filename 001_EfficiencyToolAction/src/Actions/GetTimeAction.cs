@@ -79,12 +79,11 @@ namespace EfficiencyTool.Action.Actions
 						time = IsUseUTC ? DateTime.UtcNow : DateTime.Now;
 						break;
 				}
-				// Unparsable offsets fall back to -1, so a blank field shifts the time back by one
-				// unit instead of leaving it unchanged.
-				var dayDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.DayDiff, Id, VariableValueType.Int, true).TryDouble(-1);
-				var hourDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.HourDiff, Id, VariableValueType.Int, true).TryDouble(-1);
-				var minuteDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.MinuteDiff, Id, VariableValueType.Int, true).TryDouble(-1);
-				var secondDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.SecondDiff, Id, VariableValueType.Int, true).TryDouble(-1);
+				// A blank or unreadable offset reads as 0 and leaves the time unchanged.
+				var dayDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.DayDiff, Id, VariableValueType.Int, true).TryDouble();
+				var hourDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.HourDiff, Id, VariableValueType.Int, true).TryDouble();
+				var minuteDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.MinuteDiff, Id, VariableValueType.Int, true).TryDouble();
+				var secondDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.SecondDiff, Id, VariableValueType.Int, true).TryDouble();
 				var monthDiff = ExpressionUtil.GetValue(InputVariables, LanguageKey.MonthDiff, Id, VariableValueType.Long, true).TryInt();
 				var resultLanguage = ExpressionUtil.GetValue(InputVariables, LanguageKey.OutputTimeLanguage, Id, VariableValueType.String, true);
 				var outputLanguage = resultLanguage?.ToString();

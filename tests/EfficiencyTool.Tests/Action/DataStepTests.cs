@@ -47,6 +47,18 @@ namespace EfficiencyTool.Tests.Action
         }
 
         [Fact]
+        public void CalculationTimeAddsAMonthAlone()
+        {
+            var main = Run(Step(ActionType.CalculationTime,
+                In(LanguageKey.type, LanguageKey.calculation_type_add_time.ToString()),
+                In(LanguageKey.date, "2024-01-31 08:00:00"),
+                In(LanguageKey.month, "1"), In(LanguageKey.day, ""),
+                Out(LanguageKey.result_date)));
+
+            Assert.Equal(new DateTime(2024, 2, 29, 8, 0, 0), main.Output(LanguageKey.result_date));
+        }
+
+        [Fact]
         public void SleepWaitsTheDelay()
         {
             var watch = Stopwatch.StartNew();
