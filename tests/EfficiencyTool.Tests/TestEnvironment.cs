@@ -31,9 +31,10 @@ namespace EfficiencyTool.Tests
         }
 
         /// <summary>
-        /// Serves body once at a 127.0.0.1 address and returns that address.
+        /// Serves body once at a 127.0.0.1 address and returns that address; seen is handed the
+        /// request.
         /// </summary>
-        public static string ServeOnce(byte[] body, string contentType = "application/octet-stream")
+        public static string ServeOnce(byte[] body, string contentType = "application/octet-stream", Action<HttpListenerRequest> seen = null)
         {
             var port = FreePort();
             var listener = new HttpListener();
@@ -43,6 +44,7 @@ namespace EfficiencyTool.Tests
             Task.Run(() =>
             {
                 var context = listener.GetContext();
+                seen?.Invoke(context.Request);
                 context.Response.ContentType = contentType;
                 context.Response.KeepAlive = false;
                 context.Response.ContentLength64 = body.Length;

@@ -74,9 +74,9 @@ namespace EfficiencyTool.Action.Actions
             //User-Agent
             if (!string.IsNullOrEmpty(userAgent))
             {
-                // Added after the header lines, so a User-Agent line in the headers input sits
-                // alongside this one.
-                request.AddHeader("User-Agent", userAgent);
+                // RestSharp replaces a User-Agent header with the client's agent, so the agent is
+                // set there.
+                client.UserAgent = userAgent;
             }
             //超时
             if (!string.IsNullOrEmpty(timeout))

@@ -111,16 +111,19 @@ namespace EfficiencyTool.Tests.Action
         }
 
         [Fact]
-        public void HttpRequestReturnsTheBody()
+        public void HttpRequestSendsTheUserAgentAndReturnsTheBody()
         {
-            var url = TestEnvironment.ServeOnce(Encoding.UTF8.GetBytes("pong"), "text/plain");
+            string userAgent = null;
+            var url = TestEnvironment.ServeOnce(Encoding.UTF8.GetBytes("pong"), "text/plain", x => userAgent = x.UserAgent);
             var main = Run(Step(ActionType.HttpRequest,
                 In(LanguageKey.url, url),
                 In(LanguageKey.webServer, "GET"),
+                In(LanguageKey.user_agent, "EfficiencyTool/1.0"),
                 In(LanguageKey.http_body, LanguageKey.content.ToString()),
                 In(LanguageKey.exception_throw, true),
                 Out(LanguageKey.data), Out(LanguageKey.operateSucceed)));
 
+            Assert.Equal("EfficiencyTool/1.0", userAgent);
             Assert.Equal("pong", main.Output(LanguageKey.data));
             Assert.Equal(true, main.Output(LanguageKey.operateSucceed));
         }
