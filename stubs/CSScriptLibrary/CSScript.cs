@@ -2,9 +2,7 @@
 // with the framework's C# compiler (CodeDom).
 using System;
 using System.CodeDom.Compiler;
-using System.Dynamic;
 using System.Linq;
-using System.Reflection;
 using Microsoft.CSharp;
 
 namespace CSScriptLibrary
@@ -17,8 +15,7 @@ namespace CSScriptLibrary
     public class CodeDomEvaluator
     {
         /// <summary>
-        /// Compiles the methods into a class and returns an instance whose methods are called by
-        /// name (any accessibility).
+        /// Compiles the methods into the class DynamicClass and returns an instance of it.
         /// </summary>
         public dynamic LoadMethod(string code)
         {
@@ -32,31 +29,8 @@ namespace CSScriptLibrary
                     throw new Exception(string.Join(Environment.NewLine, result.Errors.Cast<CompilerError>().Select(x => x.ToString())));
                 }
                 var type = result.CompiledAssembly.GetType("DynamicClass");
-                return new MethodHost(Activator.CreateInstance(type));
+                return Activator.CreateInstance(type);
             }
-        }
-    }
-
-    public class MethodHost : DynamicObject
-    {
-        private readonly object _instance;
-
-        public MethodHost(object instance)
-        {
-            _instance = instance;
-        }
-
-        public override bool TryInvokeMember(InvokeMemberBinder binder, object[] args, out object result)
-        {
-            var method = _instance.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(x => x.Name == binder.Name && x.GetParameters().Length == args.Length);
-            if (method == null)
-            {
-                result = null;
-                return false;
-            }
-            result = method.Invoke(method.IsStatic ? null : _instance, args);
-            return true;
         }
     }
 }

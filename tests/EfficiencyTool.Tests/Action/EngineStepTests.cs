@@ -1,7 +1,9 @@
+using System;
 using System.Drawing;
 using System.IO;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Utils;
 using Xunit;
@@ -54,9 +56,16 @@ namespace EfficiencyTool.Tests.Action
         }
 
         [Fact]
-        public void RunCSharpCodeCompilesAndRuns()
+        public void RunCSharpCodeReturnsTheMethodsResultAndFailsOnBrokenCode()
         {
-            Run(Step(ActionType.RunCSharpCode));
+            ActionList CSharp(string code) => Step(ActionType.RunCSharpCode,
+                In(LanguageKey.CodeCode, code),
+                In(LanguageKey.MethodName, "Product"),
+                In(LanguageKey.Parameter, "3,2"),
+                Out(LanguageKey.OutPut, "product"));
+
+            Assert.Equal(6, Run(CSharp("int Product(int a, int b) { return a * b; }")).Variable("product"));
+            Assert.Contains("error CS", Assert.ThrowsAny<Exception>(() => Run(CSharp("int Product(int a, int b) { return a * ; }"))).Message);
         }
     }
 }
