@@ -47,6 +47,18 @@ namespace EfficiencyTool.Tests.Action
         }
 
         [Fact]
+        public void CalculationTimeAddsAMonthAlone()
+        {
+            var main = Run(Step(ActionType.CalculationTime,
+                In(LanguageKey.type, LanguageKey.calculation_type_add_time.ToString()),
+                In(LanguageKey.date, "2024-01-31 08:00:00"),
+                In(LanguageKey.month, "1"), In(LanguageKey.day, ""),
+                Out(LanguageKey.result_date)));
+
+            Assert.Equal(new DateTime(2024, 2, 29, 8, 0, 0), main.Output(LanguageKey.result_date));
+        }
+
+        [Fact]
         public void SleepWaitsTheDelay()
         {
             var watch = Stopwatch.StartNew();
@@ -99,16 +111,19 @@ namespace EfficiencyTool.Tests.Action
         }
 
         [Fact]
-        public void HttpRequestReturnsTheBody()
+        public void HttpRequestSendsTheUserAgentAndReturnsTheBody()
         {
-            var url = TestEnvironment.ServeOnce(Encoding.UTF8.GetBytes("pong"), "text/plain");
+            string userAgent = null;
+            var url = TestEnvironment.ServeOnce(Encoding.UTF8.GetBytes("pong"), "text/plain", x => userAgent = x.UserAgent);
             var main = Run(Step(ActionType.HttpRequest,
                 In(LanguageKey.url, url),
                 In(LanguageKey.webServer, "GET"),
+                In(LanguageKey.user_agent, "EfficiencyTool/1.0"),
                 In(LanguageKey.http_body, LanguageKey.content.ToString()),
                 In(LanguageKey.exception_throw, true),
                 Out(LanguageKey.data), Out(LanguageKey.operateSucceed)));
 
+            Assert.Equal("EfficiencyTool/1.0", userAgent);
             Assert.Equal("pong", main.Output(LanguageKey.data));
             Assert.Equal(true, main.Output(LanguageKey.operateSucceed));
         }
