@@ -12,7 +12,7 @@ namespace EfficiencyTool.Tests
     /// PresentationFramework cannot be found, this answers for it with the enums the editor's
     /// models hold, the message-box enums the view models' methods name and the two layout values
     /// the OCR page holds (Thickness, CornerRadius), and for PresentationCore with the two enums of
-    /// the message box's optional arguments, so they can be tested; on Windows the real
+    /// the message box's optional arguments and the drop effects, so they can be tested; on Windows the real
     /// assemblies are used.
     /// </summary>
     internal static class WpfValueTypes
@@ -76,7 +76,8 @@ namespace EfficiencyTool.Tests
         }
 
         /// <summary>
-        /// PresentationCore's two enums that the message box's optional arguments name.
+        /// PresentationCore's two enums that the message box's optional arguments name, and the
+        /// drop effects a drop target sets.
         /// </summary>
         private static Assembly BuildCore()
         {
@@ -93,6 +94,10 @@ namespace EfficiencyTool.Tests
             alignment.DefineLiteral("Center", 2);
             alignment.DefineLiteral("Justify", 3);
             alignment.CreateType();
+            var effects = module.DefineEnum("System.Windows.DragDropEffects", TypeAttributes.Public, typeof(int));
+            effects.DefineLiteral("None", 0);
+            effects.DefineLiteral("Move", 2);
+            effects.CreateType();
             return assembly;
         }
 

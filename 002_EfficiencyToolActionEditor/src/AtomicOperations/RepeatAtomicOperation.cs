@@ -208,7 +208,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations {
                 },
                 new AtomicOperationInfo {
                     TemplateType = AtomicOperationType.CanSingleInputSelect,
-                    Type = LanguageKey.PauseRepeat,
+                    Type = LanguageKey.停止条件,
                     Title = LanguageUtil.GetValue(LanguageKey.PauseRepeat),
                     Tip = LanguageUtil.GetValue(LanguageKey.PauseRepeatTip),
                     Items = new BindableCollection<AtomicOperationItemInfo> {
@@ -220,7 +220,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations {
                             Label = LanguageUtil.GetValue(LanguageKey.DefaultVariable)
                         },
                         new AtomicOperationItemInfo {
-                            Id = LanguageKey.CustomVariable.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.CustomVariable)
                         }
                     },

@@ -12,8 +12,8 @@ namespace EfficiencyTool.ActionEditor.TemplateSelectors
         public System.Windows.Style IfElseTemplate { get; set; }
 
         /// <summary>
-        /// IfElse and GroupBase rows get their own styles; every other action type, and any item of
-        /// a different class, gets ActionTemplate.
+        /// IfElse rows and those of the other steps that hold steps get their own styles; every
+        /// other action type, and any item of a different class, gets ActionTemplate.
         /// </summary>
         public override Style SelectStyle(object item, DependencyObject container)
         {
@@ -23,7 +23,7 @@ namespace EfficiencyTool.ActionEditor.TemplateSelectors
                 {
                     return IfElseTemplate;
                 }
-                else if (Equals(ActionType.GroupBase, data.ActionType))
+                else if (Equals(ActionType.GroupBase, data.ActionType) || data.IsContainer)
                 {
                     return AtionStepTemplate;
                 }

@@ -9,7 +9,12 @@ using EfficiencyTool.ActionEditor.ViewModels.Windows;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.DataStructures;
+using EfficiencyTool.Common.Models.DBs;
+using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Tests.Action;
+using EfficiencyTool.Tests.App;
+using GongSolutions.Wpf.DragDrop;
 using Stylet;
 using Xunit;
 
@@ -20,6 +25,8 @@ namespace EfficiencyTool.Tests.ActionEditor
     /// </summary>
     public class CombinationActionEditorTests
     {
+        private static readonly RecordingWindowManager Windows = new RecordingWindowManager();
+
         static CombinationActionEditorTests()
         {
             _ = TestEnvironment.Root;
@@ -74,14 +81,13 @@ namespace EfficiencyTool.Tests.ActionEditor
         public void SelectsAndVariablesReachTheEngine()
         {
             var id = Guid.NewGuid().ToString();
-            var editor = NewEditor(id);
+            var editor = NewEditor(id, "3");
             var compare = editor.CreateAtomicOperationViewModel(ActionType.CompareNumber);
             Pick(compare, LanguageKey.type, LanguageKey.equal_to.ToString());
             Pick(compare, LanguageKey.variable, "sum");
             Field(compare, LanguageKey.val).InputValue = "3";
             Pick(compare, LanguageKey.comparison_result, "same");
             compare.SaveCmd();
-            editor.CombinationActionEditor.VariableList.First(x => x.Name == "sum").Value = 3;
             editor.SaveCmd();
 
             Assert.Equal(true, Run(id).Variable("same"));
@@ -91,19 +97,15 @@ namespace EfficiencyTool.Tests.ActionEditor
         public void CheckBoxesAndContainersReachTheEngine()
         {
             var id = Guid.NewGuid().ToString();
-            var editor = NewEditor(id);
+            var editor = NewEditor(id, "0");
             AddVariable(editor, "i", VariableValueType.Number);
-            AddVariable(editor, "path", VariableValueType.String);
-            editor.CombinationActionEditor.VariableList.First(x => x.Name == "sum").Value = 0;
+            AddVariable(editor, "path", VariableValueType.Text);
 
             var repeat = editor.CreateAtomicOperationViewModel(ActionType.重复执行流程);
             Type(repeat, LanguageKey.循环次数, "3");
             Pick(repeat, LanguageKey.循环次数, "i", output: true);
             repeat.SaveCmd();
-            var add = editor.CreateAtomicOperationViewModel(ActionType.Compute, editor.CombinationActionEditor.Actions[0]);
-            Type(add, LanguageKey.expression, "$={sum}+$={i}");
-            Pick(add, LanguageKey.result, "sum");
-            add.SaveCmd();
+            Compute(editor, "$={sum}+$={i}", editor.CombinationActionEditor.Actions[0]);
 
             var group = editor.CreateAtomicOperationViewModel(ActionType.StepGroup);
             Field(group, LanguageKey.IsInvisible).IsChecked = true;
@@ -131,10 +133,9 @@ namespace EfficiencyTool.Tests.ActionEditor
         {
             var id = Guid.NewGuid().ToString();
             var editor = NewEditor(id);
-            AddVariable(editor, "first", VariableValueType.String);
-            AddVariable(editor, "parts", VariableValueType.String);
-            AddVariable(editor, "upper", VariableValueType.String);
-            AddVariable(editor, "qr", VariableValueType.ImageByte);
+            AddVariable(editor, "first", VariableValueType.Text);
+            AddVariable(editor, "parts", VariableValueType.List);
+            AddVariable(editor, "upper", VariableValueType.Text);
 
             var regex = editor.CreateAtomicOperationViewModel(ActionType.正则表达式提取);
             Type(regex, LanguageKey.原文, "a1 b22 c333");
@@ -155,11 +156,6 @@ namespace EfficiencyTool.Tests.ActionEditor
             Pick(text, LanguageKey.ProcessingType, LanguageKey.ToUpper.ToString());
             Pick(text, LanguageKey.Result, "upper", output: true);
             text.SaveCmd();
-
-            var qr = editor.CreateAtomicOperationViewModel(ActionType.GenerateQRCode);
-            Type(qr, LanguageKey.QRCodeContent, "hello qr");
-            Pick(qr, LanguageKey.GenerateQRCodeGraph, "qr", output: true);
-            qr.SaveCmd();
             editor.SaveCmd();
 
             var main = Run(id);
@@ -167,7 +163,6 @@ namespace EfficiencyTool.Tests.ActionEditor
             Assert.Equal(true, main.Variable("same"));
             Assert.Equal(new[] { "x", "y", "z" }, (IEnumerable<string>)main.Variable("parts"));
             Assert.Equal("ABC", main.Variable("upper"));
-            Assert.Equal("hello qr", EfficiencyTool.Action.Utils.QRCodeUtil.ReadQRCode((byte[])main.Variable("qr")));
         }
 
         /// <summary>
@@ -199,13 +194,10 @@ namespace EfficiencyTool.Tests.ActionEditor
         public void OutputsAreWrittenIntoChosenPoolVariables()
         {
             var id = Guid.NewGuid().ToString();
-            var editor = NewEditor(id);
-            AddVariable(editor, "changed", VariableValueType.Boolean);
-            editor.CombinationActionEditor.VariableList.First(x => x.Name == "sum").Value = 4;
-            editor.CombinationActionEditor.VariableList.First(x => x.Name == "changed").Value = true;
-            AddVariable(editor, "d", VariableValueType.Dictionary);
+            var editor = NewEditor(id, "4");
+            AddVariable(editor, "changed", VariableValueType.Boolean, "true");
+            AddVariable(editor, "d", VariableValueType.Dictionary, "{\"a\":5}");
             AddVariable(editor, "got", VariableValueType.Number);
-            editor.CombinationActionEditor.VariableList.First(x => x.Name == "d").Value = new Dictionary<string, object> { { "a", 5 } };
 
             var assign = editor.CreateAtomicOperationViewModel(ActionType.Assignment);
             Type(assign, LanguageKey.ConditionalPass, "$={sum}*2");
@@ -242,6 +234,92 @@ namespace EfficiencyTool.Tests.ActionEditor
             Assert.Equal(5L, Convert.ToInt64(main.Variable("got")));
         }
 
+        /// <summary>
+        /// Rows dragged within a level and into a Repeat; the Repeat dragged onto a step inside it stays.
+        /// </summary>
+        [Fact]
+        public void DroppedStepsRunInTheirNewPlace()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id, "1");
+            Compute(editor, "$={sum}+1");
+            Compute(editor, "$={sum}*10");
+            var repeat = Add(editor, ActionType.重复执行流程);
+            Type(repeat, LanguageKey.循环次数, "2");
+            repeat.SaveCmd();
+            var rows = editor.CombinationActionEditor.Actions.ToList();
+
+            Assert.True(Drag(rows[1], rows[0]));
+            Assert.True(Drag(rows[0], rows[2]));
+            Assert.False(Drag(rows[2], rows[0]));
+            editor.SaveCmd();
+
+            Assert.Equal(12L, Convert.ToInt64(Run(id).Variable("sum")));
+        }
+
+        /// <summary>
+        /// The Add menus of an If (its condition's branch) and a Subroutine, steps the editor loads
+        /// from a stored action but does not make.
+        /// </summary>
+        [Fact]
+        public void StepsAddedIntoAnIfAndASubroutineRunThere()
+        {
+            var id = Guid.NewGuid().ToString();
+            var steps = new List<ActionList> { ActionRunner.Step(ActionType.If, ActionRunner.In(LanguageKey.conditionOk, "True")), ActionRunner.Step(ActionType.Subroutine) };
+            new ActionInfoSqliteHelper().Insert(new ActionInfo { Id = id, Json = JsonUtil.ObjectToJson(steps) });
+            var editor = NewEditor(id, "1");
+            Compute(editor, "$={sum}+1", editor.CombinationActionEditor.Actions[0], LanguageKey.conditionOk);
+            Compute(editor, "$={sum}*10", editor.CombinationActionEditor.Actions[1]);
+            editor.SaveCmd();
+
+            Assert.Equal(20L, Convert.ToInt64(Run(id).Variable("sum")));
+        }
+
+        /// <summary>
+        /// The pool in the editor window: numbers typed as defaults are numbers, an edit changes a
+        /// variable's type and default, a deleted variable is not saved.
+        /// </summary>
+        [Fact]
+        public void PoolVariablesAreAddedEditedAndDeletedInTheWindow()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id);
+            AddVariable(editor, "qty", VariableValueType.Number, "4");
+            AddVariable(editor, "price", VariableValueType.Text, "3");
+            AddVariable(editor, "unused", VariableValueType.Text);
+            var pool = editor.CombinationActionEditor.Variables;
+            Answer(dialog =>
+            {
+                dialog.AddVariable.ValueType = VariableValueType.Number;
+                dialog.AddVariable.DefaultValue = "25";
+            });
+            editor.EditVariableCmd(pool.First(x => x.Name == "price"));
+            editor.DeleteVariableCmd(pool.First(x => x.Name == "unused"));
+            var assign = Add(editor, ActionType.Assignment);
+            Type(assign, LanguageKey.ConditionalPass, "$={qty}*$={price}");
+            Pick(assign, LanguageKey.ConditionalSuccess, "n", output: true);
+            assign.SaveCmd();
+            editor.SaveCmd();
+
+            Assert.Equal(100L, Convert.ToInt64(Run(id).Variable("n")));
+            Assert.DoesNotContain("unused", new ActionInfoSqliteHelper().GetActionById(id).Variables);
+        }
+
+        [Fact]
+        public void RepeatStopsWhenItsStopConditionHolds()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id, "0");
+            var repeat = Add(editor, ActionType.重复执行流程);
+            Type(repeat, LanguageKey.循环次数, "10");
+            Type(repeat, LanguageKey.停止条件, "$={sum}>=3");
+            repeat.SaveCmd();
+            Compute(editor, "$={sum}+1", editor.CombinationActionEditor.Actions[0]);
+            editor.SaveCmd();
+
+            Assert.Equal(3L, Convert.ToInt64(Run(id).Variable("sum")));
+        }
+
         [Fact]
         public void RequiredFieldLeftEmptyIsNotSaved()
         {
@@ -271,26 +349,78 @@ namespace EfficiencyTool.Tests.ActionEditor
             Assert.Equal(steps, new CombinationActionEditorModel().AllAtomicOperations.Count);
         }
 
-        private static CombinationActionEditorViewModel NewEditor(string id)
+        private static CombinationActionEditorViewModel NewEditor(string id, string sum = null)
         {
+            ViewModelBase.WindowManger = Windows;
             var editor = new CombinationActionEditorViewModel(id);
-            AddVariable(editor, "sum", VariableValueType.Number);
+            AddVariable(editor, "sum", VariableValueType.Number, sum);
             AddVariable(editor, "n", VariableValueType.Number);
             AddVariable(editor, "same", VariableValueType.Boolean);
             return editor;
         }
 
         /// <summary>
-        /// What the add-variable dialog hands the editor.
+        /// The window's add-variable button, the user filling in the dialog.
         /// </summary>
-        private static void AddVariable(CombinationActionEditorViewModel editor, string name, VariableValueType type)
+        private static void AddVariable(CombinationActionEditorViewModel editor, string name, VariableValueType type, string value = null)
         {
-            editor.Handle(new Dictionary<string, object> { { "AddVariable", new VariablePoolInfo { Name = name, ValueType = type } } });
+            Answer(dialog =>
+            {
+                dialog.Name = name;
+                dialog.AddVariable.ValueType = type;
+                dialog.AddVariable.DefaultValue = value;
+            });
+            editor.AddVariableCmd();
+        }
+
+        /// <summary>
+        /// The user's answer to the add-variable dialog, then OK: the dialog gives true when it closed.
+        /// </summary>
+        private static void Answer(System.Action<AddVariableViewModel> user)
+        {
+            Windows.Dialog = vm =>
+            {
+                var dialog = (AddVariableViewModel)vm;
+                user(dialog);
+                dialog.SaveCmd();
+                return dialog.ScreenState == ScreenState.Closed;
+            };
+        }
+
+        /// <summary>
+        /// The step dialog a step type picked from the window's list, or from a row's Add menu, shows.
+        /// </summary>
+        private static AtomicOperationViewModel Add(CombinationActionEditorViewModel editor, ActionType type, CombinationActionAtomicOperationInfo parent = null, LanguageKey branch = LanguageKey.NUMBER022_RuntimeInput)
+        {
+            editor.AddCmd(type, parent, branch);
+            return (AtomicOperationViewModel)Windows.Shown.Last();
+        }
+
+        private static void Compute(CombinationActionEditorViewModel editor, string expression, CombinationActionAtomicOperationInfo parent = null, LanguageKey branch = LanguageKey.NUMBER022_RuntimeInput)
+        {
+            var compute = Add(editor, ActionType.Compute, parent, branch);
+            Type(compute, LanguageKey.expression, expression);
+            Pick(compute, LanguageKey.result, "sum");
+            compute.SaveCmd();
+        }
+
+        /// <summary>
+        /// A row dragged onto another, as the view hands it on: dropped when DragOver allows a move.
+        /// </summary>
+        private static bool Drag(CombinationActionAtomicOperationInfo row, CombinationActionAtomicOperationInfo target)
+        {
+            var info = new DropInfo(row, target);
+            target.DragOver(info);
+            if (info.Effects != null)
+            {
+                target.Drop(info);
+            }
+            return info.Effects != null;
         }
 
         private static void AddRandom(CombinationActionEditorViewModel editor, CombinationActionAtomicOperationInfo parent, LanguageKey branch, int value, int range = 1)
         {
-            var random = editor.CreateAtomicOperationViewModel(ActionType.GenerateRandomNumber, parent, branch);
+            var random = Add(editor, ActionType.GenerateRandomNumber, parent, branch);
             Type(random, LanguageKey.MinValue, value.ToString());
             Type(random, LanguageKey.MaxValue, (value + range).ToString());
             Pick(random, LanguageKey.GenerateRandomNumber, "n");

@@ -120,6 +120,26 @@ namespace EfficiencyTool.ActionEditor.Models.Windows
             }
         }
 
+        /// <summary>
+        /// The default value as the variable holds it: a Number as a whole or a decimal number, a
+        /// Boolean as true or false; other types, and text that reads as neither, as typed.
+        /// </summary>
+        public object Value
+        {
+            get
+            {
+                if (ValueType == VariableValueType.Number && long.TryParse(DefaultValue, out var integer))
+                {
+                    return integer;
+                }
+                if (ValueType == VariableValueType.Number && double.TryParse(DefaultValue, out var number))
+                {
+                    return number;
+                }
+                return ValueType == VariableValueType.Boolean && bool.TryParse(DefaultValue, out var flag) ? flag : (object)DefaultValue;
+            }
+        }
+
         public bool IsUsedAsState
         {
             get => _isUsedAsState;

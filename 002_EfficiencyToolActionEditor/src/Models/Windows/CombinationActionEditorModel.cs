@@ -598,6 +598,11 @@ namespace EfficiencyTool.ActionEditor.Models.Windows
         }
 
         /// <summary>
+        /// 是否为容器: a step that runs steps of its own (If, IfElse, Repeat, StepGroup, Subroutine).
+        /// </summary>
+        public bool IsContainer => new[] { ActionType.If, ActionType.IfElse, ActionType.重复执行流程, ActionType.StepGroup, ActionType.Subroutine }.Contains(ActionType);
+
+        /// <summary>
         /// 子项数量
         /// </summary>
         public int Count

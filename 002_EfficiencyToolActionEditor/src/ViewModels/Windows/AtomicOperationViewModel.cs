@@ -670,7 +670,7 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
                 {
                     ValueType = model.AddVariable.ValueType,
                     Name = model.Name,
-                    Value = model.AddVariable.DefaultValue,
+                    Value = model.AddVariable.Value,
                     Remark = model.AddVariable.Remark,
                     IsUsedAsState = model.AddVariable.IsUsedAsState
                 };

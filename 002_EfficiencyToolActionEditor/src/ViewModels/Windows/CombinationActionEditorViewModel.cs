@@ -7,6 +7,7 @@ using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Utils;
+using GongSolutions.Wpf.DragDrop;
 using Stylet;
 using System;
 using System.Collections.Generic;
@@ -184,6 +185,57 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
         }
 
         /// <summary>
+        /// A step can be dropped on any other step of the tree but those inside it.
+        /// </summary>
+        private static bool CanDrop(IDropInfo dropInfo, out CombinationActionAtomicOperationInfo source, out CombinationActionAtomicOperationInfo target)
+        {
+            source = dropInfo.Data as CombinationActionAtomicOperationInfo;
+            target = dropInfo.TargetItem as CombinationActionAtomicOperationInfo;
+            return source != null && target != null && source != target && !target.ParentIds.Contains(source.Id);
+        }
+
+        /// <summary>
+        /// 拖动经过: a step that can be dropped there is shown as moved.
+        /// </summary>
+        private static void DragOver(IDropInfo dropInfo)
+        {
+            if (CanDrop(dropInfo, out _, out _))
+            {
+                dropInfo.DropTargetAdorner = DropTargetAdorners.Highlight;
+                dropInfo.Effects = System.Windows.DragDropEffects.Move;
+            }
+        }
+
+        /// <summary>
+        /// 拖放: a step dropped on a step that holds steps goes last among its children (in the
+        /// branch taken when the condition of an If or IfElse holds); one dropped on another step
+        /// takes that step's place and branch.
+        /// </summary>
+        private void Drop(IDropInfo dropInfo)
+        {
+            if (!CanDrop(dropInfo, out var source, out var target))
+            {
+                return;
+            }
+            var list = target.IsContainer ? target.Actions : FindParentList(CombinationActionEditor.Actions, target);
+            var index = target.IsContainer ? list.Count : list.IndexOf(target);
+            FindParentList(CombinationActionEditor.Actions, source).Remove(source);
+            source.Data.VariableType = !target.IsContainer ? target.Data.VariableType
+                : target.ActionType == ActionType.If || target.ActionType == ActionType.IfElse ? LanguageKey.conditionOk : LanguageKey.NUMBER022_RuntimeInput;
+            list.Insert(Math.Min(index, list.Count), source);
+            SetParentIds(source, target.IsContainer ? target.ParentIds.Concat(new[] { target.Id }) : target.ParentIds);
+        }
+
+        private static void SetParentIds(CombinationActionAtomicOperationInfo item, IEnumerable<string> parentIds)
+        {
+            item.ParentIds = parentIds.ToList();
+            foreach (var child in item.Actions)
+            {
+                SetParentIds(child, item.ParentIds.Concat(new[] { item.Id }));
+            }
+        }
+
+        /// <summary>
         /// The tree as the engine reads it: each step's saved data, containers holding their
         /// children in AtionSteps.
         /// </summary>
@@ -240,6 +292,49 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
             EventAggregator.Publish(new Dictionary<string, object> { { "UpdateAction", info.Id } }, EventAggregatorToken.MainWindowViewModelToken);
         }
 
+        /// <summary>
+        /// 添加变量: the add-variable dialog; the variable it names joins the pool.
+        /// </summary>
+        public void AddVariableCmd()
+        {
+            var model = new AddVariableViewModel(CombinationActionEditor.VariableList.Select(x => x.Name).ToList(), null, null, null, VariableValueType.Text);
+            if (ShowDialog(model) == true)
+            {
+                AddVariable(Fill(new VariablePoolInfo(), model));
+            }
+        }
+
+        /// <summary>
+        /// 编辑变量: the add-variable dialog filled from the variable, which takes what is saved there.
+        /// </summary>
+        public void EditVariableCmd(VariablePoolInfo variable)
+        {
+            var model = new AddVariableViewModel(CombinationActionEditor.VariableList.Select(x => x.Name).ToList(), variable, null, variable.Name, variable.ValueType);
+            if (ShowDialog(model) == true)
+            {
+                Fill(variable, model);
+            }
+        }
+
+        /// <summary>
+        /// 删除变量
+        /// </summary>
+        public void DeleteVariableCmd(VariablePoolInfo variable)
+        {
+            CombinationActionEditor.VariableList.Remove(variable);
+            CombinationActionEditor.Variables.Remove(variable);
+        }
+
+        private static VariablePoolInfo Fill(VariablePoolInfo variable, AddVariableViewModel model)
+        {
+            variable.Name = model.Name;
+            variable.ValueType = model.AddVariable.ValueType;
+            variable.Value = model.AddVariable.Value;
+            variable.Remark = model.AddVariable.Remark;
+            variable.IsUsedAsState = model.AddVariable.IsUsedAsState;
+            return variable;
+        }
+
         private void AddVariable(VariablePoolInfo variable)
         {
             if (!CombinationActionEditor.VariableList.Contains(variable))
@@ -253,7 +348,7 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
         }
 
         /// <summary>
-        /// Messages from the step dialogs on this editor's token.
+        /// Messages from the step dialogs and the tree's rows on this editor's token.
         /// </summary>
         public void Handle(Dictionary<string, object> message)
         {
@@ -266,6 +361,12 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
                         break;
                     case "AddVariable":
                         AddVariable((VariablePoolInfo)item.Value);
+                        break;
+                    case "DragOver":
+                        DragOver((IDropInfo)item.Value);
+                        break;
+                    case "Drop":
+                        Drop((IDropInfo)item.Value);
                         break;
                 }
             }
