@@ -24,6 +24,7 @@ namespace WindowsInput.Events
         F1 = 0x70, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
         NumLock = 0x90, Scroll = 0x91,
         LShift = 0xA0, RShift = 0xA1, LControl = 0xA2, RControl = 0xA3, LAlt = 0xA4, RAlt = 0xA5,
+        Packet = 0xE7,
         KeyPressed = 0xFF
     }
 

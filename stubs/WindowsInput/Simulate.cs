@@ -44,6 +44,19 @@ namespace WindowsInput
             return Release(reversed.ToArray());
         }
 
+        /// <summary>
+        /// Types the text: each character is pressed and released as a Packet key.
+        /// </summary>
+        public EventBuilder Click(string text)
+        {
+            foreach (var c in text)
+            {
+                _steps.Add(() => Simulate.Target?.Feed(KeyCode.Packet, true, true, c));
+                _steps.Add(() => Simulate.Target?.Feed(KeyCode.Packet, false, true, c));
+            }
+            return this;
+        }
+
         public EventBuilder Wait(int milliseconds)
         {
             _steps.Add(() => Thread.Sleep(milliseconds));

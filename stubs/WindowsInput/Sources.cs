@@ -82,14 +82,15 @@ namespace WindowsInput.Events.Sources
 
         /// <summary>
         /// Raises the key event when enabled; returns false when a handler kept the key from
-        /// other programs.
+        /// other programs. A typed character comes as Packet with the character as scan code.
         /// </summary>
-        public bool Feed(KeyCode key, bool isDown, bool injected = false)
+        public bool Feed(KeyCode key, bool isDown, bool injected = false, int scanCode = 0)
         {
             if (!Enabled) return true;
             var raw = new GlobalKeyboardEventSourceCallbackData(new KeyboardHookStruct
             {
                 KeyCode = key,
+                ScanCode = scanCode,
                 Flags = (injected ? KeyboardHookStructFlags.LLKHF_INJECTED : KeyboardHookStructFlags.None)
                         | (isDown ? KeyboardHookStructFlags.None : KeyboardHookStructFlags.LLKHF_UP)
             });

@@ -1,13 +1,17 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Windows;
 using System.Linq;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Models.Windows;
 using EfficiencyTool.ViewModels.Windows;
 using GongSolutions.Wpf.DragDrop;
+using WindowsInput;
 using WindowsInput.Events;
 using WindowsInput.Events.Sources;
 using Xunit;
@@ -125,23 +129,87 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
-        public void CreatingABasicActionSavesARowThatRuns()
+        public void EachBasicTypeMadeFromTheMenuSavesARowThatRunsAndReopensWithItsValues()
         {
-            var slot = AppSession.Slot(2, 3);
-            Main.ContextMenuOpeningCmd(slot);
-            Main.ActionMenuCmd(slot.ContextMenus.Single(x => x.Command == nameof(Main.CreateBaseActionCmd)));
-            var dialog = (CreateBasicActionViewModel)AppSession.WindowManager.Shown.Last();
+            var program = Path.Combine(TestEnvironment.NewFolder(), "tool.sh");
+            var document = Path.Combine(TestEnvironment.NewFolder(), "notes.txt");
+            var folder = TestEnvironment.NewFolder();
+            var url = "https://basic.example/" + Guid.NewGuid().ToString("N");
+            File.WriteAllText(program, "");
+            File.WriteAllText(document, "");
+            // A console of the test's own stands first on the path and writes down what it is given.
+            var bin = TestEnvironment.NewFolder();
+            var given = Path.Combine(bin, "given.txt");
+            File.WriteAllText(Path.Combine(bin, "cmd.exe"), "#!/bin/sh\necho \"$@\" >> '" + given + "'\n");
+            Process.Start("chmod", "+x \"" + Path.Combine(bin, "cmd.exe") + "\"").WaitForExit();
+            var path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + path);
+            // The system's input, which the simulated keys reach: typed characters come as Packet.
+            var typed = "";
+            Simulate.Target = new KeyboardEventSource { Enabled = true };
+            Simulate.Target.KeyDown += (s, e) => typed += e.Data.Key == KeyCode.Packet
+                ? ((char)((GlobalKeyboardEventSourceCallbackData)e.RawData).Data.ScanCode).ToString() : $"[{e.Data.Key}]";
+            var keyDialogs = 0;
+            AppSession.WindowManager.Dialog = vm =>
+            {
+                if (vm is SelectApplicationViewModel apps)
+                {
+                    apps.Application = new SelectApplicationInfo { Name = "Tool", Path = program };
+                    return true;
+                }
+                var keys = ((SimulateKeysViewModel)vm).SimulateKeys;
+                keys.ActionType = keyDialogs++ == 0 ? SimulateKeysType.HotKey : SimulateKeysType.Text;
+                keys.HotKey = "Control＋C";
+                keys.Text = "ok";
+                ((SimulateKeysViewModel)vm).SaveCmd();
+                return true;
+            };
+            // The OS opens no program, file, folder or browser here: the failure names the path read.
+            var cases = new (string Command, ActionType Type, Action<CreateBasicActionViewModel> Fill, Func<CreateBasicActionModel, string> Value, string Expected, Func<bool> Ran)[]
+            {
+                (nameof(Main.RunProgramCmd), ActionType.Application, d => { }, m => m.ApplicationPath, program, () => AppSession.Log().Contains(program)),
+                (nameof(Main.CreateBaseActionCmd), ActionType.Web, d => d.CreateBasicAction.Url = url, m => m.Url, url, () => AppSession.Log().Contains(url)),
+                (nameof(Main.CreateBaseActionCmd), ActionType.File, d => d.CreateBasicAction.FilePath = document, m => m.FilePath, document, () => AppSession.Log().Contains(document)),
+                (nameof(Main.CreateBaseActionCmd), ActionType.Folder, d => d.CreateBasicAction.FolderPath = folder, m => m.FolderPath, folder, () => AppSession.Log().Contains(folder)),
+                (nameof(Main.CreateBaseActionCmd), ActionType.SendText, d => d.CreateBasicAction.SendText = "hi there", m => m.SendText, "hi there", () => typed == "hi there"),
+                (nameof(Main.SimulateKeysCmd), ActionType.SimulateKeys, d => { AppSession.WaitFor(() => d.CreateBasicAction.InputOrders.Count == 1); d.AddKeyboardInputCmd(); },
+                    m => string.Join(",", m.InputOrders.Select(x => x.Type + " " + x.Content)), "HotKey Control＋C,Text ok", () => typed == "hi there[Control][C]ok"),
+                (nameof(Main.RunCmd), ActionType.Plugin, d => d.CreateBasicAction.Cmd = "echo ran", m => m.Cmd + m.IsShowCmdWindow, "echo ranFalse", () => File.Exists(given) && File.ReadAllText(given).Contains("/c echo ran")),
+            };
+            try
+            {
+                for (var i = 0; i < cases.Length; i++)
+                {
+                    var (command, type, fill, value, expected, ran) = cases[i];
+                    var slot = AppSession.Slot(2, i);
+                    Main.ContextMenuOpeningCmd(slot);
+                    Main.ActionMenuCmd(slot.ContextMenus.Single(x => x.Command == command));
+                    var dialog = (CreateBasicActionViewModel)AppSession.WindowManager.Shown.Last();
+                    // The type list shows the menu's type or takes the user's choice.
+                    dialog.CreateBasicAction.ActionType = type;
+                    dialog.ActionTypeChangedCmd();
+                    fill(dialog);
+                    Assert.True(AppSession.WaitFor(() => value(dialog.CreateBasicAction) == expected), type.ToString());
+                    dialog.CreateBasicAction.Title = type.ToString();
+                    dialog.SaveCmd();
 
-            dialog.CreateBasicAction.ActionType = ActionType.Web;
-            dialog.ActionTypeChangedCmd();
-            dialog.CreateBasicAction.Title = "Site";
-            dialog.CreateBasicAction.Url = "https://basic.example/page";
-            dialog.SaveCmd();
-
-            Assert.Equal("Site", new ActionInfoSqliteHelper().GetActionById(slot.Id).Title);
-            Assert.Equal(ActionStatus.None, slot.Status);
-            Main.ExcuteActionCmd(slot);
-            Assert.True(AppSession.WaitFor(() => AppSession.Log().Contains("https://basic.example/page")));
+                    Main.ExcuteActionCmd(slot);
+                    Assert.True(AppSession.WaitFor(ran), type.ToString());
+                    Main.EditCmd(slot);
+                    var reopened = (CreateBasicActionViewModel)AppSession.WindowManager.Shown.Last();
+                    Assert.Equal(type, reopened.CreateBasicAction.ActionType);
+                    Assert.Equal(expected, value(reopened.CreateBasicAction));
+                    // Saved again unchanged, the row keeps its step.
+                    var json = new ActionInfoSqliteHelper().GetActionById(slot.Id).Json;
+                    reopened.SaveCmd();
+                    Assert.Equal(json, new ActionInfoSqliteHelper().GetActionById(slot.Id).Json);
+                }
+            }
+            finally
+            {
+                Simulate.Target = null;
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
         }
 
         [Fact]

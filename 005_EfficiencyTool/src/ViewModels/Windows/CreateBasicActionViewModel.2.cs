@@ -41,6 +41,7 @@ namespace EfficiencyTool.ViewModels.Windows
             { ActionType.Web, ActionType.OpenURL },
             { ActionType.File, ActionType.OpenFile },
             { ActionType.Folder, ActionType.OpenFolder },
+            { ActionType.Plugin, ActionType.RunScript },
         };
 
         /// <summary>
@@ -171,11 +172,11 @@ namespace EfficiencyTool.ViewModels.Windows
                 case ActionType.Plugin:
                     // A plugin action holds several variables (see GetRunScript), so each value is
                     // looked up by its type, not by position. A missing variable yields null.
-                    CreateBasicAction.Cmd = actionJsonModel.InputVariables.FirstOrDefault(x => x.Type.Equals(LanguageKey.PluginRelativeLocation))?.Value?.ToString();
-                    LanguageKey showRunWindow = (actionJsonModel.InputVariables.FirstOrDefault(x => x.Type.Equals(LanguageKey.InputShowRunWindow))?.Value).ToEnum<LanguageKey>();
+                    CreateBasicAction.Cmd = actionJsonModel.InputVariables.FirstOrDefault(x => x.Type.Equals(LanguageKey.Code))?.Value?.ToString();
+                    LanguageKey showRunWindow = (actionJsonModel.InputVariables.FirstOrDefault(x => x.Type.Equals(LanguageKey.ScriptType))?.Value).ToEnum<LanguageKey>();
                     // The show or hide choice is stored as the enum name string. It is read back
-                    // through ToEnum and compared with RunWindowShow.
-                    CreateBasicAction.IsShowCmdWindow = LanguageKey.RunWindowShow.Equals(showRunWindow);
+                    // through ToEnum: a console that stays open is PsAndCmd.
+                    CreateBasicAction.IsShowCmdWindow = LanguageKey.PsAndCmd.Equals(showRunWindow);
                     break;
             }
             DisplayName = item.Title;
@@ -685,74 +686,8 @@ namespace EfficiencyTool.ViewModels.Windows
         /// <returns></returns>
         public ActionList GetRunScript(string cmd,bool isShowCmdWindow)
         {
-            ActionList action = new ActionList()
-            {
-                ActionType = ActionType.Plugin,
-                VariableType = LanguageKey.Plugin
-            };
-            action.InputVariables.Add(new VariableInfo()
-            {
-                Type = LanguageKey.PluginRelativeLocation,
-                ValueType = VariableValueType.String,
-                Value = cmd,
-            });
-            // The show or hide setting is written as the LanguageKey name. The edit constructor
-            // reads it back through ToEnum.
-            if (isShowCmdWindow)
-            {
-                action.InputVariables.Add(new VariableInfo()
-                {
-                    Type = LanguageKey.InputShowRunWindow,
-                    ValueType = VariableValueType.String,
-                    Value = LanguageKey.RunWindowShow.ToString(),
-                });
-            }
-            else
-            {
-                action.InputVariables.Add(new VariableInfo()
-                {
-                    Type = LanguageKey.InputShowRunWindow,
-                    ValueType = VariableValueType.String,
-                    Value = LanguageKey.RunWindowHidden.ToString(),
-                });
-            }
-            action.InputVariables.Add(new VariableInfo()
-            {
-                Type = LanguageKey.InputEncode,
-                ValueType = VariableValueType.String,
-                Value = LanguageKey.Utf8.ToString(),
-            });
-            action.InputVariables.Add(new VariableInfo()
-            {
-                Type = LanguageKey.InputParam,
-                ValueType = VariableValueType.String,
-                Value = LanguageKey.Utf8.ToString(),
-            });
-            // The error code and the output variable have no value. They are placeholders that are
-            // filled when the action runs.
-            action.InputVariables.Add(new VariableInfo()
-            {
-                Type = LanguageKey.InputErrCode,
-                ValueType = VariableValueType.String,
-            });
-            action.InputVariables.Add(new VariableInfo()
-            {
-                Type = LanguageKey.InputIsIntercept,
-                ValueType = VariableValueType.Bool,
-                Value = false,
-            });
-            action.InputVariables.Add(new VariableInfo()
-            {
-                Type = LanguageKey.InputIsReadExecuteResultAsOutput,
-                ValueType = VariableValueType.Bool,
-                Value = false,
-            });
-            action.OutputVariables.Add(new VariableInfo()
-            {
-                Type = LanguageKey.InputExecuteResult,
-                ValueType = VariableValueType.String,
-            });
-            return action;
+            // Saved as the engine's RunScript step, as the panel saves its own run actions.
+            return MainWindowViewModel.GetRunScript(cmd, isShowCmdWindow);
         }
     }
 }

@@ -438,7 +438,7 @@ namespace EfficiencyTool.ViewModels.Windows
         /// Builds one run-command action; the command runs hidden (cmd /c) unless isShowWindow is
         /// true (a console that stays open), and does not wait for the result or raise rights.
         /// </summary>
-        public ActionList GetRunScript(string cmd, bool isShowWindow = false)
+        public static ActionList GetRunScript(string cmd, bool isShowWindow = false)
         {
             var result = new ActionList()
             {
