@@ -14,6 +14,7 @@ namespace WindowsInput.Native
     public struct KeyboardHookStruct
     {
         public KeyCode KeyCode;
+        public int ScanCode;
         public KeyboardHookStructFlags Flags;
     }
 }
