@@ -34,10 +34,11 @@ namespace EfficiencyTool.Tests.App
                 // The first change is the list taking its value when the page opens.
                 general.GeneralSet.Language = "zh-CN";
                 general.LanguageChangedCmd();
-                Assert.Equal("en-US", LanguageUtil.GetValue(LanguageKey.language));
+                Assert.Equal("en-US", LanguageUtil.GetCurrentLanguage());
                 general.LanguageChangedCmd();
-                Assert.Equal("zh-CN", LanguageUtil.GetValue(LanguageKey.language));
                 Assert.Equal("zh-CN", LanguageUtil.GetCurrentLanguage());
+                // The panel's texts follow.
+                Assert.Equal("动作库", AppSession.Login.Main.Main.ActionLibraryTip);
             }
             finally
             {

@@ -9,17 +9,18 @@ namespace EfficiencyTool.Tests.Common
         [Fact]
         public void TextsFollowTheChosenLanguage()
         {
+            // A line of the panel's context menu.
             LanguageUtil.SetCurrentLanguage("zh-CN", false);
-            Assert.Equal("zh-CN", LanguageUtil.GetValue(LanguageKey.language));
+            Assert.Equal("创建组合动作", LanguageUtil.GetValue(LanguageKey.CreatingCompoundCommands));
             Assert.Equal("zh-CN", LanguageUtil.CurLanuageCultureInfo.Name);
 
             LanguageUtil.SetCurrentLanguage("zh-TW", false);
-            Assert.Equal("zh-TW", LanguageUtil.GetValue(LanguageKey.language));
+            Assert.Equal("建立組合動作", LanguageUtil.GetValue(LanguageKey.CreatingCompoundCommands));
 
             // A language that is not offered falls back to English.
             LanguageUtil.SetCurrentLanguage("fr-FR", false);
             Assert.Equal("en-US", LanguageUtil.GetCurrentLanguage());
-            Assert.Equal("en-US", LanguageUtil.GetValue(LanguageKey.language));
+            Assert.Equal("Create a compound action", LanguageUtil.GetValue(LanguageKey.CreatingCompoundCommands));
         }
     }
 }
