@@ -120,10 +120,16 @@ namespace EfficiencyTool.Common.Extends
         }
 
         /// <summary>
-        /// Runs when the view reports that its window closed.
+        /// Runs once when this view model's window closes (or, never shown, it is closed).
         /// </summary>
         public virtual void ClosedCmd()
         {
+        }
+
+        protected override void OnClose()
+        {
+            base.OnClose();
+            ClosedCmd();
         }
     }
 }

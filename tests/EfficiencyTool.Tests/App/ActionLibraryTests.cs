@@ -47,7 +47,7 @@ namespace EfficiencyTool.Tests.App
             Assert.Contains("WriteTextFileAction", new ActionInfoSqliteHelper().GetActionById(slot.Id).Json);
             AppSession.Main.ExcuteActionCmd(slot);
             Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "downloaded"));
-            library.ClosedCmd();
+            library.Close();
             Assert.Null(AppSession.Main.ActionLibrary);
         }
 
@@ -75,7 +75,7 @@ namespace EfficiencyTool.Tests.App
             Assert.True(AppSession.WaitFor(() => ActionLibraryService.GetInstance().GetAction(added.Data.Id).Data.Title == "After"));
             Assert.Single(ActionLibraryService.GetInstance().GetAction(added.Data.Id).Data.Actions);
             AppSession.WindowManager.Answer = MessageBoxResult.No;
-            library.ClosedCmd();
+            library.Close();
         }
 
         [Fact]

@@ -95,8 +95,6 @@ namespace EfficiencyTool.Tests.App
                 var dialog = (SetActionHotkeyViewModel)vm;
                 dialog.ActionHotKey = "F9";
                 dialog.SaveCmd();
-                // The closed window reports it, as the view does.
-                dialog.ClosedCmd();
                 return true;
             };
 

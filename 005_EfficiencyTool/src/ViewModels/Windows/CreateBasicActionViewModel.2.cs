@@ -358,10 +358,10 @@ namespace EfficiencyTool.ViewModels.Windows
                     return;
                 }
             }
-            // Save must run before ClosedCmd. ClosedCmd resets Item.Status and removes the edit
-            // lock, and Save reads the item first.
+            // Save must run before the window closes: closing runs ClosedCmd, which resets
+            // Item.Status and removes the edit lock, and Save reads the item first.
             Save();
-            ClosedCmd();
+            Close();
         }
 
         /// <summary>
