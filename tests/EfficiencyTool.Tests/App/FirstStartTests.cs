@@ -2,9 +2,15 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Models.Windows;
+using EfficiencyTool.ViewModels.Windows;
+using Stylet;
+using WindowsInput.Events;
+using WindowsInput.Events.Sources;
 using Xunit;
 
 namespace EfficiencyTool.Tests.App
@@ -36,6 +42,31 @@ namespace EfficiencyTool.Tests.App
             var link = defaults.Single(x => x.Title == "ZendeLio");
             main.ExcuteActionCmd(new MainActionInfo { Id = link.Id, Title = link.Title });
             Assert.True(AppSession.WaitFor(() => AppSession.Log().Contains("https://www.zendelio.example/")));
+        }
+
+        [Fact]
+        public void AtStartTheStoredActionHotkeyAndQuickLaunchKeyAreListenedTo()
+        {
+            AppSession.NewPanel();
+            var slot = AppSession.Slot(1, 3);
+            var file = Path.Combine(TestEnvironment.NewFolder(), "started.txt");
+            AppSession.Fill(slot, "Keyed", ActionCategory.Base, AppSession.WriteFile(file, "at start"));
+            var helper = new ActionInfoSqliteHelper();
+            var row = helper.GetActionById(slot.Id);
+            row.Hotkey = "F7";
+            helper.Update(row);
+            new ConfigSqliteHelper().InsertOrReplace(new Config { Key = ConfigKey.QuickLaunch.ToString(), Value = "F4" });
+
+            // The next start, on the same data (an aggregator of its own keeps it apart).
+            new LoginViewModel(AppSession.WindowManager, new EventAggregator());
+            var keyboard = (KeyboardEventSource)GlobalVariable.Keyboard;
+            keyboard.Feed(KeyCode.F7, true);
+            keyboard.Feed(KeyCode.F7, false);
+            Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "at start"));
+
+            // QuickLaunch opens the panel; under Mono that stops at its first check, whether the
+            // screenshot window (WPF) is up.
+            Assert.Contains("IsScreenshot", Record.Exception(() => keyboard.Feed(KeyCode.F4, true))?.Message);
         }
 
         [Fact]

@@ -119,6 +119,9 @@ namespace EfficiencyTool.ViewModels.Windows
                 RestartNotifyIcon();
 
                 WindowsInputInitialization();
+                // Nobody is signed in yet: the not-signed-in user's hotkeys, QuickLaunch key and
+                // mouse buttons are registered (a fresh install gets its default configuration).
+                WindowsInputAgainInitialization();
 
                 ShowWindow(Main);
 
