@@ -79,6 +79,31 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
+        public void CheckingATagNarrowsTheListToTheActionsCarryingIt()
+        {
+            AddActionReq Tagged(string tag) => new AddActionReq
+            {
+                Title = tag,
+                Category = ActionCategory.Contextual,
+                Tags = new List<string> { tag },
+                Actions = new List<ActionList> { AppSession.WriteFile("x", "y") },
+                Variables = new List<VariableInfoBase>()
+            };
+            var mail = ActionLibraryService.GetInstance().AddAction(Tagged("Mail")).Data.Id;
+            var files = ActionLibraryService.GetInstance().AddAction(Tagged("Files")).Data.Id;
+            AppSession.Main.FindFromActionLibraryCmd(AppSession.Slot(1, 9));
+            var library = AppSession.Main.ActionLibrary;
+            Assert.True(AppSession.WaitFor(() => library.ActionLibrary.Actions.Any(x => x.Id == files)));
+
+            library.ActionLibrary.Tags.Single(x => x.Tag == "Mail").IsSelected = true;
+            library.SearchCmd();
+
+            Assert.Contains(library.ActionLibrary.Actions, x => x.Id == mail);
+            Assert.DoesNotContain(library.ActionLibrary.Actions, x => x.Id == files);
+            library.Close();
+        }
+
+        [Fact]
         public void AnActionIsUploadedWithItsIconAndSteps()
         {
             var slot = AppSession.Slot(1, 7);

@@ -53,8 +53,8 @@ namespace EfficiencyTool.ViewModels.Windows
         }
 
         /// <summary>
-        /// Reloads the list and shows the actions whose name holds ActionName and, when a tag is
-        /// chosen, that carry it.
+        /// Reloads the list and shows the actions whose name holds ActionName and that carry every
+        /// checked tag.
         /// </summary>
         public void RefreshCmd()
         {
@@ -78,9 +78,10 @@ namespace EfficiencyTool.ViewModels.Windows
         public void SearchCmd()
         {
             var name = ActionLibrary.ActionName ?? string.Empty;
+            var tags = ActionLibrary.Tags.Where(x => x.IsSelected).Select(x => x.Tag).ToList();
             var actions = ActionLibraryModel.ActionList
                 .Where(x => (x.Name ?? string.Empty).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0)
-                .Where(x => string.IsNullOrEmpty(ActionLibrary.Tag) || x.Tags.Contains(ActionLibrary.Tag))
+                .Where(x => tags.All(x.Tags.Contains))
                 .ToList();
             Execute.OnUIThreadSync(() =>
             {
