@@ -3,6 +3,7 @@ using System.Windows;
 using System.Linq;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Models.Windows;
@@ -110,6 +111,22 @@ namespace EfficiencyTool.Tests.App
             keyboard.Feed(KeyCode.F8, false);
             Assert.True(EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8);
             EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8 = false;
+        }
+
+        [Fact]
+        public void AReturnStepEndsTheRunWithoutAnError()
+        {
+            var slot = AppSession.Slot(1, 4);
+            var file = Path.Combine(TestEnvironment.NewFolder(), "returned.txt");
+            var stop = new ActionList { ActionType = ActionType.返回 };
+            stop.InputVariables.Add(new VariableInfo { Type = LanguageKey.返回说明, ValueType = VariableValueType.String, Value = "" });
+            AppSession.Fill(slot, "Returns", ActionCategory.Base, AppSession.WriteFile(file, "before"), stop);
+
+            Main.ExcuteActionCmd(slot);
+
+            Assert.True(AppSession.WaitFor(() => File.Exists(file)));
+            // The action-error toast comes with the error in the log: none comes.
+            Assert.False(AppSession.WaitFor(() => AppSession.Log().Contains("ReturnAction"), 2));
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace EfficiencyTool.ViewModels.Windows
         /// <summary>
         /// Runs the stored action of the slot once the trial or licence allows it (else the expiry
         /// reminder shows); a failure to build the action and a failure while it runs are each
-        /// reported with their own message.
+        /// reported with their own message, and a Return step ends the run quietly.
         /// </summary>
         private void ExcuteActionImpl(MainActionInfo item, string cmd = null)
         {
@@ -50,10 +50,14 @@ namespace EfficiencyTool.ViewModels.Windows
             {
                 action.Excute();
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!string.IsNullOrEmpty(ex.Message))
             {
                 LogUtil.Logger.Error(ex.Message, ex);
                 CreateActionError();
+            }
+            catch
+            {
+                // A Return step ends the run with an empty message: it is no failure.
             }
         }
 
