@@ -68,7 +68,7 @@ namespace EfficiencyTool.Common.Extends
         }
 
         /// <summary>
-        /// A date, a date text, or a millisecond timestamp; DateTime.MinValue when none of these.
+        /// A date, a date text, or a timestamp in seconds; DateTime.MinValue when none of these.
         /// </summary>
         public static DateTime TryDateTime(this object value)
         {
@@ -85,7 +85,7 @@ namespace EfficiencyTool.Common.Extends
             }
             var s = value.ToString();
             if (DateTime.TryParse(s, out var r)) return r;
-            if (long.TryParse(s, out var ms)) return ms.ToDateTime();
+            if (long.TryParse(s, out var seconds)) return seconds.ToDateTime();
             return DateTime.MinValue;
         }
 

@@ -31,7 +31,7 @@ namespace EfficiencyTool.Action.ViewModels.Windows
         public void StartCmd()
         {
             RecordingKeyboardMouseOperate.KeyboardMouseOperates = new List<KeyboardMouseOperateInfo>();
-            RecordingKeyboardMouseOperate.Timestamp = DateTime.Now.ToTimestamp();
+            RecordingKeyboardMouseOperate.Timestamp = DateTime.Now.ToTimestamp(TimestampEnum.Millisecond);
             RecordingKeyboardMouseOperate.IsStart = true;
             if (GlobalVariable.Keyboard != null)
             {
@@ -96,7 +96,7 @@ namespace EfficiencyTool.Action.ViewModels.Windows
 
         private void Add(string operate, KeyCode key)
         {
-            var now = DateTime.Now.ToTimestamp();
+            var now = DateTime.Now.ToTimestamp(TimestampEnum.Millisecond);
             RecordingKeyboardMouseOperate.KeyboardMouseOperates.Add(new KeyboardMouseOperateInfo
             {
                 Operate = operate,
