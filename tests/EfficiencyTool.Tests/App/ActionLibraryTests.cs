@@ -47,7 +47,7 @@ namespace EfficiencyTool.Tests.App
             Assert.Contains("WriteTextFileAction", new ActionInfoSqliteHelper().GetActionById(slot.Id).Json);
             AppSession.Main.ExcuteActionCmd(slot);
             Assert.True(AppSession.WaitFor(() => File.Exists(file) && File.ReadAllText(file) == "downloaded"));
-            library.ClosedCmd();
+            library.Close();
             Assert.Null(AppSession.Main.ActionLibrary);
         }
 
@@ -75,7 +75,32 @@ namespace EfficiencyTool.Tests.App
             Assert.True(AppSession.WaitFor(() => ActionLibraryService.GetInstance().GetAction(added.Data.Id).Data.Title == "After"));
             Assert.Single(ActionLibraryService.GetInstance().GetAction(added.Data.Id).Data.Actions);
             AppSession.WindowManager.Answer = MessageBoxResult.No;
-            library.ClosedCmd();
+            library.Close();
+        }
+
+        [Fact]
+        public void CheckingATagNarrowsTheListToTheActionsCarryingIt()
+        {
+            AddActionReq Tagged(string tag) => new AddActionReq
+            {
+                Title = tag,
+                Category = ActionCategory.Contextual,
+                Tags = new List<string> { tag },
+                Actions = new List<ActionList> { AppSession.WriteFile("x", "y") },
+                Variables = new List<VariableInfoBase>()
+            };
+            var mail = ActionLibraryService.GetInstance().AddAction(Tagged("Mail")).Data.Id;
+            var files = ActionLibraryService.GetInstance().AddAction(Tagged("Files")).Data.Id;
+            AppSession.Main.FindFromActionLibraryCmd(AppSession.Slot(1, 9));
+            var library = AppSession.Main.ActionLibrary;
+            Assert.True(AppSession.WaitFor(() => library.ActionLibrary.Actions.Any(x => x.Id == files)));
+
+            library.ActionLibrary.Tags.Single(x => x.Tag == "Mail").IsSelected = true;
+            library.SearchCmd();
+
+            Assert.Contains(library.ActionLibrary.Actions, x => x.Id == mail);
+            Assert.DoesNotContain(library.ActionLibrary.Actions, x => x.Id == files);
+            library.Close();
         }
 
         [Fact]

@@ -99,8 +99,6 @@ namespace EfficiencyTool.Tests.App
                 var dialog = (SetActionHotkeyViewModel)vm;
                 dialog.ActionHotKey = "F9";
                 dialog.SaveCmd();
-                // The closed window reports it, as the view does.
-                dialog.ClosedCmd();
                 return true;
             };
 
@@ -116,6 +114,22 @@ namespace EfficiencyTool.Tests.App
             keyboard.Feed(KeyCode.F8, false);
             Assert.True(EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8);
             EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8 = false;
+        }
+
+        [Fact]
+        public void AReturnStepEndsTheRunWithoutAnError()
+        {
+            var slot = AppSession.Slot(1, 4);
+            var file = Path.Combine(TestEnvironment.NewFolder(), "returned.txt");
+            var stop = new ActionList { ActionType = ActionType.返回 };
+            stop.InputVariables.Add(new VariableInfo { Type = LanguageKey.返回说明, ValueType = VariableValueType.String, Value = "" });
+            AppSession.Fill(slot, "Returns", ActionCategory.Base, AppSession.WriteFile(file, "before"), stop);
+
+            Main.ExcuteActionCmd(slot);
+
+            Assert.True(AppSession.WaitFor(() => File.Exists(file)));
+            // The action-error toast comes with the error in the log: none comes.
+            Assert.False(AppSession.WaitFor(() => AppSession.Log().Contains("ReturnAction"), 2));
         }
 
         [Fact]
