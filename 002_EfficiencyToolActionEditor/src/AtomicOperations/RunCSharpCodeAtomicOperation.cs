@@ -177,20 +177,11 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 {
                     switch (conventionItem.Type)
                     {
-                        // Code text, Foreach and the output folder appear only for the Network
-                        // source, while Parameter appears only for CurrentDirectory, so the two
-                        // sources never show the same set of these settings.
-                        case LanguageKey.CodeCode:
-                            conventionItem.IsShow = item.Item.Id == LanguageKey.Network.ToString();
-                            break;
+                        // Foreach and the output folder appear only for the Network source; the
+                        // code, method name and parameters, which the engine runs, are shown for
+                        // both sources.
                         case LanguageKey.Foreach:
                             conventionItem.IsShow = item.Item.Id == LanguageKey.Network.ToString();
-                            break;
-                        case LanguageKey.Parameter:
-                            // Each branch assigns true or false rather than only showing, so
-                            // switching sources back and forth always restores the matching state
-                            // instead of accumulating visible settings.
-                            conventionItem.IsShow = item.Item.Id == LanguageKey.CurrentDirectory.ToString();
                             break;
                     }
                 }
@@ -246,8 +237,6 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     {
                         new AtomicOperationItemInfo()
                         {
-                            // This id is compared against in SingleSelectChangedCmd to show the
-                            // Parameter setting.
                             Id = LanguageKey.CurrentDirectory.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.CurrentDirectory)
                         },
@@ -269,9 +258,9 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     {
                         new AtomicOperationItemInfo()
                         {
-                            // File, code text and method name each offer the same Variable or
-                            // Manual choice, letting the value come from a variable or be typed
-                            // in.
+                            // File, code text and method name each offer a Variable or Manual
+                            // choice, letting the value come from a variable or be typed in (for
+                            // code and method name under the keyboard-input id).
                             Id = LanguageKey.Variable.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Variable)
                         },
@@ -292,13 +281,12 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     {
                         new AtomicOperationItemInfo()
                         {
-                            // This setting is shown only for the Network source.
                             Id = LanguageKey.Variable.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Variable)
                         },
                         new AtomicOperationItemInfo()
                         {
-                            Id = LanguageKey.Manual.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Manual)
                         }
                     },
@@ -318,7 +306,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo()
                         {
-                            Id = LanguageKey.Manual.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Manual)
                         }
                     },
@@ -346,7 +334,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         },
                         new AtomicOperationItemInfo() //直接输入
                         {
-                            Id = LanguageKey.Direct.ToString(),
+                            Id = LanguageKey.NUMBER753_KeyBroad.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.Direct)
                         }
                     },

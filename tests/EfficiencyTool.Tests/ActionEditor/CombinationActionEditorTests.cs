@@ -235,6 +235,27 @@ namespace EfficiencyTool.Tests.ActionEditor
         }
 
         /// <summary>
+        /// C# code, method name and parameters typed in the step dialog (its first code source);
+        /// the method's result into a chosen pool variable.
+        /// </summary>
+        [Fact]
+        public void TypedCSharpCodeRunsIntoTheChosenVariable()
+        {
+            var id = Guid.NewGuid().ToString();
+            var editor = NewEditor(id);
+            AddVariable(editor, "product", VariableValueType.Text);
+            var code = Add(editor, ActionType.RunCSharpCode);
+            Type(code, LanguageKey.CodeCode, "int Product(int a, int b) { return a * b; }");
+            Type(code, LanguageKey.MethodName, "Product");
+            Type(code, LanguageKey.Parameter, "3,2");
+            Pick(code, LanguageKey.OutPut, "product", output: true);
+            code.SaveCmd();
+            editor.SaveCmd();
+
+            Assert.Equal(6, Run(id).Variable("product"));
+        }
+
+        /// <summary>
         /// Rows dragged within a level and into a Repeat; the Repeat dragged onto a step inside it stays.
         /// </summary>
         [Fact]
