@@ -19,7 +19,14 @@ namespace EfficiencyTool.Action.Actions {
             }
             // Throwing an exception is what stops the flow; the exception message is left empty
             // because any text for the user has already been shown.
-            throw new Exception("");
+            throw new ReturnException();
+        }
+
+        /// <summary>
+        /// What a Return step throws to end the flow: it is no failure.
+        /// </summary>
+        public class ReturnException : Exception {
+            public ReturnException() : base("") { }
         }
     }
 }

@@ -4,13 +4,14 @@ using EfficiencyTool.Common.Models.DBs;
 namespace EfficiencyTool.Common.Utils
 {
     /// <summary>
-    /// The trial limit: a timestamp kept in the config table.
+    /// The trial limit: a timestamp kept in the config table under the bare key, like the UserName
+    /// row, so it is no user's setting and a fresh install's settings stay empty.
     /// </summary>
     public static class LimitUtil
     {
         public static void UpdateLimitedInfo(long timestamp)
         {
-            new ConfigSqliteHelper().InsertOrReplace(new Config { Key = ConfigKey.LimitValue.ToString(), Value = timestamp.ToString() });
+            SqLiteHelperBase.GetCommon().InsertOrReplace(new Config { Key = ConfigKey.LimitValue.ToString(), Value = timestamp.ToString() });
         }
 
         /// <summary>
@@ -18,7 +19,7 @@ namespace EfficiencyTool.Common.Utils
         /// </summary>
         public static long GetLimitedInfo()
         {
-            var value = new ConfigSqliteHelper().GetConfigByKey(ConfigKey.LimitValue)?.Value;
+            var value = SqLiteHelperBase.GetCommon().FindWithQuery<Config>("select * from Config where Key=?", ConfigKey.LimitValue.ToString())?.Value;
             return long.TryParse(value, out var timestamp) ? timestamp : 0;
         }
     }

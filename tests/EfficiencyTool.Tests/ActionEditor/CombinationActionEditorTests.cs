@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using EfficiencyTool.Action.Converters;
 using EfficiencyTool.ActionEditor.Bases;
 using EfficiencyTool.ActionEditor.Models.Windows;
@@ -312,9 +314,13 @@ namespace EfficiencyTool.Tests.ActionEditor
             Answer(dialog =>
             {
                 dialog.AddVariable.ValueType = VariableValueType.Number;
-                dialog.AddVariable.DefaultValue = "25";
+                dialog.AddVariable.DefaultValue = "2.5";
             });
+            // Typed on a machine whose decimal mark is a comma.
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
             editor.EditVariableCmd(pool.First(x => x.Name == "price"));
+            Thread.CurrentThread.CurrentCulture = culture;
             editor.DeleteVariableCmd(pool.First(x => x.Name == "unused"));
             var assign = Add(editor, ActionType.Assignment);
             Type(assign, LanguageKey.ConditionalPass, "$={qty}*$={price}");
@@ -322,7 +328,7 @@ namespace EfficiencyTool.Tests.ActionEditor
             assign.SaveCmd();
             editor.SaveCmd();
 
-            Assert.Equal(100L, Convert.ToInt64(Run(id).Variable("n")));
+            Assert.Equal(10L, Convert.ToInt64(Run(id).Variable("n")));
             Assert.DoesNotContain("unused", new ActionInfoSqliteHelper().GetActionById(id).Variables);
         }
 
@@ -351,6 +357,25 @@ namespace EfficiencyTool.Tests.ActionEditor
 
             Assert.Null(compute.Data);
             Assert.Empty(editor.CombinationActionEditor.Actions);
+        }
+
+        [Fact]
+        public void ATickedDelayThatIsNoWholeNumberOfMillisecondsKeepsTheDialogOpen()
+        {
+            var editor = NewEditor(Guid.NewGuid().ToString());
+            var compute = editor.CreateAtomicOperationViewModel(ActionType.Compute);
+            Type(compute, LanguageKey.expression, "1+1");
+            compute.AtomicOperation.IsDelay = true;
+            foreach (var delay in new[] { "two seconds", "-5" })
+            {
+                compute.AtomicOperation.Delay = delay;
+                compute.SaveCmd();
+                Assert.Empty(editor.CombinationActionEditor.Actions);
+            }
+
+            compute.AtomicOperation.Delay = "0";
+            compute.SaveCmd();
+            Assert.Single(editor.CombinationActionEditor.Actions);
         }
 
         [Fact]

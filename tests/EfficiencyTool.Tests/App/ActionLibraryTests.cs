@@ -52,6 +52,31 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
+        public void FromThePanelALibraryActionGoesIntoTheFirstEmptySlot()
+        {
+            var added = ActionLibraryService.GetInstance().AddAction(new AddActionReq
+            {
+                Title = "Into a gap",
+                Icon = TestEnvironment.ServeOnce(new byte[] { 1 }, "image/png"),
+                Category = ActionCategory.Contextual,
+                Tags = new List<string>(),
+                Actions = new List<ActionList> { AppSession.WriteFile("x", "y") },
+                Variables = new List<VariableInfoBase>()
+            });
+            var defaults = AppSession.Main.Main.DefaultActionInfos.SelectMany(x => x.Actions).ToList();
+            AppSession.Fill(defaults[0], "ZendeLio", ActionCategory.Base, AppSession.WriteFile("x", "y"));
+
+            AppSession.Main.ActionLibraryCmd();
+            var library = AppSession.Main.ActionLibrary;
+            Assert.True(AppSession.WaitFor(() => library.ActionLibrary.Actions.Any(x => x.Id == added.Data.Id)));
+            library.AddCmd(library.ActionLibrary.Actions.Single(x => x.Id == added.Data.Id));
+
+            Assert.True(AppSession.WaitFor(() => defaults[1].Title == "Into a gap"));
+            Assert.Equal("ZendeLio", new ActionInfoSqliteHelper().GetActionById(defaults[0].Id).Title);
+            library.Close();
+        }
+
+        [Fact]
         public void ALibraryActionIsEditedOnceTheUserConfirms()
         {
             var added = ActionLibraryService.GetInstance().AddAction(new AddActionReq

@@ -45,6 +45,21 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
+        public void AFreshInstallStartsWithTheDefaultSettings()
+        {
+            _ = AppSession.Login;
+            // A fresh install: nobody signed in and nothing in the settings table.
+            SqLiteHelperBase.GetCommon().Execute("delete from Config");
+            GlobalVariable.UserName = string.Empty;
+
+            new LoginViewModel(AppSession.WindowManager, new EventAggregator());
+
+            var config = new ConfigSqliteHelper();
+            Assert.Equal("True", config.GetConfigByKey(ConfigKey.IsShowRun)?.Value);
+            Assert.Equal("True", config.GetConfigByKey(ConfigKey.MiddleDown)?.Value);
+        }
+
+        [Fact]
         public void AtStartTheStoredActionHotkeyAndQuickLaunchKeyAreListenedTo()
         {
             AppSession.NewPanel();

@@ -133,6 +133,21 @@ namespace EfficiencyTool.Tests.App
         }
 
         [Fact]
+        public void AStepThatStopsOnFailureEndsTheRunWithTheActionError()
+        {
+            var slot = AppSession.Slot(1, 4);
+            var write = AppSession.WriteFile(Path.Combine(TestEnvironment.NewFolder(), "missing", "x.txt"), "text");
+            write.InputVariables.Add(new VariableInfo { Type = LanguageKey.FailedStop, ValueType = VariableValueType.Boolean, Value = true });
+            AppSession.Fill(slot, "Fails", ActionCategory.Base, write);
+            var before = AppSession.Log().Length;
+
+            Main.ExcuteActionCmd(slot);
+
+            // The action-error toast comes with the error, logged where the run ends.
+            Assert.True(AppSession.WaitFor(() => AppSession.Log().Substring(before).Contains("ExcuteActionImpl")));
+        }
+
+        [Fact]
         public void EscapeHidesTheOpenPanel()
         {
             Main.Main.IsShow = true;
@@ -224,6 +239,28 @@ namespace EfficiencyTool.Tests.App
                 Simulate.Target = null;
                 Environment.SetEnvironmentVariable("PATH", path);
             }
+        }
+
+        [Fact]
+        public void ABasicDialogRefusedForAnEmptyPathSavesOnceThePathIsTyped()
+        {
+            var slot = AppSession.Slot(1, 3);
+            var folder = TestEnvironment.NewFolder();
+            Main.ContextMenuOpeningCmd(slot);
+            Main.ActionMenuCmd(slot.ContextMenus.Single(x => x.Command == nameof(Main.CreateBaseActionCmd)));
+            var dialog = (CreateBasicActionViewModel)AppSession.WindowManager.Shown.Last();
+            dialog.CreateBasicAction.ActionType = ActionType.Folder;
+            dialog.ActionTypeChangedCmd();
+            dialog.CreateBasicAction.Title = "Folder";
+
+            dialog.SaveCmd();
+            Assert.Null(new ActionInfoSqliteHelper().GetActionById(slot.Id).Json);
+
+            dialog.CreateBasicAction.FolderPath = folder;
+            dialog.FolderPathChangedCmd();
+            dialog.SaveCmd();
+            Main.ExcuteActionCmd(slot);
+            Assert.True(AppSession.WaitFor(() => AppSession.Log().Contains(folder)));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Utils;
@@ -121,18 +122,19 @@ namespace EfficiencyTool.ActionEditor.Models.Windows
         }
 
         /// <summary>
-        /// The default value as the variable holds it: a Number as a whole or a decimal number, a
+        /// The default value as the variable holds it: a Number as a whole or a decimal number
+        /// (read with the invariant culture, as ObjectExtend reads numbers), a
         /// Boolean as true or false; other types, and text that reads as neither, as typed.
         /// </summary>
         public object Value
         {
             get
             {
-                if (ValueType == VariableValueType.Number && long.TryParse(DefaultValue, out var integer))
+                if (ValueType == VariableValueType.Number && long.TryParse(DefaultValue, NumberStyles.Any, CultureInfo.InvariantCulture, out var integer))
                 {
                     return integer;
                 }
-                if (ValueType == VariableValueType.Number && double.TryParse(DefaultValue, out var number))
+                if (ValueType == VariableValueType.Number && double.TryParse(DefaultValue, NumberStyles.Any, CultureInfo.InvariantCulture, out var number))
                 {
                     return number;
                 }

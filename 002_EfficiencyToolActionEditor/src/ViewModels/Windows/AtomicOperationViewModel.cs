@@ -342,6 +342,8 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
             // the dialog stays open.
             if (this.AtomicOperation.IsShowDelay)
             {
+                // A ticked delay must be a whole number of milliseconds, 0 or more.
+                this.AtomicOperation.DelayIsError = this.AtomicOperation.IsDelay && !(int.TryParse(this.AtomicOperation.Delay, out var delay) && delay >= 0);
                 if (this.AtomicOperation.DelayIsError)
                 {
                     return;

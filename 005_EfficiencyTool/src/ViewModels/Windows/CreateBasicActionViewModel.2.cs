@@ -262,12 +262,8 @@ namespace EfficiencyTool.ViewModels.Windows
         public void SaveCmd()
         {
             //标题不能为空
-            if (string.IsNullOrEmpty(CreateBasicAction.Title.Trim()))
-            {
-                // Error flags are sticky. Once set, they block saving until the matching change
-                // handler or picker clears them.
-                CreateBasicAction.IsTitleError = true;
-            }
+            // Each check sets its flag from the current value, so a corrected entry saves.
+            CreateBasicAction.IsTitleError = string.IsNullOrEmpty(CreateBasicAction.Title.Trim());
             //如果有错误不允许保存
             if (CreateBasicAction.IsTitleError)
             {
@@ -282,10 +278,7 @@ namespace EfficiencyTool.ViewModels.Windows
             //文件路径不允许为空
             if (ActionType.File.Equals(CreateBasicAction.ActionType))
             {
-                if (string.IsNullOrEmpty(CreateBasicAction.FilePath?.Trim()))
-                {
-                    CreateBasicAction.IsFilePathError= true;            
-                }
+                CreateBasicAction.IsFilePathError = string.IsNullOrEmpty(CreateBasicAction.FilePath?.Trim());
                 //如果有错误不允许保存
                 if (CreateBasicAction.IsFilePathError)
                 {
@@ -295,10 +288,7 @@ namespace EfficiencyTool.ViewModels.Windows
             //文件夹路径不允许为空
             else if (ActionType.Folder.Equals(CreateBasicAction.ActionType))
             {
-                if (string.IsNullOrEmpty(CreateBasicAction.FolderPath?.Trim()))
-                {
-                    CreateBasicAction.IsFolderPathError = true;
-                }
+                CreateBasicAction.IsFolderPathError = string.IsNullOrEmpty(CreateBasicAction.FolderPath?.Trim());
                 //如果有错误不允许保存
                 if (CreateBasicAction.IsFolderPathError)
                 {
@@ -308,10 +298,7 @@ namespace EfficiencyTool.ViewModels.Windows
             //访问网站不允许为空
             else if (ActionType.Web.Equals(CreateBasicAction.ActionType))
             {
-                if ("https://".Equals(CreateBasicAction.Url))
-                {
-                    CreateBasicAction.IsUrlError = true;
-                }
+                CreateBasicAction.IsUrlError = "https://".Equals(CreateBasicAction.Url);
                 //如果有错误不允许保存
                 if (CreateBasicAction.IsUrlError)
                 {
@@ -320,19 +307,16 @@ namespace EfficiencyTool.ViewModels.Windows
             }
             else if (ActionType.Application.Equals(CreateBasicAction.ActionType))
             {
-                if (string.IsNullOrEmpty(CreateBasicAction.ApplicationPath))
+                CreateBasicAction.IsErrorApplication = string.IsNullOrEmpty(CreateBasicAction.ApplicationPath);
+                if (CreateBasicAction.IsErrorApplication)
                 {
-                    CreateBasicAction.IsErrorApplication= true;
                     return;
                 }
             }
             //输入文本不允许为空
             else if (ActionType.SendText.Equals(CreateBasicAction.ActionType))
             {
-                if (string.IsNullOrEmpty(CreateBasicAction.SendText?.Trim()))
-                {
-                    CreateBasicAction.IsSendTextError = true;
-                }
+                CreateBasicAction.IsSendTextError = string.IsNullOrEmpty(CreateBasicAction.SendText?.Trim());
                 //如果有错误不允许保存
                 if (CreateBasicAction.IsSendTextError)
                 {
@@ -344,18 +328,18 @@ namespace EfficiencyTool.ViewModels.Windows
             {
                 // A key sequence needs at least one step. AddKeyboardInputCmd clears this error
                 // when a step is added.
-                if (0.Equals(CreateBasicAction.InputOrders.Count))
+                CreateBasicAction.IsInputOrdersError = 0.Equals(CreateBasicAction.InputOrders.Count);
+                if (CreateBasicAction.IsInputOrdersError)
                 {
-                    CreateBasicAction.IsInputOrdersError = true;
                     return;
                 }
             }
             //创建Plugin不允许为空
             else if (ActionType.Plugin.Equals(CreateBasicAction.ActionType))
             {
-                if (string.IsNullOrEmpty(CreateBasicAction.Cmd))
+                CreateBasicAction.IsCmdError = string.IsNullOrEmpty(CreateBasicAction.Cmd);
+                if (CreateBasicAction.IsCmdError)
                 {
-                    CreateBasicAction.IsCmdError = true;
                     return;
                 }
             }

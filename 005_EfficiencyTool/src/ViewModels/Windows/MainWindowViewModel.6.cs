@@ -353,7 +353,8 @@ namespace EfficiencyTool.ViewModels.Windows
         /// <summary>
         /// Default pages are searched before per-application pages. Within them, tabs and actions
         /// are searched in order and the first match is returned. Without an id, it returns the
-        /// first slot whose Status is None. With no match, it returns null.
+        /// first idle slot (Status None) that is empty, with neither an icon nor a title. With no
+        /// match, it returns null.
         /// </summary>
         private MainActionInfo GetActionInfo(BindableCollection<MainTabActionInfo> actions, string id = null)
         {
@@ -362,7 +363,7 @@ namespace EfficiencyTool.ViewModels.Windows
             {
                 foreach (var item in actions)
                 {
-                    actionInfo = item.Actions.FirstOrDefault(m => m.Status == ActionStatus.None);
+                    actionInfo = item.Actions.FirstOrDefault(m => m.Status == ActionStatus.None && string.IsNullOrEmpty(m.Icon) && string.IsNullOrEmpty(m.Title));
                     if (actionInfo != null)
                     {
                         break;

@@ -50,14 +50,14 @@ namespace EfficiencyTool.ViewModels.Windows
             {
                 action.Excute();
             }
-            catch (Exception ex) when (!string.IsNullOrEmpty(ex.Message))
+            catch (EfficiencyTool.Action.Actions.ReturnAction.ReturnException)
+            {
+                // A Return step ends the run: it is no failure.
+            }
+            catch (Exception ex)
             {
                 LogUtil.Logger.Error(ex.Message, ex);
                 CreateActionError();
-            }
-            catch
-            {
-                // A Return step ends the run with an empty message: it is no failure.
             }
         }
 
