@@ -42,7 +42,7 @@ namespace EfficiencyTool.Action.Actions
             var userAgent = ExpressionUtil.GetValue(InputVariables, LanguageKey.Proxy, Id, VariableValueType.String, autoTranslation)?.ToString();
             var headers = ExpressionUtil.GetValue(InputVariables, LanguageKey.HttpHeader, Id, VariableValueType.String, autoTranslation)?.ToString();
             var cookie = ExpressionUtil.GetValue(InputVariables, LanguageKey.Cookie, Id, VariableValueType.String, autoTranslation)?.ToString();
-            _ = (ExpressionUtil.GetValue(InputVariables, LanguageKey.Timeout, Id, VariableValueType.Double, autoTranslation).TryDouble(-1) * 1000).TryInt();
+            var timeout = (ExpressionUtil.GetValue(InputVariables, LanguageKey.Timeout, Id, VariableValueType.Double, autoTranslation).TryDouble(-1) * 1000).TryInt();
             Client = new MultiDownloadClient();
             if (showProgress)
             {
@@ -52,8 +52,8 @@ namespace EfficiencyTool.Action.Actions
                 Execute.Dispatcher.Send(() => ViewModelBase.WindowManger.ShowWindow(ViewModel));
             }
             Client.DownloadFileCompleted += OnDownloadFileCompleted;
-            // Fixed 30 s timeout; the Timeout input value is computed but not applied.
-            Client.Timeout = 30000;
+            // Timeout input in seconds; falls back to 30 s when it is not set.
+            Client.Timeout = timeout > 0 ? timeout : 30000;
             Client.Headers = new Dictionary<string, string>();
             if (!string.IsNullOrEmpty(headers))
             {
