@@ -106,6 +106,7 @@ namespace EfficiencyTool.Action.Actions
                         }
                     }
                     this.OnlyVisibleWindows = this.InputVariables.First(x => x.Type == LanguageKey.IsVisible).Value.ToEnum<LanguageKey>();
+                    this.Windows.Clear();
                     EnumWindows(this.EnumThreadWindows, IntPtr.Zero);
                     if (this.Windows.Count > 0)
                     {
@@ -177,7 +178,9 @@ namespace EfficiencyTool.Action.Actions
                     case LanguageKey.PropcessFile:
                         var hWnd_ = Kernel32.OpenProcess(2035711, 0, windowProcessId);
                         var shortPath = new StringBuilder(256);
-                        if (!Psapi.GetModuleFileNameEx(hWnd_, (IntPtr)0, shortPath, shortPath.Capacity))
+                        var gotPath = Psapi.GetModuleFileNameEx(hWnd_, (IntPtr)0, shortPath, shortPath.Capacity);
+                        Kernel32.CloseHandle(hWnd_);
+                        if (!gotPath)
                         {
                             if (!throwException)
                             {
@@ -249,6 +252,7 @@ namespace EfficiencyTool.Action.Actions
                         break;
 
                     case LanguageKey.SubWindows:
+                        this.SubWindows.Clear();
                         User32.EnumChildWindows(targetHWnd, this.EnumChildWindows, IntPtr.Zero);
                         var subWindows = new System.Collections.Generic.Dictionary<string, object>();
                         foreach (var window in this.SubWindows)

@@ -7,5 +7,8 @@ namespace EfficiencyTool.Common.WinApis
     {
         [DllImport("kernel32.dll")]
         public static extern IntPtr OpenProcess(int access, int inheritHandle, int processId);
+
+        [DllImport("kernel32.dll")]
+        public static extern bool CloseHandle(IntPtr handle);
     }
 }
