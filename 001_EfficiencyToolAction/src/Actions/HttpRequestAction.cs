@@ -52,9 +52,9 @@ namespace EfficiencyTool.Action.Actions
             //请求头
             if (!string.IsNullOrEmpty(headers))
             {
-                // Headers are one per line; removing "\n" first lets both "\r\n" and "\r" endings
-                // split on '\r'.
-                foreach (var header in headers.Replace("\n", "").Split('\r').ToList())
+                // Headers are one per line; "\r\n", "\r" and "\n" endings all split, and blank
+                // lines are skipped.
+                foreach (var header in headers.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(x => !string.IsNullOrWhiteSpace(x)).ToList())
                 {
                     var headerSplit = header.Split(new[] { ':' }, 2);
                     request.AddHeader(headerSplit.First(), headerSplit.Last());
@@ -63,12 +63,12 @@ namespace EfficiencyTool.Action.Actions
             //Cookie
             if (!string.IsNullOrEmpty(cookie))
             {
-                // Spaces are removed before splitting, so "a=1; b=2" becomes the cookies a=1 and
+                // Each part is trimmed after splitting, so "a=1; b=2" becomes the cookies a=1 and
                 // b=2.
-                foreach (var cook in cookie.Replace(" ", "").Split(';').ToList())
+                foreach (var cook in cookie.Split(';').Where(x => !string.IsNullOrWhiteSpace(x)).ToList())
                 {
                     var cookSplit = cook.Split(new[] { '=' }, 2);
-                    request.AddCookie(cookSplit.First(), cookSplit.Last());
+                    request.AddCookie(cookSplit.First().Trim(), cookSplit.Last().Trim());
                 }
             }
             //User-Agent
