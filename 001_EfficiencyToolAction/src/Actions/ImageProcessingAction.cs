@@ -56,8 +56,14 @@ namespace EfficiencyTool.Action.Actions
                     }
                     else
                     {
-                        // In non-stop mode the step returns without writing any output variables,
-                        // so Status and Output keep whatever values they already had.
+                        // In non-stop mode the step records the failure in Status and returns, so
+                        // Output keeps whatever value it already had.
+                        Error();
+                        foreach (var outPut in OutputVariables.Where(x => object.Equals(LanguageKey.Status, x.Type)))
+                        {
+                            outPut.Value = IsSuccess;
+                        }
+
                         return;
                     }
                 }
@@ -495,8 +501,7 @@ namespace EfficiencyTool.Action.Actions
                                 case "Mask":
 
                                     // Argument is "image" or "image;x,y". With the point form the
-                                    // mask is applied twice: once without a position, then again
-                                    // at the position.
+                                    // mask is applied once, at the position.
                                     var masks = actions[1].Split(';');
 
                                     if (object.Equals(1, masks.Length) || object.Equals(2, masks.Length))
@@ -506,8 +511,9 @@ namespace EfficiencyTool.Action.Actions
                                         if (loadImg == null || object.Equals(0, loadImg.Length))
                                         {
                                             Error();
+                                            break;
                                         }
-                                        else
+                                        else if (object.Equals(1, masks.Length))
                                         {
                                             factory.Mask(loadImg.ByteToImage());
                                         }
@@ -517,9 +523,7 @@ namespace EfficiencyTool.Action.Actions
                                             break;
                                         }
 
-                                        // This point is still reached after a failed image parse
-                                        // in non-stop mode, and ByteToImage is then called on that
-                                        // same empty value.
+                                        // This point is reached only with a usable mask image.
                                         var maskPoints = masks[1].Split(',');
 
                                         if (object.Equals(2, maskPoints.Length))
