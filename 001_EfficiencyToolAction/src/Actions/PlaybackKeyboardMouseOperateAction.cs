@@ -32,7 +32,10 @@ namespace EfficiencyTool.Action.Actions
             // The recorded operations are stored as JSON text and turned back into a list before
             // replay.
             recordingKeyboardMouseOperate.RecordingKeyboardMouseOperate.KeyboardMouseOperates = JsonUtil.JsonToObject<List<KeyboardMouseOperateInfo>>(keyboardMouseOperate);
-            recordingKeyboardMouseOperate.PlayCmd();
+            for (var i = 0; i < (cycleNumber > 1 ? cycleNumber : 1); i++)
+            {
+                recordingKeyboardMouseOperate.PlayCmd();
+            }
         }
     }
 }
