@@ -29,10 +29,10 @@ namespace EfficiencyTool.Action.Actions {
                     var isNewValueEscape = InputVariables.FirstOrDefault(x => x.Type == LanguageKey.新值是否转义)?.Value?.ToString();
                     if (isNewValueEscape == LanguageKey.True.ToString()) {
                         // The backslash sequences \r, \n and \t are turned into real control
-                        // characters, so pasted escape text can match line breaks and tabs.
-                        oldValue = oldValue.Replace("\\r", "\r");
-                        oldValue = oldValue.Replace("\\n", "\n");
-                        oldValue = oldValue.Replace("\\t", "\t");
+                        // characters, so the new value can contain line breaks and tabs.
+                        newValue = newValue.Replace("\\r", "\r");
+                        newValue = newValue.Replace("\\n", "\n");
+                        newValue = newValue.Replace("\\t", "\t");
                     }
                     // The replacement is ordinal and case-sensitive, and it replaces every
                     // occurrence.
