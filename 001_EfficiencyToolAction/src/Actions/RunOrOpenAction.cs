@@ -148,6 +148,10 @@ namespace EfficiencyTool.Action.Actions
                             processParameter.Arguments = args;
                         }
                     }
+                    else if (!string.IsNullOrEmpty(pathIfPathNotExist) && (string.IsNullOrEmpty(path) || (Path.IsPathRooted(path) && !Directory.Exists(path))))
+                    {
+                        throw new FileNotFoundException(null, path);
+                    }
                     else
                     {
                         processParameter.FileName = "cmd.exe";
