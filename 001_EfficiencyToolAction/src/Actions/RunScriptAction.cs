@@ -80,11 +80,11 @@ namespace EfficiencyTool.Action.Actions
                         break;
 
                     case LanguageKey.Vbs:
-                        // The script text is written to Run.bat in the working folder, overwriting
+                        // The script text is written to Run.vbs in the working folder, overwriting
                         // any earlier file there.
                         runPath = string.IsNullOrEmpty(startPath)
-                            ? $"{GlobalConstant.AppFilePath}\\Run.bat"
-                            : $"{startPath}\\Run.bat";
+                            ? $"{GlobalConstant.AppFilePath}\\Run.vbs"
+                            : $"{startPath}\\Run.vbs";
                         // When no output variable needs the output, the runner that does not
                         // capture it is used.
                         if (OutputVariables.FirstOrDefault(x => x.Type == LanguageKey.ExcuteOutput) == null)

@@ -93,7 +93,7 @@ namespace EfficiencyTool.Common.Utils
 
         /// <summary>
         /// Writes the script to runPath and runs it by its extension (.ps1 with PowerShell, .bat/.cmd
-        /// with cmd, others through the shell); returns its output.
+        /// with cmd, .vbs with cscript, others through the shell); returns its output.
         /// </summary>
         public static string BatchRun(string script, string runPath, Encoding encoding, bool isRunAsAdmin, bool isWaitAppCrash)
         {
@@ -124,6 +124,10 @@ namespace EfficiencyTool.Common.Utils
                 case ".ps1":
                     parameter.FileName = "powershell.exe";
                     parameter.Arguments = $"-ExecutionPolicy Bypass -File \"{runPath}\"";
+                    break;
+                case ".vbs":
+                    parameter.FileName = "cscript.exe";
+                    parameter.Arguments = $"//nologo \"{runPath}\"";
                     break;
                 case ".bat":
                 case ".cmd":
