@@ -53,15 +53,15 @@ namespace EfficiencyTool.Action.Actions
                 case LanguageKey.BarColoring:
                     coordinate = ExpressionUtil.GetValue(InputVariables, LanguageKey.Coordinate, Id, default(VariableValueType), ishow)?.ToString().Split(',');
 
-                    // When ishow is false, a missing or malformed coordinate is not rejected here
-                    // and is still indexed inside the dispatcher call below.
+                    // When ishow is false, a missing or malformed coordinate leaves color empty
+                    // and skips the dispatcher call below.
                     if (coordinate == null||coordinate.Length!=2)
                     {
                         if (ishow)
                         {
                             throw new System.Exception("");
                         }
-
+                        break;
                     }
                     //打来色条调制器
 
