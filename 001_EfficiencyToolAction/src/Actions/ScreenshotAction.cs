@@ -80,7 +80,7 @@ namespace EfficiencyTool.Action.Actions
                             screenshot = new ScreenshotView(ScreenshotType.SelectRegion);
                             // The primary screen bounds are physical pixels; UpdateDpi maps the
                             // rectangle onto the view's bitmap before cutting.
-                            var int32Rect = screenshot.GetInt32Rect(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height, Screen.PrimaryScreen.Bounds.X, Screen.PrimaryScreen.Bounds.Y);
+                            var int32Rect = screenshot.GetInt32Rect(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height, Screen.PrimaryScreen.Bounds.X - screenshot.Left, Screen.PrimaryScreen.Bounds.Y - screenshot.Top);
                             int32Rect = screenshot.UpdateDpi(int32Rect);
                             image = screenshot.bit.CutImage(int32Rect).ToByte();
                             screenshotArea = $"{int32Rect.X},{int32Rect.Y},{(int32Rect.X + int32Rect.Width)},{(int32Rect.Y + int32Rect.Height)}";
