@@ -114,22 +114,21 @@ namespace EfficiencyTool.Action.Actions
                         break;
                     case LanguageKey.RemoveDuplicateRows:
                         var rowsForDuplicate = text.ToRows();
-                        // Only blank or whitespace-only rows are removed here; rows that repeat
-                        // are kept.
+                        // Blank or whitespace-only rows are removed, then rows that repeat keep
+                        // only their first occurrence.
                         var removedRowsForDuplicate = rowsForDuplicate.Where(x => string.IsNullOrEmpty(x.Trim())).ToList();
                         foreach (var removedRow in removedRowsForDuplicate)
                             rowsForDuplicate.Remove(removedRow);
-                        result = string.Join("\r\n", rowsForDuplicate);
+                        result = string.Join("\r\n", rowsForDuplicate.Distinct());
                         break;
                     case LanguageKey.RemoveEmptyRows:
                         var rows = text.ToRows();
                         var removedRows = rows.Where(x => string.IsNullOrEmpty(x.Trim())).ToList();
-                        // Blank rows are only removed when more than two exist. The first blank
-                        // match is kept, and each Remove deletes the first row equal to the value,
-                        // so which blank rows survive depends on their content.
-                        if (removedRows.Count > 2)
+                        // All blank rows are removed; each Remove deletes the first row equal to
+                        // the value, once per blank match.
+                        if (removedRows.Count > 0)
                         {
-                            for (int i = 1; i < removedRows.Count; i++)
+                            for (int i = 0; i < removedRows.Count; i++)
                                 rows.Remove(removedRows[i]);
                         }
                         result = string.Join("\r\n", rows);
@@ -169,7 +168,7 @@ namespace EfficiencyTool.Action.Actions
             catch
             {
                 if (isExcepetionNeedThrow)
-                    throw new Exception("");
+                    throw;
                 isSuccess = false;
             }
 
