@@ -64,10 +64,10 @@ namespace EfficiencyTool.Action.Actions
                         item.Value = userSelection.OptionValue;
                         break;
                     case LanguageKey.VariableResponse2:
-                        // First throws if no option matches the chosen value, for instance after a
+                        // The index is -1 if no option matches the chosen value, for instance after a
                         // cancel with no default; with duplicate values the index of the first
                         // match is returned.
-                        item.Value = userSelection.Options.IndexOf(userSelection.Options.First(x => x.Value == userSelection.OptionValue));
+                        item.Value = userSelection.Options.IndexOf(userSelection.Options.FirstOrDefault(x => x.Value == userSelection.OptionValue));
                         break;
                     default:
                         break;
