@@ -32,9 +32,8 @@ namespace EfficiencyTool.Action.Actions
             Common.Models.DataStructures.ClipboardInfo clipboardInfo = null;
             if (maxWaitTime <= 0)
             {
-                // Without a wait the newest clipboard entry is taken; Last throws if the list is
-                // empty.
-                clipboardInfo = GlobalVariable.ClipboardInfos.Last();
+                // Without a wait the newest clipboard entry is taken; an empty list gives null.
+                clipboardInfo = GlobalVariable.ClipboardInfos.LastOrDefault();
             }
             else
             {
