@@ -83,11 +83,11 @@ namespace EfficiencyTool.Action.Actions
                             .ToEnum<LanguageKey>();
 
                         // A view model is only added when none is stored under Id or the stored
-                        // one is not active. TryAdd keeps an entry already stored under Id, so the
-                        // window shown below is always the one in the dictionary.
+                        // one is not active. The new one replaces an entry already stored under Id, so
+                        // the window shown below is always the one in the dictionary.
                         if (!GlobalVariable.WaitWindows.ContainsKey(Id) || GlobalVariable.WaitWindows[Id].ScreenState != ScreenState.Active)
                         {
-                            GlobalVariable.WaitWindows.TryAdd(Id, new WaitWindowViewModel(waitWindow, filePath));
+                            GlobalVariable.WaitWindows[Id] = new WaitWindowViewModel(waitWindow, filePath);
                         }
                         // m_default shows the window without blocking, and the step goes on at
                         // once with result left null.
