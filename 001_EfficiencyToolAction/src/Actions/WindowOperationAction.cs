@@ -184,7 +184,7 @@ namespace EfficiencyTool.Action.Actions
                     win32StickyNotes = User32.SendMessage(rootHwnd, User32.WM_CLOSE, 0, 0) == 0;
                     break;
                 case LanguageKey.Enter:
-                    win32StickyNotes = User32.PostMessage(rootHwnd, User32.WM_CLOSE, 0, 0) == 0;
+                    win32StickyNotes = User32.PostMessage(rootHwnd, User32.WM_CLOSE, 0, 0) != 0;
                     // Posts WM_CLOSE without waiting, pauses 300 ms for a confirmation prompt to
                     // appear, then presses Enter in whichever window has focus.
                     System.Threading.Thread.Sleep(300);
@@ -208,9 +208,9 @@ namespace EfficiencyTool.Action.Actions
                         value = text2.TryInt();
                     }
 
-                    // This replaces the whole extended style with WS_EX_LAYERED alone, which
+                    // This adds WS_EX_LAYERED to the existing extended style, which
                     // layered attributes require.
-                    User32.SetWindowLong(rootHwnd, User32.GWL_EXSTYLE, new IntPtr(User32.WS_EX_LAYERED));
+                    User32.SetWindowLong(rootHwnd, User32.GWL_EXSTYLE, new IntPtr(User32.GetWindowLong(rootHwnd, User32.GWL_EXSTYLE) | User32.WS_EX_LAYERED));
                     if (text2.Contains("+") || text2.Contains("-"))
                     {
                         User32.GetLayeredWindowAttributes(rootHwnd, out _, out var num, out var num2);
