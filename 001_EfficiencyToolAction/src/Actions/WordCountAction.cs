@@ -35,9 +35,8 @@ namespace EfficiencyTool.Action.Actions
                 {
                     //行数
                     case LanguageKey.LineNumber:
-                        // Counts only '\r' separators, so "a\r\nb" gives 2 while "a\nb" with bare
-                        // line feeds gives 1.
-                        item.Value = inputStr.Split('\r').Length;
+                        // Counts "\r\n", '\r' and '\n' separators, so "a\r\nb" and "a\nb" both give 2.
+                        item.Value = inputStr.Replace("\r\n", "\n").Split('\n', '\r').Length;
                         break;
                     //字符数（包含空格
                     case LanguageKey.NumberOfChar:
