@@ -47,7 +47,7 @@ namespace EfficiencyTool.Action.Actions
                 // chosen encoding, so old content is re-encoded as well.
                 if (isAppend is true && File.Exists(filePath))
                 {
-                    sourceTxt = File.ReadAllText(filePath);
+                    sourceTxt = File.ReadAllText(filePath, encoding);
                 }
 
                 // A null txt is added as nothing, so the file is still created or truncated.
