@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Interop;
-using Screen = System.Windows.Forms.Screen;
 
 namespace EfficiencyTool.Action.ViewModels.Windows
 {
@@ -104,9 +103,11 @@ namespace EfficiencyTool.Action.ViewModels.Windows
                                 win.Top = Y;
                                 break;
                             case LanguageKey.ScreenCenter:
-                                // Only takes effect if applied before the window is shown;
-                                // otherwise the current position stays.
+                                // The startup location only takes effect before the window is
+                                // shown, so the centered position is also set directly.
                                 win.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                                win.Left = (SystemParameters.PrimaryScreenWidth - width) / 2;
+                                win.Top = (SystemParameters.PrimaryScreenHeight - height) / 2;
                                 break;
                             case LanguageKey.TopLeft:
                                 win.Left = 0;
@@ -115,24 +116,24 @@ namespace EfficiencyTool.Action.ViewModels.Windows
                             case LanguageKey.TopMiddle:
                                 // Edge positions use the primary screen's full bounds, so the
                                 // window may overlap the taskbar and never follows other monitors.
-                                win.Left = (Screen.PrimaryScreen.Bounds.Width - width) / 2;
+                                win.Left = (SystemParameters.PrimaryScreenWidth - width) / 2;
                                 win.Top = 0;
                                 break;
                             case LanguageKey.TopRight:
-                                win.Left = Screen.PrimaryScreen.Bounds.Width - width;
+                                win.Left = SystemParameters.PrimaryScreenWidth - width;
                                 win.Top = 0;
                                 break;
                             case LanguageKey.BottomLeft:
                                 win.Left = 0;
-                                win.Top = Screen.PrimaryScreen.Bounds.Height - height;
+                                win.Top = SystemParameters.PrimaryScreenHeight - height;
                                 break;
                             case LanguageKey.BottomMiddle:
-                                win.Left = (Screen.PrimaryScreen.Bounds.Width - width) / 2;
-                                win.Top = Screen.PrimaryScreen.Bounds.Height - height;
+                                win.Left = (SystemParameters.PrimaryScreenWidth - width) / 2;
+                                win.Top = SystemParameters.PrimaryScreenHeight - height;
                                 break;
                             case LanguageKey.BottomRight:
-                                win.Left = Screen.PrimaryScreen.Bounds.Width - width;
-                                win.Top = Screen.PrimaryScreen.Bounds.Height - height;
+                                win.Left = SystemParameters.PrimaryScreenWidth - width;
+                                win.Top = SystemParameters.PrimaryScreenHeight - height;
                                 break;
                             default:
                                 break;
