@@ -133,26 +133,26 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         case LanguageKey.MouseY:
                             o.IsShow = item.Item.Id == LanguageKey.MouseIndicatorPosition.ToString();
                             break;
-                        // These six position and time inputs are shown only when the MouseXSpeed
-                        // source is picked. For MouseYSpeed, MouseOverallSpeed or
-                        // MouseCurrentPosition they are all hidden.
+                        // These six position and time inputs are shown only when the MouseXSpeed,
+                        // MouseYSpeed or MouseOverallSpeed source is picked. For
+                        // MouseCurrentPosition or MouseIndicatorPosition they are all hidden.
                         case LanguageKey.MouseCurrentPositionStartVerificationTime:
-                            o.IsShow = item.Item.Id == LanguageKey.MouseXSpeed.ToString();
+                            o.IsShow = IsSpeedSource(item.Item.Id);
                             break;
                         case LanguageKey.MouseCurrentPositionStartToMouseXInput:
-                            o.IsShow = item.Item.Id == LanguageKey.MouseXSpeed.ToString();
+                            o.IsShow = IsSpeedSource(item.Item.Id);
                             break;
                         case LanguageKey.MouseCurrentPositionStartToMouseYInput:
-                            o.IsShow = item.Item.Id == LanguageKey.MouseXSpeed.ToString();
+                            o.IsShow = IsSpeedSource(item.Item.Id);
                             break;
                         case LanguageKey.MouseCurrentPositionVerificationTime:
-                            o.IsShow = item.Item.Id == LanguageKey.MouseXSpeed.ToString();
+                            o.IsShow = IsSpeedSource(item.Item.Id);
                             break;
                         case LanguageKey.MouseCurrentPositionXInput:
-                            o.IsShow = item.Item.Id == LanguageKey.MouseXSpeed.ToString();
+                            o.IsShow = IsSpeedSource(item.Item.Id);
                             break;
                         case LanguageKey.MouseCurrentPositionYInput:
-                            o.IsShow = item.Item.Id == LanguageKey.MouseXSpeed.ToString();
+                            o.IsShow = IsSpeedSource(item.Item.Id);
                             break;
                     }
                 }
@@ -186,6 +186,13 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     }
                 }
             }
+        }
+
+        private static bool IsSpeedSource(string id)
+        {
+            return id == LanguageKey.MouseXSpeed.ToString()
+                   || id == LanguageKey.MouseYSpeed.ToString()
+                   || id == LanguageKey.MouseOverallSpeed.ToString();
         }
 
         /// <summary>
