@@ -387,7 +387,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Items = new BindableCollection<AtomicOperationItemInfo>
                                 {
                                         new AtomicOperationItemInfo { Id = LanguageKey.True.ToString(), Label = LanguageUtil.GetValue(LanguageKey.True) },
-                                        new AtomicOperationItemInfo { Id = LanguageKey.NotEqualTo.ToString(), Label = LanguageUtil.GetValue(LanguageKey.NotEqualTo)}
+                                        new AtomicOperationItemInfo { Id = LanguageKey.False.ToString(), Label = LanguageUtil.GetValue(LanguageKey.False)}
                                 },
                             DefaultVariableType = VariableValueType.Boolean
                         }
