@@ -351,9 +351,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     }
                 }
 
-                // Output uses a slightly different file rule than Conventional: FileSource leaves
-                // out DeleteFile, so deleting a file shows the overwrite option but not the source
-                // field.
+                // Output uses the same file rule as Conventional: FileSource is shown for copy,
+                // move, delete and open-property-window.
                 foreach (var c in Output)
                 {
                     switch (c.Type)
@@ -363,6 +362,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         case LanguageKey.FileSource:
                             c.IsShow = item.Item.Id == LanguageKey.CopyFile.ToString()
                             || item.Item.Id == LanguageKey.MoveFile.ToString()
+                            || item.Item.Id == LanguageKey.DeleteFile.ToString()
                             || item.Item.Id == LanguageKey.OpenFilPropertyWindow.ToString();
                             break;
                         case LanguageKey.SourceDirectory:
