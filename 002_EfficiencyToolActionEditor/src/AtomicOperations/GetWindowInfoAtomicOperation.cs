@@ -486,7 +486,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label = LanguageUtil.GetValue(LanguageKey.Variable)
                         }
                     },
-                    DefaultVariableType = VariableValueType.Bool
+                    DefaultVariableType = VariableValueType.Int
                 },
                 new AtomicOperationInfo
                 {
@@ -527,7 +527,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label = LanguageUtil.GetValue(LanguageKey.Variable)
                         }
                     },
-                    DefaultVariableType = VariableValueType.Bool
+                    DefaultVariableType = VariableValueType.Int
                 },
                 new AtomicOperationInfo
                 {
@@ -785,9 +785,9 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             conventional.IsShow = item.Item.Id == LanguageKey.WindowSubject.ToString() || item.Item.Id == LanguageKey.PointedWindow.ToString() || item.Item.Id == LanguageKey.LastForegroundWindow.ToString() || item.Item.Id == LanguageKey.DesktopWindow.ToString() || item.Item.Id == LanguageKey.CurrentWindow.ToString() || item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Color.ToString();
                             break;
                         case LanguageKey.WindowTitle:
-                            // The title input is shown only when the window is matched by handle.
-                            // Picking WindowSubject or WindowExists hides it.
-                            conventional.IsShow = item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.Global.ToString() || item.Item.Id == LanguageKey.ProcessId.ToString();
+                            // The title input is shown when the window is matched by handle or
+                            // looked up with WindowExists. Picking WindowSubject hides it.
+                            conventional.IsShow = item.Item.Id == LanguageKey.WindowHandle.ToString() || item.Item.Id == LanguageKey.WindowExists.ToString() || item.Item.Id == LanguageKey.Global.ToString() || item.Item.Id == LanguageKey.ProcessId.ToString();
                             break;
                         case LanguageKey.GetCursor:
                         case LanguageKey.WindowPath:
@@ -799,8 +799,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         case LanguageKey.WindowClassName:
                         case LanguageKey.ShowProgressBar:
                             // The program name, class name and progress-bar entries share one
-                            // rule. With WindowExists selected they are shown next to the cursor
-                            // and path inputs, while the title input is hidden.
+                            // rule. With WindowExists selected they are shown next to the cursor,
+                            // path and title inputs.
                             conventional.IsShow = item.Item.Id == LanguageKey.Color.ToString() || item.Item.Id == LanguageKey.WindowExists.ToString() || item.Item.Id == LanguageKey.Global.ToString() || item.Item.Id == LanguageKey.ProcessId.ToString();
                             break;
                     }
