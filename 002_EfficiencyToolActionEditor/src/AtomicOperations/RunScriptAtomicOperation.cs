@@ -282,6 +282,11 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         {
                             Id = LanguageKey.CloseFloatButton.ToString(),
                             Label = LanguageUtil.GetValue(LanguageKey.CloseFloatButton)
+                        },
+                        new AtomicOperationItemInfo
+                        {
+                            Id = LanguageKey.Manual.ToString(),
+                            Label = LanguageUtil.GetValue(LanguageKey.Manual)
                         }
                     },
                     IsCanUseVariable = false
