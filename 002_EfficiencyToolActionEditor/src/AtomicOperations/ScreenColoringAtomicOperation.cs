@@ -624,6 +624,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
 				}
 			};
 
+			_advanced = new BindableCollection<AtomicOperationInfo>();
+
 			_other = new BindableCollection<AtomicOperationInfo>
 			{
 				new AtomicOperationInfo()
