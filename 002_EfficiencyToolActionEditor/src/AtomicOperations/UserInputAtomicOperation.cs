@@ -179,9 +179,9 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     // Rows are matched by Type, not by position, so reordering the constructor's
                     // lists does not affect this logic. Rows whose Type is not named here, such as
                     // ShowMouse or RightClickMoveToOpen, are never hidden by this method.
-                    if (Equals(LanguageKey.CharAction, op.Type) || Equals(LanguageKey.OperationType, op.Type) ||
+                    if (Equals(LanguageKey.KeyboardAction, op.Type) || Equals(LanguageKey.OperationType, op.Type) ||
                         Equals(LanguageKey.ActionHotKey, op.Type) || Equals(LanguageKey.CustomizeKey, op.Type) ||
-                        Equals(LanguageKey.HotKeyType, op.Type) || Equals(LanguageKey.InputText, op.Type))
+                        Equals(LanguageKey.HotKeyType, op.Type) || Equals(LanguageKey.EnterText, op.Type))
                     {
                         op.IsShow = false;
                     }
@@ -205,8 +205,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 {
                     foreach (AtomicOperationInfo op in Conventional)
                     {
-                        // A shortcut key brings back five rows, every reset row except InputText.
-                        if (Equals(LanguageKey.CharAction, op.Type) || Equals(LanguageKey.OperationType, op.Type) ||
+                        // A shortcut key brings back five rows, every reset row except EnterText.
+                        if (Equals(LanguageKey.KeyboardAction, op.Type) || Equals(LanguageKey.OperationType, op.Type) ||
                             Equals(LanguageKey.ActionHotKey, op.Type) || Equals(LanguageKey.CustomizeKey, op.Type) ||
                             Equals(LanguageKey.HotKeyType, op.Type))
                         {
@@ -218,10 +218,10 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                 {
                     foreach (AtomicOperationInfo op in Conventional)
                     {
-                        // Typed words bring back all six reset rows, InputText included.
-                        if (Equals(LanguageKey.CharAction, op.Type) || Equals(LanguageKey.OperationType, op.Type) ||
+                        // Typed words bring back all six reset rows, EnterText included.
+                        if (Equals(LanguageKey.KeyboardAction, op.Type) || Equals(LanguageKey.OperationType, op.Type) ||
                             Equals(LanguageKey.ActionHotKey, op.Type) || Equals(LanguageKey.CustomizeKey, op.Type) ||
-                            Equals(LanguageKey.HotKeyType, op.Type) || Equals(LanguageKey.InputText, op.Type))
+                            Equals(LanguageKey.HotKeyType, op.Type) || Equals(LanguageKey.EnterText, op.Type))
                         {
                             op.IsShow = true;
                         }
