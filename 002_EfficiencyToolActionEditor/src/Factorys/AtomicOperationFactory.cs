@@ -23,8 +23,8 @@ namespace EfficiencyTool.ActionEditor.Factorys
             // registered.
             assembly = Assembly.GetAssembly(typeof(AtomicOperationBase));
 
-            // Any failure here is swallowed, leaving the map empty, so every later Create call
-            // returns null instead of failing loudly.
+            // A failure while scanning the assembly is swallowed, leaving the map empty; a single
+            // subclass that cannot be created is skipped, so Create returns null only for it.
             try
             {
                 var actionModelType = typeof(AtomicOperationBase);
@@ -42,8 +42,22 @@ namespace EfficiencyTool.ActionEditor.Factorys
 
                 // Creates one throwaway instance of every concrete subclass only to read its
                 // ActionType; each such class therefore needs a public parameterless constructor.
-                // Two classes reporting the same ActionType make ToDictionary throw.
-                _dictActionModes = typeList.FindAll(o => o.IsClass && !o.IsAbstract && IsParent(o, actionModelType)).ConvertAll(o => (AtomicOperationBase)assembly.CreateInstance(o.FullName)).ToDictionary(o => o.ActionType, o => o.GetType());
+                // When two classes report the same ActionType, the first one found is kept.
+                foreach (var type in typeList.FindAll(o => o.IsClass && !o.IsAbstract && IsParent(o, actionModelType)))
+                {
+                    try
+                    {
+                        var instance = (AtomicOperationBase)assembly.CreateInstance(type.FullName);
+                        if (instance != null && !_dictActionModes.ContainsKey(instance.ActionType))
+                        {
+                            _dictActionModes.Add(instance.ActionType, type);
+                        }
+                    }
+                    catch
+                    {
+                        // ignored
+                    }
+                }
             }
             catch
             {
