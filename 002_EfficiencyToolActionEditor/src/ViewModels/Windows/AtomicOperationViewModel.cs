@@ -233,9 +233,13 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
             }
             catch (Exception ex)
             {
-                // A failure while building or defaulting is logged and does not stop the dialog
-                // from opening.
+                // A failure while building or defaulting is logged. A failure while defaulting does
+                // not stop the dialog from opening; a failure to build the operation is passed on.
                 LogUtil.Logger.Error(ex.Message, ex);
+                if (this.AtomicOperation == null)
+                {
+                    throw;
+                }
             }
             this.DisplayName = "";
             this.UpdateUI();
