@@ -35,11 +35,12 @@ namespace EfficiencyTool.ActionEditor.ViewModels.Windows
                     key.IsCanDelete = true;
                     keys.Add(key);
                 }
-                // When the data has no keys no row is added, so nothing is left to fill in.
+                // Existing keys are added first, followed by one empty row for the placeholder.
                 if (keys.Count > 0)
                 {
                     SelectKeystroke.Keys.AddRange(keys);
                 }
+                SelectKeystroke.Keys.Add(new SelectKeystrokeKeyInfo() { });
             }
             //订阅下发的事件
             EventAggregator.Subscribe(this, SelectKeystroke.EventAggregatorToken);
