@@ -231,10 +231,9 @@ namespace EfficiencyTool.Common.Helpers
             foreach (var info in infos)
             {
                 Db.Delete(info);
+                // Drops the deleted row from the cache so it matches what remains.
+                ActionIds.TryRemove(info.Id, out _);
             }
-
-            // Reloads from the table after the deletes so the cache matches what remains.
-            RefreshCache();
         }
     }
 }
