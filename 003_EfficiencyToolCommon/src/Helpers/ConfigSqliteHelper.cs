@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using EfficiencyTool.Common.Extends;
@@ -45,11 +46,12 @@ namespace EfficiencyTool.Common.Helpers
             var sql = "select * from " + TableName;
 
 
-            // Only the part before the first '_' is compared, so a user name containing '_' never
+            // Keeps rows led by the whole user name and '_', so a user name containing '_' also
             // matches.
-            List<Config> list = Db.Query<Config>(sql).Where(x => x.Key.Split('_').First() == GlobalVariable.UserName).ToList();
+            var prefix = GlobalVariable.UserName + "_";
+            List<Config> list = Db.Query<Config>(sql).Where(x => GlobalVariable.UserName != null && x.Key.StartsWith(prefix, StringComparison.Ordinal)).ToList();
 
-            list.ForEach(x => x.Key = string.Join("_", x.Key.Split('_').SubList(1)));
+            list.ForEach(x => x.Key = x.Key.Substring(prefix.Length));
 
             return list;
         }
@@ -117,7 +119,7 @@ namespace EfficiencyTool.Common.Helpers
             }
             else if (item.Key.Contains("_"))
             {
-                if (item.Key.Split('_').First() != GlobalVariable.UserName)
+                if (GlobalVariable.UserName == null || !item.Key.StartsWith(GlobalVariable.UserName + "_", StringComparison.Ordinal))
                 {
                     item.Key = GlobalVariable.UserName + "_" + item.Key;
                 }
