@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using EfficiencyTool.Common.Extends;
@@ -36,9 +37,10 @@ namespace EfficiencyTool.Common.Helpers
             var sql = "select * from " + TableName;
             // Keeps only the current user's rows and strips the prefix, e.g. "alice_Layout"
             // becomes "Layout".
-            List<GlobalStateInfo> list = Db.Query<GlobalStateInfo>(sql).Where(x => x.Key.Split('_').First() == GlobalVariable.UserName).ToList();
+            var prefix = GlobalVariable.UserName + "_";
+            List<GlobalStateInfo> list = Db.Query<GlobalStateInfo>(sql).Where(x => GlobalVariable.UserName != null && x.Key.StartsWith(prefix, StringComparison.Ordinal)).ToList();
 
-            list.ForEach(x => x.Key = string.Join("_", x.Key.Split('_').SubList(1)));
+            list.ForEach(x => x.Key = x.Key.Substring(prefix.Length));
 
             return list;
         }
@@ -75,11 +77,11 @@ namespace EfficiencyTool.Common.Helpers
         }
         private void CheckUserName(GlobalStateInfo item)
         {
-            // Adds the prefix unless the part before the first '_' is already the current user
-            // name, e.g. a bare "a_b" becomes "alice_a_b".
+            // Adds the prefix unless the key already starts with the current user name and '_',
+            // e.g. a bare "a_b" becomes "alice_a_b".
             if (item.Key.Contains("_"))
             {
-                if (item.Key.Split('_').First() != GlobalVariable.UserName)
+                if (GlobalVariable.UserName == null || !item.Key.StartsWith(GlobalVariable.UserName + "_", StringComparison.Ordinal))
                 {
                     item.Key = GlobalVariable.UserName + "_" + item.Key;
                 }
