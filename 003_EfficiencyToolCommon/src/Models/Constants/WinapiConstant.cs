@@ -37,7 +37,7 @@ namespace EfficiencyTool.Common.Models.Constants
         public const int WS_CAPTION = 0x00C00000;
 
         public const int WS_BORDER = 0x00800000;
-        public const int WS_POPUP = 0x08000000; /*FOR WS_STYLE*/
+        public const int WS_POPUP = unchecked((int)0x80000000); /*FOR WS_STYLE*/
         public const int WS_SYSMENU = 0x00080000;
         public const int WS_VISIBLE = 0x10000000;
 
@@ -78,10 +78,10 @@ namespace EfficiencyTool.Common.Models.Constants
         public const int SWP_NOMOVE = 0x0002;
         public const int SWP_NOZORDER = 0x0004;
         public const int SWP_NOREDRAW = 0x0008;
-        public const int SWP_NOACTIVATE = 10;
-        public const int SWP_FRAMECHANGED = 20;
-        public const int SWP_SHOWWINDOW = 40;
-        public const int SWP_HIDEWINDOW = 80;
+        public const int SWP_NOACTIVATE = 0x0010;
+        public const int SWP_FRAMECHANGED = 0x0020;
+        public const int SWP_SHOWWINDOW = 0x0040;
+        public const int SWP_HIDEWINDOW = 0x0080;
 
         public const int PROCESS_ALL_ACCESS = 0x1F0FFF;
 
