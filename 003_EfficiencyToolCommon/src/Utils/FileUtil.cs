@@ -353,12 +353,22 @@ namespace EfficiencyTool.Common.Utils
                 // An existing file of that name is overwritten and then deleted.
                 var copyToPath = MyDocuments + "\\" + folderName + "\\" + System.IO.Path.GetFileName(path);
                 LongPathFile.Copy(path, copyToPath, true);
-                IWshRuntimeLibrary.IWshShortcut lnk = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(copyToPath);
-
-                // The copy is deleted right after loading. The shortcut object has already read
-                // the target by then.
-                LongPathFile.Delete(copyToPath);
-                if (!string.IsNullOrEmpty(lnk.TargetPath))
+                IWshRuntimeLibrary.IWshShortcut lnk = null;
+                try
+                {
+                    lnk = (IWshRuntimeLibrary.IWshShortcut)shell.CreateShortcut(copyToPath);
+                }
+                catch (Exception)
+                {
+                    // Not a shortcut file; the path itself is used.
+                }
+                finally
+                {
+                    // The copy is deleted right after loading. The shortcut object has already read
+                    // the target by then.
+                    LongPathFile.Delete(copyToPath);
+                }
+                if (lnk != null && !string.IsNullOrEmpty(lnk.TargetPath))
                 {
                     exePath = NewMethod(lnk.TargetPath);
                 }
@@ -497,10 +507,15 @@ namespace EfficiencyTool.Common.Utils
                         if (System.IO.Path.GetFileName((string)window.FullName).ToLower() == "explorer.exe")
                         {
                             // The folder is taken as the parent of the focused item. A window with
-                            // nothing focused throws, and the empty catch then returns only the
-                            // folders collected before it.
-                            string url = System.IO.Path.GetDirectoryName(window.document.focuseditem.path);
-                            folderLst.Add(url);
+                            // nothing focused throws and is skipped.
+                            try
+                            {
+                                string url = System.IO.Path.GetDirectoryName(window.document.focuseditem.path);
+                                folderLst.Add(url);
+                            }
+                            catch
+                            {
+                            }
                         }
                     }
                 }
@@ -815,8 +830,9 @@ namespace EfficiencyTool.Common.Utils
                     throw new Exception("文件路径有问题");
                 }
 
-                ds.SetAccessRule(new FileSystemAccessRule(path, fileSystemRights,
+                ds.SetAccessRule(new FileSystemAccessRule(WindowsIdentity.GetCurrent().User, fileSystemRights,
                     AccessControlType.Allow));
+                Directory.SetAccessControl(path, ds);
             }
             catch
             {
@@ -883,8 +899,14 @@ namespace EfficiencyTool.Common.Utils
                 }
                 // Inherited rules and explicit rules are both included, and identities are given
                 // as SIDs.
+                var currentIdentity = WindowsIdentity.GetCurrent();
                 foreach (FileSystemAccessRule fileSystemAccessRule in authorizationRuleCollection)
                 {
+                    if (!currentIdentity.User.Equals(fileSystemAccessRule.IdentityReference) &&
+                        !currentIdentity.Groups.Contains(fileSystemAccessRule.IdentityReference))
+                    {
+                        continue;
+                    }
                     // A rule counts only if its rights include every requested bit. With
                     // FullControl requested, a rule granting only Read never matches.
                     if ((fileSystemRights & fileSystemAccessRule.FileSystemRights) == fileSystemRights)
