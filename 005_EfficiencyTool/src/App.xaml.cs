@@ -250,7 +250,7 @@ namespace EfficiencyTool
             if (!result)
             {
                 GlobalVariable.MutexResult = true;
-                Task.Run(() =>
+                Thread thread = new(() =>
                 {
                     _ = ViewModelBase.WindowManger.ShowMessageBox(LanguageUtil.GetValue(LanguageKey.SoftwareRunning), string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.None, MessageBoxResult.None, null, null, null);
                     _ = CommonUtil.ShowSuccess(LanguageKey.OpenMainWindow);
@@ -272,6 +272,8 @@ namespace EfficiencyTool
                     ViewModelBase.EventAggregator.Publish(token, EventAggregatorToken.LoginViewModelToken);
                     Environment.Exit(0);
                 });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
             }
         }
 
