@@ -150,6 +150,7 @@ namespace EfficiencyTool.ViewModels.UserControls
                 if (commonModel == null)
                 {
                     MessageBox.Show(error);
+                    PopUp.RawEvent.Dispatcher.KeyDown -= OnDispatcherKeyDown;
                     return;
                 }
                 PopUp.BindedHotKey = commonModel;
