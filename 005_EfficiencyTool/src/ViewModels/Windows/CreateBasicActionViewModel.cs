@@ -349,8 +349,8 @@ namespace EfficiencyTool.ViewModels.Windows
                     Common.Ex.FileEx.Compress(CreateBasicAction.Action.ID, CreateBasicAction.FolderPath, destination);
                     CreateBasicAction.CompressFilePath = destination;
                     // FilePath is rebuilt as the file name inside the chosen folder. When FilePath
-                    // is null, GetFileName returns null and Combine yields the folder path itself.
-                    CreateBasicAction.FilePath = Path.Combine(CreateBasicAction.FolderPath, Path.GetFileName(CreateBasicAction.FilePath));
+                    // is null, the file name falls back to empty and Combine yields the folder path itself.
+                    CreateBasicAction.FilePath = Path.Combine(CreateBasicAction.FolderPath, Path.GetFileName(CreateBasicAction.FilePath) ?? "");
                 }
                 catch (Exception ex)
                 {
