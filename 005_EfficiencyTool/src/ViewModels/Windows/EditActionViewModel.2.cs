@@ -99,12 +99,16 @@ namespace EfficiencyTool.ViewModels.Windows
             Task.Run(() =>
             {
                 // Builds the global tag list from every library action only when none is loaded
-                // yet; a null list is not created here before AddRange is called on it.
+                // yet; a null list is created here before AddRange is called on it.
                 if (GlobalVariable.ActionTags == null || GlobalVariable.ActionTags.Count == 0)
                 {
                     var resp = ActionLibraryService.GetInstance().GetActions();
                     if (Equals(200, resp.Code))
                     {
+                        if (GlobalVariable.ActionTags == null)
+                        {
+                            GlobalVariable.ActionTags = new List<string>();
+                        }
                         foreach (var action in resp.Data.Actions)
                         {
                             if(action.Tags != null)
