@@ -441,10 +441,9 @@ namespace EfficiencyTool.ViewModels.Windows
                     var dailyStart = configSqliteHelper.GetConfigByKey(ConfigKey._DailyStart);
                     if (dailyStart == null)
                     {
-                        // The new key gets a leading underscore while the lookup uses
-                        // ConfigKey._DailyStart, so the stored key may not match the one that is
-                        // read.
-                        configSqliteHelper.InsertOrReplace(new Config { Key = $"_{ConfigKey._DailyStart}", Value = DateTime.Today.ToString() });
+                        // The new key is stored under the same ConfigKey._DailyStart that the
+                        // lookup reads.
+                        configSqliteHelper.InsertOrReplace(new Config { Key = ConfigKey._DailyStart.ToString(), Value = DateTime.Today.ToString() });
                         //用户每日启动数量
                         var firstLayout = configSqliteHelper.GetConfigByKey(ConfigKey.FirstLayout)?.Value;
                         if (!string.IsNullOrEmpty(firstLayout))
@@ -1376,8 +1375,10 @@ namespace EfficiencyTool.ViewModels.Windows
                         Thread.Sleep(86400000);
                         new ActionLibraryViewModel(true);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        LogUtil.Logger.Error(ex.Message, ex);
+                        Thread.Sleep(86400000);
                     }
                 }
             });
