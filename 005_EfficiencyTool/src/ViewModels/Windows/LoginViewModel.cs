@@ -562,11 +562,11 @@ namespace EfficiencyTool.ViewModels.Windows
             // WindowsInput 鼠标键盘事件
             if (DataService.Current.IsWindowsInputMode == false)
             {
-                ActionListener.Value.Triggered -= new EventHandler<KeyChordEventArgs>((a, s) => ActionListener_Triggered(a as IKeyboardEventSource, this, s));
-                ActionMouseListener.Value.MouseDown -= new EventHandler<EventSourceEventArgs<ButtonDown>>((a, s) => MouseButton(s));
+                ActionListener.Value.Triggered -= new EventHandler<KeyChordEventArgs>(ActionListener_TriggeredHandler);
+                ActionMouseListener.Value.MouseDown -= new EventHandler<EventSourceEventArgs<ButtonDown>>(ActionMouseListener_MouseDownHandler);
 
-                ActionListener.Value.Triggered += new EventHandler<KeyChordEventArgs>((a, s) => ActionListener_Triggered(a as IKeyboardEventSource, this, s));
-                ActionMouseListener.Value.MouseDown += new EventHandler<EventSourceEventArgs<ButtonDown>>((a, s) => MouseButton(s));
+                ActionListener.Value.Triggered += new EventHandler<KeyChordEventArgs>(ActionListener_TriggeredHandler);
+                ActionMouseListener.Value.MouseDown += new EventHandler<EventSourceEventArgs<ButtonDown>>(ActionMouseListener_MouseDownHandler);
             }
             // WindowsInput 低级钩子
             else
@@ -589,6 +589,14 @@ namespace EfficiencyTool.ViewModels.Windows
                 InputHelper.Value.KeyboardEventSourceEnabledChanged += KeyboardEventSource_EnabledChanged;
                 InputHelper.Value.MouseEventSourceEnabledChanged += MouseEventSource_EnabledChanged;
             }
+        }
+        private void ActionListener_TriggeredHandler(object a, KeyChordEventArgs s)
+        {
+            ActionListener_Triggered(a as IKeyboardEventSource, this, s);
+        }
+        private void ActionMouseListener_MouseDownHandler(object a, EventSourceEventArgs<ButtonDown> s)
+        {
+            MouseButton(s);
         }
         /// <summary>
         /// 重新初始化输入助手
