@@ -494,6 +494,7 @@ namespace EfficiencyTool.ViewModels.Windows
                                     Category = item.Category,
                                     Icon = item.Icon,
                                     Json = item.Json,
+                                    Variables = item.Variables,
                                     Title = item.Title,
                                     Page = item.Page,
                                     Index = item.Index

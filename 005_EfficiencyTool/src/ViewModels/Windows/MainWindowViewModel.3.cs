@@ -412,7 +412,7 @@ namespace EfficiencyTool.ViewModels.Windows
                 return;
             }
 
-            // Each stored action is copied with a fresh Id; Variables is not among the copied
+            // Each stored action is copied with a fresh Id; Variables is among the copied
             // fields.
             foreach (var item in notLoginItems)
             {
@@ -423,6 +423,7 @@ namespace EfficiencyTool.ViewModels.Windows
                     Category = item.Category,
                     Icon = item.Icon,
                     Json = item.Json,
+                    Variables = item.Variables,
                     Title = item.Title,
                     Page = item.Page,
                     Index = item.Index
