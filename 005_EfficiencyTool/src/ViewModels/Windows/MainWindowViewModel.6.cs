@@ -471,6 +471,7 @@ namespace EfficiencyTool.ViewModels.Windows
                     resp = service.GetAction(id);
                     if (resp.Code != 200)
                     {
+                        action.Status = ActionStatus.None;
                         Execute.OnUIThreadSync(() =>
                         {
                             CommonUtil.ShowError(LanguageKey.DownloadCurrentActionFailed);
