@@ -92,6 +92,11 @@ namespace EfficiencyTool.ViewModels.Windows
                                                     Path = e.Directory.FullName
                                                 };
 
+            if (!this.SelectApplication.Applications.Contains(application))
+            {
+                this.SelectApplication.Applications.Add(application);
+            }
+
             // The full path is the duplicate key, so scanning the same file again adds nothing.
             if (!application.Executables.Any(item => item.Path == $"{e.Directory.FullName}\\{e.Name}"))
             {
