@@ -113,17 +113,19 @@ namespace EfficiencyTool.Tests.Action
         [Fact]
         public void HttpRequestSendsTheUserAgentAndReturnsTheBody()
         {
-            string userAgent = null;
-            var url = TestEnvironment.ServeOnce(Encoding.UTF8.GetBytes("pong"), "text/plain", x => userAgent = x.UserAgent);
+            string userAgent = null, header = null;
+            var url = TestEnvironment.ServeOnce(Encoding.UTF8.GetBytes("pong"), "text/plain", x => { userAgent = x.UserAgent; header = x.Headers["X-B"]; });
             var main = Run(Step(ActionType.HttpRequest,
                 In(LanguageKey.url, url),
                 In(LanguageKey.webServer, "GET"),
+                In(LanguageKey.http_header, "X-A: 1\nX-B: 2\n"),
                 In(LanguageKey.user_agent, "EfficiencyTool/1.0"),
                 In(LanguageKey.http_body, LanguageKey.content.ToString()),
                 In(LanguageKey.exception_throw, true),
                 Out(LanguageKey.data), Out(LanguageKey.operateSucceed)));
 
             Assert.Equal("EfficiencyTool/1.0", userAgent);
+            Assert.Equal("2", header);
             Assert.Equal("pong", main.Output(LanguageKey.data));
             Assert.Equal(true, main.Output(LanguageKey.operateSucceed));
         }

@@ -52,6 +52,7 @@ namespace EfficiencyTool.Tests.Action
             Assert.Equal(2, main.Output(LanguageKey.LineNumber));
             Assert.Equal(7, main.Output(LanguageKey.NumberOfChar));
             Assert.Equal(6, main.Output(LanguageKey.ExceptBlankNo));
+            Assert.Equal(2, Run(Step(ActionType.WordCounterAction, In(LanguageKey.String, "ab\nc"), Out(LanguageKey.LineNumber))).Output(LanguageKey.LineNumber));
         }
 
         [Theory]
@@ -85,6 +86,19 @@ namespace EfficiencyTool.Tests.Action
 
             Assert.Equal("cba", main.Variable("flipped"));
             Assert.Equal(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("cba")), main.Variable("encoded"));
+        }
+
+        [Theory]
+        [InlineData(nameof(LanguageKey.RemoveDuplicateRows), "a\r\nb\r\na\r\n\r\nb")]
+        [InlineData(nameof(LanguageKey.RemoveEmptyRows), "a\r\n\r\nb\r\n ")]
+        public void TextProcessingRemovesRows(string processing, string text)
+        {
+            var main = Run(Step(ActionType.TextProcessing,
+                In(LanguageKey.InputText, text),
+                In(LanguageKey.ProcessingType, processing),
+                Out(LanguageKey.Result)));
+
+            Assert.Equal("a\r\nb", main.Output(LanguageKey.Result));
         }
 
         [Fact]
@@ -306,6 +320,15 @@ namespace EfficiencyTool.Tests.Action
                 Out(LanguageKey.替换结果)));
 
             Assert.Equal("a+b+c", main.Output(LanguageKey.替换结果));
+
+            var escaped = Run(Step(ActionType.替换文本,
+                In(LanguageKey.替换方式, LanguageKey.文本模式.ToString()),
+                In(LanguageKey.原文, "a-b"),
+                In(LanguageKey.旧值, "-"),
+                In(LanguageKey.新值, "\\n"),
+                In(LanguageKey.新值是否转义, LanguageKey.True.ToString()),
+                Out(LanguageKey.替换结果)));
+            Assert.Equal("a\nb", escaped.Output(LanguageKey.替换结果));
         }
 
         [Fact]

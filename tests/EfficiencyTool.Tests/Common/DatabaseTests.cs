@@ -113,6 +113,13 @@ namespace EfficiencyTool.Tests.Common
             GlobalVariable.UserName = "bob";
             Assert.Null(helper.GetConfigByKey(ConfigKey.AutoStart));
             Assert.Equal("1", helper.GetConfigByKey(ConfigKey.FirstStartTime).Value);
+
+            GlobalVariable.UserName = "carol_" + Guid.NewGuid().ToString("N");
+            var config = new Config { Key = ConfigKey.AutoStart.ToString(), Value = "True" };
+            helper.InsertOrReplace(config);
+            config.Value = "False";
+            helper.Update(config);
+            Assert.Equal("False", Assert.Single(helper.ReadFullTable(), x => x.Key == ConfigKey.AutoStart.ToString()).Value);
         }
 
         [Fact]
