@@ -1,113 +1,208 @@
-using System;
-using System.Windows;
-using EfficiencyTool.Common;
+using System.Collections.Generic;
+using System.Globalization;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Helper.EventHandler;
+using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.Constants;
+using EfficiencyTool.Common.Models.DBs;
+using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Models.UserControls;
-using YYYExtends;
+using ScreenshotOCRCommon.Heplers;
+using Stylet;
+using System;
+using System.Threading.Tasks;
+using CommonRegister.Helpers;
 
 namespace EfficiencyTool.ViewModels.UserControls
 {
     /// <summary>
-    /// 通用设置 视图模型
+    /// General settings page covering autostart, startup notice, update reminder and language.
     /// </summary>
     public class GeneralSetViewModel : ViewModelBase
     {
-        #region 属性
+        #region 变量
 
+        /// <summary>
+        /// 通用设置数据模型
+        /// </summary>
         private GeneralSetModel _GeneralSet;
 
-        public GeneralSetModel GeneralSet
-        {
-            get => this._GeneralSet;
-            set
-            {
-                this._GeneralSet = value;
-                this.NotifyOfPropertyChange();
-            }
-        }
-
-        #endregion
+        #endregion 变量
 
         #region 构造函数
 
+        /// <summary>
+        /// 构造函数
+        /// </summary>
         public GeneralSetViewModel()
-        { }
-
-        #endregion
-
-        #region 命令
-
-        public void SetConfigCmd(string key)
         {
-            switch (key)
+            // 初始化数据模型
+            this.GeneralSet = new GeneralSetModel();
+
+            // 加载设置
+            Task.Run(() =>
             {
-                case "Wnd":
-                    // Toggles between 0 and 1. Any value other than 0 becomes 0, e.g. 2 → 0.
-                    this.GeneralSet.Config.WindowMode = this.GeneralSet.Config.WindowMode == 0 ? 1 : 0;
-                    break;
-            }
-        }
-
-        public void LanguageChangedCmd()
-        {
-            switch (this.GeneralSet.CurLanguageKey)
-            {
-                // The language is assigned only when it differs, so choosing the active language
-                // again doesn't reapply it.
-                case LanguageKey.VerySimpleChineseKey:
-                    if (WpfTheme.Default.CurrentLanguage != "cn")
-                        WpfTheme.Default.Language = "cn";
-                    break;
-
-                case LanguageKey.TraditionalChineseKey:
-                    if (WpfTheme.Default.CurrentLanguage != "cn_fc")
-                        WpfTheme.Default.Language = "cn_fc";
-                    break;
-
-                case LanguageKey.EnglishKey:
-                    if (WpfTheme.Default.CurrentLanguage != "en")
-                        WpfTheme.Default.Language = "en";
-                    break;
-            }
-
-            // The rest runs 50 ms later on a continuation thread. Invoke moves the config, list
-            // and text updates back onto the UI thread. It runs for every key, even one not
-            // matched above.
-            this.Delay(50).ContinueWith(u =>
-            {
-                this.Invoke(() =>
+                // 设置值
+                try
                 {
-                    // Stores the ChoiceAttribute index of the selected key, not the enum's own
-                    // value.
-                    SP.Config.Lang = (int)this.GeneralSet.CurLanguageKey.GetAttribute<ChoiceAttribute>().Index;
-                    this.GeneralSet.ArLanguageInfo.PushByParam(this.GeneralSet.CurLanguageKey);
-                    LoadText.Language(this.GeneralSet.CurLanguageKey);
-                });
+                    // This runs on a worker thread, so the model is filled off the UI thread. On
+                    // any failure the error is logged and the untouched fields keep their
+                    // defaults.
+                    var configHelper = new ConfigSqliteHelper();
+                    var configs = configHelper.ReadFullTable();
+                    foreach (var config in configs)
+                    {
+                        if (Equals(config.Key, $"{ConfigKey.AutoStart}"))
+                        {
+                            // Only the exact value "True" turns a flag on, and missing keys stay
+                            // at their defaults.
+                            this.GeneralSet.AutoStart = Equals("True", config.Value);
+                        }
+                        else if (Equals(config.Key, $"{ConfigKey.ShowStartSuccess}"))
+                        {
+                            this.GeneralSet.ShowStartSuccess = Equals("True", config.Value);
+                        }
+                        else if (Equals(config.Key, $"{ConfigKey.UpdateReminder}"))
+                        {
+                            this.GeneralSet.UpdateReminder = Equals("True", config.Value);
+                        }
+                    }
+
+                    // This assignment can trigger LanguageChangedCmd, which skips its first call
+                    // for this reason.
+                    this.GeneralSet.Language = LanguageUtil.GetCurrentLanguage();
+
+                    // 开机启动检索检查
+                    AutoStart();
+                }
+                catch (Exception ex)
+                {
+                    LogUtil.Logger.Error(ex.Message, ex);
+                }
             });
         }
 
+        #endregion 构造函数
+
+        #region 属性
+
+        /// <summary>
+        /// 通用设置数据模型
+        /// </summary>
+        public GeneralSetModel GeneralSet
+        {
+            get { return this._GeneralSet; }
+            set
+            {
+                if (Equals(this._GeneralSet, value))
+                {
+                    return;
+                }
+
+                this._GeneralSet = value;
+                OnPropertyChanged();
+            }
+        }
+
+        #endregion 属性
+
+        #region 命令
+
+        /// <summary>
+        /// 保存配置命令
+        /// </summary>
+        /// <param name="key">配置项的key值</param>
+        public void SetConfigCmd(string key)
+        {
+            // 保存或替换配置
+            var config = new Config
+            {
+                Key = key
+            };
+
+            // An unrecognised key is still saved, but with no Value set.
+            if (Equals(key, $"{ConfigKey.AutoStart}"))
+            {
+                config.Value = this.GeneralSet.AutoStart.ToString();
+
+                // 开机启动检索检查
+                AutoStart();
+
+                // 发送统计请求
+                if (this.GeneralSet.AutoStart)
+                {
+                    // Usage is reported only when autostart is turned on, not when it is turned
+                    // off.
+                    this.AsynSend("Set_Up", "Auto_Start", "");
+                }
+            }
+            else if (Equals(key, $"{ConfigKey.ShowStartSuccess}"))
+            {
+                config.Value = this.GeneralSet.ShowStartSuccess.ToString();
+            }
+            else if (Equals(key, $"{ConfigKey.UpdateReminder}"))
+            {
+                config.Value = this.GeneralSet.UpdateReminder.ToString();
+            }
+
+            var configHelper = new ConfigSqliteHelper();
+            // InsertOrReplace keeps one row per key, so repeated toggles overwrite the same row.
+            configHelper.InsertOrReplace(config);
+        }
+
+        /// <summary>
+        /// 语言切换事件
+        /// </summary>
+        public void LanguageChangedCmd()
+        {
+            // 初始化不调用方法
+            if (!this.GeneralSet.IsLanguageChanged)
+            {
+                // The first call comes from loading the current language and must not apply it
+                // again.
+                this.GeneralSet.IsLanguageChanged = true;
+                return;
+            }
+
+            LanguageUtil.SetCurrentLanguage(this.GeneralSet.Language, true);
+
+            // The OCR language is updated only on a 64-bit system.
+            if (Environment.Is64BitOperatingSystem)
+            {
+                SetOCRLanguage();
+            }
+
+            // 设置控件资源
+            ResourceDictionaryHelper.InitLanguageResource(new CultureInfo(LanguageUtil.GetValue(LanguageKey.LanguageValue)));
+
+            // 发指令到MainWindow刷新通知图标菜单
+            var data = new Dictionary<string, object> { { "RestartNotifyIcon", null } };
+            // Notify icon refresh is published on LoginViewModelToken.
+            EventAggregator.Publish(data, EventAggregatorToken.LoginViewModelToken);
+
+            // 发指令到CombinationActionEditor刷新语言
+            data = new Dictionary<string, object> { { "RefreshLanguage", null } };
+            // Every registered combination action editor gets its own refresh message.
+            foreach (var token in EventAggregatorToken.CombinationActionEditorViewModelTokens)
+            {
+                EventAggregator.Publish(data, token);
+            }
+
+            // 发送统计请求
+            this.AsynSend("Set_Up", "Select_Language", LanguageUtil.GetValue(LanguageKey.LanguageValue).ToLower());
+        }
+
+        #endregion 命令
+
+        #region 方法
+
+        /// <summary>
+        /// 开机自动启动
+        /// </summary>
         public void AutoStart()
         {
-            // On failure only a warning is shown. GeneralSet.AutoStart keeps the value the user
-            // just chose.
-            switch (this.GeneralSet.AutoStart)
-            {
-                case true:
-                    if (!Shell.SetAutoStart(XmlConfigHelper.StartFileName))
-                    {
-                        this.IoC.Get<MsgBoxViewModel>().MsgBox(CmnLangDictHelper.Ins.GetLangTextByKey("SetAutoStartFailTip"), MsgState.Warn);
-                    }
-                    break;
-
-                case false:
-                    if (!XmlConfigHelper.SetAutoStart(Utils.ProcessExecutablePath))
-                    {
-                        this.IoC.Get<MsgBoxViewModel>().MsgBox(CmnLangDictHelper.Ins.GetLangTextByKey("CancelAutoStartFailTip"), MsgState.Warn);
-                    }
-                    break;
-            }
+            // The autostart flag is passed straight to CreateDesktopShortcut.
+            FileUtil.CreateDesktopShortcut(this.GeneralSet.AutoStart);
         }
 
         /// <summary>
@@ -115,10 +210,17 @@ namespace EfficiencyTool.ViewModels.UserControls
         /// </summary>
         public void SetOCRLanguage()
         {
-            // Written straight to the XML config under the "OCRLanguage" key each time this runs.
-            XmlConfigHelper.SetConfigValue("OCRLanguage", this.GeneralSet.Config.OCRInfo.OCRLanguage);
+            var language = LanguageUtil.GetValue(LanguageKey.LanguageValue);
+            // The OCR helper takes "en" in place of "en-US". Other language values are passed on
+            // unchanged.
+            if (Equals("en-US", language))
+            {
+                language = "en";
+            }
+            FunctionHepler.SetInfos(CultureInfo.CreateSpecificCulture(language), "截图OCR");
         }
 
-        #endregion
+
+        #endregion 方法
     }
 }

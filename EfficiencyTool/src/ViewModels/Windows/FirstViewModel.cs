@@ -1,80 +1,85 @@
+#nullable enable
+using System;
+using System.Threading.Tasks;
+using CommonRegister.Helpers;
 using EfficiencyTool.Common.Extends;
+using EfficiencyTool.Common.Models.Variables;
 using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Events;
-using EfficiencyTool.Common;
-using System.Runtime.CompilerServices;
-using EfficiencyTool.Common.Global;
+using EfficiencyTool.Control.Utils;
+using Stylet;
 
 namespace EfficiencyTool.ViewModels.Windows
 {
     /// <summary>
-    /// First-run wizard; Page is the index of the current step.
+    /// First-run guide with numbered pages starting at 1.
     /// </summary>
     public class FirstViewModel : ViewModelBase
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        private int _page;
+
         public FirstViewModel()
         {
+            _page = 1;
+            // The runtime library check runs in the background so the guide window is not held up,
+            // and only on 64-bit systems.
+            Task.Run(() =>
+            {
+                if (Environment.Is64BitOperatingSystem)
+                {
+                    CommonUtil.CheckVCLib(false);
+                }
+            });
         }
 
-        public int Page { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; } = 0;
-        /// <summary>
-        /// 登陆
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int Page
+        {
+            get => _page;
+            set => SetAndNotify(ref _page, value);
+        }
+
         public void LoginCmd()
         {
+            // Sign-in runs in the background so the guide can close at once. It records the same
+            // User_Register event as the reminder window.
+            Task.Run(RegisterUser);
+            Close();
         }
-        /// <summary>
-        /// 上一步
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void BackCmd() => Page--;
-        /// <summary>
-        /// 下一页
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void NextStepCmd() => Page++;
 
         /// <summary>
-        /// 页面跳转结束
+        /// Page has no bounds here; the view must keep Back and Next from moving past the first and
+        /// last pages.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void BackCmd()
+        {
+            Page--;
+        }
+
+        public void NextStepCmd()
+        {
+            Page++;
+        }
+
         public void FinishedCmd()
         {
-            // FinishFirstPage touches the view, so it must run on the UI thread; Invoke blocks the
-            // caller until it finishes.
-            if (DispatcherHelper.UIDispatcher.CheckAccess())
-                FinishFirstPage();
-            else
-                DispatcherHelper.UIDispatcher.Invoke(FinishFirstPage);
+            Close();
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void FinishFirstPage()
+
+        private void RegisterUser()
         {
-            // If initialization has not completed yet, the main window is opened directly instead
-            // of raising FirstPageCompleted.
-            if (!EventHandlerManager.Instance.EventList.Contains(Common.Global.GlobalEvent.QuickerInitializationCompleted))
+            try
             {
-                Open();
-            }
-            else
-            {
-                EventHandlerManager.Instance.Process(Common.Global.GlobalEvent.FirstPageCompleted);
-                // Removing the event after processing keeps it from being handled again on a later
-                // finish.
-                EventHandlerManager.Instance.RemoveEvent(Common.Global.GlobalEvent.FirstPageCompleted);
-                if (EventHandlerManager.Instance.EventList.Contains(Common.Global.GlobalEvent.QuickerInitializationCompleted))
+                AsynSend("Trial_Reminder", "User_Register", GlobalVariable.DaysRemaining.ToString());
+                Execute.OnUIThreadSync(() =>
                 {
-                    if (ConfigurationManager.Current.HideMainWindow)
-                        View.Hide();
-                }
-
+                    GlobalVariable.IsShowRegister = true;
+                    RegisterWithoutWrapperHelper.ShowRegister();
+                    GlobalVariable.IsShowRegister = false;
+                });
             }
-            // Configuration is written on both branches so the wizard result is kept.
-            ConfigurationManager.Current.Write();
+            catch (Exception ex)
+            {
+                LogUtil.Logger.Error(ex.Message, ex);
+            }
         }
-
-
     }
 }

@@ -1,1337 +1,1478 @@
-using EfficiencyTool.Common;
-using EfficiencyTool.Common.Enums;
-using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Common.Flags;
-using EfficiencyTool.Common.Helpers;
-using EfficiencyTool.Common.Models.DBs;
-using EfficiencyTool.Common.Models.OCRScreenshots;
-using EfficiencyTool.Common.Utils;
-using EfficiencyTool.Control.Enums;
-using EfficiencyTool.Control.Helpers;
-using EfficiencyTool.Control.Utils;
-using EfficiencyTool.Helpers;
-using EfficiencyTool.Interface;
-using EfficiencyTool.Models;
-using EfficiencyTool.Models.Windows;
-using EfficiencyTool.Utils;
-using EfficiencyTool.ViewModels.Dialogs;
-using EfficiencyTool.Views.Windows;
-using EfficiencyTool.Event;
-using ScreenshotOCRCommon;
 using Stylet;
-using UpdateCom;
-using WindowsInput;
-using WindowsInput.Events;
-using WindowsInput.Events.Sources;
-
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Interop;
-using EfficiencyTool.Common.Models.Params;
 using System.Windows.Forms;
-using EfficiencyTool.Common.Libs;
-using TSMonitorCLR.Collections;
-using SecurityLaunchCLR;
-using EfficiencyTool.Common.Managers;
-using EfficiencyTool.Common.Utils.Loggers;
-using EfficiencyTool.Common.Models.Debuggers;
-using EfficiencyTool.Common.Models.MouseMoveLines;
-using CommonRegister;
-using System.Drawing;
-using EfficiencyTool.Source;
-using EfficiencyTool.Common.Helpers.ActionRecorders;
-using System.Windows.Forms.Integration;
-using EfficiencyTool.ViewModels.Contents;
-using GongSolutions.Wpf.DragDrop;
-using EfficiencyTool.ActionEditor;
-using EfficiencyTool.Action;
-using EfficiencyTool.Models.Events;
-using System.Windows.Input;
-using EfficiencyTool.Write;
+using WindowsInput.Events;
+using WindowsInput.Events.Sources;
+using System.IO;
+using EfficiencyTool.Common.Models.Variables;
+using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Utils;
+using EfficiencyTool.Models.Windows;
+using EfficiencyTool.Views.Windows;
+using EfficiencyTool.Common.Extends;
+using EfficiencyTool.Common.Models.DBs;
+using EfficiencyTool.Common.Models.Constants;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using System.Text;
+using EfficiencyTool.Common.WinApis;
+using Microsoft.VisualBasic;
+using WindowsInput.Native;
+using System.Windows.Automation;
+using Newtonsoft.Json.Linq;
+using MessageBox = System.Windows.MessageBox;
+using TSCommon;
+using EfficiencyTool.Common.Delegates;
+using System.Diagnostics;
+using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Control.Enums;
 using EfficiencyTool.Control.Extends;
-using Point = System.Windows.Point;
-using EfficiencyTool.Common.Helpers.ActionLibraries;
-using EfficiencyTool.Utils.Clipboards;
+using EfficiencyTool.Control.Utils;
+using EfficiencyTool.Control.Windows;
+using ScreenshotOCRCommon.Heplers;
+using SecurityLaunchCLR;
+using System.Windows.Controls;
+using Quicker.Server.Services;
+using System.Diagnostics.Tracing;
+using GA = EfficiencyTool.Common.GA;
+
+
+#pragma warning disable CA1416
 
 namespace EfficiencyTool.ViewModels.Windows
 {
-    /// <summary>
-    /// 登录窗口
-    /// </summary>
     public partial class LoginViewModel : ViewModelBase, IHandle<Dictionary<string, object>>
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public LoginViewModel(Stylet.IWindowManager windowManger, IEventAggregator eventAggregator)
+        #region Properties
+
+        private LoginModel login;
+
+        public LoginModel Login
         {
-            this.WindowManger = windowManger;
-            this.EventAggregator = eventAggregator;
-            this.EventAggregator.Subscribe(this);
+            get
+            {
+                return login;
+            }
+
+            set
+            {
+                if (login != value)
+                {
+                    login = value;
+
+                    OnPropertyChanged("Login");
+                }
+            }
+        }
+
+        private MainWindowViewModel main;
+
+        public MainWindowViewModel Main
+        {
+            get
+            {
+                return main;
+            }
+
+            set
+            {
+                if (main != value)
+                {
+                    main = value;
+
+                    OnPropertyChanged("Main");
+                }
+            }
         }
         /// <summary>
-        /// 登录数据
+        /// Timestamp of the last accepted show in Visual Studio (devenv); MouseButton ignores
+        /// presses closer than 100 ms to it. The constructor seeds it with the start time.
         /// </summary>
-        public LoginModel Login { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; } = DataService.Current.Login;
-        /// <summary>
-        /// 主窗口数据
-        /// </summary>
-        public MainWindowViewModel Main { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; } = DataService.Current.Main;
-        /// <summary>
-        /// 登录
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        private DateTime DateTime;
+
+        #endregion Properties
+
+        #region Construction
+
+        public LoginViewModel(IWindowManager windowManger, IEventAggregator eventAggregator)
+        {
+            DateTime = DateTime.Now;
+
+            WindowManger = windowManger;
+            EventAggregator = eventAggregator;
+            Login = new LoginModel();
+
+            // First run means the action table has no rows at all, ignoring the user name.
+            GlobalVariable.IsFirstRun = (0 == new ActionInfoSqliteHelper().ReadFullTableNotUserName().Count);
+
+            // Everything below runs only when MutexResult is false.
+            if (!GlobalVariable.MutexResult)
+            {
+                Main = new MainWindowViewModel();
+                EventAggregator.Subscribe(this, EventAggregatorToken.LoginViewModelToken);
+
+                RestartNotifyIcon();
+
+                WindowsInputInitialization();
+                // Nobody is signed in yet: the not-signed-in user's hotkeys, QuickLaunch key and
+                // mouse buttons are registered (a fresh install gets its default configuration).
+                WindowsInputAgainInitialization();
+
+                ShowWindow(Main);
+
+                var usedActionRecords = new UsedActionRecordSqLiteHelper().ReadFullTable();
+                // IsUsersStay is true when no used-action record was updated today. The dates are
+                // compared as yyyy-MM-dd strings.
+                GlobalVariable.IsHasUsedActionRecord = usedActionRecords.Count() > 0;
+
+                var fetchTime = DateTime.Now.ToString("yyyy-MM-dd");
+                GlobalVariable.IsUsersStay = usedActionRecords.FirstOrDefault(e => e.UpdateTime.ToString("yyyy-MM-dd") == fetchTime) == null;
+                Task.Run(() =>
+                {
+                    try
+                    {
+                        var searcher = new System.Management.ManagementObjectSearcher("Select * from Win32_Processor");
+                        // Only the name of the last processor returned is kept.
+                        foreach (var item in searcher.Get())
+                        {
+                            GlobalVariable.CPUName = item["Name"].ToString();
+                        }
+
+                        searcher.Dispose();
+                    }
+                    catch (Exception ex)
+                    {
+                        LogUtil.Logger.Error(ex.Message, ex);
+                    }
+                });
+                GA.GAHelper.AsynSend("Action_Information", "Action_Count", new ActionInfoSqliteHelper().ReadFullTable().Where(e => !string.IsNullOrEmpty(e.Title)).Count().ToString());
+                // OCR is set up only on 64-bit Windows, and only when the checks in
+                // IsHaveInstructionSet pass.
+                if (Environment.Is64BitOperatingSystem)
+                {
+                    IsHaveInstructionSet();
+                }
+                RefreshActionLibraryListTimer();
+            }
+        }
+
+        #endregion Construction
+
+        #region Command
+
+        #region LoginCmd
+
         public void LoginCmd()
         {
-            //每次启动时加载是否显示全部子菜单栏目都关闭,刷新各个工具名称列表
-            LoadDefaultConfigs(LibHelper.ConfigDBHelper.Value.GetConfigs());
-            DataService.Current.IsOneClickFoldAll = false;
-            DataService.Current.IsTwoClickFoldAll = false;
-            DataService.Current.IsThreeClickFoldAll = false;
-            if (Login.IsRegistered)
-            {
-                Login.Registered = true;
-                Login.Login = false;
-                RefreshActionLibraryListTimer();
-                this.NotifierShow("已拥有场景库编辑权限!", 3);
-            }
-            else
-            {
-                Login.Login = LoginDataHelper.Value.LoginUser();
-                if (!Login.Login)
-                {
-                    RefreshActionLibraryListTimer();
-                }
-            }
-            this.ShowMainWindowCmd();
         }
+
+        #endregion LoginCmd
+
+        #region NotifyIconCmd
+
         /// <summary>
-        /// 托盘图标
+        /// NotifyIcon 点击命令
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void NotifyIconCmd()
-        {
-            this.NotifyIconDispose();
-            this.RestartNotifyIcon();
-        }
-        /// <summary>
-        /// 显示主窗口
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ShowMainWindowCmd()
-        {
-           this.ShowMainWindow();
-        }
-        /// <summary>
-        /// 启动/暂停监听
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void SetCmd()
-        {
-            if (Login.Registered)
-            {
-                // WindowsInput 低级钩子 
-                if (DataService.Current.IsWindowsInputMode)
-                {
-                    if (InputHelper.Value.KeyboardState == WindowsInput.Events.Sources.State.Disabled)
-                    {
-                        InputHelper.Value.KeyboardEnable();
-                    }
-
-                    if (InputHelper.Value.MouseState == WindowsInput.Events.Sources.State.Disabled)
-                    {
-                        InputHelper.Value.MouseEnable();
-                    }
-
-                    NotifierShow("监听功能已重新启动");
-                }
-                // WindowsInput 鼠标键盘事件 
-                else
-                {
-                    ActionListener.Hook();
-                    NotifierShow("监听功能已重新启动");
-                }
-            }
-        }
-        /// <summary>
-        /// 暂停/启动监听
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void StopCmd()
-        {
-            if (Login.Registered)
-            {
-                // WindowsInput 低级钩子 
-                if (DataService.Current.IsWindowsInputMode)
-                {
-                    if (InputHelper.Value.KeyboardState != WindowsInput.Events.Sources.State.Disabled)
-                    {
-                        InputHelper.Value.KeyboardDisable();
-                    }
-
-                    if (InputHelper.Value.MouseState != WindowsInput.Events.Sources.State.Disabled)
-                    {
-                        InputHelper.Value.MouseDisable();
-                    }
-
-                    NotifierShow("监听功能已暂停");
-                }
-                // WindowsInput 键鼠事件 
-                else
-                {
-                    ActionListener.UnHook();
-                    NotifierShow("监听功能已暂停");
-                }
-            }
-        }
-        /// <summary>
-        /// 重启
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void RestartCmd()
-        {
-            if (this.DialogMessage(new DialogParams(this)
-            {
-                Message = "确认重启？",
-                ContentData = "即将重启应用程序。",
-                SubsequentAction = DialogAction.Close
-            }) == true)
-            {
-                return;
-            }
-            Login = new LoginModel();
-            IconManager.Value.DisposeCache();
-
-            DataService.Current.ActionDatas = new List<ActionData>();
-            foreach (var item in DataService.Current.ActionLists)
-            {
-                item.ActionIds = new List<string>();
-            }
-
-            DataService.Current.ConfigDatas = new List<Config>();
-            this.ActionLibraryListTimer.Interval = 3000;
-            IsInstantiationMainWindow = false;
-
-            while (ConstantManage.IsExecutionTask)
-            {
-                ConstantManage.IsCancellationRequested = true;
-            }
-            this.SetCmd();
-            this.LoginCmd();
-        }
-        /// <summary>
-        /// 退出
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void QuitCmd()
-        {
-            if (this.DialogMessage(new DialogParams(this)
-            {
-                Message = "确认退出？",
-                ContentData = "即将退出应用程序。",
-                SubsequentAction = DialogAction.Close
-            }) == true)
-            {
-                return;
-            }
-
-            this.NotifyIconDispose();
-            System.Windows.Application.Current.Shutdown();
-        }
-        /// <summary>
-        /// 隐藏主窗口
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void HideMainWindow()
-        {
-            DataService.Current.ConfigDatas = LibHelper.ConfigDBHelper.Value.GetConfigs();
-
-            DataService.Current.UpgradeAddRegistered = LibHelper.GetUpgradeIsAdd(0);
-            DataService.Current.UpgradeBuyRegistered = LibHelper.GetUpgradeIsBuy(0);
-            DataService.Current.UpgradeAddNoBuyRegistered = LibHelper.GetUpgradeIsAddNoBuy(0);
-            DataService.Current.UpgradeIdentification = LibHelper.GetUpgradeIdentification(0);
-
-            DataService.Current.SystemParameter = WindowEntity.machinecode;
-            Login.UserID = WindowEntity.u;
-            DataService.Current.SessionId = WindowEntity.sn;
-
-            DataService.Current.ForegroundWindowHandle = User32.GetForegroundWindow();
-            DataService.Current.Screen = System.Windows.Forms.Screen.PrimaryScreen;
-
-            //运行起来后如有历史记录自动复合上次保存的记录
-            ActionLibraryListHelper Helper = new ActionLibraryListHelper();
-            Helper.Restore();
-
-#if DEBUG
-            Login.Registered = true;
-            this.RefreshActionLibraryListTimer();
-            GetPrimaryScreenDpi();
-            this.ShowMainWindow();
-#else
-            this.LoginCmd();
-#endif
-
-            this.CheckUpdate();
-            this.InstantiationMainWindow();
-            ActionLibraryHelper.Value.Ready = true;
-            LogHelper.Info(String.Format("用户音译语言:" + Language, Language));
-
-            ActionLibraryHelper.Value.SaveActionLibraryData();
-        }
-        /// <summary>
-        /// 显示主窗口
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ShowMainWindow()
-        {
-            if (IndividualDialog != null)
-            {
-                tabs.SelectedIndex = 0;
-                IndividualDialog.Show();
-                IndividualDialog.Activate();
-                return;
-            }
-            else
-            {
-                IndividualDialog = new IndividualDialog(this);
-                IndividualDialog.Show();
-                tabs.SelectedIndex = 0;
-                return;
-            }
-        }
-        /// <summary>
-        /// 显示主窗口
-        /// </summary>
-        /// <param name="x">x</param>
-        /// <param name="y">y</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ShowMainWindow(int x, int y)
-        {
-
-        }
-        /// <summary>
-        /// 检查更新
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public async void CheckUpdate()
-        {
-            if (KeyboardHook.Value.Check(160, 161, 81))
-            {
-                return;
-            }
-            bool registered = false;
-
-            await Task.WhenAll(Task.Run(() =>
-            {
-                if (LibHelper.SecurityLaunch("EfficiencyToolDispositionManager"))
-                {
-                    registered = LibHelper.ConfigurationFileConfig.GetValueBool("EfficiencyStart");
-                    return;
-                }
-                else
-                {
-                    if (LibHelper.SecurityLaunch("UpdateManager"))
-                    {
-                        registered = LibHelper.ConfigurationFileConfig.GetValueBool("UpdateStart");
-                        return;
-                    }
-                }
-            }));
-
-            if (registered == false)
-            {
-                NotifierShow("[" + LibHelper.NotifierShowText(LanguageKey.ThisNoUpdateManagerInstall) + "].",
-                    5, ToastNotifications.Position.Corner.BottomRight);
-            }
-        }
-        /// <summary>
-        /// 视图加载后
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        protected override void OnViewLoaded()
-        {
-            base.OnViewLoaded();
-            this.HideMainWindow();
-        }
-        /// <summary>
-        /// 获取主屏幕Dpi
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void GetPrimaryScreenDpi()
-        {
-            // 获取系统DPI
-            DataService.Current.PrimaryScreenDpi = DpiHelper.GetScreenDPI();
-
-            // 获取指定显示器的DPI信息
-            LogHelper.Info("Windows OS screen: " + SizeTool.GetWindowsScreenSize());
-
-            var bounds = DataService.Current.Screen.Bounds;
-            var windowsRes = SizeTool.GetWindowsResolution(System.Windows.Forms.Screen.PrimaryScreen.DeviceName);
-            var windowsScale = SizeTool.GetScalingWindowsResolution(System.Windows.Forms.Screen.PrimaryScreen.DeviceName);
-
-            var screenStates = string.Format("Windows的显示分辨率:{0} 缩放后分辨率:{1} 缩放:{2}%",  windowsRes, windowsScale, (int)(windowsScale.Width / (decimal)windowsRes.Width * 100));
-
-            LogHelper.Info($"{screenStates}");
-            InputDebuggerListener.Value.Info($"{screenStates}");
-        }
-        /// <summary>
-        /// 关闭托盘图标
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void NotifyIconDispose()
-        {
-        }
-        /// <summary>
-        /// 重启托盘图标
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void RestartNotifyIcon()
-        {
-            GlobalMouseImage.Instance.AddCustomCursor();
-            NotifyIcon ni = new NotifyIcon
-            {
-                Icon = SystemIcons.Information,
-                Visible = true,
-                Text = "效率小工具"
-            };
-            if (!GlobalMouseImage.Instance.enabled)
-            {
-                ni.Icon = SystemIcons.Information;
-                BalloonMessage("最佳性能", "您的屏幕已最佳性能运行.", () => ni.Icon = SystemIcons.Information);
-            }
-            else
-            {
-                BalloonMessage("效率小工具正在运行", "效率小工具正在运行.");
-            }
-            ni.MouseDown += new System.Windows.Forms.MouseEventHandler(ni_MouseDown);
-            void BalloonMessage(string title, string message, System.Action action = null)
-            {
-                ni.BalloonTipTitle = title;
-                ni.BalloonTipText = message;
-                ni.BalloonTipIcon = ToolTipIcon.Info;
-                ni.BalloonTipClicked += (sender, e) =>
-                {
-                    action?.Invoke();
-                };
-                ni.ShowBalloonTip(10000);
-            }
-            void ni_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
-            {
-                if (e.Button == MouseButtons.Right)
-                {
-                    GlobalMouseImage.Instance.ToggleResetCursor(ni);
-                    return;
-                }
-                if (e.Button == MouseButtons.Middle)
-                {
-                    return;
-                }
-                if (e.Button == MouseButtons.Left)
-                {
-                    ShowWindow window = new ShowWindow(false);
-                    window.RefreshLanguage();
-                    IndividualNotifyDialog notifyDialog = new IndividualNotifyDialog(window);
-                    notifyDialog.Show();
-                    return;
-                }
-            }
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-        }
-        /// <summary>
-        /// 上下文
-        /// </summary>
-        /// <param name="message">data</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void Handle(Dictionary<string, object> message)
-        {
-            if (message == null)
-            {
-                return;
-            }
-            if (!message.ContainsKey("message"))
-            {
-                return;
-            }
-            string m = (string)message["message"];
-            if (m == null)
-            {
-                return;
-            }
-            if (m == "login")
-            {
-                DataService.Current.MouseDelayed = 30;
-
-                DataService.Current.SessionId = WindowEntity.sn;
-                Login.UserID = WindowEntity.u;
-
-                Login.Registered = true;
-                this.RefreshActionLibraryListTimer();
-
-                this.NotifierShow("成功获取场景库编辑权限!", 3);
-            }
-            else if (m == "close")
-            {
-                var data = message["data"];
-                if (data == null)
-                {
-                    return;
-                }
-                else
-                {
-                    string d = (string)data;
-                    if (d == "tray")
-                    {
-                        this.NotifyIcon.Visible = true;
-                        ConstantManage.IsWindowOpen = false;
-                        return;
-                    }
-                }
-            }
-        }
-        /// <summary>
-        /// 实例化主窗口
-        /// </summary>
-        /// <param name="value">值</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void InstantiationMainWindow(bool value = false)
-        {
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-            this.ShowMainWindow();
-        }
-        /// <summary>
-        /// 监听器触发时
-        /// </summary>
-        /// <param name="keyCode">键码</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ListenerTriggered(WindowsInput.Events.KeyCode keyCode)
-        {
-            var keyCodes = new List<WindowsInput.Events.KeyCode>
-            {
-                keyCode
-            };
-            ListenerActionTriggered(null, keyCodes);
-        }
-        /// <summary>
-        /// 监听器操作触发时
-        /// </summary>
-        /// <param name="actionId">操作id</param>
-        /// <param name="keyCodes">键码</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ListenerActionTriggered(string actionId, List<WindowsInput.Events.KeyCode> keyCodes)
-        {
-            ConstantManage.ListenerActionId.DeQueue(this.Id);
-            if (string.IsNullOrWhiteSpace(actionId))
-            {
-                return;
-            }
-            var cfg = ConfigHelper.Value.GetValue();
-
-            this.Excute(actionId, cfg.WaitPreviousActionFinished);
-        }
-        /// <summary>
-        /// Windows Input 初始化
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void WindowsInputInitialization()
-        {
-            // WindowsInput 鼠标键盘事件
-            if (DataService.Current.IsWindowsInputMode == false)
-            {
-                ActionListener.Value.Triggered -= new EventHandler<KeyChordEventArgs>(ActionListener_TriggeredHandler);
-                ActionMouseListener.Value.MouseDown -= new EventHandler<EventSourceEventArgs<ButtonDown>>(ActionMouseListener_MouseDownHandler);
-
-                ActionListener.Value.Triggered += new EventHandler<KeyChordEventArgs>(ActionListener_TriggeredHandler);
-                ActionMouseListener.Value.MouseDown += new EventHandler<EventSourceEventArgs<ButtonDown>>(ActionMouseListener_MouseDownHandler);
-            }
-            // WindowsInput 低级钩子
-            else
-            {
-                InputHelper.Value.KeyboardDown -= KeyboardDown;
-                InputHelper.Value.KeyboardUp -= KeyboardUp;
-                InputHelper.Value.MouseMove -= MouseMove;
-                InputHelper.Value.MouseDown -= MouseDown;
-                InputHelper.Value.MouseUp -= MouseUp;
-                InputHelper.Value.MouseScroll -= MouseScroll;
-                InputHelper.Value.KeyboardEventSourceEnabledChanged -= KeyboardEventSource_EnabledChanged;
-                InputHelper.Value.MouseEventSourceEnabledChanged -= MouseEventSource_EnabledChanged;
-
-                InputHelper.Value.KeyboardDown += KeyboardDown;
-                InputHelper.Value.KeyboardUp += KeyboardUp;
-                InputHelper.Value.MouseMove += MouseMove;
-                InputHelper.Value.MouseDown += MouseDown;
-                InputHelper.Value.MouseUp += MouseUp;
-                InputHelper.Value.MouseScroll += MouseScroll;
-                InputHelper.Value.KeyboardEventSourceEnabledChanged += KeyboardEventSource_EnabledChanged;
-                InputHelper.Value.MouseEventSourceEnabledChanged += MouseEventSource_EnabledChanged;
-            }
-        }
-        private void ActionListener_TriggeredHandler(object a, KeyChordEventArgs s)
-        {
-            ActionListener_Triggered(a as IKeyboardEventSource, this, s);
-        }
-        private void ActionMouseListener_MouseDownHandler(object a, EventSourceEventArgs<ButtonDown> s)
-        {
-            MouseButton(s);
-        }
-        /// <summary>
-        /// 重新初始化输入助手
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void WindowsInputAgainInitialization()
-        {
-            this.SetCmd();
-            this.LoginCmd();
-        }
-        /// <summary>
-        /// 默认数据显示
-        /// </summary>
-        /// <param name="configs">配置集合</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void LoadDefaultConfigs(List<Config> configs)
-        {
-            #region 1.0 声明
-            this.GroupNameString = "默认";
-            DataService.Current.ConfigDatas = configs.AsQueryable()
-                .Where(a => a.GroupValue.Equals(GroupNameString)).ToList();
-            #endregion
-
-            #region 快捷方式
-            LibHelper.ConfigHelper.SetValue(ConfigKey.QuickWayInputPassword,
-                ConfigHelper.Value.GetValue().QuickWayInputPassword);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.QuickWayNotice, ConfigHelper.
-                Value.GetValue().QuickWayNotice);
-            #endregion
-
-            #region 主菜单
-            LibHelper.ConfigHelper.SetValue(ConfigKey.GlobalConfig, ConfigHelper.
-                Value.GetValue().GlobalConfig);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.Finder, ConfigHelper.
-                Value.GetValue().Finder);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.AdvanceConfig, ConfigHelper.
-                Value.GetValue().AdvanceConfig);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.IsWindowsInputMode, ConfigHelper.
-                Value.GetValue().IsWindowsInputMode);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.IsDebuggerMouseMove, ConfigHelper.
-                Value.GetValue().IsDebuggerMouseMove);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.TimeLimitMinute, ConfigHelper.
-                Value.GetValue().TimeLimitMinute);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.LimitValue, ConfigHelper.
-                Value.GetValue().LimitValue);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.Times, ConfigHelper.
-                Value.GetValue().Times);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.LoopTime, ConfigHelper.
-                Value.GetValue().LoopTime);
-            LibHelper.ConfigHelper.SetValue(ConfigKey.AdvanceTimeSpen, ConfigHelper.
-                Value.GetValue().AdvanceTimeSpen);
-            #endregion
-
-            #region 上次复合成功条件
-            DataService.Current.LastRecordCompositeSuccess = LibHelper.ConfigHelper.
-                Value.GetCfgValue(ConfigKey.MousePositionState);
-            #endregion
-        }
-        /// <summary>
-        /// 初始化锁定颜色数据
-        /// </summary>
-        /// <param name="helper">配置器</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void InitializeLockColor(ConfigSqliteHelper helper)
-        {
-            System.Windows.Media.Color fromColor = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.
-                ConvertFromString(LibHelper.ConfigHelper.GetCfgValue(ConfigKey.SelectedColor));
-
-            System.Windows.Media.Color specificColor = fromColor;
-
-            DataService.Current.LockColor = specificColor;
-
-            switch (LibHelper.ConfigHelper.ReadValue(false, 0, "IndividualConfig", "Transparent"))
-            {
-                case "1":
-                    //Red RGB(220,20,69)
-                    DataService.Current.LockPixelColor = new BaseStruct.SystemColor
-                    {
-                        A = 115,
-                        R = 220,
-                        G = 20,
-                        B = 69
-                    };
-                    break;
-                case "2":
-                    //Yellow RGB(255,255,14)
-                    DataService.Current.LockPixelColor = new BaseStruct.SystemColor
-                    {
-                        A = 115,
-                        R = 255,
-                        G = 255,
-                        B = 14
-                    };
-                    break;
-                case "3":
-                    //Blue RGB(29,173,232)
-                    DataService.Current.LockPixelColor = new BaseStruct.SystemColor
-                    {
-                        A = 115,
-                        R = 29,
-                        G = 173,
-                        B = 232
-                    };
-                    break;
-                case "4":
-                    //Black RGB(0,0,0)
-                    DataService.Current.LockPixelColor = new BaseStruct.SystemColor
-                    {
-                        A = 115,
-                        R = 0,
-                        G = 0,
-                        B = 0
-                    };
-                    break;
-                case "5":
-                    //White RGB(255,255,255)
-                    DataService.Current.LockPixelColor = new BaseStruct.SystemColor
-                    {
-                        A = 115,
-                        R = 255,
-                        G = 255,
-                        B = 255
-                    };
-                    break;
-                case "6":
-                    //自定义颜色
-                    DataService.Current.LockPixelColor = new BaseStruct.SystemColor
-                    {
-                        A = 115,
-                        R = specificColor.R,
-                        G = specificColor.G,
-                        B = specificColor.B
-                    };
-                    break;
-                default:
-                    //Red RGB(220,20,69)
-                    DataService.Current.LockPixelColor = new BaseStruct.SystemColor
-                    {
-                        A = 115,
-                        R = 220,
-                        G = 20,
-                        B = 69
-                    };
-                    break;
-            }
-
-            foreach (BaseStruct.SystemColor color in DataService.Current.NotifyColors)
-            {
-                if (LanguageStringHelperClass.IsLanguageString(color.Date))
-                {
-
-                    color.Date = LanguageStringHelper.Value.GetStringValue(color.Date, Language) + $"({color.R},{color.G},{color.B})";
-                }
-            }
-
-            foreach (BaseStruct.SystemColor color in DataService.Current.LockColors)
-            {
-                if (LanguageStringHelperClass.IsLanguageString(color.Date))
-                {
-
-                    color.Date = LanguageStringHelper.Value.GetStringValue(color.Date, Language) + $"({color.R},{color.G},{color.B})";
-                }
-            }
-        }
-        /// <summary>
-        /// 鼠标按钮输入动作(左键双击键盘侦听)(1/5)
-        /// </summary>
-        /// <param name="source">源</param>
-        /// <param name="x">x</param>
-        /// <param name="y">y</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void LeftDoubleClickListener(IKeyboardEventSource source, object x, KeyChordEventArgs y)
-        {
-
-        }
-        /// <summary>
-        /// 鼠标按钮输入动作(右键按下或抬起-键盘侦听)(2/5)
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        /// <param name="args">参数</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RightButtonListener(IKeyboardEventSource e, object o, KeyChordEventArgs args)
-        {
-
-        }
-        /// <summary>
-        /// 鼠标按钮输入动作(中键按下或抬起-键盘侦听)(3/5)
-        /// </summary>
-        /// <param name="event">事件</param>
-        /// <param name="o">对象</param>
-        /// <param name="e">事件</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MiddleButtonListener(IKeyboardEventSource @event, object o, KeyChordEventArgs e)
-        {
-
-        }
-        /// <summary>
-        /// 低级鼠标侧键二输入动作(键盘侦听)(4/5)
-        /// </summary>
-        /// <param name="event">事件</param>
-        /// <param name="o">对象</param>
-        /// <param name="e">事件</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SideButtonListener(IKeyboardEventSource @event, object o, KeyChordEventArgs e)
-        {
-
-        }
-        /// <summary>
-        /// 动作侦听器 Triggered
-        /// </summary>
-        /// <param name="keyboard">键盘按键</param>
-        /// <param name="x">任意值</param>
-        /// <param name="y">任意值</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void ActionListener_Triggered(IKeyboardEventSource keyboard, object x, KeyChordEventArgs y)
-        {
-            if (DataService.Current.IsExcuteDispose == false)
-            {
-                if (y.KeyChord.KeyCode != WindowsInput.Events.KeyCode.None && y.KeyChord.KeyCode != WindowsInput.Events.KeyCode.KeyPressed)
-                {
-                    if (ConstantManage.IsDebuggerKeyboard)
-                    {
-                        LibHelper.PrintListenerTriggered(y.KeyChord);
-                    }
-                    ConstantManage.ListenerActionId.DeQueue(this.Id);
-                    var actionId = keyboard.Invoke(this.Id, y.KeyChord) as string;
-                    if (string.IsNullOrWhiteSpace(actionId))
-                    {
-                        return;
-                    }
-                    if (ConstantManage.IsDebuggerKeyboard)
-                    {
-                        LibHelper.PrintListenerActionIdTriggered(actionId);
-                    }
-                    var cfg = ConfigHelper.Value.GetValue();
-                    if (cfg.WaitPreviousActionFinished && ConstantManage.IsExecutionTask == true)
-                    {
-                        return;
-                    }
-
-                    LibHelper.ExcuteActionAsync(actionId);
-                }
-            }
-        }
-        /// <summary>
-        /// 键盘按下
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void KeyboardDown(object e, EventSourceEventArgs<KeyDown> o)
-        {
-
-        }
-        /// <summary>
-        /// 键盘抬起
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void KeyboardUp(object e, EventSourceEventArgs<KeyUp> o)
-        {
-
-        }
-        /// <summary>
-        /// 鼠标移动事件
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MouseMove(object e, EventSourceEventArgs<WindowsInput.Events.MouseMove> o)
-        {
-        }
-        /// <summary>
-        /// 窗口监听
-        /// </summary>
-        /// <param name="handle">句柄</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void WindowListener(IntPtr handle)
-        {
-        }
-        /// <summary>
-        /// 鼠标按钮按下
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MouseDown(object e, EventSourceEventArgs<ButtonDown> o)
-        {
-        }
-        /// <summary>
-        /// 鼠标按钮抬起
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MouseUp(object e, EventSourceEventArgs<ButtonUp> o)
-        {
-        }
-        /// <summary>
-        /// 滚轮
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MouseScroll(object e, EventSourceEventArgs<ButtonScroll> o)
-        {
-        }
-        /// <summary>
-        /// 键盘事件源EnabledChanged
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void KeyboardEventSource_EnabledChanged(object e, EnabledChangedEventArgs o)
-        {
-
-        }
-        /// <summary>
-        /// 鼠标事件源EnabledChanged
-        /// </summary>
-        /// <param name="e">事件</param>
-        /// <param name="o">对象</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void MouseEventSource_EnabledChanged(object e, EnabledChangedEventArgs o)
-        {
-
-        }
-        /// <summary>
-        /// 键盘组合键侦听
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void KeyChordListener(IKeyboardEventSource e, object o, KeyChordEventArgs s)
-        {
-
-        }
-        /// <summary>
-        /// 鼠标按钮输入动作(左键侦听)
-        /// </summary>
-        /// <param name="e">事件</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void MouseButton(EventSourceEventArgs<ButtonDown> e)
-        {
-            if (e.Data.Button == ButtonCode.Left)
-            {
-                if (DataService.Current.IsExcuteDispose == false)
-                {
-                    if (DateTime.Now < ConstantManage.left.AddMilliseconds(ConstantManage.DoubleClickCheckAddMilliseconds)) { return; }
-                    ConstantManage.left = DateTime.Now;
-                    if (ConstantManage.IsDebuggerKeyboard)
-                    {
-                        LibHelper.PrintListenerMouseButton("Left");
-                    }
-                    var actionId = ActionListener.Value.MouseDown?.Invoke(this.Id, MouseButtons.Left) as string;
-                    if (string.IsNullOrWhiteSpace(actionId))
-                    {
-                        return;
-                    }
-                    LibHelper.ExcuteActionAsync(actionId);
-                }
-            }
-        }
-        /// <summary>
-        /// 场景列表计时器
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void RefreshActionLibraryListTimer()
-        {
-            this.ActionLibraryListTimer.Interval = 3000;
-            Timeout.RemoveTimer(this.ActionLibraryListTimer);
-            this.ActionLibraryListTimer.Elapsed += (_d, _args) =>
-            {
-                if (this.IsTimeout())
-                {
-                    NotifierShow("場景守護程式失敗.");
-                    return;
-                }
-                this.ActionLibraryList = ActionLibraryHelper.Value.GetActionLibraryData(false);
-                Timeout.RemoveTimer(this.ActionLibraryListTimer);
-                if (this.ActionLibraryList != null && ActionLibraryList.ActionLibraryInfos != null && ActionLibraryList.ActionLibraryInfos.Count > 0)
-                {
-                    if (this.IsInstantiationMainWindow == false)
-                    {
-                        InstantiationMainWindow();
-                    }
-                }
-            };
-            this.ActionLibraryList = ActionLibraryHelper.Value.GetActionLibraryData(false);
-            this.ActionLibraryListTimer.Start();
-        }
-        /// <summary>
-        /// 是否具有指令集
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void IsHaveInstructionSet()
-        {
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void InitializationOCR()
         {
             try
             {
-                var ocr = ConfigHelper.Value.ReadMachineValue(false, @"OCRInfo", @"Value");
-
-                if (ocr == "0".Encrypt() || string.IsNullOrWhiteSpace(ocr))
+                if (Main.Main.IsShow)
                 {
-                    ConstantManage.IsOCRAccess = false;
-                    return;
-                }
-
-                if (!ocr.Decrypt().Equals("False"))
-                {
-                    var screenshot = new OCRScreenshot();
-                    DataService.Current.OCRRegion = new BaseStruct.SystemAnyValue
-                    {
-                        X = screenshot.X,
-                        Y = screenshot.Y,
-                        Width = screenshot.Width,
-                        Height = screenshot.Height,
-                    };
-                    ConstantManage.IsOCRAccess = true;
+                    HideMainWindow();
                 }
                 else
                 {
-                    ConstantManage.IsOCRAccess = false;
+                    ShowMainWindowCmd();
+                }
+            }
+            catch (Exception ex)
+            {
+                LogUtil.Logger.Error(ex.Message, ex);
+            }
+        }
+
+        public void ShowMainWindowCmd()
+        {
+            // 屏幕宽度
+            var x = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width / 2;
+            // 屏幕高度
+            var y = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height / 2;
+            ShowMainWindow(x, y);
+        }
+
+        #endregion NotifyIconCmd
+
+        #region SetCmd
+
+        public void SetCmd()
+        {
+            Main.SettingCmd();
+        }
+
+        #endregion SetCmd
+
+        #region StopCmd
+
+        public void StopCmd()
+        {
+            try
+            {
+                if (Main.Main.HookSwitch)
+                {
+                    Main.Main.HookSwitch = false;
+                    CommonUtil.ShowSuccess(LanguageKey.Resume);
+                    AsynSend(ActionCategory.Tool_Function.ToString(), "Suspend", "recovery");
+                }
+                else
+                {
+                    Main.Main.HookSwitch = true;
+                    CommonUtil.ShowWarn(LanguageKey.SuspendFunction);
+                    AsynSend(ActionCategory.Tool_Function.ToString(), "Suspend", "suspend");
+                }
+
+                HideMainWindow();
+            }
+            catch (Exception ex)
+            {
+                LogUtil.Logger.Error(ex.Message, ex);
+            }
+        }
+
+        #endregion StopCmd
+
+        #region RestartCmd
+
+        public void RestartCmd()
+        {
+            Task.Run(RestartApp);
+        }
+
+        /// <summary>
+        /// 重启
+        /// </summary>
+        private void RestartApp()
+        {
+            try
+            {
+                HideMainWindow();
+
+                Main.ClearCreateBasicActions();
+                NotifyIconDispose();
+
+                // The input hooks are released before restarting, so the new instance can install
+                // its own hooks.
+                GlobalVariable.Mouse.Dispose();
+                GlobalVariable.Keyboard.Dispose();
+                // This is a synchronous send, so the close event goes out before the process
+                // exits.
+                GA.GAHelper.SyncSend("CrashRate", "Close", DateTime.Now.ToString("HH"));
+                // Application.Restart must run on the UI thread, and the process exits straight
+                // after it, so the shutdown steps above must finish first.
+                Execute.OnUIThreadSync(() =>
+                {
+                    System.Windows.Forms.Application.Restart();
+                    Environment.Exit(0);
+                });
+            }
+            catch (Exception ex)
+            {
+                LogUtil.Logger.Error(ex.Message, ex);
+            }
+        }
+
+        #endregion RestartCmd
+
+        #region QuitCmd
+
+        /// <summary>
+        /// 关闭
+        /// </summary>
+        public void QuitCmd()
+        {
+
+            // Asks for confirmation before quitting while created actions are still running. Any
+            // answer other than Yes cancels the quit.
+            if (Main.Main.CreateBasicActions.Count > 0)
+            {
+                if (ShowMessageBox(LanguageUtil.GetValue(LanguageKey.HaveFunctionRun), null, MessageBoxButton.YesNo) != MessageBoxResult.Yes)
+                {
+                    return;
+                }
+            }
+
+
+            Task.Run(QuitApp);
+        }
+
+        /// <summary>
+        /// 退出
+        /// </summary>
+        private void QuitApp()
+        {
+            try
+            {
+                CommonUtil.ShowSuccess(LanguageKey.BetterClose);
+
+                HideMainWindow();
+                Main.ClearCreateBasicActions();
+                NotifyIconDispose();
+
+                GlobalVariable.Mouse.Dispose();
+                GlobalVariable.Keyboard.Dispose();
+                GA.GAHelper.SyncSend("CrashRate", "Close", DateTime.Now.ToString("HH"));
+                Environment.Exit(0);
+            }
+            catch (Exception ex)
+            {
+                LogUtil.Logger.Error(ex.Message, ex);
+            }
+        }
+
+        #endregion QuitCmd
+
+        #region HideMainWindow
+
+        /// <summary>
+        /// 隐藏主窗体
+        /// </summary>
+        public void HideMainWindow()
+        {
+            // The main window view model is recreated when its window has been closed. Every show
+            // and hide path repeats this check.
+            if (Main.ScreenState == ScreenState.Closed)
+            {
+                Main = new MainWindowViewModel();
+                ShowWindow(Main);
+            }
+
+            Main.HideMainWindow();
+        }
+
+        #endregion HideMainWindow
+
+        #region ShowMainWindow
+
+        /// <summary>
+        /// 显示主窗体
+        /// </summary>
+        public void ShowMainWindow()
+        {
+
+            // The panel opens at the last mouse position recorded by Mouse_Moved.
+            GlobalVariable.ShowMainWindowMouseX = X;
+            GlobalVariable.ShowMainWindowMouseY = Y;
+
+            if (Main.ScreenState == ScreenState.Closed)
+            {
+                Main = new MainWindowViewModel();
+                ShowWindow(Main);
+            }
+
+            // The panel stays hidden while a screenshot is in progress.
+            if (!ScreenshotView.IsScreenshot)
+            {
+                Main.ShowMainWindow();
+            }
+        }
+
+        /// <summary>
+        /// 显示主窗体
+        /// </summary>
+        /// <param name="x"></param>
+        /// <param name="y"></param>
+        public void ShowMainWindow(int x, int y)
+        {
+            if (Main.ScreenState == ScreenState.Closed)
+            {
+                Main = new MainWindowViewModel();
+                ShowWindow(Main);
+            }
+
+            Main.ShowMainWindow(x, y);
+        }
+
+        #endregion ShowMainWindow
+
+        #region Network
+
+        #region CheckUpdate
+
+        public void CheckUpdate()
+        {
+            UpdateCom.Helpers.UpdaterHelper.CheckUpdateWithAutoCheck(LanguageUtil.CurLanuageCultureInfo, __nca5b25da1ca0d18ff8ad9751.Instance().GetPID());
+        }
+
+        #endregion CheckUpdate
+
+        #endregion Network
+
+        #endregion Command
+
+        #region Protected
+
+        /// <summary>
+        /// 视图加载完成
+        /// </summary>
+        protected override void OnViewLoaded()
+        {
+            base.OnViewLoaded();
+
+            if (!GlobalVariable.MutexResult)
+            {
+                //检查文件是否被修改
+                if (SecurityLaunchCore.Instance().CheckFilesBeModified())
+                {
+                    LogUtil.Logger.Error("The current program is a cracked version!");
+                    this.ShowDialog(new SecurityLaunchCLRViewModel());
+                    Environment.Exit(0);
+                    return;
+                }
+                Task.Run(() =>
+                {
+                    //崩溃统计
+                    AsynSend("CrashRate", "Start", DateTime.Now.ToString("HH"));
+                    var configSqliteHelper = new ConfigSqliteHelper();
+                    var dailyStart = configSqliteHelper.GetConfigByKey(ConfigKey._DailyStart);
+                    if (dailyStart == null)
+                    {
+                        // The new key is stored under the same ConfigKey._DailyStart that the
+                        // lookup reads.
+                        configSqliteHelper.InsertOrReplace(new Config { Key = ConfigKey._DailyStart.ToString(), Value = DateTime.Today.ToString() });
+                        //用户每日启动数量
+                        var firstLayout = configSqliteHelper.GetConfigByKey(ConfigKey.FirstLayout)?.Value;
+                        if (!string.IsNullOrEmpty(firstLayout))
+                        {
+                            AsynSend("Users", "Start_Daily", firstLayout.Split(' ').First());
+                        }
+                    }
+                    else
+                    {
+                        // The stored value is compared with DateTime.Today.ToString(), so the
+                        // start is counted once per calendar day in the current culture's date
+                        // format.
+                        if (dailyStart.Value != DateTime.Today.ToString())
+                        {
+                            dailyStart.Value = DateTime.Today.ToString();
+                            configSqliteHelper.Update(dailyStart);
+                            //用户每日启动数量
+                            var firstLayout = configSqliteHelper.GetConfigByKey(ConfigKey.FirstLayout)?.Value;
+                            if (!string.IsNullOrEmpty(firstLayout))
+                            {
+                                AsynSend("Users", "Start_Daily", firstLayout.Split(' ').First());
+                            }
+                        }
+                    }
+
+                    // The DPI check runs before the update check and the first-run window.
+                    // GetPrimaryScreenDpi dispatches synchronously to the UI thread.
+                    GetPrimaryScreenDpi();
+                    CheckUpdate();
+
+                    if (GlobalVariable.IsFirstRun)
+                    {
+                        ShowWindow(new FirstViewModel());
+                    }
+
+                    if ("True" == new ConfigSqliteHelper().GetConfigByKey(ConfigKey.IsShowRun)?.Value)
+                    {
+                        // The one-second delay lets the window and tray icon finish appearing
+                        // before the auto-run message is shown.
+                        Thread.Sleep(1000);
+                        CommonUtil.ShowSuccess(LanguageKey.AutoRunMessage);
+                    }
+                });
+            }
+        }
+
+        #endregion Protected
+
+        #region GetPrimaryScreenDpi
+
+        public void GetPrimaryScreenDpi()
+        {
+            Execute.Dispatcher.Send(() =>
+            {
+                try
+                {
+                    if (View == null) return;
+                    PresentationSource ps = PresentationSource.FromVisual((LoginView)View);
+                    if (null != ps)
+                    {
+                        // Nothing happens when the DPI scale is unchanged. When it changes, the
+                        // stored factors are updated and the notifier is disposed, so it is
+                        // created again for the new scale.
+                        if (GlobalVariable.PrimaryScreenProportionX == ps.CompositionTarget.TransformToDevice.M11
+                     && GlobalVariable.PrimaryScreenProportionY == ps.CompositionTarget.TransformToDevice.M22)
+                        {
+                            return;
+                        }
+
+                        GlobalVariable.PrimaryScreenProportionX = ps.CompositionTarget.TransformToDevice.M11;
+                        GlobalVariable.PrimaryScreenProportionY = ps.CompositionTarget.TransformToDevice.M22;
+
+                        CommonUtil.NotifierDispose();
+                    }
+                }
+                catch { }
+            });
+        }
+
+        #endregion GetPrimaryScreenDpi
+
+        #region NotifyIconDispose
+
+        public void NotifyIconDispose()
+        {
+            Execute.OnUIThreadSync(() =>
+            {
+                if (View == null) return;
+                ((LoginView)View).notifyIcon.Dispose();
+            });
+        }
+
+        #endregion NotifyIconDispose
+
+        #region RestartNotifyIcon
+
+        public void RestartNotifyIcon()
+        {
+            Login.ShowWindow = LanguageUtil.GetValue(LanguageKey.ShowWindow);
+            Login.Set = LanguageUtil.GetValue(LanguageKey.Settings);
+            Login.Stop = LanguageUtil.GetValue(LanguageKey.Suspend);
+            Login.Start = LanguageUtil.GetValue(LanguageKey.Resume);
+            Login.Restart = LanguageUtil.GetValue(LanguageKey.RestartAppName);
+            Login.Quit = LanguageUtil.GetValue(LanguageKey.Exit);
+
+            Main.Main.ViewPrice = LanguageUtil.GetValue(LanguageKey.MemberPirce);
+            Main.Main.ActionLibraryTip = LanguageUtil.GetValue(LanguageKey.FunctionLibrary);
+            Main.Main.TopmostTip = LanguageUtil.GetValue(LanguageKey.WindowPinned);
+            Main.Main.CloseMainTip = LanguageUtil.GetValue(LanguageKey.CloseWindow);
+            Main.Main.UserTip = UserType.Standard == GlobalVariable.UserType ? LanguageUtil.GetValue(LanguageKey.TitleHaveLogin) : LanguageUtil.GetValue(LanguageKey.LicenseActivationSuccess);
+        }
+
+        #endregion RestartNotifyIcon
+
+        #region Handle
+
+        public void Handle(Dictionary<string, object> message)
+        {
+            foreach (var item in message)
+            {
+                switch (item.Key)
+                {
+                    case "QuitCmd":
+                        QuitCmd();
+                        break;
+
+                    case "StopCmd":
+                        StopCmd();
+                        break;
+
+                    case "RestartNotifyIcon":
+                        RestartNotifyIcon();
+                        break;
+
+                    case "GetPrimaryScreenDpi":
+                        GetPrimaryScreenDpi();
+                        break;
+
+                    case "InstantiationMainWindow":
+                        InstantiationMainWindow((bool)item.Value);
+                        break;
+
+                    case "WindowsInputAgainInitialization":
+                        WindowsInputAgainInitialization();
+                        break;
+
+                    case "NotifyIconDispose":
+                        NotifyIconDispose();
+                        break;
+
+                    case "ListenerTriggered":
+                        ListenerTriggered((KeyCode)item.Value);
+                        break;
+
+                    case "IsHaveInstructionSet":
+                        if (Environment.Is64BitOperatingSystem)
+                        {
+                            IsHaveInstructionSet();
+                        }
+                        break;
+
+                    case "ListenerActionTriggered":
+                        // The ListenerActionTriggered payload must be a (string, List<KeyCode>)
+                        // tuple, and InstantiationMainWindow expects a bool. Any other value type
+                        // throws an invalid cast here.
+                        var value = ((string, List<KeyCode>))item.Value;
+                        ListenerActionTriggered(value.Item1, value.Item2);
+                        break;
+                }
+            }
+        }
+
+        #endregion Handle
+
+        #region InstantiationMainWindow
+
+        public void InstantiationMainWindow(bool value = false)
+        {
+            if (Main.ScreenState == ScreenState.Closed)
+            {
+                Main = new MainWindowViewModel();
+                ShowWindow(Main);
+                return;
+            }
+
+            // The panel is rebuilt only while it is hidden, so a panel the user is looking at is
+            // never torn down.
+            if (!Main.IsHideMainWindow())
+            {
+                return;
+            }
+
+            // The old window is closed before the new one is shown, so only one main window exists
+            // at a time.
+            Main.Close();
+            Main = null;
+
+            Main = new MainWindowViewModel();
+            ShowWindow(Main);
+            GetPrimaryScreenDpi();
+        }
+
+        #endregion InstantiationMainWindow
+
+        public void ListenerActionTriggered(string actionId, List<KeyCode> keyCodes)
+        {
+            // An existing listener for this action is disabled and dropped before any new one is
+            // registered, so changing a hotkey never leaves two listeners firing. An empty key
+            // list only removes the listener.
+            if (GlobalVariable.ActionListener.ContainsKey(actionId))
+            {
+                var listener = GlobalVariable.ActionListener[actionId];
+                listener.Enabled = false;
+                // Removing a new lambda does not detach the handler that was added earlier.
+                // Disabling the listener is what actually stops it from firing.
+                listener.Triggered -= (x, y) =>
+                {
+                    ActionListener_Triggered(GlobalVariable.Keyboard, actionId, y);
+                };
+                GlobalVariable.ActionListener.Remove(actionId);
+            }
+
+
+            if (keyCodes.Count > 0)
+            {
+                var chord2 = new KeyChordEventSource(GlobalVariable.Keyboard, new ChordClick(keyCodes));
+                chord2.Triggered += (x, y) =>
+                {
+                    ActionListener_Triggered(GlobalVariable.Keyboard, actionId, y);
+                };
+
+                // The chord is told not to reset when its parent source is enabled or disabled.
+                chord2.Reset_On_Parent_EnabledChanged = false;
+
+                chord2.Enabled = true;
+
+                GlobalVariable.ActionListener.Add(actionId, chord2);
+            }
+        }
+
+        #region WindowsInputAgainInitialization
+
+        /// <summary>
+        /// WindowsInput 再次初始化
+        /// </summary>
+        public void WindowsInputAgainInitialization()
+        {
+            foreach (var item in GlobalVariable.Listener)
+            {
+                // QuickLaunch, AltTab, F8 and CtrlV stay enabled across re-initialisation. Every
+                // other listener is turned off before the config is reloaded.
+                if (item.Key != ConfigKey.QuickLaunch.ToString() && !object.Equals("AltTab", item.Key) && !object.Equals("F8", item.Key)
+                    && !object.Equals("CtrlV", item.Key))
+                {
+                    item.Value.Enabled = false;
+                }
+            }
+
+            foreach (var item in GlobalVariable.ActionListener)
+            {
+                item.Value.Enabled = false;
+            }
+
+            GlobalVariable.ActionListener.Clear();
+
+            ConfigSqliteHelper configSqliteHelper = new ConfigSqliteHelper();
+            var list = configSqliteHelper.ReadFullTable();
+            // With an empty config table, a user who is not logged in gets defaults. A logged-in
+            // user's not-logged-in configs are applied instead, and only AutoStart, AutoUpdate and
+            // IsShowRun are copied into the table.
+            if (0 == list.Count)
+            {
+                if (string.IsNullOrEmpty(GlobalVariable.UserName))
+                {
+                    InitializationConfig(configSqliteHelper);
+                }
+                else
+                {
+                    list = configSqliteHelper.GetNotLoginConfigs();
+                    if (0 == list.Count)
+                    {
+                        InitializationConfig(configSqliteHelper);
+                    }
+                    else
+                    {
+                        InitializationNotLoginConfig(list);
+
+                        foreach (var item in list)
+                        {
+                            if (item.Key != ConfigKey.AutoStart.ToString()
+                                && item.Key != ConfigKey.AutoUpdate.ToString()
+                                && item.Key != ConfigKey.IsShowRun.ToString())
+                            {
+                                continue;
+                            }
+
+                            configSqliteHelper.InsertOrReplace(item);
+                        }
+                    }
+                }
+            }
+            else
+            {
+                InitializationNotLoginConfig(list);
+            }
+
+            var actionInfos = new ActionInfoSqliteHelper().ReadFullTable();
+            foreach (var item in actionInfos)
+            {
+                if (!string.IsNullOrEmpty(item.Hotkey))
+                {
+                    // Stored hotkeys use the full-width plus sign '＋' between keys, not the ASCII
+                    // '+'.
+                    ListenerActionTriggered(item.Id, item.Hotkey.ToKeyCodes('＋'));
+                }
+            }
+        }
+
+        /// <summary>
+        /// 初始化非登录配置文件
+        /// </summary>
+        /// <param name="list"></param>
+        private void InitializationNotLoginConfig(List<Config> list)
+        {
+            foreach (var item in list)
+            {
+                if (item.Key == ConfigKey.MiddleDown.ToString())
+                {
+                    MiddleDown = "True" == item.Value;
+                }
+                else if (item.Key == ConfigKey.MiddleLongDown.ToString())
+                {
+                    MiddleLongDown = "True" == item.Value;
+                }
+                else if (item.Key == ConfigKey.RightLongDown.ToString())
+                {
+                    RightLongDown = "True" == item.Value;
+                }
+                else if (item.Key == ConfigKey.X1Down.ToString())
+                {
+                    X1Down = "True" == item.Value;
+                }
+                else if (item.Key == ConfigKey.X1LongDown.ToString())
+                {
+                    X1LongDown = "True" == item.Value;
+                }
+                else if (item.Key == ConfigKey.X2Down.ToString())
+                {
+                    X2Down = "True" == item.Value;
+                }
+                else if (item.Key == ConfigKey.X2LongDown.ToString())
+                {
+                    X2LongDown = "True" == item.Value;
+                }
+                else if (item.Key == ConfigKey.QuickLaunch.ToString())
+                {
+                    HotKey = item.Value;
+                    if (!string.IsNullOrEmpty(HotKey))
+                    {
+                        ListenerTriggered(HotKey.ToKeyCode());
+                    }
+                }
+                else if (item.Key == ConfigKey.FirstLayout.ToString())
+                {
+                    if (DateTime.TryParse(item.Value, out DateTime value))
+                    {
+                        // The day count is inclusive. First use today gives 1, and first use
+                        // yesterday gives 2.
+                        GlobalVariable.UsedDay = (DateTime.Today - value).Days + 1;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 初始化配置文件
+        /// </summary>
+        private void InitializationConfig(ConfigSqliteHelper configSqliteHelper)
+        {
+            MiddleDown = true;
+
+            configSqliteHelper.InsertOrReplace(new Config { Key = ConfigKey.IsShowRun.ToString(), Value = "True" });
+
+            configSqliteHelper.InsertOrReplace(new Config { Key = ConfigKey.MiddleDown.ToString(), Value = MiddleDown.ToString() });
+            AsynSend(ActionCategory.Set_Up.ToString(), Function.Call_Out_Mouse.ToString(), ConfigKey.MiddleDown.ToString());
+
+            configSqliteHelper.InsertOrReplace(new Config { Key = ConfigKey.AutoStart.ToString(), Value = "True" });
+
+            FileUtil.CreateDesktopShortcut(true);
+            AsynSend(ActionCategory.Set_Up.ToString(), Function.Auto_Start.ToString(), "");
+
+            configSqliteHelper.InsertOrReplace(new Config { Key = ConfigKey.AutoUpdate.ToString(), Value = "True" });
+            AsynSend(ActionCategory.Set_Up.ToString(), Function.Update_Reminder.ToString(), "");
+
+            configSqliteHelper.InsertOrReplace(new Config { Key = ConfigKey.AppVersion.ToString(), Value = GlobalVariable.Version });
+            // The time part is always 00:00:00 because DateTime.Today has no time. The date is
+            // later read back both by DateTime.TryParse and through Split(' ').First().
+            configSqliteHelper.InsertOrReplace(new Config { Key = ConfigKey.FirstLayout.ToString(), Value = DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss") });
+        }
+
+        #region Events
+
+        private void F8_Triggered(IKeyboardEventSource keyboard, object sender, KeyChordEventArgs e)
+        {
+            EfficiencyTool.Action.Models.Variables.GlobalVariable.IsClickF8 = true;
+        }
+
+        private void CtrlV_Triggered(IKeyboardEventSource keyboard, object sender, KeyChordEventArgs e)
+        {
+            IntPtr windowHandle = User32.GetForegroundWindow();
+            User32.GetWindowThreadProcessId(windowHandle, out int processId);
+            var process = Process.GetProcessById(processId);
+            if ("explorer" != process.ProcessName)
+            {
+                return;
+            }
+
+            var files = ClipboardUtil.GetFileDropList().Cast<string>().ToList();
+            // Files are moved only when every file on the clipboard was previously marked as cut.
+            // Any other paste is left to Explorer. CutFiles is cleared afterwards in every case
+            // where the foreground process is Explorer.
+            if (files.Count > 0 && 0 == files.Except(GlobalVariable.CutFiles).ToList().Count)
+            {
+                string folder;
+                if (User32.IsDesktop(windowHandle))
+                {
+                    folder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                }
+                else
+                {
+                    // For an Explorer window, the folder is read from the window title. This only
+                    // works when the title is a full path, and the Directory.Exists check skips
+                    // everything else.
+                    var windowTitle = new StringBuilder(256);
+                    User32.GetWindowText(windowHandle, windowTitle, windowTitle.Capacity);
+                    folder = windowTitle.ToString();
+                }
+
+                if (string.IsNullOrEmpty(folder) || !Directory.Exists(folder))
+                {
+                    return;
+                }
+
+                // The clipboard is cleared before moving, so the file list cannot be pasted a
+                // second time.
+                ClipboardUtil.Clear();
+                if (folder.Last() != '\\' && folder.Last() != '/')
+                {
+                    folder += "\\";
+                }
+
+                foreach (var file in GlobalVariable.CutFiles)
+                {
+                    var target = folder + Path.GetFileName(file);
+                    // Paths that are not files are treated as folders. A failed move is ignored
+                    // and the loop continues with the next item.
+                    if (File.Exists(file))
+                    {
+                        try
+                        {
+                            File.Move(file, target);
+                        }
+                        catch
+                        {
+                        }
+
+                        continue;
+                    }
+
+                    try
+                    {
+                        Directory.Move(file, target);
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+
+            GlobalVariable.CutFiles.Clear();
+        }
+
+        private void AltTab_Triggered(IKeyboardEventSource keyboard, object sender, KeyChordEventArgs e)
+        {
+            if (Main.Main.IsShow)
+            {
+                RefreshCurrentApplication(User32.GetForegroundWindow());
+            }
+        }
+
+        private void QuickLaunch_Triggered(IKeyboardEventSource keyboard, object sender, KeyChordEventArgs e)
+        {
+            if ((Main.Main.Topmost && Main.Main.IsShow) || Main.Main.HookSwitch)
+            {
+                return;
+            }
+
+            // Swallowing the hotkey keeps the foreground application from also acting on it.
+            e.Input.Next_Hook_Enabled = false;
+            if (Main.Main.IsShow)
+            {
+                HideMainWindow();
+                return;
+            }
+
+            ShowMainWindow();
+        }
+
+        public void ActionListener_Triggered(IKeyboardEventSource keyboard, object x, KeyChordEventArgs y)
+        {
+            if (Main.Main.HookSwitch)
+            {
+                return;
+            }
+
+            // The hotkey is swallowed even while a key is being recorded, so recording does not
+            // pass it on to other applications.
+            y.Input.Next_Hook_Enabled = false;
+
+            if (GlobalVariable.IsRecordingKey)
+            {
+                return;
+            }
+            var actionInfoDBHelper = new ActionInfoSqliteHelper();
+            // x is passed in as the action id by the handler wired up in ListenerActionTriggered.
+            var hotkeyActionInfo = actionInfoDBHelper.GetActionById(x?.ToString());
+            var mainActionInfo = new MainActionInfo
+            {
+                Id = hotkeyActionInfo.Id,
+                ProcessName = hotkeyActionInfo.ProcessName,
+                Title = hotkeyActionInfo.Title,
+                Icon = hotkeyActionInfo.Icon,
+                Tip = hotkeyActionInfo.Tip,
+                Category = hotkeyActionInfo.Category,
+                Page = hotkeyActionInfo.Page,
+                Index = hotkeyActionInfo.Index,
+            };
+            Main.ExcuteActionCmd(mainActionInfo);
+        }
+
+        private void Keyboard_KeyDown(object keyboard, EventSourceEventArgs<KeyDown> e)
+        {
+            ActionDelegate.Keyboard_KeyDown?.Invoke(keyboard, e);
+        }
+
+        private void Keyboard_KeyUp(object keyboard, EventSourceEventArgs<KeyUp> e)
+        {
+            ActionDelegate.Keyboard_KeyUp?.Invoke(keyboard, e);
+        }
+
+        /// <summary>
+        /// 鼠标位置变化
+        /// </summary>
+        /// <param name="mouse"></param>
+        /// <param name="e"></param>
+        private void Mouse_Moved(object mouse, EventSourceEventArgs<MouseMove> e)
+        {
+            if (e.RawData is EventSourceEventArgs<WindowsInput.Native.MouseInput> mouseInput)
+            {
+                X = mouseInput.Data.X;
+                Y = mouseInput.Data.Y;
+            }
+        }
+
+        private void RefreshCurrentApplication(IntPtr windowHandle)
+        {
+            Task.Run(() =>
+            {
+                try
+                {
+                    if (GlobalVariable.AppHandles.Contains(windowHandle))
+                    {
+                        return;
+                    }
+
+                    if (windowHandle != IntPtr.Zero && GlobalVariable.CurrentApplicationHandle != windowHandle)
+                    {
+                        GlobalVariable.CurrentApplicationHandle = windowHandle;
+                        User32.GetWindowThreadProcessId(windowHandle, out int processId);
+                        GlobalVariable.CurrentWindowProcessId = processId;
+                        if (Main.Main.IsShow)
+                        {
+                            Main.GetActionsByProcessName(false);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    LogUtil.Logger.Error(ex.Message, ex);
+                }
+            });
+        }
+
+        /// <summary>
+        /// 鼠标按键按下
+        /// </summary>
+        /// <param name="mouse"></param>
+        /// <param name="e"></param>
+        private void Mouse_ButtonDown(object mouse, EventSourceEventArgs<ButtonDown> e)
+        {
+            if (!Main.Main.HookSwitch)
+            {
+                if ((ButtonCode.Middle == e.Data.Button && MiddleDown) ||
+                    (ButtonCode.X2 == e.Data.Button && X2Down) ||
+                    (ButtonCode.X1 == e.Data.Button && X1Down))
+                {
+                    // Swallowing the press stops the target application from also seeing the
+                    // middle or side click that opens the panel. Long-press-only buttons are not
+                    // swallowed here, so their click still reaches the application.
+                    e.Next_Hook_Enabled = false;
+                    Main.HideMenu();
+                }
+            }
+
+            GlobalVariable.ShowMainWindowBeforeMousePositionWindow = User32.GetWindowFromPoint(X, Y);
+            RefreshCurrentApplication(User32.GetForegroundWindow());
+            // The hook callback must return quickly, so the 300 ms long-press wait and the window
+            // lookups run on a thread-pool task.
+            Task.Run(() => MouseButton(e));
+            ActionDelegate.Mouse_ButtonDown?.Invoke(mouse, e);
+        }
+
+        public void MouseButton(EventSourceEventArgs<ButtonDown> e)
+        {
+            var buttonCode = e.Data.Button;
+
+
+            if (Main.Main.HookSwitch)
+            {
+                return;
+            }
+
+            // IsDrag records whether this press may belong to dragging the panel. Right clicks
+            // never count. Left clicks count only on the panel or while it is pinned. Every other
+            // button counts.
+            if (buttonCode == ButtonCode.Right)
+            {
+                Main.Main.IsDrag = false;
+            }
+            else if (buttonCode == ButtonCode.Left)
+            {
+                if (!Main.Main.Topmost && Main.IsNotOnWindow())
+                {
+                    Main.Main.IsDrag = false;
+                }
+                else
+                {
+                    Main.Main.IsDrag = true;
+                }
+            }
+            else
+            {
+                Main.Main.IsDrag = true;
+            }
+
+            // IsUp has to be cleared before the 300 ms wait. Otherwise a leftover true from the
+            // previous release would make every long press look released.
+            Main.Main.IsUp = false;
+
+            bool allow = false;
+
+            // Long-press settings are checked before plain-press settings. When both are on for
+            // the same button, the long-press rule wins and a quick click does nothing.
+            if ((ButtonCode.Middle == buttonCode && MiddleLongDown) ||
+               (ButtonCode.X2 == buttonCode && X2LongDown) ||
+               (ButtonCode.X1 == buttonCode && X1LongDown) ||
+               (ButtonCode.Right == buttonCode && RightLongDown))
+            {
+                // A long press is detected by sleeping 300 ms on this worker thread and then
+                // checking whether Mouse_ButtonUp has set IsUp. A release within 300 ms counts as
+                // a short click and the panel does not open. This only works because MouseButton
+                // runs through Task.Run and not on the hook thread.
+                Thread.Sleep(300);
+                if (!Main.Main.IsUp)
+                {
+                    allow = true;
+                }
+            }
+            else if ((ButtonCode.Middle == buttonCode && MiddleDown) ||
+                (ButtonCode.X2 == buttonCode && X2Down) ||
+                (ButtonCode.X1 == buttonCode && X1Down))
+            {
+                allow = true;
+            }
+
+
+
+            if (allow)
+            {
+                // A pinned, visible panel stays put. Trigger buttons do not reopen or move it.
+                if (Main.Main.Topmost && Main.Main.IsShow)
+                {
+                    return;
+                }
+
+                User32.GetWindowThreadProcessId(User32.GetForegroundWindow(), out int processId);
+                GlobalVariable.CurrentWindowProcessId = processId;
+
+                var p = Process.GetProcessById(processId);
+
+                GlobalVariable.ForegroundWindowProcessName = p.ProcessName;
+                Main.Main.CurrentApplicationName = p.ProcessName;
+
+                if ("devenv" == p.ProcessName)
+                {
+                    // Inside Visual Studio a single press can arrive more than once. Only a press
+                    // over 100 ms after the last accepted one opens the panel, so a second copy
+                    // within 100 ms falls through and does nothing.
+                    if ((DateTime.Now - DateTime).TotalMilliseconds > 100)
+                    {
+                        Task.Run(() =>
+                        {
+                            // The timestamp is updated on a worker thread, so the 100 ms window
+                            // starts a little after ShowMainWindow is queued and not exactly at
+                            // the press.
+                            DateTime = DateTime.Now;
+                            Thread.Sleep(50);
+                        });
+                        ShowMainWindow();
+                        return;
+                    }
+                }
+                else
+                {
+                    ShowMainWindow();
+                    return;
+                }
+            }
+            else if (ButtonCode.Left == buttonCode || ButtonCode.Right == buttonCode)
+            {
+                // Any other left or right click outside the panel may close it. The panel stays
+                // open while it is pinned, being dragged, running a created action, or showing
+                // registration.
+                if (Main.IsNotOnWindow())
+                {
+                    var windowHandle = User32.GetWindowFromPoint(X, Y);
+                    var className1 = new StringBuilder(256);
+                    User32.GetClassName(windowHandle, className1, className1.Capacity);
+                    var windowTitle = new StringBuilder(256);
+                    User32.GetWindowText(windowHandle, windowTitle, windowTitle.Capacity);
+
+                    var appName = $"{GlobalConstant.AppName}.exe";
+                    // Clicks on windows whose class name contains the app's executable name are
+                    // ignored unless that window has a title. This keeps clicks on the app's own
+                    // untitled popups from closing the panel.
+                    if (!className1.ToString().Contains(appName) || (className1.ToString().Contains(appName) && !string.IsNullOrEmpty(windowTitle.ToString())))
+                    {
+                        //关闭右键菜单
+                        Main.HideMenu();
+
+                        if (!Main.Main.Topmost && !Main.Main.IsDrag && Main.Main.CreateBasicActions.Count == 0 && !GlobalVariable.IsShowRegister)
+                        {
+                            HideMainWindow();
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 鼠标按键松开
+        /// </summary>
+        /// <param name="mouse"></param>
+        /// <param name="e"></param>
+        private void Mouse_ButtonUp(object mouse, EventSourceEventArgs<ButtonUp> e)
+        {
+            // This releases the 300 ms long-press check in MouseButton. It is set for every
+            // button, so releasing one button can cancel a long press that is pending on another.
+            Main.Main.IsUp = true;
+            ActionDelegate.Mouse_ButtonUp?.Invoke(mouse, e);
+        }
+
+        /// <summary>
+        /// 鼠标滚轮
+        /// </summary>
+        /// <param name="mouse"></param>
+        /// <param name="e"></param>
+        private void Mouse_ButtonScroll(object mouse, EventSourceEventArgs<ButtonScroll> e)
+        {
+            if (!Main.Main.IsShow)
+            {
+                return;
+            }
+
+            // Scrolling changes the page only while the pointer is over the current-application
+            // area. Elsewhere the wheel event passes through untouched.
+            if (((MainWindowView)Main.View).CurrentApplication.IsMouseOver)
+            {
+                // The wheel event is swallowed before the suspend check, so while suspended,
+                // scrolling over that area does nothing at all.
+                e.Next_Hook_Enabled = false;
+                if (Main.Main.HookSwitch)
+                {
+                    return;
+                }
+
+                if (Main.Main.CurrentApplicationActionInfos.Count > 0)
+                {
+                    var subMenuActionInfo = Main.Main.CurrentApplicationActionInfos.FirstOrDefault(e => e.IsSelected);
+                    // While a submenu on the selected page is open, scrolling must not switch
+                    // pages under it.
+                    if (subMenuActionInfo?.Actions.FirstOrDefault(e => e.IsOpenMenu) != null)
+                    {
+                        return;
+                    }
+                }
+
+                try
+                {
+                    var pageCount = Main.Main.CurrentApplicationActionInfos.Count;
+                    // First() throws when no page is selected or the list is empty. The catch
+                    // below turns that into a log entry.
+                    var selectionSubPageNo = Main.Main.CurrentApplicationActionInfos.IndexOf(Main.Main.CurrentApplicationActionInfos.First(e => e.IsSelected));
+
+                    // A positive offset (wheel up) goes to the previous page and a negative one
+                    // goes to the next. It stops at the first and last page. SubPage is one-based:
+                    // index 2 shows as page 3.
+                    if (e.Data.Offset > 0 && selectionSubPageNo > 0)
+                    {
+                        selectionSubPageNo = selectionSubPageNo - 1;
+                        foreach (var item in Main.Main.CurrentApplicationActionInfos)
+                        {
+                            item.IsSelected = false;
+                        }
+                        Main.Main.CurrentApplicationActionInfos[selectionSubPageNo].IsSelected = true;
+                        Main.Main.SubPage = selectionSubPageNo + 1;
+                    }
+                    else if (e.Data.Offset < 0 && selectionSubPageNo < (pageCount - 1))
+                    {
+                        selectionSubPageNo = selectionSubPageNo + 1;
+                        foreach (var item in Main.Main.CurrentApplicationActionInfos)
+                        {
+                            item.IsSelected = false;
+                        }
+                        Main.Main.CurrentApplicationActionInfos[selectionSubPageNo].IsSelected = true;
+                        Main.Main.SubPage = selectionSubPageNo + 1;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    LogUtil.Logger.Error(ex.Message, ex);
+                }
+            }
+
+            ActionDelegate.Mouse_ButtonScroll?.Invoke(mouse, e);
+        }
+
+        private void Mouse_EnabledChanged(object sender, EnabledChangedEventArgs e)
+        {
+            try
+            {
+                // When the mouse source is disabled, it is switched straight back on so the mouse
+                // hook stays active.
+                if (!e.NewValue)
+                {
+                    GlobalVariable.Mouse.Enabled = true;
                 }
             }
             catch
             {
-                ConstantManage.IsOCRAccess = false;
             }
         }
-        /// <summary>
-        /// 指令集
-        /// </summary>
-        /// <returns>x</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool CheckInstructionSet()
-        {
-            if (Login == null || Login.UserID == null)
-            {
-                return true;
-            }
 
-            return true;
-        }
-        /// <summary>
-        /// 皮肤
-        /// </summary>
-        /// <returns>x</returns>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool InitializeSkin()
+        private void MouseChord_EnabledChanged(object sender, EnabledChangedEventArgs e)
         {
-            var skinDark = ResourceHelper.FindResource("MaterialDesignSkinDark") as ResourceDictionary;
-            var skinLight = ResourceHelper.FindResource("MaterialDesignSkinLight") as ResourceDictionary;
-            DataService.Current.Skin = BaseStruct.SkinType.Light;
-            return true;
-        }
-        /// <summary>
-        /// 关于
-        /// </summary>
-        /// <param name="window">窗口</param>
-        /// <param name="effectivePeriod">有效期</param>
-        /// <param name="iconType">图标类型</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ShowAbout(Window window, string effectivePeriod, IconType iconType)
-        {
-            Dialog dialog = new Dialog();
-            if (dialog.LicenseKeyValid(DataService.Current.LicenseKey.Decrypt(), effectivePeriod, out string date))
+            try
             {
-                new FrameworkDialog(window, 550, 340, "感謝您使用效率小工具.", $"服務到期 {date} 天", iconType,
-               () =>
-               {
-                   ShellHelper.Open(@"https://docs.example/feedback");
-               });
-            }
-            else
-            {
-                new FrameworkDialog(window, 550, 340, "感謝您使用效率小工具.", "感謝您使用效率小工具。请问有问题或者建议欢迎发私讯给我哦！", iconType,
-               () =>
-               {
-                   ShellHelper.Open(@"https://docs.example/feedback");
-               });
-            }
-        }
-        /// <summary>
-        /// 工具热键
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RegisterToolHotKeys()
-        {
-            var openWebsiteHotKey = ConfigHelper.Value.ReadMachineValue(true, StringHelper.ConfigKeys, StringHelper.OpenWebsite);
-            var lockPixelColorHotKey = ConfigHelper.Value.ReadMachineValue(true, StringHelper.ConfigKeys, StringHelper.LockPixelColor);
-            var narratorHotKey = ConfigHelper.Value.ReadMachineValue(true, StringHelper.ConfigKeys, StringHelper.Narrator);
-            var handle = new WindowInteropHelper(System.Windows.Application.Current.MainWindow).Handle;
-            if (!RegisterHotKey(handle, HOTKEY_ID, MOD_ALT | MOD_CTRL, 0xC0))
-            {
-                switch (narratorHotKey)
+                if (!e.NewValue)
                 {
-                    case "Oem3":
-                        new Dialog().ConfigurationSingle(ConfigKey.Narrator.ToString(), ModifierKeysHotKey.None, Key.Oem3);
-                        break;
-                    case "F5":
-                        new Dialog().ConfigurationSingle(ConfigKey.Narrator.ToString(), ModifierKeysHotKey.None, Key.F5);
-                        break;
-                    case "F6":
-                        new Dialog().ConfigurationSingle(ConfigKey.Narrator.ToString(), ModifierKeysHotKey.None, Key.F6);
-                        break;
-                    case "F7":
-                        new Dialog().ConfigurationSingle(ConfigKey.Narrator.ToString(), ModifierKeysHotKey.None, Key.F7);
-                        break;
+                    GlobalVariable.Mouse.Enabled = true;
                 }
             }
-
-            if (!RegisterHotKey(handle, HOTKEY_ID, MOD_ALT | MOD_CTRL, 0xC1))
+            catch
             {
-                switch (lockPixelColorHotKey)
+            }
+        }
+
+        private void CloseActionExecute(IKeyboardEventSource keyboard, object sender, KeyChordEventArgs e)
+        {
+            Main.CloseCmd();
+        }
+
+        #endregion Events
+
+        #endregion WindowsInputAgainInitialization
+
+        #region RefreshActionLibraryListTimer
+
+        public void RefreshActionLibraryListTimer()
+        {
+            Task.Run(() =>
+            {
+                // The action library is loaded once at start and then refreshed every 24 hours
+                // (86,400,000 ms).
+                new ActionLibraryViewModel(true);
+
+                while (true)
                 {
-                    case "Oem3":
-                        new Dialog().ConfigurationSingle(ConfigKey.LockPixelColor.ToString(), ModifierKeysHotKey.None, Key.Oem3);
-                        break;
-                    case "F5":
-                        new Dialog().ConfigurationSingle(ConfigKey.LockPixelColor.ToString(), ModifierKeysHotKey.None, Key.F5);
-                        break;
-                    case "F6":
-                        new Dialog().ConfigurationSingle(ConfigKey.LockPixelColor.ToString(), ModifierKeysHotKey.None, Key.F6);
-                        break;
-                    case "F7":
-                        new Dialog().ConfigurationSingle(ConfigKey.LockPixelColor.ToString(), ModifierKeysHotKey.None, Key.F7);
-                        break;
-                }
-            }
+                    try
+                    {
+                        // Universal actions are prefetched only while the user has no actions of
+                        // their own. Entries already cached are not fetched again.
+                        if (0 == new ActionInfoSqliteHelper()?.ReadFullTable().Count())
+                        {
+                            foreach (var item in ActionLibraryModel.ActionList.Where(e => e.Tags.Contains("Universal")).ToList())
+                            {
+                                Task.Run(() =>
+                                {
+                                    try
+                                    {
+                                        if (!GlobalVariable.ActionLibraryDetailInfos.ContainsKey(item.Id))
+                                        {
+                                            var response = ActionLibraryService.GetInstance().GetAction(item.Id);
+                                            if (200 == response.Code)
+                                            {
+                                                GlobalVariable.ActionLibraryDetailInfos.TryAdd(item.Id, JsonUtil.ObjectToJson(response));
+                                            }
+                                        }
 
-            if (!RegisterHotKey(handle, HOTKEY_ID, MOD_ALT | MOD_CTRL, 0xC2))
+                                        FileUtil.GetCacheImage(item.Image);
+                                    }
+                                    catch
+                                    {
+                                    }
+                                });
+                            }
+                        }
+
+                        Thread.Sleep(86400000);
+                        new ActionLibraryViewModel(true);
+                    }
+                    catch (Exception ex)
+                    {
+                        LogUtil.Logger.Error(ex.Message, ex);
+                        Thread.Sleep(86400000);
+                    }
+                }
+            });
+        }
+
+        #endregion RefreshActionLibraryListTimer
+
+        #region IsHaveInstructionSet
+
+        public void IsHaveInstructionSet()
+        {
+            // Login.IsInitializationOCR keeps the OCR handlers from being subscribed twice. It is
+            // set only after setup succeeds, so a failed setup is tried again on the next call.
+            if (CheckLibHepler.IsHaveInstructionSet() && CheckLibHepler.IsHavelib() && !Login.IsInitializationOCR)
             {
-                switch (openWebsiteHotKey)
+                InitializationOCR();
+            }
+        }
+
+        #endregion IsHaveInstructionSet
+
+        #region InitializationOCR
+
+        private void InitializationOCR()
+        {
+            LogUtil.Logger.Error("InitializationOCR");
+            try
+            {
+                // A null first argument shows the toast through the shared notifier. Otherwise the
+                // toast goes to the notifier returned by GetNotifier for that argument.
+                ToastHepler.ShowInfo += (e, o) =>
                 {
-                    case "Oem3":
-                        new Dialog().ConfigurationSingle(ConfigKey.OpenWebsite.ToString(), ModifierKeysHotKey.None, Key.Oem3);
-                        break;
-                    case "F5":
-                        new Dialog().ConfigurationSingle(ConfigKey.OpenWebsite.ToString(), ModifierKeysHotKey.None, Key.F5);
-                        break;
-                    case "F6":
-                        new Dialog().ConfigurationSingle(ConfigKey.OpenWebsite.ToString(), ModifierKeysHotKey.None, Key.F6);
-                        break;
-                    case "F7":
-                        new Dialog().ConfigurationSingle(ConfigKey.OpenWebsite.ToString(), ModifierKeysHotKey.None, Key.F7);
-                        break;
-                }
-            }
+                    if (null == e)
+                    {
+                        CommonUtil.ShowSuccess(o);
+                    }
+                    else
+                    {
+                        GetNotifier(e).ShowSuccess(o);
+                    }
+                };
 
-            ComponentDispatcher.ThreadPreprocessMessage += (ref MSG msg, ref bool handler) =>
-            {
-                if (msg.wParam != IntPtr.Zero && PreviewKeyDown(msg.wParam.ToInt32()))
+                ToastHepler.ShowSuccess += (e, o) =>
                 {
-                    handler = true;
-                }
-            };
-        }
-        /// <summary>
-        /// Core关闭主窗口
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ToggleCoreWindow()
-        {
-            if (DataService.Current.IsExecuteActivate == true)
-            {
-                ShowWindow(ConstantManage.CoreWindow.Handle, 9);
+                    if (null == e)
+                    {
+                        CommonUtil.ShowSuccess(o);
+                    }
+                    else
+                    {
+                        GetNotifier(e).ShowSuccess(o);
+                    }
+                };
+
+                // Warnings are shown as error toasts.
+                ToastHepler.ShowWarn += (e, o) =>
+                {
+                    if (null == e)
+                    {
+                        CommonUtil.ShowError(o);
+                    }
+                    else
+                    {
+                        GetNotifier(e).ShowError(o);
+                    }
+                };
+
+                FunctionHepler.IsOCRavailable += () =>
+                {
+                    return true;
+                };
+
+                FunctionHepler.IsTravailable += () =>
+                {
+                    return true;
+                };
+
+                MouseHook.Initialization();
+
+                ScreenshotOCRCommon.ViewModels.MainWindowVM.Instance.IsBuy = false;
+                ScreenshotOCRCommon.ViewModels.MainWindowVM.Instance.IsLogOn = false;
+
+                FunctionHepler.SetInfos(LanguageUtil.CurLanuageCultureInfo, "截图OCR");
+
+                OCRResourceDictionaryHelper.InitLogger(new OCRLoger(), true);
+                FunctionHepler.ChangeOCRResourcesBasePath(GlobalConstant.OCRFilePath);
+                Login.IsInitializationOCR = true;
             }
-            else
+            catch (Exception ex)
             {
-                ShowWindow(ConstantManage.CoreWindow.Handle, 0);
+                LogUtil.Logger.Error(ex.Message, ex);
             }
-        }
-        /// <summary>
-        /// Core自动修改
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AutoModifyCore()
-        {
-        }
-        /// <summary>
-        /// Core切换场景标题
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SwitchActionLibraryTitle()
-        {
-            switch (LibHelper.ConfigHelper.ReadValue(false, 0, "IndividualConfig", "ActionLibraryState"))
-            {
-                case "1":
-                    ActionLibraryName = Libs.Read(7);
-                    ActionLibraryAuthor = Libs.AddonGet(EligibleTypes.HarlemShoot);
-                    ActionLibraryDescribe = Libs.GetLanguageText(LanguageKey.ActionLibraryDescribe);
-                    ActionLibraryVersions = LanguageHelper.GetLanguageText(LanguageKey.ActionLibraryVersions);
-                    ActionLibraryAnnotations = "";
-                    break;
-                case "2":
-                    ActionLibraryName = Libs.Read(16);
-                    ActionLibraryAuthor = Libs.Def(-1, 7, Libs.readpoint());
-                    ActionLibraryDescribe = Libs.GetLanguageText(LanguageKey.ActionLibraryDescribe);
-                    ActionLibraryVersions = LanguageHelper.GetLanguageText(LanguageKey.ActionLibraryVersions);
-                    ActionLibraryAnnotations = "";
-                    break;
-                case "3":
-                    ActionLibraryName = Libs.Read(23);
-                    ActionLibraryAuthor = Libs.Def(-1, 8, Libs.readpoint());
-                    ActionLibraryDescribe = Libs.GetLanguageText(LanguageKey.ActionLibraryDescribe);
-                    ActionLibraryVersions = LanguageHelper.GetLanguageText(LanguageKey.ActionLibraryVersions);
-                    ActionLibraryAnnotations = "";
-                    break;
-                default:
-                    ActionLibraryName = Libs.Read(7);
-                    ActionLibraryAuthor = Libs.AddonGet(EligibleTypes.HarlemShoot);
-                    ActionLibraryDescribe = Libs.GetLanguageText(LanguageKey.ActionLibraryDescribe);
-                    ActionLibraryVersions = LanguageHelper.GetLanguageText(LanguageKey.ActionLibraryVersions);
-                    ActionLibraryAnnotations = "";
-                    break;
-            }
-            SelectedCategory = DataService.Current.ActionCategory.Embellish();
-        }
-        /// <summary>
-        /// Core切换场景
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SwitchActionList()
-        {
-            DataService.Current.ActionLists.SaveActionListById(DataService.Current.ActionLists.FirstOrDefault(a =>
-                a.LocationId.Equals(DataService.Current.ActionList.FirstOrDefault().LocationId)).LocationId);
-            CategoryChange(DataService.Current.ActionCategory);
-        }
-        /// <summary>
-        /// 场景列表1 DragDropped
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ActionList1DragDropped(object e, KeyChordEventArgs o)
-        {
-        }
-        /// <summary>
-        /// 场景列表1 PreviewKeyDown
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ActionList1PreviewKeyDown(object e, KeyChordEventArgs o)
-        {
         }
 
-        /// <summary>
-        /// 场景列表1 MouseDoubleClick
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ActionList1MouseDoubleClick(object e, KeyChordEventArgs o)
-        {
-
-        }
-        /// <summary>
-        /// 场景列表2 DragDropped
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ActionList2DragDropped(object e, KeyChordEventArgs o)
-        {
-        }
-        /// <summary>
-        /// 场景列表2 PreviewKeyDown
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void ActionList2PreviewKeyDown(object e, KeyChordEventArgs o)
-        {
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SaveAndSwitchActionList()
-        {
-            DataService.Current.ActionLists.SaveActionListById(DataService.Current.ActionLists.FirstOrDefault(a =>
-                a.LocationId.Equals(DataService.Current.ActionList.FirstOrDefault().LocationId)).LocationId);
-            CategoryChange(DataService.Current.ActionCategory);
-        }
-        /// <summary>
-        /// 软件更新
-        /// </summary>
-        /// <param name="window">窗口</param>
-        /// <param name="next">下个方法</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void UpdateSoftware(Window window, string next)
-        {
-            if (LibHelper.SecurityLaunch("UpdateManager"))
-            {
-                LibHelper.ConfigurationFileConfig.SetValue(StringHelper.UPGRADE + (NumConfig.NUM_0), StringHelper.CHECK_UPGRADE);
-                LibHelper.ConfigurationFileConfig.SetValue(StringHelper.UPGRADE + (NumConfig.NUM_1), "");
-                Command.CheckForUpdate(baseDirectoryUpgrade);
-                NotifierShow("软体更新触发成功.");
-            }
-            else
-            {
-                Checked.Hide();
-                NotifierShow($"更新触发失败,请前往 {DataService.Current.BrowserExecute} 重新下载.");
-            }
-        }
-        /// <summary>
-        /// 重新触发软件更新
-        /// </summary>
-        /// <param name="window">窗口</param>
-        /// <param name="next">下个方法</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void RetryUpdateSoftware(Window window, string next)
-        {
-            if (LibHelper.SecurityLaunch("UpdateManager"))
-            {
-                LibHelper.ConfigurationFileConfig.SetValue(StringHelper.UPGRADE + (NumConfig.NUM_0), StringHelper.CHECK_UPGRADE);
-                LibHelper.ConfigurationFileConfig.SetValue(StringHelper.UPGRADE + (NumConfig.NUM_1), "");
-                Command.CheckForUpdate(baseDirectoryUpgrade);
-                NotifierShow("软体更新触发成功.");
-            }
-            else
-            {
-                Checked.Hide();
-                NotifierShow($"更新触发失败,请前往 {DataService.Current.BrowserExecute} 重新下载.");
-            }
-        }
-        /// <summary>
-        /// 软件安装更新
-        /// </summary>
-        /// <param name="window">窗口</param>
-        /// <param name="next">下个方法</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void InstallUpdate(Window window, string next)
-        {
-            if (LibHelper.SecurityLaunch("UpdateManager"))
-            {
-                ShowMainWindow();
-            }
-            else
-            {
-                Checked.Hide();
-                NotifierShow($"更新触发失败,请前往 {DataService.Current.BrowserExecute} 重新下载.");
-            }
-        }
+        #endregion InitializationOCR
     }
 }

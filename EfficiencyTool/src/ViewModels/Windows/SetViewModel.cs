@@ -1,228 +1,287 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using EfficiencyTool.CommonLib.DataConverter;
+using System.Windows.Interop;
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Common.Models.StaticXmlModel;
-using EfficiencyTool.Helper.EventHandler;
-using EfficiencyTool.Models.Windows;
-using EfficiencyTool.Models.Windows.Others;
-using YYYExtends;
+using EfficiencyTool.Common.Helpers;
+using EfficiencyTool.Common.Models.Constants;
+using EfficiencyTool.Common.Models.DBs;
 using EfficiencyTool.Common.Utils;
+using EfficiencyTool.Common.WinApis;
+using EfficiencyTool.Control.Extends;
+using EfficiencyTool.Models.Windows;
 using EfficiencyTool.ViewModels.UserControls;
-using EfficiencyTool.Common.Win32Apis;
-using EfficiencyTool.Common.Config;
-using Microsoft.WindowsAPICodePack.Dialogs;
-using System.ComponentModel;
-using EfficiencyTool.Common.Models.DataStructures;
-using EfficiencyTool.ViewModels.UserControls.Sets;
+using Stylet;
 
 namespace EfficiencyTool.ViewModels.Windows
 {
     /// <summary>
-    /// 设置 视图模型
+    /// Settings window that hosts the general and pop-up setting controls and takes messages sent
+    /// on SetViewModelToken.
     /// </summary>
-    public partial class SetViewModel : ViewModelBase, Stylet.IHandle<Dictionary<string, object>>
+    public class SetViewModel : ViewModelBase, IHandle<Dictionary<string, object>>
     {
+        #region 变量
+
+        /// <summary>
+        /// 设置数据模型
+        /// </summary>
+        private SetModel _Set;
+
+        #endregion 变量
+
+        #region 构造函数
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public SetViewModel()
+        {
+            // 初始化数据模型
+            this.Set = new SetModel();
+
+            // 订阅消息
+            EventAggregator.Subscribe(this, EventAggregatorToken.SetViewModelToken);
+
+            // 设置默认显示的用户控件
+            MenuCmd("GeneralSet");
+
+            // 发送统计请求
+            Task.Run(() =>
+            {
+                // Reporting runs on a worker thread because it reads the whole config table and
+                // must not hold up the window.
+                UploadGA();
+            });
+        }
+
+        #endregion 构造函数
+
         #region 属性
 
-        private SetModel _set;
-
+        /// <summary>
+        /// 设置数据模型
+        /// </summary>
         public SetModel Set
         {
-            get => this._set;
+            get { return this._Set; }
             set
             {
-                this._set = value;
-                this.NotifyOfPropertyChange();
+                // Assigning the same instance raises no PropertyChanged.
+                if (Equals(this._Set, value))
+                {
+                    return;
+                }
+
+                this._Set = value;
+                OnPropertyChanged();
             }
         }
 
-        #endregion
-
-        #region 构造函数
-
-        public SetViewModel()
-        { }
-
-        #endregion
+        #endregion 属性
 
         #region 命令
 
         /// <summary>
-        /// Unknown keys leave the current page as it is. Each page is resolved from the container
-        /// on every switch.
+        /// 一级菜单命令
         /// </summary>
+        /// <param name="key">用户控件键</param>
         public void MenuCmd(string key)
         {
-            switch (key)
+            // Each control is created once and cached in Contents, so switching back keeps its
+            // state. A key other than GeneralSet or PopUp is never added, and the lookup below
+            // then throws KeyNotFoundException.
+            if (!this.Set.Contents.ContainsKey(key))
             {
-                case "General":
-                    this.Set.ActiveUc = this.IoC.Get<GeneralSetViewModel>();
-                    break;
+                if (Equals("GeneralSet", key))
+                {
+                    this.Set.Contents.Add(key, new GeneralSetViewModel());
+                }
+                else if (Equals("PopUp", key))
+                {
+                    var popUpViewModel = new PopUpViewModel();
+                    // The pop-up control takes the handle held when it is first opened, and it is
+                    // not updated afterwards.
+                    popUpViewModel.WindowHandle = this.WindowHandle;
 
-                case "ActionSet":
-                    this.Set.ActiveUc = this.IoC.Get<ActionSetViewModel>();
-                    break;
-
-                case "HetKeySet":
-                    this.Set.ActiveUc = this.IoC.Get<HetKeySetViewModel>();
-                    break;
-
-                case "PathSet":
-                   this.Set.ActiveUc = this.IoC.Get<PathSetViewModel>();
-                    break;
+                    this.Set.Contents.Add(key, popUpViewModel);
+                }
             }
+
+            this.Set.Content = this.Set.Contents[key];
         }
 
         /// <summary>
-        /// 窗体关闭
+        /// 关闭窗体方法
         /// </summary>
-        public override void ClosedCmd()
-        {
-        }
-
-        public void MinCmd()
-        {
-            this.View.CastTo<Window>().WindowState = WindowState.Minimized;
-        }
-
-        public void SetForegroundWindow()
-        {
-            this.View.CastTo<Window>().Activate();
-        }
-
-        public void UploadGA()
-        {
-            this.WriteLog("试图上传GoogleAnalytics，你可以在关闭设置页面后重试上传。如果依旧失败请“联系我们”以告诉我们此事。");
-            GAHelper.Ins.QueryUploadGA();
-        }
-
-        #endregion
-
-        #region 窗体打开前关闭前
-
-        /// <summary>
-        /// Window.Closing
-        /// </summary>
-        /// <returns></returns>
-        public override async Task<bool> CanCloseAsync()
-        {
-            // Close is held until the animation ends. The wait is CloseTime × 35 ms, e.g.
-            // CloseTime 10 waits 350 ms. It always returns true, so closing is never refused.
-            await this.Delay(Set.WindowAnimation.CloseTime * 35); // 等待关闭动画
-            return true;
-        }
-
-        #endregion
-
-        protected override void OnStateChanged(Stylet.ScreenState previousState, Stylet.ScreenState newState)
-        {
-            base.OnStateChanged(previousState, newState);
-        }
-
-        public void Handle(Dictionary<string, object> message)
-        {
-            // Only the first key is read and any other entries are ignored. An empty dictionary
-            // makes First() throw InvalidOperationException.
-            var keys = message.Keys.First();
-            switch (keys)
-            {
-                case "RefreshListBoxSourceSearch":
-                    // Clearing first means the next assignment always changes the value, even if
-                    // the container returns the instance already shown.
-                    this.Set.ActiveUc = null;
-                    this.Set.ActiveUc = this.IoC.Get<ActionSetViewModel>();
-                    break;
-
-                case "RefreshAction":
-                    this.Set.ActiveUc = null;
-                    this.Set.ActiveUc = this.IoC.Get<ActionSetViewModel>();
-                    break;
-
-                case "UpgradeHotKeyChanged":
-                    // The model is replaced and initialised before MenuCmd, so the hotkey page is
-                    // set on the new model rather than on the discarded one.
-                    this.Set = new SetModel();
-                    this.InitSet();
-                    this.MenuCmd("HetKeySet");
-                    break;
-            }
-        }
-
-        public void ShowError(string key)
-        {
-            // Cleared first for the same reason as in Handle. ErrorView's DataContext is cast to
-            // ErrorViewModel, so any other DataContext throws InvalidCastException.
-            this.Set.ActiveUc = null;
-            this.Set.ActiveUc = new ErrorView();
-            ((ErrorViewModel)this.Set.ActiveUc.DataContext).ErrorKey = key;
-            // "Error" matches none of the MenuCmd keys, so no page menu entry stays marked as
-            // current.
-            this.Set.CurMenuKey = "Error";
-        }
-    }
-
-    /// <summary>
-    /// 模拟键盘 视图模型
-    /// </summary>
-    public class SimulateKeysViewModel : ViewModelBase
-    {
-        #region 属性
-
-        private SimulateKeysModel _SimulateKeys;
-
-        public SimulateKeysModel SimulateKeys
-        {
-            get => this._SimulateKeys;
-            set
-            {
-                _SimulateKeys = value;
-                NotifyOfPropertyChange();
-            }
-        }
-
-        #endregion
-
-        #region 构造函数
-
-        public SimulateKeysViewModel()
-        { }
-
-        public SimulateKeysViewModel(CreateBasicActionInputOrderInfo item)
-        {
-            this.SimulateKeys = new SimulateKeysModel();
-            this.SimulateKeys.OrderInfo = item;
-        }
-
-        #endregion
-
-        #region 命令
-
-        public void SaveCmd()
-        {
-            this.ClosedCmd();
-        }
-
-        public void CancelCmd()
-        {
-            // Cancel differs from save only in clearing OrderInfo before closing. A null OrderInfo
-            // afterwards is what marks the dialog as cancelled.
-            this.SimulateKeys.OrderInfo = null;
-            this.ClosedCmd();
-        }
-
         public override void ClosedCmd()
         {
             base.ClosedCmd();
         }
 
-        public void ClosingCmd(CancelEventArgs e)
+        /// <summary>
+        /// 最小化
+        /// </summary>
+        public void MinCmd()
         {
+            this.Set.WindowState = WindowState.Minimized;
         }
 
-        #endregion
+        /// <summary>
+        /// 置顶窗体
+        /// </summary>
+        public void SetForegroundWindow()
+        {
+            // Send runs on the UI thread, and View must be a Window for the handle to be read.
+            Execute.Dispatcher.Send(() =>
+            {
+                User32.SetForegroundWindow(new WindowInteropHelper((Window)this.View).Handle);
+            });
+        }
+
+        #endregion 命令
+
+        #region 方法
+
+        /// <summary>
+        /// 统计GA
+        /// </summary>
+        public void UploadGA()
+        {
+            // 发送帐号登录和启动程序使用监控数据
+            var configHelper = new ConfigSqliteHelper();
+            var configs = configHelper.ReadFullTable();
+            foreach (var config in configs)
+            {
+                // Only the exact, case-sensitive value "True" counts as autostart being on.
+                if (Equals(config.Key, $"{ConfigKey.AutoStart}"))
+                {
+                    if (Equals("True", config.Value))
+                    {
+                        this.AsynSend("Set_Up", "Auto_Start", "");
+                    }
+                }
+            }
+
+            // 发送快捷方式使用监控数据
+            var mouseList = new List<string>();
+            // Each enabled mouse trigger adds its ConfigKey name. With MiddleDown and X2Down set,
+            // one report carries "MiddleDown | X2Down". Nothing is sent when none are set.
+            if (ViewModelBase.MiddleDown)
+            {
+                mouseList.Add($"{ConfigKey.MiddleDown}");
+            }
+            if (ViewModelBase.MiddleLongDown)
+            {
+                mouseList.Add($"{ConfigKey.MiddleLongDown}");
+            }
+            if (ViewModelBase.RightLongDown)
+            {
+                mouseList.Add($"{ConfigKey.RightLongDown}");
+            }
+            if (ViewModelBase.X1Down)
+            {
+                mouseList.Add($"{ConfigKey.X1Down}");
+            }
+            if (ViewModelBase.X1LongDown)
+            {
+                mouseList.Add($"{ConfigKey.X1LongDown}");
+            }
+            if (ViewModelBase.X2Down)
+            {
+                mouseList.Add($"{ConfigKey.X2Down}");
+            }
+            if (ViewModelBase.X2LongDown)
+            {
+                mouseList.Add($"{ConfigKey.X2LongDown}");
+            }
+            if (mouseList.Count > 0)
+            {
+                this.AsynSend("Set_Up", "Call_Out_Mouse", string.Join(" | ", mouseList));
+            }
+            // The keyboard shortcut is reported only when one is set.
+            if (!string.IsNullOrEmpty(ViewModelBase.HotKey))
+            {
+                this.AsynSend("Set_Up", "Call_Out_Keyboard", ViewModelBase.HotKey);
+            }
+        }
+
+        #endregion 方法
+
+        #region 重写
+
+        /// <summary>
+        /// CanClose重写
+        /// </summary>
+        /// <returns></returns>
+        public override Task<bool> CanCloseAsync()
+        {
+            // Closing is refused while the pop-up hotkey fails VerifyHotKey. If the pop-up page
+            // was never opened, closing is always allowed.
+            if (this.Set.Contents.ContainsKey("PopUp"))
+            {
+                if (this.Set.Contents["PopUp"] is PopUpViewModel popUpViewModel)
+                {
+                    return Task.FromResult(popUpViewModel.VerifyHotKey(popUpViewModel.PopUp.HotKey));
+                }
+            }
+
+            return Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// 关闭时取消订阅
+        /// </summary>
+        /// <param name="previousState"></param>
+        /// <param name="newState"></param>
+        protected override void OnStateChanged(ScreenState previousState, ScreenState newState)
+        {
+            base.OnStateChanged(previousState, newState);
+            // Unsubscribe first, then tell the main window through "SetClosed" that this window is
+            // gone.
+            if (Equals(ScreenState.Closed, newState))
+            {
+                // 取消订阅
+                EventAggregator.Unsubscribe(this, EventAggregatorToken.SetViewModelToken);
+
+                var data = new Dictionary<string, object> { { "SetClosed", null } };
+                EventAggregator.Publish(data, EventAggregatorToken.MainWindowViewModelToken);
+            }
+        }
+
+        /// <summary>
+        /// 处理订阅的消息
+        /// </summary>
+        /// <param name="message">消息内容</param>
+        public void Handle(Dictionary<string, object> message)
+        {
+            // Only "ShowError" is handled and other keys are ignored. Its value must be non-null,
+            // because ToString is called on it.
+            foreach (var item in message)
+            {
+                switch (item.Key)
+                {
+                    case "ShowError":
+                        this.ShowError(item.Value.ToString());
+                        break;
+                }
+            }
+        }
+
+        #region 通知消息
+
+        /// <summary>
+        /// 显示错误通知
+        /// </summary>
+        /// <param name="key"></param>
+        public void ShowError(string key)
+        {
+            // The key is a language resource key and is translated before it is shown.
+            this.Notifier.ShowError(LanguageUtil.GetValue(key));
+        }
+        #endregion 通知消息
+
+        #endregion 重写
     }
 }

@@ -1,36 +1,56 @@
 using EfficiencyTool.Common.Extends;
-using EfficiencyTool.Helper.EventHandler;
 using EfficiencyTool.Models.Windows;
 
 namespace EfficiencyTool.ViewModels.Windows
 {
     /// <summary>
-    /// 用户续期 视图模型
+    /// View model for the user expiration window. It only holds its data model.
     /// </summary>
     public class UserExpirationViewModel : ViewModelBase
     {
-        #region 属性
-
-        private UserExpirationModel _UserExpiration;
+        #region 变量
 
         /// <summary>
-        /// This setter raises no property change notification, so bindings don't pick up a replaced
-        /// model.
+        /// 用户过期数据模型
         /// </summary>
-        public UserExpirationModel UserExpiration
-        {
-            get => this._UserExpiration;
-            set => this._UserExpiration = value;
-        }
+        private UserExpirationModel _UserExpiration;
 
-        #endregion
+        #endregion 变量
 
         #region 构造函数
 
+        /// <summary>
+        /// 构造函数
+        /// </summary>
         public UserExpirationViewModel()
         {
+            // 初始化数据模型
+            this.UserExpiration = new UserExpirationModel();
         }
 
-        #endregion
+        #endregion 构造函数
+
+        #region 属性
+
+        /// <summary>
+        /// 用户过期数据模型
+        /// </summary>
+        public UserExpirationModel UserExpiration
+        {
+            get { return this._UserExpiration; }
+            set
+            {
+                // Assigning the same instance raises no PropertyChanged.
+                if (Equals(this._UserExpiration, value))
+                {
+                    return;
+                }
+
+                this._UserExpiration = value;
+                OnPropertyChanged();
+            }
+        }
+
+        #endregion 属性
     }
 }
