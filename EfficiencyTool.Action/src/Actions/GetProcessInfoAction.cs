@@ -1,6 +1,7 @@
 using EfficiencyTool.Action.Bases;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.WinApis;
 using System;
 using System.Linq;
@@ -87,7 +88,7 @@ namespace EfficiencyTool.Action.Actions
 
                             // Only the first matching process is inspected. The module name is
                             // read into a 256-character buffer.
-                            var processHandle = Kernel32.OpenProcess(0x1F0FFF, 0, processes.First().Id);
+                            var processHandle = Kernel32.OpenProcess(WinapiConstant.PROCESS_ALL_ACCESS, 0, processes.First().Id);
                             var path = new System.Text.StringBuilder(256);
                             var success = Psapi.GetModuleFileNameEx(processHandle, IntPtr.Zero, path, path.Capacity);
 

@@ -1,6 +1,7 @@
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
+using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Models.Structs;
 using EfficiencyTool.Common.Models.Variables;
@@ -176,7 +177,7 @@ namespace EfficiencyTool.Action.Actions
                         break;
 
                     case LanguageKey.PropcessFile:
-                        var hWnd_ = Kernel32.OpenProcess(2035711, 0, windowProcessId);
+                        var hWnd_ = Kernel32.OpenProcess(WinapiConstant.PROCESS_ALL_ACCESS, 0, windowProcessId);
                         var shortPath = new StringBuilder(256);
                         var gotPath = Psapi.GetModuleFileNameEx(hWnd_, (IntPtr)0, shortPath, shortPath.Capacity);
                         Kernel32.CloseHandle(hWnd_);

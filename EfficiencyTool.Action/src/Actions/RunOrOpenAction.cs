@@ -9,6 +9,7 @@ using EfficiencyTool.Action.Models.Variables;
 using EfficiencyTool.Action.Utils;
 using EfficiencyTool.Common.Enums;
 using EfficiencyTool.Common.Extends;
+using EfficiencyTool.Common.Models.Constants;
 using EfficiencyTool.Common.Models.DataStructures;
 using EfficiencyTool.Common.Utils;
 using EfficiencyTool.Common.WinApis;
@@ -103,9 +104,8 @@ namespace EfficiencyTool.Action.Actions
                     processe = Process.GetProcessesByName(name).FirstOrDefault();
                     if (processe != null)
                     {
-                        // Show command 9 restores a minimized window before it is brought to the
-                        // front.
-                        User32.ShowWindow(processe.MainWindowHandle, 9);
+                        // A minimized window is restored before it is brought to the front.
+                        User32.ShowWindow(processe.MainWindowHandle, WinapiConstant.SW_RESTORE);
                         User32.SetForegroundWindow(processe.MainWindowHandle);
                         // An already running instance is reused and nothing new is started.
                         return;

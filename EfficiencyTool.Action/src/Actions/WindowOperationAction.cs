@@ -154,26 +154,24 @@ namespace EfficiencyTool.Action.Actions
                     {
                         //隐藏
                         case LanguageKey.Hide:
-                            // The numbers are ShowWindow commands: 0 hide, 6 minimize, 9 restore,
-                            // 3 maximize, 1 show normal. An unlisted choice leaves the result
-                            // true.
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, 0);
+                            // An unlisted choice leaves the result true.
+                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_HIDE);
                             break;
                         //最小化
                         case LanguageKey.Minimized:
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, 6);
+                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_MINIMIZE);
                             break;
                         //还原
                         case LanguageKey.Max:
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, 9);
+                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_RESTORE);
                             break;
                         //最大化
                         case LanguageKey.Maximized:
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, 3);
+                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_MAXIMIZE);
                             break;
                         //默认
                         case LanguageKey.Normal:
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, 1);
+                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_SHOWNORMAL);
                             break;
                     }
 
@@ -214,9 +212,9 @@ namespace EfficiencyTool.Action.Actions
                     if (text2.Contains("+") || text2.Contains("-"))
                     {
                         User32.GetLayeredWindowAttributes(rootHwnd, out _, out var num, out var num2);
-                        // Flag 2 (LWA_ALPHA) means the window already has an alpha value;
-                        // otherwise the base is fully opaque, 255.
-                        if (2.Equals(num2))
+                        // LWA_ALPHA means the window already has an alpha value; otherwise the
+                        // base is fully opaque, 255.
+                        if (WinapiConstant.LWA_ALPHA.Equals(num2))
                         {
                             value += num;
                         }
@@ -240,7 +238,7 @@ namespace EfficiencyTool.Action.Actions
                         value = 255;
                     }
 
-                    win32StickyNotes = User32.SetLayeredWindowAttributes(rootHwnd, 0, value, 2);
+                    win32StickyNotes = User32.SetLayeredWindowAttributes(rootHwnd, 0, value, WinapiConstant.LWA_ALPHA);
                     break;
             }
 
