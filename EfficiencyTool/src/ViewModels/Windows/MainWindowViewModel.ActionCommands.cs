@@ -449,7 +449,7 @@ namespace EfficiencyTool.ViewModels.Windows
         {
             // The lock stops two refreshes from repairing or reseeding the table at the same time,
             // which could insert the defaults twice.
-            lock (IwOAG0ZJqk)
+            lock (UserActionsLock)
             {
                 UpdateAction();
                 var actionHelper = new ActionInfoSqliteHelper();

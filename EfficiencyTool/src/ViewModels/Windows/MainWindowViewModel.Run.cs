@@ -10,7 +10,7 @@ namespace EfficiencyTool.ViewModels.Windows
 {
     public partial class MainWindowViewModel
     {
-        private static readonly object IwOAG0ZJqk = new object();
+        private static readonly object UserActionsLock = new object();
 
         private System.Timers.Timer VPOAzqT3VQ;
 
