@@ -43,7 +43,7 @@ namespace EfficiencyTool.Action.Actions
             //默认是当前活动窗口
             var n = ExpressionUtil.GetValue(InputVariables, LanguageKey.Handle, Id, VariableValueType.Int, failedStop).TryInt();
 
-            var win32StickyNotes = true;
+            var isSuccess = true;
             // A handle of 0 means "act on the current foreground window", so an empty or
             // non-numeric Handle targets whatever window has focus when the step runs.
             var rootHwnd = n == 0 ? User32.GetForegroundWindow() : (IntPtr)n;
@@ -90,11 +90,11 @@ namespace EfficiencyTool.Action.Actions
                         {
                             // Left is shifted by 7 pixels before the call, so X=100 places the
                             // window's left edge at 93.
-                            win32StickyNotes = User32.SetWindowPos(rootHwnd, (IntPtr)0, left - 7, top, width, height, 1);
+                            isSuccess = User32.SetWindowPos(rootHwnd, (IntPtr)0, left - 7, top, width, height, 1);
                         }
                         else
                         {
-                            win32StickyNotes = User32.MoveWindow(rootHwnd, left - 7, top, width, height, true);
+                            isSuccess = User32.MoveWindow(rootHwnd, left - 7, top, width, height, true);
                         }
 
                         break;
@@ -112,36 +112,36 @@ namespace EfficiencyTool.Action.Actions
                            GetTargetLocationValue(array[3], false));
                         if (rect2.Width <= 0 || rect2.Height <= 0)
                         {
-                            win32StickyNotes = User32.SetWindowPos(rootHwnd, (IntPtr)0, rect2.Left - 7, rect2.Top,
+                            isSuccess = User32.SetWindowPos(rootHwnd, (IntPtr)0, rect2.Left - 7, rect2.Top,
                                 rect2.Width,
                                 rect2.Height, 1);
                         }
                         else
                         {
-                            win32StickyNotes = User32.MoveWindow(rootHwnd, rect2.Left - 7, rect2.Top, rect2.Width,
+                            isSuccess = User32.MoveWindow(rootHwnd, rect2.Left - 7, rect2.Top, rect2.Width,
                                 rect2.Height, true);
                         }
 
                         break;
                     }
                 case LanguageKey.Activate:
-                    win32StickyNotes = User32.SetForegroundWindow(rootHwnd);
+                    isSuccess = User32.SetForegroundWindow(rootHwnd);
                     break;
                 case LanguageKey.Pin:
 
-                    win32StickyNotes = User32.SetTopomost(rootHwnd);
+                    isSuccess = User32.SetTopomost(rootHwnd);
                     break;
                 case LanguageKey.Topomost:
                     // Toggles: a topmost window is unpinned, any other window is pinned, and a
                     // toast names the window with its new state.
                     if (User32.IsTopMost(rootHwnd))
                     {
-                        win32StickyNotes = User32.CancelTopomost(rootHwnd);
+                        isSuccess = User32.CancelTopomost(rootHwnd);
                         CommonUtil.ShowSuccess($"{sb} {LanguageUtil.GetValue(LanguageKey.Cancelled)}");
                     }
                     else
                     {
-                        win32StickyNotes = User32.SetTopomost(rootHwnd);
+                        isSuccess = User32.SetTopomost(rootHwnd);
 
                         CommonUtil.ShowSuccess($"{sb} {LanguageUtil.GetValue(LanguageKey.AlwaysOnTop)}");
                     }
@@ -155,23 +155,23 @@ namespace EfficiencyTool.Action.Actions
                         //隐藏
                         case LanguageKey.Hide:
                             // An unlisted choice leaves the result true.
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_HIDE);
+                            isSuccess = User32.ShowWindow(rootHwnd, WinapiConstant.SW_HIDE);
                             break;
                         //最小化
                         case LanguageKey.Minimized:
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_MINIMIZE);
+                            isSuccess = User32.ShowWindow(rootHwnd, WinapiConstant.SW_MINIMIZE);
                             break;
                         //还原
                         case LanguageKey.Max:
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_RESTORE);
+                            isSuccess = User32.ShowWindow(rootHwnd, WinapiConstant.SW_RESTORE);
                             break;
                         //最大化
                         case LanguageKey.Maximized:
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_MAXIMIZE);
+                            isSuccess = User32.ShowWindow(rootHwnd, WinapiConstant.SW_MAXIMIZE);
                             break;
                         //默认
                         case LanguageKey.Normal:
-                            win32StickyNotes = User32.ShowWindow(rootHwnd, WinapiConstant.SW_SHOWNORMAL);
+                            isSuccess = User32.ShowWindow(rootHwnd, WinapiConstant.SW_SHOWNORMAL);
                             break;
                     }
 
@@ -179,10 +179,10 @@ namespace EfficiencyTool.Action.Actions
                 case LanguageKey.Close:
                     // SendMessage blocks until the target has handled WM_CLOSE; a return of 0 is
                     // treated as success.
-                    win32StickyNotes = User32.SendMessage(rootHwnd, User32.WM_CLOSE, 0, 0) == 0;
+                    isSuccess = User32.SendMessage(rootHwnd, User32.WM_CLOSE, 0, 0) == 0;
                     break;
                 case LanguageKey.Enter:
-                    win32StickyNotes = User32.PostMessage(rootHwnd, User32.WM_CLOSE, 0, 0) != 0;
+                    isSuccess = User32.PostMessage(rootHwnd, User32.WM_CLOSE, 0, 0) != 0;
                     // Posts WM_CLOSE without waiting, pauses 300 ms for a confirmation prompt to
                     // appear, then presses Enter in whichever window has focus.
                     System.Threading.Thread.Sleep(300);
@@ -238,11 +238,11 @@ namespace EfficiencyTool.Action.Actions
                         value = 255;
                     }
 
-                    win32StickyNotes = User32.SetLayeredWindowAttributes(rootHwnd, 0, value, WinapiConstant.LWA_ALPHA);
+                    isSuccess = User32.SetLayeredWindowAttributes(rootHwnd, 0, value, WinapiConstant.LWA_ALPHA);
                     break;
             }
 
-            if (!win32StickyNotes)
+            if (!isSuccess)
             {
                 ThrowException(failedStop, "");
                 return;
@@ -253,7 +253,7 @@ namespace EfficiencyTool.Action.Actions
                 var type = info.Type;
                 if (type == LanguageKey.Result)
                 {
-                    info.Value = (object)win32StickyNotes;
+                    info.Value = isSuccess;
                 }
             }
         }
