@@ -57,7 +57,7 @@ namespace EfficiencyTool.Action.Actions
             Client.Headers = new Dictionary<string, string>();
             if (!string.IsNullOrEmpty(headers))
             {
-                foreach (var item in headers.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(x => !string.IsNullOrWhiteSpace(x)).ToList())
+                foreach (var item in headers.ToRows().Where(x => !string.IsNullOrWhiteSpace(x)).ToList())
                 {
                     var lines = item.Split(new[] { ':' }, 2);
                     // A duplicate header name, or a Cookie/User-Agent also given here, makes the

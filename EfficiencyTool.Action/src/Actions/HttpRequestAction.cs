@@ -54,7 +54,7 @@ namespace EfficiencyTool.Action.Actions
             {
                 // Headers are one per line; "\r\n", "\r" and "\n" endings all split, and blank
                 // lines are skipped.
-                foreach (var header in headers.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(x => !string.IsNullOrWhiteSpace(x)).ToList())
+                foreach (var header in headers.ToRows().Where(x => !string.IsNullOrWhiteSpace(x)).ToList())
                 {
                     var headerSplit = header.Split(new[] { ':' }, 2);
                     request.AddHeader(headerSplit.First(), headerSplit.Last());

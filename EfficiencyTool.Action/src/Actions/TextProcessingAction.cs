@@ -126,11 +126,8 @@ namespace EfficiencyTool.Action.Actions
                         var removedRows = rows.Where(x => string.IsNullOrEmpty(x.Trim())).ToList();
                         // All blank rows are removed; each Remove deletes the first row equal to
                         // the value, once per blank match.
-                        if (removedRows.Count > 0)
-                        {
-                            for (int i = 0; i < removedRows.Count; i++)
-                                rows.Remove(removedRows[i]);
-                        }
+                        for (int i = 0; i < removedRows.Count; i++)
+                            rows.Remove(removedRows[i]);
                         result = string.Join("\r\n", rows);
                         break;
                     case LanguageKey.SortRows:

@@ -36,7 +36,7 @@ namespace EfficiencyTool.Action.Actions
                     //行数
                     case LanguageKey.LineNumber:
                         // Counts "\r\n", '\r' and '\n' separators, so "a\r\nb" and "a\nb" both give 2.
-                        item.Value = inputStr.Replace("\r\n", "\n").Split('\n', '\r').Length;
+                        item.Value = inputStr.ToRows().Count;
                         break;
                     //字符数（包含空格
                     case LanguageKey.NumberOfChar:
