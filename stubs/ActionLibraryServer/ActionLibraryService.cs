@@ -61,7 +61,11 @@ namespace Quicker.Server.Services
 
         public GetActionResp GetAction(string id)
         {
-            var action = string.IsNullOrEmpty(id) ? null : Read(ActionFile(id));
+            ActionDetail action;
+            lock (_lock)
+            {
+                action = string.IsNullOrEmpty(id) ? null : Read(ActionFile(id));
+            }
             return action == null
                 ? new GetActionResp { Code = 404, Message = "Action not found" }
                 : new GetActionResp { Code = 200, Data = action };
@@ -70,10 +74,13 @@ namespace Quicker.Server.Services
         public GetActionsResp GetActions()
         {
             var data = new ActionListData();
-            if (Directory.Exists(ActionsFolder))
+            lock (_lock)
             {
-                data.Actions = Directory.GetFiles(ActionsFolder).Select(Read).Where(x => x != null)
-                    .OrderByDescending(x => x.Downloads).ToList();
+                if (Directory.Exists(ActionsFolder))
+                {
+                    data.Actions = Directory.GetFiles(ActionsFolder).Select(Read).Where(x => x != null)
+                        .OrderByDescending(x => x.Downloads).ToList();
+                }
             }
             return new GetActionsResp { Code = 200, Data = data };
         }
