@@ -10,7 +10,7 @@ namespace EfficiencyTool.Tests
     /// <summary>
     /// Mono has no WPF, and a class holding a field of a WPF enum cannot be loaded there. Where
     /// PresentationFramework cannot be found, this answers for it with the enums the editor's
-    /// models hold, the message-box enums the view models' methods name and the two layout values
+    /// models and the input dialog's model hold, the message-box enums the view models' methods name and the two layout values
     /// the OCR page holds (Thickness, CornerRadius), and for PresentationCore with the two enums of
     /// the message box's optional arguments and the drop effects, so they can be tested; on Windows the real
     /// assemblies are used.
@@ -50,6 +50,11 @@ namespace EfficiencyTool.Tests
             windowState.DefineLiteral("Minimized", 1);
             windowState.DefineLiteral("Maximized", 2);
             windowState.CreateType();
+            var location = module.DefineEnum("System.Windows.WindowStartupLocation", TypeAttributes.Public, typeof(int));
+            location.DefineLiteral("Manual", 0);
+            location.DefineLiteral("CenterScreen", 1);
+            location.DefineLiteral("CenterOwner", 2);
+            location.CreateType();
             var result = module.DefineEnum("System.Windows.MessageBoxResult", TypeAttributes.Public, typeof(int));
             result.DefineLiteral("None", 0);
             result.DefineLiteral("OK", 1);

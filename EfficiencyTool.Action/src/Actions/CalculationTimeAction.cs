@@ -24,7 +24,7 @@ namespace EfficiencyTool.Action.Actions
             var inputTime = ExpressionUtil.GetValue(InputVariables, LanguageKey.date, Id, VariableValueType.ExoressionOrVariable, haveAssignment).TryDateTime();
             var outputTime = DateTime.Today;
             var outputTimeSpan = TimeSpan.Zero;
-            var formatStr = (string)null;
+            var formattedStr = (string)null;
             var result = true;
 
             try
@@ -32,9 +32,9 @@ namespace EfficiencyTool.Action.Actions
                 switch (timeType)
                 {
                     case LanguageKey.calculation_type_local_to_utc:
-                        // SpecifyKind only relabels the value as UTC without shifting the clock,
-                        // so 08:00 local stays 08:00 and is just marked UTC.
-                        outputTime = DateTime.SpecifyKind(inputTime, DateTimeKind.Utc);
+                        // ToUniversalTime treats an Unspecified kind as local, so a parsed value
+                        // is shifted by the local offset.
+                        outputTime = inputTime.ToUniversalTime();
                         break;
 
                     case LanguageKey.calculation_type_utc_to_local:
@@ -73,7 +73,9 @@ namespace EfficiencyTool.Action.Actions
                         // The span is the second date minus the input date, so it is negative when
                         // the second date is earlier.
                         outputTimeSpan = diffEndTime.Subtract(inputTime);
-                        formatStr = diffFormatStr;
+                        // A custom format that TimeSpan rejects, such as "hh:mm", throws here and
+                        // is turned into the failure flag like any other error.
+                        formattedStr = !string.IsNullOrEmpty(diffFormatStr) ? outputTimeSpan.ToString(diffFormatStr) : outputTimeSpan.ToString();
                         break;
                 }
             }
@@ -116,10 +118,7 @@ namespace EfficiencyTool.Action.Actions
                         outputItem.Value = outputTimeSpan.TotalSeconds;
                         continue;
                     case LanguageKey.formatted_string:
-                        // A custom TimeSpan format such as "hh\:mm" throws FormatException here,
-                        // outside the try block, so it is not turned into a failure flag.
-                        outputItem.Value =
-                            !string.IsNullOrEmpty(formatStr) ? outputTimeSpan.ToString(formatStr) : outputTimeSpan.ToString();
+                        outputItem.Value = formattedStr ?? outputTimeSpan.ToString();
                         continue;
                 }
             }

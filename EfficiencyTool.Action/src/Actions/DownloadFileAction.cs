@@ -38,8 +38,7 @@ namespace EfficiencyTool.Action.Actions
             var source = ExpressionUtil.GetValue(InputVariables, LanguageKey.Source, Id, VariableValueType.String, autoTranslation)?.ToString();
             var path = ExpressionUtil.GetValue(InputVariables, LanguageKey.Path, Id, VariableValueType.String, autoTranslation)?.ToString();
             var fileName = ExpressionUtil.GetValue(InputVariables, LanguageKey.FileName, Id, VariableValueType.String, autoTranslation)?.ToString();
-            // The user agent is read from the input stored under the Proxy key.
-            var userAgent = ExpressionUtil.GetValue(InputVariables, LanguageKey.Proxy, Id, VariableValueType.String, autoTranslation)?.ToString();
+            var userAgent = ExpressionUtil.GetValue(InputVariables, LanguageKey.UserAgent, Id, VariableValueType.String, autoTranslation)?.ToString();
             var headers = ExpressionUtil.GetValue(InputVariables, LanguageKey.HttpHeader, Id, VariableValueType.String, autoTranslation)?.ToString();
             var cookie = ExpressionUtil.GetValue(InputVariables, LanguageKey.Cookie, Id, VariableValueType.String, autoTranslation)?.ToString();
             var timeout = (ExpressionUtil.GetValue(InputVariables, LanguageKey.Timeout, Id, VariableValueType.Double, autoTranslation).TryDouble(-1) * 1000).TryInt();

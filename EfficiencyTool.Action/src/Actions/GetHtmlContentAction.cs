@@ -109,9 +109,9 @@ namespace EfficiencyTool.Action.Actions
                         values.Add(htmlNode.OuterHtml);
                         break;
                     case LanguageKey.FetchAttributeValue:
-                        // Throws when a matched node lacks the attribute, because the indexer
-                        // returns null.
-                        values.Add(htmlNode.Attributes[attributeName].Value);
+                        // A matched node that lacks the attribute is skipped.
+                        if (htmlNode.Attributes[attributeName] != null)
+                            values.Add(htmlNode.Attributes[attributeName].Value);
                         break;
                 }
             }

@@ -93,8 +93,7 @@ namespace EfficiencyTool.Action.Actions
 				time = time?.AddMonths(monthDiff).AddDays(dayDiff).AddHours(hourDiff).AddMinutes(minuteDiff).AddSeconds(secondDiff);
 				if (string.IsNullOrEmpty(outputLanguage))
 				{
-					// Without a format the current culture's default pattern is used; the
-					// timestamp outputs below are parsed back from this same text.
+					// Without a format the current culture's default pattern is used.
 					timeString = time?.ToString();
 				}
 				else
@@ -126,7 +125,7 @@ namespace EfficiencyTool.Action.Actions
 						information.Value = timeString;
 						break;
 					case LanguageKey.OutputTimestamp:
-						information.Value = timeString.ToTimestamp(TimestampEnum.Milliseconds);
+						information.Value = time?.ToTimestamp(TimestampEnum.Milliseconds) ?? 0;
 						break;
 					case LanguageKey.ParsedYear:
 						information.Value = time?.Year;
@@ -151,7 +150,7 @@ namespace EfficiencyTool.Action.Actions
 						information.Value = time?.DayOfWeek;
 						break;
 					case LanguageKey.ParsedNetTimestamp:
-						information.Value = timeString.ToTimestamp(TimestampEnum.Seconds);
+						information.Value = time?.ToTimestamp(TimestampEnum.Seconds) ?? 0;
 						break;
 					case LanguageKey.DayOfYear:
 						information.Value = time?.DayOfYear;

@@ -84,10 +84,9 @@ namespace EfficiencyTool.Action.Actions
                 if (string.IsNullOrEmpty(str?.Trim()))
                 {
                     var path = GlobalConstant.OCRFilePath + "\\RecModel\\" + nOCR;
-                    // This waits with no time limit. The retry runs only once the model folder for
-                    // the chosen language exists, so if the folder never appears, the step never
-                    // returns.
-                    while (!LongPathDirectory.Exists(path))
+                    // The model folder for the chosen language is waited for up to a minute; the
+                    // retry then runs whether or not it appeared and reports its own outcome.
+                    for (var seconds = 0; seconds < 60 && !LongPathDirectory.Exists(path); seconds++)
                     {
                         Thread.Sleep(1000);
                     }

@@ -36,13 +36,12 @@ namespace EfficiencyTool.Action.Actions
             var isAsync = "True".Equals(InputVariables.FirstOrDefault(x => object.Equals(LanguageKey.IsAsync, x.Type))?.Value?.ToString());
             if (isAsync)
             {
-                // The background run is not awaited, so errorMessage is still null when it is
-                // checked below; a background group always reports success, and its later errors
-                // are never seen.
+                // The group runs on a worker thread and is waited for, so its error is known
+                // before it is checked below.
                 Task.Run(() =>
                 {
                     errorMessage = ExcuteV2();
-                });
+                }).Wait();
             }
             else
             {

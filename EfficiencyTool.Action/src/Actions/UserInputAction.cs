@@ -57,9 +57,7 @@ namespace EfficiencyTool.Action.Actions
                         item.Value = m.Content;
                         break;
                     case LanguageKey.IsCancel:
-                        // Cancel is judged from empty content, not from the dialog result, so
-                        // confirming an empty input also reads as cancelled.
-                        item.Value = string.IsNullOrEmpty(m.Content);
+                        item.Value = !true.Equals(dialogResult);
                         break;
                     default:
                         break;
@@ -103,7 +101,7 @@ namespace EfficiencyTool.Action.Actions
                         info.Left = 0;
                         info.Top = 0;
                         break;
-                    case LanguageKey.TextBoxCenterTop:
+                    case LanguageKey.TextBoxCenterScreen:
                         info.WindowStartupLocation = WindowStartupLocation.CenterScreen;
                         break;
                     case LanguageKey.CurrentMousePosition:
@@ -120,7 +118,7 @@ namespace EfficiencyTool.Action.Actions
                         info.Left = ViewModelBase.X;
                         info.Top = ViewModelBase.Y;
                         break;
-                    case LanguageKey.TextBoxCenterScreen:
+                    case LanguageKey.TextBoxCenterTop:
                         // Integer division centres horizontally: (1920 - 516) / 2 = 702.
                         info.Left = (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width - 516) / 2;
                         info.Top = 0;

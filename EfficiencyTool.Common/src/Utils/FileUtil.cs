@@ -949,11 +949,8 @@ namespace EfficiencyTool.Common.Utils
         /// <returns></returns>
         public static bool IsFolderCanAccess(string path)
         {
-            // This reports true when the folder's ACL still inherits from its parent, meaning its
-            // access rules are not protected. It does not test whether the current user can open
-            // the folder.
-            DirectorySecurity directorySecurity = new DirectorySecurity(path, AccessControlSections.Access);
-            return !directorySecurity.AreAccessRulesProtected;
+            // The current user, or one of its groups, must be allowed to list the folder.
+            return CheckFolderPermission(path, FileSystemRights.ListDirectory);
         }
 
         #endregion

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Utils;
 using Xunit;
 using static EfficiencyTool.Tests.Action.ActionRunner;
 
@@ -26,9 +27,10 @@ namespace EfficiencyTool.Tests.Action
                 In(LanguageKey.DayDiff, "1"), In(LanguageKey.HourDiff, "0"), In(LanguageKey.MinuteDiff, "0"),
                 In(LanguageKey.SecondDiff, "0"), In(LanguageKey.MonthDiff, "0"),
                 In(LanguageKey.OutputTimeLanguage, "yyyy-MM-dd HH:mm"),
-                Out(LanguageKey.SourceString), Out(LanguageKey.ParseDay), Out(LanguageKey.IsExecuteSucceed)));
+                Out(LanguageKey.SourceString), Out(LanguageKey.ParseDay), Out(LanguageKey.IsExecuteSucceed), Out(LanguageKey.OutputTimestamp)));
 
             Assert.Equal("2024-03-06 06:07", main.Output(LanguageKey.SourceString));
+            Assert.Equal(new DateTime(2024, 3, 6, 6, 7, 8).ToTimestamp(TimestampEnum.Milliseconds), main.Output(LanguageKey.OutputTimestamp));
             Assert.Equal(6, main.Output(LanguageKey.ParseDay));
             Assert.Equal(true, main.Output(LanguageKey.IsExecuteSucceed));
         }
@@ -44,6 +46,14 @@ namespace EfficiencyTool.Tests.Action
 
             Assert.Equal(60d, main.Output(LanguageKey.total_hours));
             Assert.Equal(true, main.Output(LanguageKey.is_successful));
+
+            var badFormat = Run(Step(ActionType.CalculationTime,
+                In(LanguageKey.type, LanguageKey.calculation_type_subtract.ToString()),
+                In(LanguageKey.date, "2024-01-01 00:00:00"),
+                In(LanguageKey.datetime, "2024-01-03 12:00:00"),
+                In(LanguageKey.format, "hh:mm"),
+                Out(LanguageKey.formatted_string), Out(LanguageKey.is_successful)));
+            Assert.Equal(false, badFormat.Output(LanguageKey.is_successful));
         }
 
         [Fact]
@@ -108,6 +118,15 @@ namespace EfficiencyTool.Tests.Action
 
             Assert.Equal(new List<string> { "one", "two" }, main.Output(LanguageKey.Text));
             Assert.Equal(true, main.Output(LanguageKey.Result));
+
+            var classes = Run(Step(ActionType.GetHtmlContent,
+                In(LanguageKey.URLOrHtmlContent, "<html><body><p class='a'>one</p><p>two</p></body></html>"),
+                In(LanguageKey.ValuePath, "//p"),
+                In(LanguageKey.CodeValueType, LanguageKey.All.ToString()),
+                In(LanguageKey.FetchValueType, LanguageKey.FetchAttributeValue.ToString()),
+                In(LanguageKey.AttributeName, "class"),
+                Out(LanguageKey.Text)));
+            Assert.Equal(new List<string> { "a" }, classes.Output(LanguageKey.Text));
         }
 
         [Fact]
@@ -134,14 +153,17 @@ namespace EfficiencyTool.Tests.Action
         public void DownloadFileSavesTheServedFile()
         {
             var folder = TestEnvironment.NewFolder();
-            var url = TestEnvironment.ServeOnce(new byte[] { 1, 2, 3 });
+            string userAgent = null;
+            var url = TestEnvironment.ServeOnce(new byte[] { 1, 2, 3 }, seen: x => userAgent = x.UserAgent);
             var main = Run(Step(ActionType.DownloadFile,
                 In(LanguageKey.Source, url),
                 In(LanguageKey.Path, folder),
                 In(LanguageKey.FileName, "data.bin"),
+                In(LanguageKey.UserAgent, "EfficiencyTool/1.0"),
                 Out(LanguageKey.FilePath), Out(LanguageKey.IsSuccess)));
 
             Assert.Equal(true, main.Output(LanguageKey.IsSuccess));
+            Assert.Equal("EfficiencyTool/1.0", userAgent);
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes((string)main.Output(LanguageKey.FilePath)));
         }
 

@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using EfficiencyTool.Action.Models.Windows;
+using EfficiencyTool.Action.ViewModels.Windows;
 using EfficiencyTool.Common.Enums;
+using EfficiencyTool.Common.Extends;
 using EfficiencyTool.Common.Models.DataStructures;
+using EfficiencyTool.Tests.App;
 using Xunit;
 using static EfficiencyTool.Tests.Action.ActionRunner;
 
@@ -245,8 +249,10 @@ namespace EfficiencyTool.Tests.Action
             Assert.Equal("after", result.Mark);
         }
 
-        [Fact]
-        public void StepGroupReportsAnErrorOfItsStepsWhenHidden()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void StepGroupReportsAnErrorOfItsStepsWhenHidden(bool isAsync)
         {
             var main = Run(Group(ActionType.StepGroup, new[]
                 {
@@ -258,11 +264,47 @@ namespace EfficiencyTool.Tests.Action
                     Mark("not reached")
                 },
                 In(LanguageKey.IsInvisible, true),
+                In(LanguageKey.IsAsync, isAsync),
                 Out(LanguageKey.IsSuccess), Out(LanguageKey.ErrorMessage)));
 
             Assert.Equal(false, main.Output(LanguageKey.IsSuccess));
             Assert.False(string.IsNullOrEmpty((string)main.Output(LanguageKey.ErrorMessage)));
             Assert.Null(main.Output(LanguageKey.result));
+        }
+
+        [Fact]
+        public void UserInputReportsACancelOfTheDialogAndPlacesItTopCentre()
+        {
+            var windows = new RecordingWindowManager();
+            ViewModelBase.WindowManger = windows;
+            UserInputModel shown = null;
+            windows.Dialog = vm =>
+            {
+                var dialog = (UserInputViewModel)vm;
+                shown = dialog.UserInput;
+                dialog.CancelCmd();
+                return false;
+            };
+            var cancelled = Run(Step(ActionType.UserInputAction,
+                In(LanguageKey.IntputType, LanguageKey.Text.ToString()),
+                In(LanguageKey.DefaultValue, "preset"),
+                In(LanguageKey.WindowPosition, LanguageKey.TextBoxCenterTop.ToString()),
+                Out(LanguageKey.IsCancel)));
+
+            Assert.Equal(true, cancelled.Output(LanguageKey.IsCancel));
+            Assert.Equal(0d, shown.Top);
+            Assert.True(shown.Left > 0);
+
+            windows.Dialog = vm =>
+            {
+                var dialog = (UserInputViewModel)vm;
+                dialog.ConfirmCmd();
+                return true;
+            };
+            var confirmed = Run(Step(ActionType.UserInputAction,
+                In(LanguageKey.IntputType, LanguageKey.Text.ToString()),
+                Out(LanguageKey.IsCancel)));
+            Assert.Equal(false, confirmed.Output(LanguageKey.IsCancel));
         }
 
         [Fact]
