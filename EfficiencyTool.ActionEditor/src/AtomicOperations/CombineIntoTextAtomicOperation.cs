@@ -265,7 +265,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                         Items = new BindableCollection<AtomicOperationItemInfo>
                         {
                             new AtomicOperationItemInfo(){ Id = LanguageKey.THE_FORWARD_DIRECTION.ToString(), Label = LanguageUtil.GetValue(LanguageKey.THE_FORWARD_DIRECTION) },
-                            new AtomicOperationItemInfo(){ Id = LanguageKey.YES.ToString(), Label = LanguageUtil.GetValue(LanguageKey.YES) },
+                            new AtomicOperationItemInfo(){ Id = LanguageKey.Reverse.ToString(), Label = LanguageUtil.GetValue(LanguageKey.Reverse) },
                         }
                     },
                 };

@@ -348,7 +348,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label=LanguageUtil.GetValue(LanguageKey.NotAccord)
                         }
                     },
-                    DefaultVariableType=VariableValueType.Bool
+                    DefaultVariableType=VariableValueType.String
                 },
                 new AtomicOperationInfo
                 {
@@ -369,7 +369,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label=LanguageUtil.GetValue(LanguageKey.NotAccord)
                         }
                     },
-                    DefaultVariableType=VariableValueType.Number
+                    DefaultVariableType=VariableValueType.String
                 },
                 new AtomicOperationInfo
                 {

@@ -158,8 +158,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id = LanguageKey.Model_Others_DelayInputSecond.ToString (),
-                        Label = LanguageUtil.GetValue(LanguageKey.Model_Others_DelayInputSecond),
+                        Id = LanguageKey.Off.ToString (),
+                        Label = LanguageUtil.GetValue(LanguageKey.Off),
                     },
                 },
 
@@ -179,8 +179,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id = LanguageKey.Model_Others_DelayInputSecond.ToString (),
-                        Label = LanguageUtil.GetValue(LanguageKey.Model_Others_DelayInputSecond),
+                        Id = LanguageKey.Off.ToString (),
+                        Label = LanguageUtil.GetValue(LanguageKey.Off),
                     },
                 },
             },
@@ -199,8 +199,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id = LanguageKey.Model_Others_DelayInputSecond.ToString (),
-                        Label = LanguageUtil.GetValue(LanguageKey.Model_Others_DelayInputSecond),
+                        Id = LanguageKey.Off.ToString (),
+                        Label = LanguageUtil.GetValue(LanguageKey.Off),
                     },
                 },
             },
@@ -219,8 +219,8 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     },
                     new AtomicOperationItemInfo()
                     {
-                        Id = LanguageKey.Model_Others_DelayInputSecond.ToString (),
-                        Label = LanguageUtil.GetValue(LanguageKey.Model_Others_DelayInputSecond),
+                        Id = LanguageKey.Off.ToString (),
+                        Label = LanguageUtil.GetValue(LanguageKey.Off),
                     },
                 },
             },

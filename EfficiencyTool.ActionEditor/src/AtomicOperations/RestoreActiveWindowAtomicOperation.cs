@@ -219,15 +219,14 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
         /// </summary>
         public RestoreActiveWindowAtomicOperation()
         {
-            // Only the Other group is filled; it reuses the TextThatNeedToBeReplaced key, so its
-            // title reads the same as the replace-text step's input.
+            // Only the Other group is filled, with a remark.
             Other = new BindableCollection<AtomicOperationInfo>
             {
                 new AtomicOperationInfo
                 {
                     TemplateType = AtomicOperationType.SingleInput,
-                    Type = LanguageKey.TextThatNeedToBeReplaced,
-                    Title=LanguageUtil.GetValue(LanguageKey.TextThatNeedToBeReplaced)
+                    Type = LanguageKey.Remark,
+                    Title=LanguageUtil.GetValue(LanguageKey.Remark)
                 }
             };
         }

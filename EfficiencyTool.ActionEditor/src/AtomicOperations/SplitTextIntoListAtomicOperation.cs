@@ -246,7 +246,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             Label=LanguageUtil.GetValue(LanguageKey.Variable)
                         },
                     },
-                    DefaultVariableType = VariableValueType.String
+                    DefaultVariableType = VariableValueType.List
                 }
             };
 

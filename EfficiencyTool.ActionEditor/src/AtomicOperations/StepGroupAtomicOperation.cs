@@ -249,8 +249,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
             Output = new Stylet.BindableCollection<AtomicOperationInfo> {
                 new AtomicOperationInfo{ TemplateType = AtomicOperationType.SingleSelect, Type = LanguageKey.IsSuccess, Title = LanguageUtil.GetValue(LanguageKey.TheOutputOfThisStep), Items = new Stylet.BindableCollection<AtomicOperationItemInfo>
                 {
-                    new AtomicOperationItemInfo{ Id = ((int)LanguageKey.Serial).ToString(),Label = LanguageUtil.GetValue(LanguageKey.Serial) },
-                    new AtomicOperationItemInfo{ Id = ((int)LanguageKey.Parallel).ToString(),Label = LanguageUtil.GetValue(LanguageKey.Parallel) },
+                    new AtomicOperationItemInfo{ Id = LanguageKey.Variable.ToString(),Label = LanguageUtil.GetValue(LanguageKey.Variable) },
                 }
                 },
             };

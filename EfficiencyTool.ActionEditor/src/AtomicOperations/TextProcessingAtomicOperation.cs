@@ -217,14 +217,15 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                     switch (dAtomicOperationInfo.Type)
                     {
                         case LanguageKey.Contains:
+                            {
+                                // The text to look for is shown for the contains mode.
+                                dAtomicOperationInfo.IsShow = LanguageKey.IsContains.ToString().Equals(item.Item.Id);
+                                break;
+                            }
                         case LanguageKey.Length:
                             {
-                                // Contains and Length share one rule and are shown only when the
-                                // mode is FirstCharacterFounded or LastCharacterFounded. Neither
-                                // of those ids appears in the processing-type item list built in
-                                // the constructor, so with that list as it stands these two fields
-                                // end up hidden after any selection.
-                                dAtomicOperationInfo.IsShow = LanguageKey.FirstCharacterFounded.ToString().Equals(item.Item.Id) || LanguageKey.LastCharacterFounded.ToString().Equals(item.Item.Id);
+                                // The number of characters to take is shown for the cut mode.
+                                dAtomicOperationInfo.IsShow = LanguageKey.CutString.ToString().Equals(item.Item.Id);
                                 break;
                             }
                         case LanguageKey.replaceDirection:
@@ -258,11 +259,11 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                             }
                         case LanguageKey.EndIndex:
                             {
-                                // End index is shown for ToLower or SearchStartPosition.
+                                // End index is shown for CutString or SearchStartPosition.
                                 // Comparisons use the enum name produced by ToString, so renaming
                                 // either LanguageKey member silently changes which stored ids
                                 // match.
-                                dAtomicOperationInfo.IsShow = LanguageKey.ToLower.ToString().Equals(item.Item.Id) || LanguageKey.SearchStartPosition.ToString().Equals(item.Item.Id);
+                                dAtomicOperationInfo.IsShow = LanguageKey.CutString.ToString().Equals(item.Item.Id) || LanguageKey.SearchStartPosition.ToString().Equals(item.Item.Id);
                                 break;
                             }
                         case LanguageKey.StartIndex:
@@ -270,7 +271,7 @@ namespace EfficiencyTool.ActionEditor.AtomicOperations
                                 // Start index uses the End index condition plus SearchPosition, so
                                 // SearchPosition shows a start index without an end index. Keep
                                 // the two conditions in step if a mode should show both bounds.
-                                dAtomicOperationInfo.IsShow = LanguageKey.ToLower.ToString().Equals(item.Item.Id) ||
+                                dAtomicOperationInfo.IsShow = LanguageKey.CutString.ToString().Equals(item.Item.Id) ||
                                                               LanguageKey.SearchPosition.ToString().Equals(item.Item.Id) ||
                                                               LanguageKey.SearchStartPosition.ToString().Equals(item.Item.Id);
                                 break;

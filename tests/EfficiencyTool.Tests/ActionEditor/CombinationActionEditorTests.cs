@@ -155,6 +155,8 @@ namespace EfficiencyTool.Tests.ActionEditor
 
             var text = editor.CreateAtomicOperationViewModel(ActionType.TextProcessing);
             Type(text, LanguageKey.InputText, "abc");
+            Pick(text, LanguageKey.ProcessingType, LanguageKey.CutString.ToString());
+            Assert.True(new[] { LanguageKey.StartIndex, LanguageKey.EndIndex, LanguageKey.Length }.All(x => Field(text, x).IsShow));
             Pick(text, LanguageKey.ProcessingType, LanguageKey.ToUpper.ToString());
             Pick(text, LanguageKey.Result, "upper", output: true);
             text.SaveCmd();

@@ -159,13 +159,13 @@ namespace EfficiencyTool.ActionEditor.Models.Windows
         }
 
         /// <summary>
-        /// Maps each variable value type to the input modes offered for it. Number and Dictionary
+        /// Maps each variable value type to the input modes offered for it. List and Dictionary
         /// have no entry, so a lookup for them must use TryGetValue or ContainsKey. A new
         /// dictionary is built on every read.
         /// </summary>
         public Dictionary<VariableValueType, List<LanguageKey>> InputModelList => new Dictionary<VariableValueType, List<LanguageKey>>()
         {
-            [VariableValueType.List] = new List<LanguageKey>()
+            [VariableValueType.Datetime] = new List<LanguageKey>()
             {
                 LanguageKey.Time
             },
@@ -185,7 +185,7 @@ namespace EfficiencyTool.ActionEditor.Models.Windows
             {
                 LanguageKey.OpenClose
             },
-            [VariableValueType.Datetime] = new List<LanguageKey>()
+            [VariableValueType.Number] = new List<LanguageKey>()
             {
                 LanguageKey.Digital,
                 LanguageKey.Slider,
